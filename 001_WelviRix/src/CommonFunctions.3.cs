@@ -1,0 +1,65 @@
+using System;
+using System.Windows.Forms;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace WelviRix
+{
+    internal partial class CommonFunctions
+    {
+        /// <summary>Flags the selected change request rows as imported.</summary>
+        public void BCRFlag()
+        {
+            BCRSettings set = new(true, false);
+            if (set.StopProcessing)
+            { return; }
+            // Each area of a multi-area selection is handled on its own; only its row span is
+            // used, and columns 1–2 are always rewritten regardless of which columns were
+            // selected.
+            for (int i = 1; i <= set.ResourceRange.Areas.Count; i++)
+            {
+                int r1 = set.ResourceRange.Areas[i].Row;
+                int rows = set.ResourceRange.Areas[i].Rows.Count;
+                int r2 = r1 + rows - 1;
+                Excel.Range rngT = set.BCRSheet.Range[set.BCRSheet.Cells[r1, 1], set.BCRSheet.Cells[r2, 2]];
+                // Reads the block as one 1-based 2D array; writing it back at the end keeps COM
+                // calls to one read and one write per area.
+                dynamic resources = rngT.Value;
+                bool imported = false;
+                for (int r = 1; r <= rows; r++)
+                {
+                    var imp = resources[r, 1];
+                    if (imp == null)
+                    {
+                        resources[r, 1] = "Import";
+                    }
+                    else
+                    {
+                        string text = Convert.ToString(imp);
+                        if (!text.Contains("Import"))
+                        {
+                            if (!text.Contains("Add"))
+                            {
+                                imp = "Import";
+                                // Appends to the existing text, so "Done" becomes "DoneImport";
+                                // rows already holding "Import" are left unchanged.
+                                resources[r, 1] += imp;
+                            }
+                            else if (!imported)
+                            {
+                                imported = true;
+                                _ = MessageBox.Show(new Form() { TopMost = true }, 
+                                    "You cannot Import Added Rows, they must be entered into MS Project manually. " +
+                                    "Will continue to flag eligible rows.", "Warning", MessageBoxButtons.OK, 
+                                    MessageBoxIcon.Warning);
+                            }
+                        }
+                    }
+                }
+                rngT.Value = resources;
+            }
+            // Protection is applied after all areas are written.
+            set.ProtectSheet(set.BCRSheet, true);
+            set.ProtectSheet(set.BCRCopySheet, true);
+        }
+    }
+}

@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Windows.Forms;
+using Microsoft.Office.Interop.Excel;
+using Microsoft.Office.Core;
+using System.Runtime.InteropServices;
+using Microsoft.Office.Tools.Ribbon;
+using Microsoft.Office.Tools.Excel;
+using System.Windows.Forms.DataVisualization.Charting;
+using Excel = Microsoft.Office.Interop.Excel;
+using Office = Microsoft.Office.Core;
+using Microsoft.VisualBasic;
+
+
+namespace WelviRix
+{
+    public partial class MyRibbon : Office.IRibbonExtensibility
+    {
+
+        public EVData CobraProjectDataReport()
+        {
+
+            // This stays true once a file is opened, even if the column check fails or no rows
+            // match.
+            bool reportOpened = false;
+            Excel.Workbook xlWbEV = null;
+            Excel.Workbooks xlWbsEV = null;
+            Excel.Worksheet xlEVSheet = null;
+            List<EarnedValue> CAList = new List<EarnedValue>();
+            List<EarnedValue> WPList = new List<EarnedValue>();
+
+
+            OpenFileDialog ofd = new OpenFileDialog()
+            {
+                Title = "Select a Cobra Project Data report.",
+                Filter = "MSExcel Files|*.xls;*.xlsx;*.xlsm"
+            };
+            ofd.ShowDialog();
+
+            var filepath = ofd.FileName;
+            // Cancelling the dialog leaves the name empty, so nothing is opened and empty lists
+            // are returned.
+            if (filepath != null && filepath != "")
+            {
+
+                Progress.ChangeStep("Gathering PJ Data");
+                xlWbsEV = xlApp.Workbooks;
+                xlWbEV = xlWbsEV.Open(ofd.FileName);
+                reportOpened = true;
+                xlEVSheet = (Excel.Worksheet)xlApp.Worksheets.get_Item(1);
+                // The whole used range is read once so the loop does not make a COM call per cell.
+                dynamic test = xlEVSheet.UsedRange.Value;
+                if (test != null)
+                {
+                    // Data starts at row 3, so rows 1 and 2 are never read.
+                    int rowCount = 3;
+                    string test3 = "Currency reported in:";
+                    int num3 = 19;
+                    // CPI and TCPI are read from columns 18 and 19, so a narrower sheet loads no
+                    // rows and only shows a warning.
+                    if (test.GetUpperBound(1) >= num3)
+                    {
+                        for (int j = (rowCount); j <= test.GetUpperBound(0); j++)
+                        {
+                            string cell1 = Convert.ToString(test[j, 1]);
+                            string cell2 = Convert.ToString(test[j, 2]);
+                            string cell5 = Convert.ToString(test[j, 5]);
+                            if (cell1 == "")
+                                cell1 = null;
+                            if (cell2 == "")
+                                cell2 = null;
+                            if (cell5 == "")
+                                cell5 = null;
+                            // A row is taken only when column 1 or 2 has a name and column 5 is
+                            // empty.
+                            if ((cell1 != null || cell2 != null) && cell5 == null)
+                            {
+                                try
+                                {
+                                    string test2 = cell1;
+                                    // The currency footer in column 1 ends the data, and no rows
+                                    // after it are read.
+                                    if (test2 != null && test2.Contains(test3))
+                                        break;
+                                    bool flag = false;
+                                    bool flag2 = false;
+                                    EarnedValue ev = new EarnedValue();
+                                    ev.row = j;
+                                    // A name in column 1 alone marks a control account. A name in
+                                    // column 2 marks a work package, even when column 1 is also
+                                    // filled.
+                                    if (cell2 == null)
+                                    {
+                                        flag2 = true;
+                                        ev.CAWP = Convert.ToString(test[j, 1]);
+                                    }
+                                    else
+                                    {
+                                        flag = true;
+                                        ev.CAWP = Convert.ToString(test[j, 2]);
+                                    }
+                                    double num4 = 0.0;
+                                    // Blank or non-numeric index cells count as 0.
+                                    if (IsDouble(test[j, 18]))
+                                    {
+                                        num4 = Convert.ToDouble(test[j, 18]);
+                                    }
+                                    double num5 = 0.0;
+                                    if (IsDouble(test[j, 19]))
+                                    {
+                                        num5 = Convert.ToDouble(test[j, 19]);
+                                    }
+                                    ev.CPI = num4;
+                                    ev.TCPI = num5;
+                                    // Delta is CPI minus TCPI, e.g. 0.95 - 1.10 = -0.15.
+                                    ev.Delta = (num4 - num5);
+                                    if (flag)
+                                    {
+                                        WPList.Add(ev);
+                                    }
+                                    else if (flag2)
+                                    {
+                                        CAList.Add(ev);
+                                    }
+                                }
+                                catch
+                                {
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        // A TopMost owner form keeps the warning above Excel.
+                        Form topForm = new Form()
+                        {
+                            TopMost = true
+                        };
+                        MessageBox.Show(topForm, "Not enough columns in the Project Data Report. Will continue without loading the report.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    }
+                }
+            }
+            if (xlWbsEV != null)
+            {
+                // Only the Workbooks collection is released here. The workbook and sheet go back
+                // to the caller.
+                Marshal.FinalReleaseComObject((object)xlWbsEV);
+            }
+            return new EVData
+            {
+                CAList = CAList,
+                WPList = WPList,
+                EVReportOpened = reportOpened,
+                xlEVSheet = xlEVSheet,
+                xlEVWb = xlWbEV,
+            };
+        }
+
+        public class EVData
+        {
+            public List<EarnedValue> CAList { get; set; }
+            public List<EarnedValue> WPList { get; set; }
+            public bool EVReportOpened { get; set; }
+
+            public Excel.Worksheet xlEVSheet { get; set; }
+            public Excel.Workbook xlEVWb { get; set; }
+        }
+    }
+}
