@@ -1,0 +1,1 @@
+namespace BrightIdeasSoftware { class _Placeholder {} }
