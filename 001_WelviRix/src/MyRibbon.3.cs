@@ -157,15 +157,5 @@ namespace WelviRix
                 xlEVWb = xlWbEV,
             };
         }
-
-        public class EVData
-        {
-            public List<EarnedValue> CAList { get; set; }
-            public List<EarnedValue> WPList { get; set; }
-            public bool EVReportOpened { get; set; }
-
-            public Excel.Worksheet xlEVSheet { get; set; }
-            public Excel.Workbook xlEVWb { get; set; }
-        }
     }
 }

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace WelviRix
 {
-    class ProjectImport
+    partial class ProjectImport
     {
         public static Microsoft.Office.Interop.Excel.Application App;
         public bool IsDateTime(Object PassedValue)

@@ -13,7 +13,7 @@ namespace TelreTix
 
 
 
-        public object RouteToMethod(string method, object altdata)
+        public object RouteToMethod(string method, object altdata = null)
         {
 
             switch (method)

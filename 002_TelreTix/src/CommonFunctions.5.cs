@@ -10,7 +10,6 @@ namespace TelreTix
 {
     partial class CommonFunctions
     {
-        public static Microsoft.Office.Interop.MSProject.Application App;
 
         public static void FindField(string FieldToFind)
         {

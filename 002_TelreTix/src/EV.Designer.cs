@@ -2,8 +2,6 @@ namespace TelreTix
 {
     partial class EV
     {
-        public System.DateTime Start;
-        public System.DateTime Finish;
         public static bool FileExists = false;
         public static Microsoft.Office.Interop.MSProject.PjFieldType TaskFieldType = Microsoft.Office.Interop.MSProject.PjFieldType.pjTask;
 

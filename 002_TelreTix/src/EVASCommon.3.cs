@@ -17,10 +17,6 @@ namespace TelreTix
         public bool DoNotExportCA2 = Properties.Settings.Default.ChbCA2;
         public bool DoNotExportCA3 = Properties.Settings.Default.ChbCA3;
 
-        /// <summary>
-        /// Matches the IssueFields count: 15 Cobra + 20 PF + 5 C + UID = 41.
-        /// </summary>
-        private int NumColumns = 41;
 
         /// <summary>
         /// Read once when the type is first used, so later settings changes need a restart. A

@@ -12,11 +12,6 @@ namespace TelreTix
 {
     public partial class EV : Form
     {
-        public static Microsoft.Office.Interop.Excel.Application xlApp;
-
-        public DateTime Start;
-        public DateTime Finish;
-        List<MyClass> EVList;                                                                                                          // declare the list for the EV Data
 
         private void treeListView1_CellRightClick(object sender, CellRightClickEventArgs e)                          // allow for right click
         {

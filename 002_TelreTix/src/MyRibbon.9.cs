@@ -106,7 +106,7 @@ namespace TelreTix
             // A separate Excel instance is created here and is always quit and released at the end
             // of this method, so every workbook opened below lives inside it and must be closed
             // before xlApp.Quit.
-            xlApp = (Excel.Application)Activator.CreateInstance(System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            xlApp = new Excel.Application();
             CommonFunctions.CAPData cData = ccCF.RunAssignmentCAP(theTaskList, "", "", false, true, false, false, false, false, false); // Regular CAP Data - requested for EV Report Data
 
             //Process EV Data
@@ -331,7 +331,7 @@ namespace TelreTix
             // A separate Excel instance is created here and is always quit and released at the end
             // of this method, so every workbook opened below lives inside it and must be closed
             // before xlApp.Quit.
-            xlApp = (Excel.Application)Activator.CreateInstance(System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            xlApp = new Excel.Application();
             //Running ACAP to get the CAP Data to pass to the early start >> late finish
             CommonFunctions.CAPData cData = ccCF.RunACAP(theTaskList, "", "", false, true, false, false); //Regular CAP Data - requested for EV Report Data
 
