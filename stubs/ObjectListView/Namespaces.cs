@@ -1,1 +1,0 @@
-namespace BrightIdeasSoftware { class _Placeholder {} }
