@@ -62,6 +62,8 @@ public class CustomSettingsProvider : System.Configuration.SettingsProvider
         // Any save failure is swallowed; the new values then live only in the cached document.
         try
         {
+            // The folder is made on first save; without it the save fails and nothing is kept.
+            Directory.CreateDirectory(this.GetAppSettingsPath());
             SettingsXml.Save(Path.Combine(this.GetAppSettingsPath(), this.GetAppSettingsFilename()));
         }
         catch (Exception)
