@@ -1,4 +1,3 @@
-namespace Microsoft.Office.Interop.Excel { class _Placeholder {} }
 namespace Microsoft.Office.Interop.MSProject { class _Placeholder {} }
 namespace Microsoft.Office.Core { class _Placeholder {} }
 namespace Microsoft.Office.Tools { class _Placeholder {} }
