@@ -6,7 +6,6 @@ using Microsoft.Office.Tools;
 using Microsoft.Office.Tools.Excel;
 using Microsoft.Office.Interop.MSProject;
 using Excel = Microsoft.Office.Interop.Excel;
-using Outl = Microsoft.Office.Interop.Outlook;
 using Microsoft.Office.Interop.Excel;
 
 namespace WelviRix
