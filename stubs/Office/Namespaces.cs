@@ -1,5 +1,4 @@
 namespace Microsoft.Office.Interop.Excel { class _Placeholder {} }
-namespace Microsoft.Office.Interop.MSProject { class _Placeholder {} }
 namespace Microsoft.Office.Core { class _Placeholder {} }
 namespace Microsoft.Office.Tools { class _Placeholder {} }
 namespace Microsoft.Office.Tools.Ribbon { class _Placeholder {} }
