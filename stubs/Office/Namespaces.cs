@@ -1,1 +1,0 @@
-namespace Microsoft.Office.Interop.MSProject { class _Placeholder {} }
