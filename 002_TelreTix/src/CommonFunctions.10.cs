@@ -8,7 +8,6 @@ using Microsoft.Office.Interop.MSProject;
 using MSProject = Microsoft.Office.Interop.MSProject;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using mpxjDemo;
 using System.Reflection.Emit;
 namespace TelreTix
 {

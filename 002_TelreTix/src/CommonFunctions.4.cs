@@ -13,7 +13,6 @@ using Microsoft.Office.Interop.Excel;
 using System.Reflection.Emit;
 using MathNet.Numerics;
 using MathNet.Numerics.LinearAlgebra;
-using static TelreTix.SoltaBex;
 
 namespace TelreTix
 {

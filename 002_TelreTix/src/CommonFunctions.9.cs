@@ -6,7 +6,6 @@ using System.Linq;
 using System.Net.Mail;
 using System.Reflection;
 using System.Windows.Forms;
-using ObjectsCommon;
 using Microsoft.Office.Interop.MSProject;
 using Microsoft.Office.Tools.Ribbon;
 using Office = Microsoft.Office.Core;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using qbdtools;
 using Excel = Microsoft.Office.Interop.Excel;
 using MSP = Microsoft.Office.Interop.MSProject;
 using MathNet.Numerics;

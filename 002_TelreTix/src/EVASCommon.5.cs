@@ -2,7 +2,6 @@ namespace TelreTix
 {
     using System;
     using Microsoft.Office.Interop.MSProject;
-    using ExtensionMethods;
     using System.Windows.Forms.DataVisualization.Charting;
     using System.Windows.Forms;
     using MathNet.Numerics.LinearAlgebra;

@@ -6,7 +6,6 @@ using BrightIdeasSoftware;
 
 using System.Windows.Threading;
 
-using MyProjAddin.Properties;
 
 namespace TelreTix
 {
