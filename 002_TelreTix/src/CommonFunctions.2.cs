@@ -1,4 +1,5 @@
 using System;
+using WelviRix;
 using Microsoft.Office.Interop.MSProject;
 using System.Windows.Forms;
 using System.IO;
