@@ -52,10 +52,6 @@ namespace OfficeHost
                 {
                     host.Project.FileOpenEx(path);
                 }
-                else
-                {
-                    host.Project.FileNew();
-                }
                 TelreTix.ThisAddIn addin = new TelreTix.ThisAddIn(host.Project);
                 addin.ThisAddIn_Startup(addin, EventArgs.Empty);
                 COMAddIns.Register(ProgID, addin.RequestComAddInAutomationService());
@@ -148,7 +144,12 @@ namespace OfficeHost
             }
             else
             {
-                Project.SelectTasks(rows);
+                // The stand-in selects by row of the view: find each task's row.
+                List<int> shown = Project.VisibleTasks.Cast<MSProject.Task>().Select(t => t == null ? 0 : t.ID).ToList();
+                for (int i = 0; i < rows.Count; i++)
+                {
+                    Project.SelectTaskField(shown.IndexOf(rows[i]) + 1, "Name", false, Extend: i > 0);
+                }
             }
         }
 

@@ -116,7 +116,7 @@ namespace OfficeHost
             }
         }
 
-        private new void Refresh(string id)
+        private void Refresh(string id)
         {
             Control b;
             if (!buttons.TryGetValue(id, out b))
@@ -174,7 +174,7 @@ namespace OfficeHost
                 {
                     grid.Columns.Add(column, column);
                 }
-                foreach (MSProject.Task t in host.Project.ActiveProject.Tasks)
+                foreach (MSProject.Task t in host.Project.VisibleTasks)
                 {
                     if (t != null)
                     {
