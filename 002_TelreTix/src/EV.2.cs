@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using MSP = Microsoft.Office.Interop.MSProject;
 
 namespace TelreTix
 {
@@ -147,6 +149,116 @@ namespace TelreTix
                     PlanTCAP.Add(taskLevel2);
                 }
             }
+        }
+
+        public List<TaskLevel3> PlanBAC = new List<TaskLevel3>();
+        public List<TaskLevel3> ActualBAC = new List<TaskLevel3>();
+        public List<TaskLevel2> PlanTCAP = new List<TaskLevel2>();
+
+        /// <summary>
+        /// Fills PlanBAC and ActualBAC from the tasks of the active task's branch (the task and
+        /// those outlined under it, summaries left out), runs LoadRptEVProject and shows its levels
+        /// under one "Total" row: task, then resource. BCWS is the baseline spread evenly over the
+        /// baseline's working days (Mon-Fri) up to the status date; BCWP is the baseline times %
+        /// Complete; ETC is what remains of the cost and work.
+        /// </summary>
+        public void LoadEVData()
+        {
+            MSP.Project pj = App.ActiveProject;
+            StatusDate = pj.StatusDate is DateTime sd ? sd : DateTime.Now;
+            List<MSP.Task> all = pj.Tasks.Cast<MSP.Task>().Where(t => t != null).ToList();
+            int first = ActiveTask == null ? 0 : Math.Max(0, all.FindIndex(t => t.UniqueID == ActiveTask.UniqueID));
+            int level = ActiveTask == null ? 0 : all[first].OutlineLevel;
+            List<MSP.Task> branch = all.Skip(first).TakeWhile((t, i) => ActiveTask == null || i == 0 || t.OutlineLevel > level).ToList();
+            PlanBAC.Clear();
+            ActualBAC.Clear();
+            PlanTCAP.Clear();
+            foreach (MSP.Task t in branch.Where(t => !(bool)t.Summary))
+            {
+                string uid = Convert.ToString(t.UniqueID);
+                string desc = uid + " - " + t.Name;
+                double pc = Convert.ToDouble(t.PercentComplete) / 100.0;
+                DateTime start = t.Start is DateTime s ? s : DateTime.MinValue;
+                DateTime finish = t.Finish is DateTime f ? f : start;
+                DateTime bls = t.BaselineStart is DateTime b1 ? b1 : start;
+                DateTime blf = t.BaselineFinish is DateTime b2 ? b2 : finish;
+                double share = Worked(bls, blf, StatusDate);
+                List<MSP.Assignment> assignments = t.Assignments.Cast<MSP.Assignment>().ToList();
+                // A task without assignments is its own single row, with no resource name.
+                if (assignments.Count == 0)
+                {
+                    AddRows(uid, desc, "", t.BaselineCost, t.BaselineWork, t.Cost, t.Work, t.ActualCost, t.ActualWork, pc, share, bls, blf, start, finish);
+                }
+                foreach (MSP.Assignment a in assignments)
+                {
+                    AddRows(uid, desc, a.ResourceName, a.BaselineCost, a.BaselineWork, a.Cost, a.Work, a.ActualCost, a.ActualWork, pc, share, bls, blf, start, finish);
+                }
+            }
+            LoadRptEVProject();
+
+            List<MyClass> taskRows = new List<MyClass>();
+            foreach (TaskLevel2 l2 in PlanTCAP)
+            {
+                List<MyClass> resources = l2.taskLevel3.Select(l3 => new MyClass(l3.Resource, l2.ResourceNamewDesc, l3.ProjectBaselineStart, l3.ProjectBaselineFinish, "", Convert.ToString(l3.resourcePerBCWP),
+                    l3.resourceBAC, l3.resourceBCWP, l3.resourceBCWS, l3.resourceSV, l3.resourceSPI, l3.resourceBACHours, l3.resourceBCWPHours, l3.resourceBCWSHours, l3.resourceSVHours, l3.resourceSPIHours,
+                    l3.resourceETC, l3.resourceETCHours, l3.resourceVAC, l3.resourceHourVAC, l3.resourceTCPI, l3.resourceTCPIHours, l3.ProjectStart, l3.ProjectFinish,
+                    l3.resourceVAAC, l3.resourceVAACHours, l3.resourceCPI, l3.resourceCPIHours, 3)).ToList();
+                taskRows.Add(Parent(l2.ResourceNamewDesc, string.Join(", ", resources.Select(r => r.Level)), 2, resources));
+            }
+            MyClasses = new List<MyClass> { Parent("Total", pj.Name, 1, taskRows) };
+            treeListView1.Roots = MyClasses;
+        }
+
+        // One task and resource: its baseline and cost rows in PlanBAC and ActualBAC (work in minutes).
+        private void AddRows(string uid, string desc, string resource, double bac, double baselineWork, double cost, double work, double actualCost, double actualWork,
+            double pc, double share, DateTime bls, DateTime blf, DateTime start, DateTime finish)
+        {
+            Func<string, TaskLevel3> row = type => new TaskLevel3 { tUID = uid, ResourceNamewDesc = desc, Resource = resource, AssignmentType = type,
+                ProjectBaselineStart = bls, ProjectBaselineFinish = blf, ProjectStart = start, ProjectFinish = finish };
+            TaskLevel3 r = row("Baseline Cost");
+            r.resourceBAC = bac;
+            PlanBAC.Add(r);
+            r = row("Baseline Work");
+            r.resourceBACHours = baselineWork / 60;
+            PlanBAC.Add(r);
+            r = row("Work");
+            r.resourceBCWPHours = baselineWork / 60 * pc;
+            r.resourceBCWSHours = baselineWork / 60 * share;
+            r.resourceETCHours = (work - actualWork) / 60;
+            PlanBAC.Add(r);
+            r = row("Cost");
+            r.resourceBCWP = bac * pc;
+            r.resourceBCWS = bac * share;
+            r.resourceETC = cost - actualCost;
+            ActualBAC.Add(r);
+        }
+
+        // The share of the baseline's working days (Mon-Fri) that fall on or before the status date.
+        private static double Worked(DateTime start, DateTime finish, DateTime status)
+        {
+            Func<DateTime, DateTime, int> days = (a, b) => Enumerable.Range(0, Math.Max(0, (b.Date - a.Date).Days + 1))
+                .Count(i => a.AddDays(i).DayOfWeek != DayOfWeek.Saturday && a.AddDays(i).DayOfWeek != DayOfWeek.Sunday);
+            int total = days(start, finish);
+            if (total == 0)
+            {
+                return status >= finish ? 1 : 0;
+            }
+            return days(start, status < finish ? status : finish) / (double)total;
+        }
+
+        // A parent row: the sums of its children, with SV, SPI, % and TCPI worked out from the sums.
+        private static MyClass Parent(string level, string desc, int levelNum, List<MyClass> children)
+        {
+            Func<Func<MyClass, double>, double> sum = f => children.Sum(f);
+            double bac = sum(c => c.BAC), bcwp = sum(c => c.BCWP), bcws = sum(c => c.BCWS), etc = sum(c => c.ETC), bcwr = sum(c => c.BCWR);
+            double bacH = sum(c => c.BACHours), bcwpH = sum(c => c.BCWPHours), bcwsH = sum(c => c.BCWSHours), etcH = sum(c => c.ETCHours), bcwrH = sum(c => c.BCWRHours);
+            MyClass m = new MyClass(level, desc, children.Select(c => c.BaselineStartDate).DefaultIfEmpty().Min(), children.Select(c => c.BaselineFinishDate).DefaultIfEmpty().Max(), "",
+                Convert.ToString(bac == 0 ? 0 : Math.Round(bcwp / bac * 100.0, 2)), bac, bcwp, bcws, bcwp - bcws, bcws == 0 ? 0 : bcwp / bcws,
+                bacH, bcwpH, bcwsH, bcwpH - bcwsH, bcwsH == 0 ? 0 : bcwpH / bcwsH, etc, etcH, sum(c => c.FutureBudget), sum(c => c.FutureBudgetHours), sum(c => c.Change), sum(c => c.ChangeHours),
+                children.Select(c => c.ForecastStartDate).DefaultIfEmpty().Min(), children.Select(c => c.ForecastFinishDate).DefaultIfEmpty().Max(),
+                bcwr, bcwrH, etc == 0 ? 0 : bcwr / etc, etcH == 0 ? 0 : bcwrH / etcH, levelNum);
+            m.Children = children;
+            return m;
         }
     }
 }

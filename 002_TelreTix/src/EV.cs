@@ -100,7 +100,7 @@ namespace TelreTix
             TopMost = true;
             // Data must be loaded before the column sizing below, because ColumnContent sizing
             // measures the rows present at this point.
-            BtnEVData();
+            LoadEVData();
 
             foreach (ColumnHeader c in treeListView1.Columns)
             {

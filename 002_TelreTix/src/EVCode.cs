@@ -226,10 +226,10 @@ namespace TelreTix
                 // stays open for the user.
                 xlApp.Visible = true;
 
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(workSheet);
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(workbook);
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(workbooks);
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(xlApp);
+                Marshal.FinalReleaseComObject(workSheet);
+                Marshal.FinalReleaseComObject(workbook);
+                Marshal.FinalReleaseComObject(workbooks);
+                Marshal.FinalReleaseComObject(xlApp);
                 // The topmost owner keeps the message above the Excel window.
                 Form frm = new Form { TopMost = true };                                                          // put on top
                 MessageBox.Show(frm, "Export Complete. MS Excel file created.");

@@ -118,7 +118,7 @@ namespace TelreTix
                 // Imported values are saved before the form is closed and reopened, so the new
                 // instance loads its controls from the imported settings.
                 Properties.Settings.Default.Save();
-                    Dispose();
+                    Close();
 
                     SoltaBexProperties n = new SoltaBexProperties();
                     n.ShowDialog();
@@ -167,7 +167,7 @@ namespace TelreTix
                 MessageBox.Show(fy, "Restored default settings successfully!  Please remember to import a Calendar, Primary Rates and Secondary Rates if needed or load a saved settings file.");
 
                 // The form is closed and reopened so its controls show the restored defaults.
-                Dispose();
+                Close();
 
                 SoltaBexProperties n = new SoltaBexProperties();
                 n.ShowDialog();

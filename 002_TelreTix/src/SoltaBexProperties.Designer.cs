@@ -2,6 +2,7 @@ namespace TelreTix
 {
     using System;
     using System.Windows.Forms;
+    using WelviRix;
     
     /// <summary>
     /// settings class
@@ -861,6 +862,264 @@ namespace TelreTix
             {
                 MessageBox.Show(new Form { TopMost = true }, "Something went wrong! The file may be open");
             }
+        }
+
+        private System.ComponentModel.IContainer components = null;
+        private TabControl tabCPProperties;
+        private TableLayoutPanel page;
+        private ComboBox CbIDUID, cbFNumber, cbFFlag, CbUpdateInterval, CbView, CbClient, CbCAPTimeInterval, CbCAPDOW, CbDivideBy, CbRWAutoCalc;
+        private ComboBox CbFirstPeriodOffset, CbLastPeriodOffset, CbRateBBL, CbRateBF, CbMSProSetting, CbSSPosition, CbPathPosition, CbRiskPERTML, CbDDist;
+        private CheckBox ChbEnableEvents, Chb14Exclude, ChbET, ChbSum, ChbCAPAS, ChbAltAssign, ChbCurve, ChbDivide100, ChbRateBuildup;
+        private CheckBox ChbCobraEV, ChbCobraTP, ChbCATCPIBreak, ChbWPTCPIBreak, ChbMSProVL, ChbMSProSort, ChbMSPro2Paths;
+        private CheckBox ChbMSProHide1, ChbMSProHide2, ChbMSProHide3, ChbMSProHide4, ChbMSProHide5, ChbMSProHide6, ChbMSProHide7, ChbMSProHide8, ChbMSProHide9, ChbMSProHide10;
+        private Label LblAssign, LblCurve, LblDOW;
+        private TextBox TbQBDFile;
+
+        /// <summary>
+        /// One tab page per area, each a plain list of rows: a caption, then the control.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            components = new System.ComponentModel.Container();
+            tabCPProperties = new TabControl { Name = "tabCPProperties", Dock = DockStyle.Fill };
+            SuspendLayout();
+
+            Page("General");
+            ChbSelTasks = Check("Run on the selected tasks without asking", "ChbSelTasks", ChbSelTasks_CheckedChanged);
+            ChbWarn = Check("Warn before changing tasks", "ChbWarn", ChbWarn_CheckedChanged);
+            ChbShowAsk = Check("Ask before showing results", "ChbShowAsk", ChbShowAsk_CheckedChanged);
+            ChbCS = Check("Calculate subprojects", "ChbCS", ChbCS_CheckedChanged);
+            ChbCalcSubsAsk = Check("Ask before calculating subprojects", "ChbCalcSubsAsk", ChbCalcSubsAsk_CheckedChanged);
+            ChbEnableEvents = Check("Enable project events", "ChbEnableEvents", ChbEnableEvents_CheckedChanged);
+            ChbOpenAllowed = Check("Allow opening percentages", "ChbOpenAllowed", ChbOpenAllowed_CheckedChanged);
+            cbShowSummary = Check("Show summary tasks", "cbShowSummary", cbShowSummary_CheckedChanged);
+            cbShowOutline = Check("Show outline", "cbShowOutline", cbShowOutline_CheckedChanged);
+            cbShowIndent = Check("Indent names", "cbShowIndent", cbShowIndent_CheckedChanged);
+            CbIDUID = Combo("Filter by", "CbIDUID", CbIDUID_SelectedIndexChanged);
+            cbFNumber = Combo("Filter number field", "cbFNumber", CbFNumber_SelectedIndexChanged);
+            cbFFlag = Combo("Filter flag field", "cbFFlag", CbFFlag_SelectedIndexChanged);
+            Btn2Search = Field("Search field", "Btn2Search", Btn2Search_Click);
+            CbUpdateInterval = Combo("Progress update interval (s)", "CbUpdateInterval", CbUpdateInterval_SelectedIndexChanged);
+            CbView = Combo("Export view", "CbView", CbView_SelectedIndexChanged);
+            CbClient = Combo("Copy to status client", "CbClient", CbClient_SelectedIndexChanged);
+            Command("Export settings...", BtnExportSettings_Click);
+            Command("Import settings...", BtnLoadSettings_Click);
+            Command("Restore defaults", BrnRestoreSettings_Click);
+            Command("Reset Gantt bars", BtnResetBars_Click);
+
+            Page("14 Point");
+            Btn14A = Field("14 Point field 1", "Btn14A", Btn14A_Click);
+            Btn14B = Field("14 Point field 2", "Btn14B", Btn14B_Click);
+            Btn14C = Field("14 Point field 3", "Btn14C", Btn14C_Click);
+            Btn14D = Field("14 Point field 4", "Btn14D", Btn14D_Click);
+            Btn14E = Field("14 Point field 5", "Btn14E", Btn14E_Click);
+            Btn14F = Field("14 Point field 6", "Btn14F", Btn14F_Click);
+            Btn14G = Field("14 Point field 7", "Btn14G", Btn14G_Click);
+            Btn14H = Field("14 Point field 8", "Btn14H", Btn14H_Click);
+            Btn14I = Field("14 Point field 9", "Btn14I", Btn14I_Click);
+            Btn14J = Field("14 Point field 10", "Btn14J", Btn14J_Click);
+            Btn14K = Field("14 Point field 11", "Btn14K", Btn14K_Click);
+            Btn14L = Field("14 Point field 12", "Btn14L", Btn14L_Click);
+            Btn14M = Field("14 Point field 13", "Btn14M", Btn14M_Click);
+            Btn14N = Field("14 Point field 14", "Btn14N", Btn14N_Click);
+            Btn14O = Field("14 Point field 15", "Btn14O", Btn14O_Click);
+            Btn14P = Field("14 Point field 16", "Btn14P", Btn14P_Click);
+            Btn14Q = Field("14 Point field 17", "Btn14Q", Btn14Q_Click);
+            Btn14R = Field("14 Point field 18", "Btn14R", Btn14R_Click);
+            Btn14S = Field("14 Point field 19", "Btn14S", Btn14S_Click);
+            Btn14T = Field("14 Point field 20", "Btn14T", Btn14T_Click);
+            BtnExclude = Field("Exclude field", "BtnExclude", BtnExclude_Click);
+            Chb14Exclude = Check("Exclude tasks flagged in the exclude field", "Chb14Exclude", Chb14Exclude_CheckedChanged);
+            ChbET = Check("Include external tasks", "ChbET", ChbET_CheckedChanged);
+            ChbSum = Check("Include summary tasks", "ChbSum", ChbSum_CheckedChanged);
+            ChbIgnoreBaseline14pt = Check("Ignore baseline (not DCMA compliant)", "ChbIgnoreBaseline14pt", ChbIgnoreBaseline14pt_CheckedChanged);
+            ChbAssignLvl14pt = Check("Look for resources at assignment level", "ChbAssignLvl14pt", ChbAssignLvl14pt_CheckedChanged);
+            Cb14ptMS = Check("Include milestones", "Cb14ptMS", Cb14ptMS_CheckedChanged);
+            ChbTimeNowPass = Check("Time now pass", "ChbTimeNowPass", ChbTimeNowPass_CheckedChanged);
+            ChbCPLI = Check("Critical path length index", "ChbCPLI", ChbCPLI_CheckedChanged);
+            Command("EVAS definitions...", BtnEVAS_Click);
+            Command("Define work packages...", BtnDefineWP_Click);
+            Command("Define milestones...", BtnDefineMS_Click);
+            Command("Define EVT...", BtnDefineEVT_Click);
+
+            Page("CAP");
+            BtnCAPA = Field("CAP field 1", "BtnCAPA", BtnCAPA_Click);
+            BtnCAPB = Field("CAP field 2", "BtnCAPB", BtnCAPB_Click);
+            BtnCAPC = Field("CAP field 3", "BtnCAPC", BtnCAPC_Click);
+            BtnCAPD = Field("CAP field 4", "BtnCAPD", BtnCAPD_Click);
+            BtnCAPE = Field("CAP field 5", "BtnCAPE", BtnCAPE_Click);
+            BtnCAPF = Field("CAP field 6", "BtnCAPF", BtnCAPF_Click);
+            BtnCAPG = Field("CAP field 7", "BtnCAPG", BtnCAPG_Click);
+            BtnCAPH = Field("CAP field 8", "BtnCAPH", BtnCAPH_Click);
+            BtnCAPI = Field("CAP field 9", "BtnCAPI", BtnCAPI_Click);
+            BtnCAPJ = Field("CAP field 10", "BtnCAPJ", BtnCAPJ_Click);
+            BtnCAPK = Field("CAP field 11", "BtnCAPK", BtnCAPK_Click);
+            BtnCAPL = Field("CAP field 12", "BtnCAPL", BtnCAPL_Click);
+            BtnCAPM = Field("CAP field 13", "BtnCAPM", BtnCAPM_Click);
+            BtnCAPN = Field("CAP field 14", "BtnCAPN", BtnCAPN_Click);
+            BtnCAPO = Field("CAP field 15", "BtnCAPO", BtnCAPO_Click);
+            BtnCAPP = Field("CAP field 16", "BtnCAPP", BtnCAPP_Click);
+            BtnCAPQ = Field("CAP field 17", "BtnCAPQ", BtnCAPQ_Click);
+            BtnCAPR = Field("CAP field 18", "BtnCAPR", BtnCAPR_Click);
+            BtnCAPS = Field("CAP field 19", "BtnCAPS", BtnCAPS_Click);
+            BtnCAPT = Field("CAP field 20", "BtnCAPT", BtnCAPT_Click);
+            ChbSumTasksCAP = Check("Include summary tasks", "ChbSumTasksCAP", ChbSumTasksCAP_CheckedChanged);
+            ChbCAPAS = Check("CAP after status date", "ChbCAPAS", ChbCAPAS_CheckedChanged);
+            LblAssign = new Label { Name = "LblAssign", Text = "AP Task Level", AutoSize = true };
+            ChbAltAssign = Check(LblAssign, "Assignment level", "ChbAltAssign", ChbAltAssign_CheckedChanged);
+            LblCurve = new Label { Name = "LblCurve", Text = "AT Assignment Code", AutoSize = true };
+            ChbCurve = Check(LblCurve, "Curve", "ChbCurve", ChbCurve_CheckedChanged);
+            Command("Curves...", BtnCurves_Click);
+            ChbPA = Check("Mirror project assignments", "ChbPA", ChbPA_CheckedChanged);
+            ChbDivide100 = Check("Divide usage by 60", "ChbDivide100", ChbDivide100_CheckedChanged);
+            ChbCalcRW = Check("Calculate remaining work", "ChbCalcRW", ChbCalcRW_CheckedChanged);
+            ChbIgnoreCustomCalendar = Check("Ignore custom calendar", "ChbIgnoreCustomCalendar", ChbIgnoreCustomCalendar_CheckedChanged);
+            ChbDoNotDby60 = Check("Do not divide by 60", "ChbDoNotDby60", ChbDoNotDby60_CheckedChanged);
+            ChbExportCAPTotals = Check("Export CAP totals", "ChbExportCAPTotals", ChbExportCAPTotals_CheckedChanged);
+            CbCAPTimeInterval = Combo("Time interval", "CbCAPTimeInterval", CbCAPTimeInterval_SelectedIndexChanged);
+            LblDOW = new Label { Name = "LblDOW", Text = "Day of week", AutoSize = true, Visible = false };
+            CbCAPDOW = Combo(LblDOW, "CbCAPDOW", CbCAPDOW_SelectedIndexChanged);
+            CbCAPDOW.Visible = false;
+            CbDivideBy = Combo("Divide by", "CbDivideBy", CbDivideBy_SelectedIndexChanged);
+            CbRWAutoCalc = Combo("Remaining work from", "CbRWAutoCalc", CbRWAutoCalc_SelectedIndexChanged);
+            CbFirstPeriodOffset = Combo("First period cushion (days)", "CbFirstPeriodOffset", CbFirstPeriodOffset_SelectedIndexChanged);
+            CbLastPeriodOffset = Combo("Last period cushion (days)", "CbLastPeriodOffset", CbLastPeriodOffset_SelectedIndexChanged);
+            ChbRateBuildup = Check("Rate buildup", "ChbRateBuildup", ChbRateBuildup_CheckedChanged);
+            CbRateBBL = Combo("Rate buildup baseline", "CbRateBBL", CbRateBBL_SelectedIndexChanged);
+            CbRateBF = Combo("Rate buildup forecast", "CbRateBF", CbRateBF_SelectedIndexChanged);
+            CbRateBBL.MouseClick += CbRateBBL_MouseClick;
+            CbRateBF.MouseClick += CbRateBF_MouseClick;
+            foreach (ComboBox c in new[] { CbCAPTimeInterval, CbCAPDOW, CbDivideBy, CbRWAutoCalc })
+            {
+                c.DropDownStyle = ComboBoxStyle.DropDownList;
+            }
+
+            Page("Cobra");
+            BtnCobra1 = Field("Cobra field 1", "BtnCobra1", BtnCobra1_Click);
+            BtnCobra2 = Field("Cobra field 2", "BtnCobra2", BtnCobra2_Click);
+            BtnCobra3 = Field("Cobra field 3", "BtnCobra3", BtnCobra3_Click);
+            BtnCobra4 = Field("Cobra field 4", "BtnCobra4", BtnCobra4_Click);
+            BtnCobra5 = Field("Cobra field 5", "BtnCobra5", BtnCobra5_Click);
+            BtnCobra6 = Field("Cobra field 6", "BtnCobra6", BtnCobra6_Click);
+            BtnCobra7 = Field("Cobra field 7", "BtnCobra7", BtnCobra7_Click);
+            BtnCobra8 = Field("Cobra field 8", "BtnCobra8", BtnCobra8_Click);
+            BtnCobra9 = Field("Cobra field 9", "BtnCobra9", BtnCobra9_Click);
+            BtnCobra10 = Field("Cobra field 10", "BtnCobra10", BtnCobra10_Click);
+            BtnCobra11 = Field("Cobra field 11", "BtnCobra11", BtnCobra11_Click);
+            BtnCobra12 = Field("Cobra field 12", "BtnCobra12", BtnCobra12_Click);
+            BtnCobra13 = Field("Cobra field 13", "BtnCobra13", BtnCobra13_Click);
+            BtnCobra14 = Field("Cobra field 14", "BtnCobra14", BtnCobra14_Click);
+            BtnCobra15 = Field("Cobra field 15", "BtnCobra15", BtnCobra15_Click);
+            ChbCA2 = Check("Do not export control account 2", "ChbCA2", ChbCA2_CheckedChanged);
+            ChbCA3 = Check("Do not export control account 3", "ChbCA3", ChbCA3_CheckedChanged);
+            ChbCobraEV = Check("Import Cobra EV report", "ChbCobraEV", ChbCobraEV_CheckedChanged);
+            ChbCobraTP = Check("Import Cobra time-phased report", "ChbCobraTP", ChbCobraTP_CheckedChanged);
+            ChbCATCPIBreak = Check("CA TCPI break", "ChbCATCPIBreak", ChbCATCPIBreak_CheckedChanged);
+            ChbWPTCPIBreak = Check("WP TCPI break", "ChbWPTCPIBreak", ChbWPTCPIBreak_CheckedChanged);
+            ChbStatusFileGBWP = Check("Status file by work package", "ChbStatusFileGBWP", ChbStatusFileGBWP_CheckedChanged);
+
+            Page("MS Pro");
+            BtnMSProSS = Field("Sort field (number)", "BtnMSProSS", BtnMSProSS_Click);
+            BtnMSPro1 = Field("MS Pro field 1", "BtnMSPro1", BtnMSPro1_Click);
+            BtnMSPro2 = Field("MS Pro field 2", "BtnMSPro2", BtnMSPro2_Click);
+            BtnMSPro3 = Field("MS Pro field 3", "BtnMSPro3", BtnMSPro3_Click);
+            BtnMSPro4 = Field("MS Pro field 4", "BtnMSPro4", BtnMSPro4_Click);
+            BtnMSPro5 = Field("MS Pro field 5", "BtnMSPro5", BtnMSPro5_Click);
+            BtnMSPro6 = Field("MS Pro field 6", "BtnMSPro6", BtnMSPro6_Click);
+            BtnMSPro7 = Field("MS Pro field 7", "BtnMSPro7", BtnMSPro7_Click);
+            BtnMSPro8 = Field("MS Pro field 8", "BtnMSPro8", BtnMSPro8_Click);
+            BtnMSPro9 = Field("MS Pro field 9", "BtnMSPro9", BtnMSPro9_Click);
+            BtnMSPro10 = Field("MS Pro field 10", "BtnMSPro10", BtnMSPro10_Click);
+            BtnMSProMS64 = Field("MS64 field", "BtnMSProMS64", BtnMSProMS64_Click);
+            ChbMSProHide1 = Check("Hide field 1", "ChbMSProHide1", ChbMSProHide1_CheckedChanged);
+            ChbMSProHide2 = Check("Hide field 2", "ChbMSProHide2", ChbMSProHide2_CheckedChanged);
+            ChbMSProHide3 = Check("Hide field 3", "ChbMSProHide3", ChbMSProHide3_CheckedChanged);
+            ChbMSProHide4 = Check("Hide field 4", "ChbMSProHide4", ChbMSProHide4_CheckedChanged);
+            ChbMSProHide5 = Check("Hide field 5", "ChbMSProHide5", ChbMSProHide5_CheckedChanged);
+            ChbMSProHide6 = Check("Hide field 6", "ChbMSProHide6", ChbMSProHide6_CheckedChanged);
+            ChbMSProHide7 = Check("Hide field 7", "ChbMSProHide7", ChbMSProHide7_CheckedChanged);
+            ChbMSProHide8 = Check("Hide field 8", "ChbMSProHide8", ChbMSProHide8_CheckedChanged);
+            ChbMSProHide9 = Check("Hide field 9", "ChbMSProHide9", ChbMSProHide9_CheckedChanged);
+            ChbMSProHide10 = Check("Hide field 10", "ChbMSProHide10", ChbMSProHide10_CheckedChanged);
+            ChbMSProVL = Check("Vertical lines", "ChbMSProVL", ChbMSProVL_CheckedChanged);
+            ChbMSProSort = Check("Sort", "ChbMSProSort", ChbMSProSort_CheckedChanged);
+            ChbMSPro2Paths = Check("Two paths", "ChbMSPro2Paths", ChbMSPro2Paths_CheckedChanged);
+            CbMSProSetting = Combo("Setting", "CbMSProSetting", CbMSProSetting_SelectedIndexChanged);
+            CbSSPosition = Combo("Text position", "CbSSPosition", CbSSPosition_SelectedIndexChanged);
+            CbPathPosition = Combo("Path text position", "CbPathPosition", CbPathPosition_SelectedIndexChanged);
+
+            Page("Risk");
+            BtnRiskMinD = Field("Minimum duration field", "BtnRiskMinD", BtnRiskMinD_Click);
+            BtnRiskMaxD = Field("Maximum duration field", "BtnRiskMaxD", BtnRiskMaxD_Click);
+            BtnRiskML = Field("Most likely field", "BtnRiskML", BtnRiskML_Click);
+            BtnRiskTSDF = Field("Task distribution field", "BtnRiskTSDF", TbRiskTSDF_Click);
+            ChbRiskPERT = Check("PERT", "ChbRiskPERT", ChbRiskPERT_CheckedChanged);
+            CbRiskPERTML = Combo("PERT most likely weight", "CbRiskPERTML", CbRiskPERTML_SelectedIndexChanged);
+            CbDDist = Combo("Default distribution", "CbDDist", CbDDist_SelectedIndexChanged);
+
+            Page("Trace / QBD");
+            CbTraceActuals = Check("Trace actuals", "CbTraceActuals", CbTraceActuals_CheckedChanged);
+            TbQBDFile = Row("QBD file", new TextBox { ReadOnly = true, Width = 320 }, "TbQBDFile");
+            Command("Open QBD file...", button1_Click);
+            Command("New QBD file...", button2_Click);
+            Command("QBD web address...", BrnQBDWeb_Click);
+
+            Controls.Add(tabCPProperties);
+            ClientSize = new System.Drawing.Size(760, 620);
+            Name = "SoltaBexProperties";
+            Text = "Application Options";
+            Load += SoltaBexProperties_Load;
+            ResumeLayout(false);
+        }
+
+        // Starts a tab page; the rows added next go on it.
+        private void Page(string title)
+        {
+            page = new TableLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true, ColumnCount = 2 };
+            TabPage tab = new TabPage(title);
+            tab.Controls.Add(page);
+            tabCPProperties.TabPages.Add(tab);
+        }
+
+        // Adds a row: the caption (a text or a label) and the control.
+        private T Row<T>(object caption, T control, string name) where T : Control
+        {
+            control.Name = name;
+            page.Controls.Add(caption as Control ?? new Label { Text = (string)caption, AutoSize = true, Anchor = AnchorStyles.Left });
+            page.Controls.Add(control);
+            return control;
+        }
+
+        private Button Field(string caption, string name, EventHandler click)
+        {
+            Button b = Row(caption, new Button { Width = 320, TextAlign = System.Drawing.ContentAlignment.MiddleLeft }, name);
+            b.Click += click;
+            return b;
+        }
+
+        private CheckBox Check(string text, string name, EventHandler changed)
+        {
+            return Check("", text, name, changed);
+        }
+
+        private CheckBox Check(object caption, string text, string name, EventHandler changed)
+        {
+            CheckBox c = Row(caption, new CheckBox { Text = text, AutoSize = true }, name);
+            c.CheckedChanged += changed;
+            return c;
+        }
+
+        private ComboBox Combo(object caption, string name, EventHandler changed)
+        {
+            ComboBox c = Row(caption, new ComboBox { Width = 320 }, name);
+            c.SelectedIndexChanged += changed;
+            return c;
+        }
+
+        private void Command(string text, EventHandler click)
+        {
+            Button b = Row("", new Button { Text = text, AutoSize = true }, click.Method.Name.Replace("_Click", ""));
+            b.Click += click;
         }
     }
 }

@@ -543,5 +543,77 @@ namespace TelreTix {
                 Settings.Default.Save();
             }
         }
+
+        /// <summary>
+        /// Set by the add-in's startup; static because ResetBars runs without the form.
+        /// </summary>
+        public static Microsoft.Office.Interop.MSProject.Application App;
+        private static Microsoft.Office.Interop.MSProject.Project pj;
+        public string[] varCFLabels = new string[] { "UniqueID", "ID" };
+        public string[] varNumLabels = new string[20];
+
+        public SoltaBexProperties()
+        {
+            InitializeComponent();
+        }
+
+        private void SoltaBexProperties_Load(object sender, EventArgs e)
+        {
+            CenterToScreen();
+            PopComboBoxes();
+        }
+
+        /// <summary>
+        /// A saved "Field (Custom Name)" label rebuilt with the custom name the field has in this
+        /// project, as FieldSelector lists it. A label without "(" or naming no field is kept.
+        /// </summary>
+        public string CustomFieldName(string SavedField)
+        {
+            int cut = SavedField.LastIndexOf("(");
+            if (cut < 1)
+            {
+                return SavedField;
+            }
+            string field = SavedField.Substring(0, cut - 1);
+            PjField constant;
+            try
+            {
+                constant = App.FieldNameToFieldConstant(field, PjFieldType.pjTask);
+            }
+            catch
+            {
+                return SavedField;
+            }
+            string alias = "";
+            try
+            {
+                alias = (App.CustomFieldGetName((PjCustomField)constant) ?? "").Replace("(", "").Replace(")", "");
+            }
+            catch
+            {
+                // Not a custom field: no custom name.
+            }
+            return field + " (" + alias + ")";
+        }
+
+        /// <summary>
+        /// Gives every button under Parent its text as tool tip, so a long field label can be read.
+        /// </summary>
+        private void ButtonToolTip(Control Parent)
+        {
+            ToolTip tips = new ToolTip(components);
+            void Add(Control c)
+            {
+                foreach (Control child in c.Controls)
+                {
+                    if (child is Button)
+                    {
+                        tips.SetToolTip(child, child.Text);
+                    }
+                    Add(child);
+                }
+            }
+            Add(Parent);
+        }
     }
 }

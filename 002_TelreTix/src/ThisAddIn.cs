@@ -26,6 +26,7 @@ namespace TelreTix
             CommonFunctions.App = Application;
             EVASCommon.App = Application;
             EV.App = Application;
+            SoltaBexProperties.App = Application;
             FieldSelector.App = Application;
             CAP.App = Application;
             Checks.App = Application;

@@ -98,6 +98,12 @@ namespace Microsoft.Office.Interop.MSProject
             return string.Join(",", Owner.Links.Where(l => (predecessors ? l.To : l.From) == this)
                 .Select(l => (predecessors ? l.From : l.To).ID + l.Suffix()));
         }
+
+        // Cost and work (minutes) as stored, with the actuals to date.
+        public dynamic Cost => Var("Cost");
+        public dynamic Work => Var("Work");
+        public dynamic ActualCost => Var("ActualCost");
+        public dynamic ActualWork => Var("ActualWork");
     }
 
     public class TaskDependency
@@ -140,6 +146,14 @@ namespace Microsoft.Office.Interop.MSProject
         public PjResourceTypes ResourceType => Res != null ? Res.Type : PjResourceTypes.pjResourceTypeWork;
 
         internal double Units => Convert.ToDouble(Values.Raw("Units") ?? 1.0, CultureInfo.InvariantCulture);
+
+        // The assignment's own cost and work (minutes), baseline and actual; 0 when not stored.
+        public dynamic Cost => Values.Raw("Cost") ?? 0.0;
+        public dynamic Work => Values.Raw("Work") ?? 0.0;
+        public dynamic BaselineCost => Values.Raw("BaselineCost") ?? 0.0;
+        public dynamic BaselineWork => Values.Raw("BaselineWork") ?? 0.0;
+        public dynamic ActualCost => Values.Raw("ActualCost") ?? 0.0;
+        public dynamic ActualWork => Values.Raw("ActualWork") ?? 0.0;
     }
 
     public class Resource
