@@ -6,5 +6,7 @@ namespace WelviRix
     internal sealed partial class Globals
     {
         internal static ThisAddIn ThisAddIn;
+        // Whether the Edit Row Wizard last sent the sheet to its top (see ResetUsageWindowLocation).
+        internal static bool IsWindowsTop;
     }
 }

@@ -19,14 +19,6 @@ namespace WelviRix
         private bool _BeenActive = false;
 
         /// <summary>
-        /// Everything starts with initialization.
-        /// </summary>
-        public VELLENOUserControl()
-        {
-            InitializeComponent();
-        }
-
-        /// <summary>
         /// AddinSelectionChanged:
         /// This event fires when focus changes to a different Excel cell.
         /// Called from ThisAddIn event chain.
@@ -34,13 +26,13 @@ namespace WelviRix
         public void AddinSelectionChanged()
         {
             /// Verify the current instance of the task is still selected
-            Globals.VELLENOMod.SetCurrentRow(true);
+            UpdateTaskPane();
 
             /// Clear all of the controls
-            CleanUserControl(Globals.VELLENOMod.GetCurrRowFirstInstance());
+            CleanUserControl(TaskFirstInstanceBool);
 
             // Get and remember the currently focused Control from ThisAddIn
-            lastFocusedControl = Globals.VELLENOMod.GetCurrentFocusedControl();
+            lastFocusedControl = ActiveControl;
 
             // Reset All Controls To Normal Color...
             DTPStart.CalendarForeColor = SystemColors.ControlText;
@@ -64,27 +56,25 @@ namespace WelviRix
             ResetButtons();
 
             // Refresh Buttons
-            if (Globals.VELLENOMod.IsCurrRowFirstInstance())
+            if (TaskFirstInstanceBool)
                 BtnPCColor.Enabled = true;
             else
                 DisablePCFields();
 
             /// Highlight Items on The spread sheet that have changed
-            if (Globals.VELLENOMod.IsCurrRowFirstInstance())
-                ReHighlightCurrRow();
+            if (TaskFirstInstanceBool)
+                DisplayQAReview();
 
             // Highlight Current Usage 
-            Globals.VELLENOMod.HighlightCorrespondingUsage();
+            BtnUsageColor.BackColor = ConvertExcelColorToRGB(Convert.ToInt32(UsageCell.DisplayFormat.Interior.Color));
 
             // Move the editing rows (restore functions this is to reset them)
-            Globals.VELLENOMod.MoveEditableRows();
+            LblType.Text = $"-Row {WorkingRow} queued for updates";
 
-            // If current row is last row, disable next button
-            if (Globals.VELLENOMod.IsRowActiveLastRow()) BtnNext.Enabled = false;
-            if (Globals.VELLENOMod.IsRowActiveFirstRow()) BtnPrevious.Enabled = false;
+            // UpdateTaskPane (above) has already disabled Next and Previous at the ends of the table.
 
             /// Lock non editable cells from editing access
-            if (Globals.VELLENOMod.IsCurrRowFirstInstance() == true) UnlockFirstInstance();
+            if (TaskFirstInstanceBool == true) UnlockFirstInstance();
             else UnLockCells();
         }
 
@@ -94,7 +84,7 @@ namespace WelviRix
         /// </summary>
         public void SwitchRows()
         {
-            CleanUserControl(Globals.VELLENOMod.GetCurrRowFirstInstance());
+            CleanUserControl(TaskFirstInstanceBool);
 
             //Refresh Tooltips
             CheckIsEditable();
@@ -105,7 +95,7 @@ namespace WelviRix
             ResetButtons();
 
             // Refresh Buttons
-            if (Globals.VELLENOMod.IsCurrRowFirstInstance())
+            if (TaskFirstInstanceBool)
                 BtnPCColor.Enabled = true;
             else
                 DisablePCFields();
@@ -116,7 +106,7 @@ namespace WelviRix
         {
             // This offsets from the active cell by the current-period column count on the same
             // row. For example, a count of 12 selects the cell 12 columns to the right.
-            Excel.Range currentrange = Globals.ThisAddIn.Application.ActiveCell.Offset[0, Globals.VELLENOMod.CurrentPeriodCol()];
+            Excel.Range currentrange = Globals.ThisAddIn.Application.ActiveCell.Offset[0, ResourceSpreadStartColumn + PastCellValue + 1 - Globals.ThisAddIn.Application.ActiveCell.Column];
             currentrange.Select();
         }
 
@@ -144,9 +134,9 @@ namespace WelviRix
             DTPStart.Enabled = true;
             DTPFinish.Enabled = true;
 
-            // The resource list is emptied only for a first-instance row, so it can be refilled
-            // for that task.
-            if (firstinstance) CbResources.Items.Clear();
+            // The resource list is emptied only for a first-instance row, so UpdateTaskPane refills
+            // it. The list is bound through DataSource, so unbinding is what empties it.
+            if (firstinstance) CbResources.DataSource = null;
         }
 
         /// <summary>
@@ -166,10 +156,10 @@ namespace WelviRix
         public void CheckIsEditable()
         {
             /// Verify the current instance of the task is still selected
-            Globals.VELLENOMod.SetCurrentRow(true);
+            UpdateTaskPane();
 
             /// Clear all of the controls
-            CleanUserControl(Globals.VELLENOMod.GetCurrRowFirstInstance());
+            CleanUserControl(TaskFirstInstanceBool);
 
             // Reset All Controls To Normal Color...
             DTPStart.CalendarForeColor = SystemColors.ControlText;
@@ -186,7 +176,7 @@ namespace WelviRix
             TbNotes.BackColor = SystemColors.Control;
 
             /// Lock non editable cells from editing access
-            if(Globals.VELLENOMod.IsCurrRowFirstInstance() == true) UnlockFirstInstance();
+            if(TaskFirstInstanceBool == true) UnlockFirstInstance();
             else UnLockCells();
         }
 
@@ -294,9 +284,8 @@ namespace WelviRix
         public void LockEverything()
         {
             ResetButtons();
-            CleanUserControl(Globals.VELLENOMod.GetCurrRowFirstInstance());
-            Globals.VELLENOMod.ClearHighlight();
-            Globals.VELLENOMod.ResetRowLabel();
+            CleanUserControl(TaskFirstInstanceBool);
+            LblType.Text = "-Edits";
             LockedFields();
             BtnNext.Enabled = false;
             BtnPrevious.Enabled = false;
@@ -316,7 +305,7 @@ namespace WelviRix
             TbNotes.BackColor = SystemColors.Control;
             CbResources.Text = "";
             TbUsage.BackColor = SystemColors.Control;
-            ReHighlightCurrRow();
+            DisplayQAReview();
         }
 
         /// <summary>
@@ -436,331 +425,20 @@ namespace WelviRix
         }
         #endregion Reset / Change Buttons
 
-        #region GotFocus events
-
         /// <summary>
-        /// Goto Task Start Currentrow Colstart, but also allocate selection of cells from start to finish
+        /// Shows the review of the queued row on the colour buttons: each takes its cell's displayed
+        /// colour, pink for a value to check and yellow for a change (see the buttons' messages).
         /// </summary>
-        private void DTPStart_Enter(object sender, EventArgs e)
+        private void DisplayQAReview()
         {
-            // Entering the control moves the selection to the sheet cell, and the calendar colours
-            // are set back to normal in case a lock had changed them.
-            Globals.VELLENOMod.GotoStartCell();
-            DTPStart.CalendarForeColor = SystemColors.ControlText;
-            DTPStart.CalendarMonthBackground = SystemColors.Control;
+            BtnPCColor.BackColor = ConvertExcelColorToRGB(Convert.ToInt32(PercentCompleteCell.DisplayFormat.Interior.Color));
+            BtnStartColor.BackColor = ConvertExcelColorToRGB(Convert.ToInt32(TaskStartCell.DisplayFormat.Interior.Color));
+            BtnFinishColor.BackColor = ConvertExcelColorToRGB(Convert.ToInt32(TaskFinishCell.DisplayFormat.Interior.Color));
+            BtnUsageColor.BackColor = ConvertExcelColorToRGB(Convert.ToInt32(UsageCell.DisplayFormat.Interior.Color));
+            BtnResourceEnabled.BackColor = ConvertExcelColorToRGB(Convert.ToInt32(ResourceNameCell.DisplayFormat.Interior.Color));
         }
-
-        /// <summary>
-        /// Goto Task Finish Currentrow Colfinish, but also allocate selection of cells from start to finish
-        /// </summary>
-        private void DTPFinish_Enter(object sender, EventArgs e)
-        {
-            Globals.VELLENOMod.GotoFinishCell();
-            DTPFinish.CalendarForeColor = SystemColors.ControlText;
-            DTPFinish.CalendarMonthBackground = SystemColors.Control;
-        }
-
-        /// <summary>
-        /// Goto Current Resource 
-        /// </summary>
-        private void CbResources_Enter(object sender, EventArgs e)
-        {
-            Globals.VELLENOMod.GotoResourceCell();
-            this.CbResources.BackColor = SystemColors.Window;
-        }
-
-        /// <summary>
-        /// Goto Task Name Current Row
-        /// </summary>
-        private void TbName_Enter(object sender, EventArgs e)
-        {
-            Globals.VELLENOMod.GotoTaskNameCell();
-        }
-
-        /// <summary>
-        /// Goto EVTechniques Current Row
-        /// </summary>
-        private void TbEVT_Enter(object sender, EventArgs e)
-        {
-            Globals.VELLENOMod.GotoEvTechniqueCell();
-        }
-
-        /// <summary>
-        /// Goto Percent Complete Current Row
-        /// </summary>
-        private void TbPC_Enter(object sender, EventArgs e)
-        {
-            Globals.VELLENOMod.GotoPercentCompleteCell();
-        }
-
-        /// <summary>
-        /// Goto Resource Usage Cell Current Row
-        /// </summary>
-        private void TbUsage_Enter(object sender, EventArgs e)
-        {
-            Globals.VELLENOMod.GotoUsageCell();
-            this.TbUsage.BackColor = SystemColors.Window;
-        }
-
-        /// <summary>
-        /// Goto Usage Curve Current Row
-        /// </summary>
-        private void CbCurve_Enter(object sender, EventArgs e)
-        {
-            Globals.VELLENOMod.GotoUsageCurveCell();
-            this.CbCurve.BackColor = SystemColors.Window;
-        }
-
-        /// <summary>
-        /// Goto Usage Type Cell Current Row
-        /// </summary>
-        private void CbUsageType_Enter(object sender, EventArgs e)
-        {
-            Globals.VELLENOMod.GotoUsageTypeCell();
-            this.CbUsageType.BackColor = SystemColors.Window;
-        }
-
-        /// <summary>
-        /// Goto Notes Current Row
-        /// </summary>
-        private void TbNotes_Enter(object sender, EventArgs e)
-        {
-            Globals.VELLENOMod.GotoNotesCell();
-        }
-
-        #endregion GotFocus events
-
-        #region Mouse up events
-        private void DTPStart_MouseUp(object sender, MouseEventArgs e)
-        {
-            // The MouseUp handlers do the same thing as the Enter handlers. Clicking a control
-            // that already has focus raises no Enter event, so without these the sheet selection
-            // would not follow the click.
-            Globals.VELLENOMod.GotoStartCell();
-            DTPStart.CalendarForeColor = SystemColors.ControlText;
-            DTPStart.CalendarMonthBackground = SystemColors.Control;
-        }
-
-        private void DTPFinish_MouseUp(object sender, MouseEventArgs e)
-        {
-            Globals.VELLENOMod.GotoFinishCell();
-            DTPFinish.CalendarForeColor = SystemColors.ControlText;
-            DTPFinish.CalendarMonthBackground = SystemColors.Control;
-        }
-
-        private void CbResources_MouseUp(object sender, MouseEventArgs e)
-        {
-            Globals.VELLENOMod.GotoResourceCell();
-            this.CbResources.BackColor = SystemColors.Window;
-        }
-
-        private void TbName_MouseUp(object sender, MouseEventArgs e)
-        {
-            Globals.VELLENOMod.GotoTaskNameCell();
-        }
-
-        private void TbEVT_MouseUp(object sender, MouseEventArgs e)
-        {
-            Globals.VELLENOMod.GotoEvTechniqueCell();
-        }
-
-        private void TbPC_MouseUp(object sender, MouseEventArgs e)
-        {
-            Globals.VELLENOMod.GotoPercentCompleteCell();
-        }
-
-        private void TbUsage_MouseUp(object sender, MouseEventArgs e)
-        {
-            Globals.VELLENOMod.GotoUsageCell();
-            this.TbUsage.BackColor = SystemColors.Window;
-        }
-
-        private void BtnCurves_Click(object sender, EventArgs e)
-        {
-            // Globals.IsWindowsTop is shared with ResetUsageWindowLocation. Each click jumps to
-            // the other end of the sheet and flips the flag, so the button text always names where
-            // the next click goes.
-            if (Globals.IsWindowsTop == true)
-            {
-                Globals.VELLENOMod.GotoLastVELLENORow();
-                this.BtnCurves.Text = "<< Usage Curves!";
-                Globals.IsWindowsTop = false;
-            }
-            else
-            {
-                Globals.VELLENOMod.GotoFirstVELLENORow();
-                this.BtnCurves.Text = "Usage Curves >>";
-                Globals.IsWindowsTop = true;
-            }
-        }
-
-        private void CbCurve_MouseUp(object sender, MouseEventArgs e)
-        {
-            Globals.VELLENOMod.GotoUsageCurveCell();
-            this.CbCurve.BackColor = SystemColors.Window;
-        }
-
-        private void CbUsageType_MouseUp(object sender, MouseEventArgs e)
-        {
-            Globals.VELLENOMod.GotoUsageTypeCell();
-            this.CbUsageType.BackColor = SystemColors.Window;
-        }
-
-        private void TbNotes_MouseUp(object sender, MouseEventArgs e)
-        {
-            Globals.VELLENOMod.GotoNotesCell();
-        }
-
-        #endregion Mouse events
-
-        #region Update Button and Update currrow
-
-        private void BtnSequalP_Click(object sender, EventArgs e)
-        {
-            ResetButtons();
-            this.BtnSequalP.Font = new Font(this.BtnSequalP.Font, FontStyle.Bold);
-        }
-
-        private void BtnNetZero_Click(object sender, EventArgs e)
-        {
-            ResetButtons();
-            this.BtnNetZero.Font = new Font(this.BtnNetZero.Font, FontStyle.Bold);
-        }
-
-        private void BtnZero_Click(object sender, EventArgs e)
-        {
-            ResetButtons();
-            this.BtnZero.Font = new Font(this.BtnZero.Font, FontStyle.Bold);
-        }
-
-        /// <summary>
-        /// The chosen percent-complete action is never stored in a field. It is read back from
-        /// whichever of S=P, Net Zero or Zero is bold, so ResetButtons and the click handlers that
-        /// bold one button are the only state behind this branch. Only one action runs, checked in
-        /// the order S=P, Net Zero, Zero.
-        /// </summary>
-        private void BtnUpdateRow_Click(object sender, EventArgs e)
-        {
-            if (Globals.VELLENOMod.IsCurrRowWithinTable() == true)
-            {
-                // The copy-above checkbox is passed on as the flag for each percent-complete
-                // action.
-                if(BtnSequalP.Font.Bold == true)
-                    Globals.VELLENOMod.SequalP(ChbCopyAbove.Checked);
-                else if (BtnNetZero.Font.Bold == true)
-                    Globals.VELLENOMod.NetZero(ChbCopyAbove.Checked);
-                else if(BtnZero.Font.Bold == true)
-                    Globals.VELLENOMod.ZeroOut(ChbCopyAbove.Checked);
-
-                // A bold Spread button means the range-selection mode is on, and in that mode it
-                // takes priority over the move-next checkbox. Moving to another row only happens
-                // when spread is off and the checkbox is checked.
-                if (BtnSpread.Font.Bold == true)
-                { Globals.VELLENOMod.SelectCurrentRangeInTable(); }
-                else if (ChbMoveNext.Checked == true)
-                {
-                    // On the last table row there is no next row to move to, so the current
-                    // instance is selected again instead.
-                    if (Globals.VELLENOMod.IsRowActiveLastRow() == true)
-                        Globals.VELLENOMod.CurrInstanceSelect();
-                    else Globals.VELLENOMod.GotoNextVELLENORow();
-                }
-            }
-
-            // ResetButtons has to run after the action above has read the bold states. If it ran
-            // first, every action test would be false and nothing would be applied.
-            ResetButtons();
-
-            //Finally Take Focus And Reset User Control
-            lastFocusedControl = null;
-            // The stored focus is cleared before the selection refresh, so AddinSelectionChanged
-            // takes a fresh focused control from the module instead of restoring the one used
-            // before this update.
-            Globals.VELLENOMod.OnSelectionChange();
-        }
-
-        #endregion Update Button and Update currrow
 
         #region Bot Buttons
-
-        /// <summary>
-        /// Toggle strict resource selection
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-
-        private void BtnResourceEnabled_Click(object sender, EventArgs e)
-        {
-
-            // This only toggles a setting held by the module. As the tooltip says, it is not saved
-            // in the workbook.
-            if (Globals.VELLENOMod.IsRFTEnabled() == true)
-                Globals.VELLENOMod.IsRFTEnabled(false);
-            else
-                Globals.VELLENOMod.IsRFTEnabled(true);
-        }
-
-        /// <summary>
-        /// Highlight the finish button
-        /// Goto the finish cell of data entry task
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void BtnFinishColor_Click(object sender, EventArgs e)
-        {
-            // The start, finish and percent-complete buttons react only on a first-instance row,
-            // because those values live on that row.
-            if (Globals.VELLENOMod.GetCurrRowFirstInstance())
-            {
-                BtnFinishColor.Font = new Font(BtnFinishColor.Font, FontStyle.Bold);
-                Globals.VELLENOMod.GotoFinishTimeColumn();
-            }
-        }
-
-        /// <summary>
-        /// Highlight the start button
-        /// Goto the start cell of data entry task
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void BtnStartColor_Click(object sender, EventArgs e)
-        {
-            if (Globals.VELLENOMod.GetCurrRowFirstInstance())
-            {
-                BtnStartColor.Font = new Font(BtnStartColor.Font, FontStyle.Bold);
-                Globals.VELLENOMod.GotoStartTimeColumn();
-            }
-        }
-
-        /// <summary>
-        /// Highlight the percent complete button
-        /// Goto the percentcomplete cell of data entry task
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void BtnPCColor_Click(object sender, EventArgs e)
-        {
-            if (Globals.VELLENOMod.GetCurrRowFirstInstance())
-            {
-                BtnPCColor.Font = new Font(BtnPCColor.Font, FontStyle.Bold);
-                Globals.VELLENOMod.GotoPCTimeColumn();
-            }
-
-        }
-
-        /// <summary>
-        /// Highlight the usage button
-        /// Goto the useage cell of data entry task
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void BtnUsageColor_Click(object sender, EventArgs e)
-        {
-            // The usage range can be selected from any row, so this handler does not check for the
-            // first instance.
-            BtnUsageColor.Font = new Font(BtnUsageColor.Font, FontStyle.Bold);
-            Globals.VELLENOMod.GotoUsageRange();
-        }
 
         /// <summary>
         /// Contacts ThisAddin doing a function
@@ -769,7 +447,7 @@ namespace WelviRix
         /// </summary>
         public void checkForMessages()
         {
-            if (Globals.VELLENOMod.CheckCurrentSelection())
+            if (VELLENOMessages.TaskMessages() != "")
             {
                 //Highlight the button
                 BtnTaskRowMessage.Image = global::WelviRix.Properties.Resources.message16;
@@ -780,179 +458,16 @@ namespace WelviRix
             }
         }
 
-        private void BtnRestoreCell_Click(object sender, EventArgs e)
-        {
-            Globals.VELLENOMod.RestoreCell();
-            
-        }
-
-
-        private void BtnRestoreRow_Click(object sender, EventArgs e)
-        {
-            Globals.VELLENOMod.RestoreRow();
-        }
-
-        private void BtnAdd_Click(object sender, EventArgs e)
-        {
-           
-
-            // When the copy checkbox is checked, AddAboveRow is called. Otherwise AddBelowRow is
-            // called.
-            if (this.ChbCopyAbove.Checked == true)
-                Globals.VELLENOMod.AddAboveRow();
-            else
-                Globals.VELLENOMod.AddBelowRow();
-        }
-
-        private void BtnNext_Click(object sender, EventArgs e)
-        {
-            Globals.VELLENOMod.NextInstance();
-        }
-
-        //Go to previous instance of current task/ms & select
-        private void BtnPrevious_Click(object sender, EventArgs e)
-        {
-             Globals.VELLENOMod.PrevInstance();
-        }
-
-        //Fire recalculate VELLENO to return system to usage format regardless if asked in ribbon
-        private void BtnMoreData_Click(object sender, EventArgs e)
-        {
-            Globals.VELLENOMod.RecalculateVELLENO();
-        }
-
-        private void ChbMoveNext_CheckedChanged(object sender, EventArgs e)
-        {
-
-        }
-
-        // This button changes state to represent the state of the control
-        private void BtnSpread_Click(object sender, EventArgs e)
-        {
-            // The button's bold style is the only record of the spread mode. BtnUpdateRow_Click
-            // reads it from there.
-            if (BtnSpread.Font.Bold == true)
-            {
-                BtnSpread.Font = new Font(BtnSpread.Font, FontStyle.Regular);
-            }
-            else
-            {
-                BtnSpread.Font = new Font(BtnSpread.Font, FontStyle.Bold);
-            }
-        }
-
-        private void BtnChooseRow_Click(object sender, EventArgs e)
-        {
-            if (Globals.VELLENOMod.IsCurrRowWithinTable() == true)
-            { 
-                // Everything in this block runs only when the active row lies inside the schedule
-                // table. Outside it the button does nothing.
-                Globals.VELLENOMod.DeleteEditableRows();
-                Globals.VELLENOMod.ClearEditableRowLabel();
-
-                Excel.Range currentFind = Globals.ThisAddIn.Application.ActiveCell;
-                Excel.Worksheet worksheetapp = currentFind.Worksheet;
-                // Row 2 plus the module's current row count gives the target cell in column 1. For
-                // example, a count of 5 puts the notes on row 7.
-                Excel.Range firstRow = worksheetapp.Cells[2 + Globals.VELLENOMod.CurrentRowCount(), 1];
-                // The column width is read as a whole number and put back after each note. The
-                // temporary width of 10 is therefore undone even though the notes change the cell
-                // along the way.
-                int originalStartColumnWidth = (int)firstRow.ColumnWidth;
-                firstRow.ColumnWidth = 10;
-                // Select a range of cells. 
-                firstRow.AddComment(label8.Text);
-                // Each AddComment call below puts the matching field label on the same cell, in
-                // the order the panel shows them: name, resource, EV technique, usage, curve,
-                // usage type and notes.
-                bool passed = firstRow.Comment.Visible = true;
-                firstRow.ColumnWidth = originalStartColumnWidth;
-
-                firstRow.AddComment(label7.Text);
-                firstRow.Comment.Visible = true;
-                firstRow.ColumnWidth = originalStartColumnWidth;
-
-                firstRow.AddComment(label6.Text);
-                firstRow.Comment.Visible = true;
-                firstRow.ColumnWidth = originalStartColumnWidth;
-
-                firstRow.AddComment(label3.Text);
-                firstRow.Comment.Visible = true;
-                firstRow.ColumnWidth = originalStartColumnWidth;
-
-                firstRow.AddComment(label4.Text);
-                firstRow.Comment.Visible = true;
-                firstRow.ColumnWidth = originalStartColumnWidth;
-
-                firstRow.AddComment(label11.Text);
-                firstRow.Comment.Visible = true;
-                firstRow.ColumnWidth = originalStartColumnWidth;
-
-                firstRow.AddComment(LblMultiuse.Text);
-                firstRow.Comment.Visible = true;
-                firstRow.ColumnWidth = originalStartColumnWidth;
-
-                /// Check to see if Start is enabled
-                if (DTPStart.Enabled)
-                {
-                    firstRow.AddComment(label2.Text);
-                    firstRow.Comment.Visible = true;
-                    firstRow.ColumnWidth = originalStartColumnWidth;
-                }
-
-                /// Check to see if Finish is enabled
-                if (DTPFinish.Enabled)
-                {
-                    firstRow.AddComment(label5.Text);
-                    firstRow.Comment.Visible = true;
-                    firstRow.ColumnWidth = originalStartColumnWidth;
-                }
-
-                /// Check to see if PCField is enabled
-                if (TbPC.Enabled)
-                {
-                    firstRow.AddComment(label9.Text);
-                    firstRow.Comment.Visible = true;
-                    firstRow.ColumnWidth = originalStartColumnWidth;
-                }
-
-                // The editable rows were deleted at the start of this block, so they are placed
-                // again once the notes are done.
-                Globals.VELLENOMod.MoveEditableRows();
-            }
-        }
-
-        /// <summary>
-        /// Highlight the task messages button
-        /// Contacts ThisAddin doing a function
-        /// CheckCurrentSelection()
-        /// Check to see if there is a message for the current row. Open if yes.
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void BtnTaskRowMessage_Click(object sender, EventArgs e)
-        {
-            // When there is no message for the row, a general help text is shown instead of the
-            // row messages.
-            if (Globals.VELLENOMod.CheckCurrentSelection())
-            {
-                //Highlight the button
-                BtnTaskRowMessage.Image = global::WelviRix.Properties.Resources.message16;
-                DisplayRowMessages();
-            }
-            else
-            {
-                BtnTaskRowMessage.Image = global::WelviRix.Properties.Resources.message16;
-                MessageBox.Show("Note: This message menu appears on the ribbon menu if in Excel format, and as an icon in the formula bar if in MS Project viewer format.\nIt provides short messages and instructions that don't seem to need popup user messages. This makes them useful for giving instructions that can be overlooked.", "VELLENO Helper - Message Check",
-                MessageBoxButtons.OK); ;
-            }
-        }
         #endregion Bot Buttons
 
         #region Load
 
         private void VELLENOUserControl_Load(object sender, EventArgs e)
         {
+            // Sets the date pickers to allow the formated date string to fit
+            // Must use lower case for mm to stand for minutes, MM is for month
+            DTPStart.CustomFormat = "MM/dd/yyyy";
+            DTPFinish.CustomFormat = "MM/dd/yyyy";
             // Each button gets its own ToolTip instance, and none of them is disposed here.
             ToolTip tooltipResource = new ToolTip();
             ToolTip tooltipTaskRowMsg = new ToolTip();

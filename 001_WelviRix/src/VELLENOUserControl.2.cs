@@ -13,7 +13,7 @@ namespace WelviRix
         public void UpdateTaskPane()
         {
             FormVisible = true;
-            CommonFunctions.BCRSettings sht1RowSettings = new CommonFunctions.BCRSettings(calcRows: true, allowPopup: true);
+            CommonFunctions.BCRSettings sht1RowSettings = new CommonFunctions.BCRSettings(UpdateColumns: true, PromptCopy: true);
             // When the settings stop processing, the panel is hidden and none of the fields below
             // are touched.
             if (sht1RowSettings.StopProcessing == true)

@@ -470,8 +470,8 @@ namespace WelviRix
                     UpdateSpreadRange.Value = null;
                 }
 
-                // Write Usage value to BCR
-                UsageCellString = Convert.ToString(UsageCell.Formula);
+                // Write Usage value to BCR, in the row that was spread
+                UsageCellString = Convert.ToString(BCRSheet.Cells[RowToUse, ResourceUsageColumnNum].Formula);
                 // A usage cell whose formula begins with =ROUND(SUM already totals the row, so it
                 // is not overwritten.
                 if (UsageCellString.Length >= 10 && UsageCellString.Substring(0, 10) == "=ROUND(SUM") { } else
@@ -479,16 +479,18 @@ namespace WelviRix
                     // If the spread total is zero, the requested CUsage is recorded instead.
                     if (CurveList.Sum() == 0)
                     {
-                        UsageCell.Value = CUsage;
+                        BCRSheet.Cells[RowToUse, ResourceUsageColumnNum].Value = CUsage;
                     }
                     else
                     {
-                        UsageCell.Value = CurveList.Sum();
+                        BCRSheet.Cells[RowToUse, ResourceUsageColumnNum].Value = CurveList.Sum();
                     }
                 }
                 // The write starts at the task's start period column. ArrayToUse is one row wide
-                // with one value per period.
-                BCRSheet.Range[BCRSheet.Cells[RowToUse, ResourceSpreadStartColumn + CurveStartIndex], BCRSheet.Cells[RowToUse, ResourceSpreadStartColumn + CurveFinishIndex]].Value2 = ArrayToUse;
+                // with one value per period. Kept values (PercentageCurve false) are not written
+                // over: ArrayToUse is empty then.
+                if (PercentageCurve == true)
+                    BCRSheet.Range[BCRSheet.Cells[RowToUse, ResourceSpreadStartColumn + CurveStartIndex], BCRSheet.Cells[RowToUse, ResourceSpreadStartColumn + CurveFinishIndex]].Value2 = ArrayToUse;
             }
         }
     }

@@ -43,13 +43,13 @@ namespace WelviRix
         public int PastCellValue;
         public DateTime StatusDate;
         public DateTime StatusDateBOD;
-        public object TaskName;
+        public dynamic TaskName;
         public object EVT;
         public object PC;
         public object UsageType;
         public object Resource;
-        public object Start;
-        public object Finish;
+        public dynamic Start;
+        public dynamic Finish;
         public object Usage;
         public object Multiuse;
         public object LatestPEDate;
@@ -57,7 +57,7 @@ namespace WelviRix
         public bool TaskFirstInstanceBool;
         public int TaskFirstInstanceRowNumber;
         public object HeaderRowData;
-        public object CurrentRowData;
+        public dynamic CurrentRowData;
         public Excel.Range TaskNameCell;
         public Excel.Range EVTCell;
         public Excel.Range UsageTypeCell;
@@ -134,16 +134,6 @@ namespace WelviRix
             // creates.
             InitializeComponent();
         }
-
-        #region Load
-        private void VELLENOUserControl_Load(object sender, EventArgs e)
-        {
-            // Sets the date pickers to allow the formated date string to fit
-            // Must use lower case for mm to stand for minutes, MM is for month
-            DTPStart.CustomFormat = "MM/dd/yyyy";
-            DTPFinish.CustomFormat = "MM/dd/yyyy";
-        }
-        #endregion
 
         #region ConvertExcelColorToRGB
 
