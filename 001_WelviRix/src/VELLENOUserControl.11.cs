@@ -186,8 +186,7 @@ namespace WelviRix
         public void ResetUsageWindowLocation()
         {
             // Passing null for both sender and e is fine here, because BtnCurves_Click reads
-            // neither. Calling it while the window is at the top moves it to the last row and
-            // flips the flag.
+            // neither. It opens the Curves form; the flag is left as it is.
             if (Globals.IsWindowsTop == true)
                 BtnCurves_Click(null, null);
         }

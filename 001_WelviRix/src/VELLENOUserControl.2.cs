@@ -249,6 +249,7 @@ namespace WelviRix
                 TbName.Enabled = true;
                 TbEVT.Enabled = true;
                 TbPC.Enabled = true;
+                BtnPCColor.Enabled = true;
                 DTPStart.Enabled = true;
                 DTPFinish.Enabled = true;
                 CbUsageType.Enabled = true;
@@ -261,6 +262,7 @@ namespace WelviRix
                 TbName.Enabled = false;
                 TbEVT.Enabled = false;
                 TbPC.Enabled = false;
+                BtnPCColor.Enabled = false;
                 DTPStart.Enabled = false;
                 DTPFinish.Enabled = false;
                 CbUsageType.Enabled = false;

@@ -99,6 +99,7 @@ namespace AddIns.Tests
             Assert.Equal("200", Get<TextBox>("TbUsage").Text);
             Assert.Equal(new DateTime(2026, 2, 10), Get<DateTimePicker>("DTPStart").Value.Date);
             Assert.Equal("Update Row 4", Get<Button>("BtnUpdateRow").Text);
+            Assert.True(Get<Button>("BtnPCColor").Enabled);
 
             DateTime s = new DateTime(2026, 2, 1), f = new DateTime(2026, 5, 31);
             Update("Equally By Period", 400, s, f);
