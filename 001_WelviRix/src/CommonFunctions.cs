@@ -121,5 +121,31 @@ namespace WelviRix
         {
             App.CellDragAndDrop = DragAndDropSetting;
         }
+
+        /// <summary>
+        /// Turns Excel's events back on and attaches the handlers above to the active workbook:
+        /// SelectionChange and Change on each of its worksheets, the save, activate and deactivate
+        /// events on the workbook. The handlers belong to this instance, so the drag-and-drop
+        /// setting they restore is the one captured when it was created.
+        /// </summary>
+        public void EnableEvents()
+        {
+            App.EnableEvents = true;
+            Event_SelectionChange = new Excel.DocEvents_SelectionChangeEventHandler(SelectionChange);
+            Event_Change = new Excel.DocEvents_ChangeEventHandler(Change);
+            foreach (Excel.Worksheet ws in ActWb.Worksheets)
+            {
+                ws.SelectionChange += Event_SelectionChange;
+                ws.Change += Event_Change;
+            }
+            Event_BeforeSave = new Excel.WorkbookEvents_BeforeSaveEventHandler(BeforeSave);
+            Event_AfterSave = new Excel.WorkbookEvents_AfterSaveEventHandler(AfterSave);
+            Event_SheetActivated = new Excel.WorkbookEvents_SheetActivateEventHandler(SheetActivated);
+            Event_SheetDeactivated = new Excel.WorkbookEvents_SheetDeactivateEventHandler(SheetDeactivated);
+            ActWb.BeforeSave += Event_BeforeSave;
+            ActWb.AfterSave += Event_AfterSave;
+            ActWb.SheetActivate += Event_SheetActivated;
+            ActWb.SheetDeactivate += Event_SheetDeactivated;
+        }
     }
 }

@@ -7,6 +7,7 @@ using Microsoft.Office.Interop.MSProject;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.IO;
+using WelviRix;
 
 namespace TelreTix
 {
