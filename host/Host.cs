@@ -25,6 +25,7 @@ namespace OfficeHost
         public object Ribbon;
         public List<XElement> Controls;
         public RibbonUI RibbonUI = new RibbonUI();
+        private static TelreTix.ThisAddIn telreTix;
 
         public static Host Start(string addIn, string document)
         {
@@ -52,10 +53,14 @@ namespace OfficeHost
                 {
                     host.Project.FileOpenEx(path);
                 }
-                TelreTix.ThisAddIn addin = new TelreTix.ThisAddIn(host.Project);
-                addin.ThisAddIn_Startup(addin, EventArgs.Empty);
-                COMAddIns.Register(ProgID, addin.RequestComAddInAutomationService());
-                host.Ribbon = addin.CreateRibbonExtensibilityObject();
+                // MS Project loads an add-in once per process; a later start reuses it.
+                if (telreTix == null)
+                {
+                    telreTix = new TelreTix.ThisAddIn(host.Project);
+                    telreTix.ThisAddIn_Startup(telreTix, EventArgs.Empty);
+                    COMAddIns.Register(ProgID, telreTix.RequestComAddInAutomationService());
+                }
+                host.Ribbon = telreTix.CreateRibbonExtensibilityObject();
             }
             else
             {

@@ -228,7 +228,7 @@ namespace TelreTix
                                 if (filter == "ID")
                                     pj.Tasks[iuid].SetField(numnum, Convert.ToString(i));
                                 else //filter == "Unique ID"
-                                    pj.Tasks[iuid].SetField(numnum, Convert.ToString(i));
+                                    pj.Tasks.UniqueID[iuid].SetField(numnum, Convert.ToString(i));
                                 if (FirstTask == false)
                                 {
                                     FirstTask = true;

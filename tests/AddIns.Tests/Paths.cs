@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using Xunit;
+
+// The add-ins keep their state in statics, as in Office: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace AddIns.Tests
 {

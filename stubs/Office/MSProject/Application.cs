@@ -152,7 +152,8 @@ namespace Microsoft.Office.Interop.MSProject
         }
 
 
-        // Moves to the next row (down, or up when Next is false, wrapping round) whose field passes the test.
+        // Moves to the next row (down, or up when Next is false, wrapping round) whose field passes the test;
+        // fails when no row does.
         public bool Find(object Field = null, object Test = null, object Value = null, object Next = null, object MatchCase = null)
         {
             Project p = Need();
@@ -176,7 +177,7 @@ namespace Microsoft.Office.Interop.MSProject
                     return true;
                 }
             }
-            return false;
+            throw Fields.Fail("No row matches " + Field + " " + Test + " " + Value + ".");
         }
 
         public bool Sort(object Key1 = null, object Ascending1 = null, object Key2 = null, object Ascending2 = null, object Key3 = null,

@@ -238,6 +238,8 @@ namespace Microsoft.Office.Interop.MSProject
     {
         internal Tasks(IEnumerable<Task> items) : base(items) { }
         public Task this[object Index] => At(Index, t => t.Name);
+        // Tasks.UniqueID[n]: the task with that unique ID.
+        public Dictionary<int, Task> UniqueID => Items.Where(t => t != null).ToDictionary(t => t.UniqueID);
     }
 
     public class TaskDependencies : StandInList<TaskDependency>
