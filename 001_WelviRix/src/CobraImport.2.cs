@@ -183,7 +183,7 @@ namespace WelviRix
                     List<dynamic> ratesets = RC.Where(r => Convert.ToString(r.Currency).StartsWith("T")).GroupBy(r => r.Resource).Select(g => g.Select(x => x.FieldName).FirstOrDefault()).Distinct().ToList();
                     // Drops rows whose first cell is the header text, so the header row is not
                     // taken as a resource.
-                    List<object> resources = RC.Where(w => w.ResourceFile != "Resource File").Select(x => x.Resource).Distinct().ToList();
+                    List<dynamic> resources = RC.Where(w => w.ResourceFile != "Resource File").Select(x => x.Resource).Distinct().ToList();
                     int counter = 1;
                     int totalresources = resources.Count;
 
@@ -210,7 +210,7 @@ namespace WelviRix
                                 catch { }
                                 return;
                             }
-                            Progress.UpdateProgress(typeof(Progress), progress, "Creating Resource Records", "Creating record " + counter + " of " + totalresources + ".  " + resource);
+                            Progress.UpdateProgress(progress, "Creating Resource Records", "Creating record " + counter + " of " + totalresources + ".  " + resource);
                             // Lets the progress form repaint and register a cancel click during
                             // this long loop.
                             System.Windows.Forms.Application.DoEvents();

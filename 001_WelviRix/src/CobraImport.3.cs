@@ -79,7 +79,7 @@ namespace WelviRix
                                     // on the success path. Both catch blocks return without doing
                                     // either.
                                     Diff.Close(false);
-                                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(Diff);
+                                    Marshal.FinalReleaseComObject(Diff);
                                 }
                                 catch {
                                     MessageBox.Show(new Form { TopMost = true }, "Could not Find the correct sheet or there was another problem with "+file.FileName+".\r\n\r\nTry running the Export from this file alone to find out the issue.");
@@ -162,7 +162,7 @@ namespace WelviRix
                                     Progress.ProgressForm.Close();
                                     Progress.ProgressForm.Dispose();
                                     try {
-                                        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(wb);
+                                        Marshal.FinalReleaseComObject(wb);
                                     }
                                     catch { }
                                     return;
@@ -200,7 +200,7 @@ namespace WelviRix
                                     }
                                 }
                                 wb.Close(false);
-                                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(wb);
+                                Marshal.FinalReleaseComObject(wb);
                             }
                             catch {
                                 MessageBox.Show(new Form { TopMost = true }, "Could not Find Changes Sheet or there was another problem with "+fi+".\r\n\r\nTry running the Export from this file alone to find out the issue.");
@@ -255,7 +255,7 @@ namespace WelviRix
                                             Progress.ProgressForm.Close();
                                             Progress.ProgressForm.Dispose();
                                             try {
-                                                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(wb);
+                                                Marshal.FinalReleaseComObject(wb);
                                             }
                                             catch { }
                                             return;
@@ -270,14 +270,14 @@ namespace WelviRix
                                         // CompareString picks the sheet mode for the second
                                         // folder. Only the exact value "Copy" reads it as
                                         // "Secondary". Any other value, including the default
-                                        // "Changes", uses "Primary" with false.
+                                        // "Changes", uses "Primary"; both are the "Last" side.
                                         if (CompareString == "Copy")
                                         {
                                             ActivityReturn = CreateCobraExport("Copy", "Secondary", true);
                                         }
                                         else
                                         {
-                                            ActivityReturn = CreateCobraExport("Changes", "Primary", false);
+                                            ActivityReturn = CreateCobraExport("Changes", "Primary", true);
                                         }
                                         if (ActivityReturn != null) {
                                             ActivityItemsList.AddRange(ActivityReturn.ActivityFile);
@@ -286,7 +286,7 @@ namespace WelviRix
                                             TaskFilList.AddRange(ActivityReturn.TaskFile);
                                         }
                                         wb.Close(false);
-                                        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(wb);
+                                        Marshal.FinalReleaseComObject(wb);
                                     }
                                     catch {
                                         MessageBox.Show(new Form { TopMost = true }, "Could not Find Changes Sheet or there was another problem with "+fi+".\r\n\r\nTry running the Export from this file alone to find out the issue.");
@@ -874,10 +874,162 @@ namespace WelviRix
                 xlApp.Visible = true;
                 // The Workbooks collection is released before the workbook and the application, so
                 // the application reference is released last.
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(workbooks);
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(workbook);
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(xlApp);
+                Marshal.FinalReleaseComObject(workbooks);
+                Marshal.FinalReleaseComObject(workbook);
+                Marshal.FinalReleaseComObject(xlApp);
             }
 		}
+
+        /// <summary>
+        /// Reads the detail rows of one sheet ("Changes" or "Copy") of the active BCR workbook: one
+        /// resource line per row and period with a value, and the rows grouped into activities (by
+        /// ID and MS_NO) and tasks (by ID and UID). RateSet ("Primary" or "Secondary") picks the
+        /// rates sheet that lists the resources Cobra knows and the stored rate buildups whose wrap
+        /// rate prices the hours; the stored calendar gives a period's available hours, else row 2
+        /// does. Last tags the rows "Last" instead of "This". Fields without a fixed column are
+        /// found by their header in row 2. Null when BCRSettings finds no BCR workbook (it says why).
+        /// </summary>
+        public ActivityAndResource CreateCobraExport(string SheetName, string RateSet, bool Last)
+        {
+            CommonFunctions.BCRSettings bcr = new CommonFunctions.BCRSettings(false, false);
+            if (bcr.StopProcessing)
+            {
+                return null;
+            }
+            Excel.Worksheet sheet = SheetName == "Copy" ? bcr.BCRCopySheet : bcr.BCRSheet;
+            Excel.Worksheet ratesSheet = RateSet == "Secondary" ? bcr.BCRSecondaryRatesSheet : bcr.BCRPrimaryRatesSheet;
+            object[,] data = sheet.Range[sheet.Cells[1, 1], sheet.Cells[bcr.RowCount, bcr.ResourceSpreadFinishColumn]].Value;
+            HashSet<string> resources = new HashSet<string>();
+            for (int i = 2; i <= ratesSheet.UsedRange.Rows.Count; i++)
+            {
+                resources.Add(Convert.ToString(ratesSheet.Cells[i, 1].Value));
+            }
+            Dictionary<string, int> header = new Dictionary<string, int>();
+            for (int c = bcr.CalculatedDateFinishColumnNumber; c >= 1; c--)
+            {
+                header[Convert.ToString(data[2, c])] = c;
+            }
+            List<ratebuildup> buildups = MyRibbon.LoadRateBuildups(RateSet.ToLower() + "ratebuildups") ?? new List<ratebuildup>();
+            // LoadCalendar complains when there is none, so it is asked only once one was imported.
+            List<calendar> periods = Properties.Settings.Default.calendarinfo == "" ? null : MyRibbon.LoadCalendar();
+            ActivityAndResource result = new ActivityAndResource { ResourceFile = new List<CobraItems>(), NotExported = new List<CobraItems>() };
+            List<CobraItems> tasks = new List<CobraItems>();
+            for (int r = bcr.StartDetailRow; r <= bcr.RowCount; r++)
+            {
+                Func<string, object> field = name => header.ContainsKey(name) ? data[r, header[name]] : null;
+                Func<string, string> text = name => Convert.ToString(field(name));
+                Func<CobraItems> line = () =>
+                {
+                    CobraItems item = new CobraItems
+                    {
+                        CA1 = text("CA1"), CA2 = text("CA2"), CA3 = text("CA3"), WP = text("Work Package"), MS_NO = text("MS_NO"),
+                        MSName = text("MS Description"), MSWeight = text("MS Weight"), CobraID = text("ID (Resource File Link)"), MSID = text("Defined MS ID"),
+                        BLS = field("Baseline Start"), BLF = field("Baseline Finish"), AS = field("Actual Start"), AF = field("Actual Finish"),
+                        Desc = data[r, bcr.TaskNameColumnNum], EVT = data[r, bcr.EVTColumnNum], UID = Convert.ToString(data[r, bcr.UIDColumnNumber]),
+                        RType = data[r, bcr.UsageTypeColumnNum], Resource = Convert.ToString(data[r, bcr.ResourceNameColumnNumber]),
+                        PC = data[r, bcr.PercentCompleteColumn], S = data[r, bcr.TaskStartColumn], F = data[r, bcr.TaskFinishColumn],
+                        TaskStartDate = ToDate(data[r, bcr.TaskStartColumn]), TaskFinishDate = ToDate(data[r, bcr.TaskFinishColumn]),
+                        MultiUse = data[r, bcr.MultiuseColumnNumber], UsageColumn = data[r, bcr.UsageColumnNum], ThisOrLast = Last ? "Last" : "This"
+                    };
+                    item.CobraIDwMS = item.CobraID + item.MS_NO;
+                    for (int k = 1; k <= 20; k++)
+                    {
+                        typeof(CobraItems).GetField("CAP" + k).SetValue(item, field("Code " + k));
+                    }
+                    return item;
+                };
+                CobraItems task = line();
+                if (task.UID == "" && task.Resource == "" && Convert.ToString(task.Desc) == "")
+                {
+                    continue;
+                }
+                string message = task.CobraID == "" ? "No ID (Resource File Link)" : !resources.Contains(task.Resource) ? "Resource '" + task.Resource + "' is not on " + ratesSheet.Name : null;
+                DateTime periodStart = DateTime.MinValue;
+                for (int c = bcr.ResourceSpreadStartColumn; c <= bcr.ResourceSpreadFinishColumn; c++)
+                {
+                    DateTime periodEnd = ToDate(data[1, c]);
+                    double value = ToNumber(data[r, c]);
+                    if (value != 0)
+                    {
+                        // The line runs over the part of the period that the task covers.
+                        CobraItems item = line();
+                        item.Value = value;
+                        item.EndDate = task.TaskFinishDate != DateTime.MinValue && task.TaskFinishDate < periodEnd ? task.TaskFinishDate : periodEnd;
+                        item.StartDate = task.TaskStartDate > periodStart ? task.TaskStartDate : periodStart;
+                        if (item.StartDate == DateTime.MinValue || item.StartDate > item.EndDate)
+                        {
+                            item.StartDate = item.EndDate;
+                        }
+                        // The wrap rate in effect is the resource's latest buildup dated on or before the line's end.
+                        ratebuildup wrap = buildups.Where(b => Convert.ToString((object)b.BuildupName) == item.Resource && ToDate((object)b.BuildupDate) <= item.EndDate)
+                            .OrderBy(b => ToDate((object)b.BuildupDate)).LastOrDefault();
+                        item.Rate = wrap == null ? 0 : ToNumber((object)wrap.WrapRate);
+                        // A "Cost" row holds currency; any other row holds hours.
+                        bool currency = Convert.ToString(item.RType) == "Cost";
+                        item.Hours = currency ? (item.Rate != 0 ? value / item.Rate : 0) : value;
+                        item.Cost = currency ? value : value * item.Rate;
+                        calendar period = periods?.FirstOrDefault(p => ToDate((object)p.CalendarDate).Date == periodEnd.Date);
+                        item.AHours = period != null ? ToNumber((object)period.CalendarDateHours) : ToNumber(data[2, c]);
+                        item.Heads = item.AHours != 0 ? item.Hours / item.AHours : 0;
+                        item.EarnedValue = item.Cost * ToNumber(item.PC);
+                        if (message != null)
+                        {
+                            item.Message = message;
+                            result.NotExported.Add(item);
+                        }
+                        else
+                        {
+                            result.ResourceFile.Add(item);
+                            task.Value += item.Value;
+                            task.Cost += item.Cost;
+                            task.EarnedValue += item.EarnedValue;
+                        }
+                    }
+                    periodStart = periodEnd.AddDays(1);
+                }
+                if (task.CobraID != "")
+                {
+                    tasks.Add(task);
+                }
+            }
+            result.ActivityFile = tasks.GroupBy(x => x.CobraIDwMS).Select(g => Activity(g.ToList())).ToList();
+            result.TaskFile = tasks.GroupBy(x => x.CobraID + x.UID).Select(g => Activity(g.ToList())).ToList();
+            bcr.ProtectSheet(bcr.BCRSheet, true);
+            bcr.ProtectSheet(bcr.BCRCopySheet, true);
+            return result;
+        }
+
+        // One activity (or task) from its rows: the first row's fields, the EVTs found, the task
+        // date range and the sums.
+        private static ActivityItems Activity(List<CobraItems> g)
+        {
+            CobraItems f = g[0];
+            ActivityItems a = new ActivityItems
+            {
+                CobraID = f.CobraID, CA1 = f.CA1, CA2 = f.CA2, CA3 = f.CA3, WP = f.WP, MS_NO = f.MS_NO, MSID = f.MSID, MSName = f.MSName,
+                MSWeight = f.MSWeight, Desc = Convert.ToString(f.Desc), CobraIDwMS = f.CobraIDwMS, UID = f.UID, CobraIDPlusUID = f.CobraID + f.UID,
+                MEVT = string.Join(",", g.Select(x => Convert.ToString(x.EVT)).Distinct()), MinTSD = g.Min(x => x.TaskStartDate), MaxTFD = g.Max(x => x.TaskFinishDate),
+                BLS = f.BLS, BLF = f.BLF, AS = f.AS, AF = f.AF, S = f.S, F = f.F, RType = f.RType, PC = f.PC, MultiUse = f.MultiUse, UsageColumn = f.UsageColumn,
+                SumValue = g.Sum(x => x.Value), SumCost = g.Sum(x => x.Cost), SumEV = g.Sum(x => x.EarnedValue), ThisOrLast = f.ThisOrLast
+            };
+            for (int k = 1; k <= 20; k++)
+            {
+                typeof(ActivityItems).GetField("CAP" + k).SetValue(a, typeof(CobraItems).GetField("CAP" + k).GetValue(f));
+            }
+            return a;
+        }
+
+        // A cell's date or number, also when held as text; anything else gives MinValue or 0.
+        private static DateTime ToDate(object o)
+        {
+            DateTime d;
+            return o is DateTime t ? t : DateTime.TryParse(Convert.ToString(o), out d) ? d : DateTime.MinValue;
+        }
+
+        private static double ToNumber(object o)
+        {
+            double n;
+            return double.TryParse(Convert.ToString(o), out n) ? n : 0;
+        }
     }
 }

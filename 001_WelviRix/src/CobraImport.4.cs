@@ -132,16 +132,16 @@ namespace WelviRix
         }
 
         /// <summary>
-        /// Rate fields are kept as they were read; Date and Value are object and are not parsed
-        /// here.
+        /// Rate fields are kept as they were read; Date and Value are dynamic, so they compare and
+        /// compute as the date and number the cells hold, and are not parsed here.
         /// </summary>
         public class Rates
         {
             public String RateFile;
             public String RateSet;
             public String RateDescription;
-            public Object Date;
-            public Object Value;
+            public dynamic Date;
+            public dynamic Value;
         }
 
         /// <summary>
@@ -150,28 +150,28 @@ namespace WelviRix
         /// </summary>
         public class RateCalculations
         {
-            public Object ResourceFile;
-            public Object Resource;
-            public Object Description;
-            public Object FieldName;
-            public Object Result;
-            public Object Line;
-            public Object Units;
-            public Object RateSet;
-            public Object Currency;
-            public Object ResultCode;
-            public Object Source1, Source2, Source3, Source4, Source5, Source6, Source7, Source8, Source9, Source10;
+            public dynamic ResourceFile;
+            public dynamic Resource;
+            public dynamic Description;
+            public dynamic FieldName;
+            public dynamic Result;
+            public dynamic Line;
+            public dynamic Units;
+            public dynamic RateSet;
+            public dynamic Currency;
+            public dynamic ResultCode;
+            public dynamic Source1, Source2, Source3, Source4, Source5, Source6, Source7, Source8, Source9, Source10;
         }
 
         public class VELLENORates
         {
-            public Object Resource;
-            public Object FieldName;
-            public Object Date;
-            public Object Value;
-            public Object BuildupString;
-            public Object Line;
-            public Object WrapRate;
+            public dynamic Resource;
+            public dynamic FieldName;
+            public dynamic Date;
+            public dynamic Value;
+            public dynamic BuildupString;
+            public dynamic Line;
+            public dynamic WrapRate;
         }
 
         /// <summary>
@@ -295,7 +295,7 @@ namespace WelviRix
             public double SumValue;
             public double SumCost;
             public double SumEV;
-            public Object ThisOrLast;
+            public String ThisOrLast;
             public String CobraIDPlusUID;
         }
 
