@@ -209,6 +209,13 @@ namespace AddIns.Tests
             // The Copy sheets of the 'Last' workbooks, where task 1 finishes on March 25.
             Click(host, "BtnCompareCopyMultipleDifferent", Path.Combine(dir, "this"), "Yes", Path.Combine(dir, "last"), "Yes");
             Assert.Equal(new DateTime(2026, 3, 25), Cell(Sheet("Task Date Changes"), 2, 13));
+
+            // One folder: each workbook's Changes sheet against its own Copy sheet.
+            Click(host, "BtnCompareCopyMultiple", Path.Combine(dir, "last"), "Yes");
+            Assert.Equal(new object[] { new DateTime(2026, 3, 31), new DateTime(2026, 3, 25) }, new[] { 12, 13 }.Select(c => Cell(Sheet("Task Date Changes"), 2, c)));
+            Assert.Equal(8, Rows(Sheet("Resource")));
+            Click(host, "BtnCobraExportMultiple", Path.Combine(dir, "this"), "Yes");
+            Assert.Equal(4, Rows(Sheet("Resource")));
         }
 
         [Fact]
