@@ -10,7 +10,7 @@ namespace TelreTix
         private sealed class WorkPackageMatch
         {
             public int i;
-            public CommonFunctions.ho outer;
+            public TaskRowProjection outer;
 
             /// <summary>
             /// Matches rows on WorkPackage against the entry at index i, so i must be a valid index

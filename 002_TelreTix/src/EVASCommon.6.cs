@@ -17,7 +17,7 @@ namespace TelreTix
             /// filters read. The result is dynamic because the type is anonymous, so callers bind
             /// member names at run time, and a renamed property fails only when it is read, not at
             /// compile time. Every custom field is read through GetField with an id held in
-            /// bpo.bqc, so changing that mapping changes which column lands in each PF, Cobra and
+            /// owner, so changing that mapping changes which column lands in each PF, Cobra and
             /// EVASF slot.
             /// </summary>
             internal dynamic SelectTaskFields(Task t)
@@ -52,64 +52,64 @@ namespace TelreTix
                     SuccessorTasks = t.SuccessorTasks,
                     TaskDependencies = t.TaskDependencies,
                     Assignments = t.Assignments,
-                    PF1 = Convert.ToString(t.GetField(bpo.bqc.PF1)),
-                    PF2 = Convert.ToString(t.GetField(bpo.bqc.PF2)),
-                    PF3 = Convert.ToString(t.GetField(bpo.bqc.PF3)),
-                    PF4 = Convert.ToString(t.GetField(bpo.bqc.PF4)),
-                    PF5 = Convert.ToString(t.GetField(bpo.bqc.PF5)),
-                    PF6 = Convert.ToString(t.GetField(bpo.bqc.PF6)),
-                    PF7 = Convert.ToString(t.GetField(bpo.bqc.PF7)),
-                    PF8 = Convert.ToString(t.GetField(bpo.bqc.PF8)),
-                    PF9 = Convert.ToString(t.GetField(bpo.bqc.PF9)),
-                    PF10 = Convert.ToString(t.GetField(bpo.bqc.PF10)),
-                    PF11 = Convert.ToString(t.GetField(bpo.bqc.PF11)),
-                    PF12 = Convert.ToString(t.GetField(bpo.bqc.PF12)),
-                    PF13 = Convert.ToString(t.GetField(bpo.bqc.PF13)),
-                    PF14 = Convert.ToString(t.GetField(bpo.bqc.PF14)),
-                    PF15 = Convert.ToString(t.GetField(bpo.bqc.PF15)),
-                    PF16 = Convert.ToString(t.GetField(bpo.bqc.PF16)),
-                    PF17 = Convert.ToString(t.GetField(bpo.bqc.PF17)),
-                    PF18 = Convert.ToString(t.GetField(bpo.bqc.PF18)),
-                    PF19 = Convert.ToString(t.GetField(bpo.bqc.PF19)),
-                    PF20 = Convert.ToString(t.GetField(bpo.bqc.PF20)),
-                    Cobra1 = Convert.ToString(t.GetField(bpo.bqc.Cobra1)),
-                    Cobra2 = Convert.ToString(t.GetField(bpo.bqc.Cobra2)),
-                    Cobra3 = Convert.ToString(t.GetField(bpo.bqc.Cobra3)),
-                    Cobra4 = Convert.ToString(t.GetField(bpo.bqc.Cobra4)),
-                    Cobra5 = Convert.ToString(t.GetField(bpo.bqc.Cobra5)),
-                    Cobra6 = Convert.ToString(t.GetField(bpo.bqc.Cobra6)),
-                    Cobra7 = Convert.ToString(t.GetField(bpo.bqc.Cobra7)),
-                    Cobra8 = Convert.ToString(t.GetField(bpo.bqc.Cobra8)),
-                    Cobra9 = Convert.ToString(t.GetField(bpo.bqc.Cobra9)),
-                    Cobra10 = Convert.ToString(t.GetField(bpo.bqc.Cobra10)),
-                    Cobra11 = Convert.ToString(t.GetField(bpo.bqc.Cobra11)),
-                    Cobra12 = Convert.ToString(t.GetField(bpo.bqc.Cobra12)),
-                    Cobra13 = Convert.ToString(t.GetField(bpo.bqc.Cobra13)),
-                    Cobra14 = Convert.ToString(t.GetField(bpo.bqc.Cobra14)),
-                    Cobra15 = Convert.ToString(t.GetField(bpo.bqc.Cobra15)),
-                    EVASF6 = Convert.ToString(t.GetField(bpo.bqc.EVASF6)),
-                    ControlAccount = Convert.ToString(t.GetField(bpo.bqc.Cobra1))
-                        + (bpo.bqc.DoNotExportCA2 ? "" : "-" + Convert.ToString(t.GetField(bpo.bqc.Cobra2)))
-                        + (bpo.bqc.DoNotExportCA3 ? "" : "-" + Convert.ToString(t.GetField(bpo.bqc.Cobra3))),
-                    Cobra4Text = Convert.ToString(t.GetField(bpo.bqc.Cobra4)),
+                    PF1 = Convert.ToString(t.GetField(owner.PF1)),
+                    PF2 = Convert.ToString(t.GetField(owner.PF2)),
+                    PF3 = Convert.ToString(t.GetField(owner.PF3)),
+                    PF4 = Convert.ToString(t.GetField(owner.PF4)),
+                    PF5 = Convert.ToString(t.GetField(owner.PF5)),
+                    PF6 = Convert.ToString(t.GetField(owner.PF6)),
+                    PF7 = Convert.ToString(t.GetField(owner.PF7)),
+                    PF8 = Convert.ToString(t.GetField(owner.PF8)),
+                    PF9 = Convert.ToString(t.GetField(owner.PF9)),
+                    PF10 = Convert.ToString(t.GetField(owner.PF10)),
+                    PF11 = Convert.ToString(t.GetField(owner.PF11)),
+                    PF12 = Convert.ToString(t.GetField(owner.PF12)),
+                    PF13 = Convert.ToString(t.GetField(owner.PF13)),
+                    PF14 = Convert.ToString(t.GetField(owner.PF14)),
+                    PF15 = Convert.ToString(t.GetField(owner.PF15)),
+                    PF16 = Convert.ToString(t.GetField(owner.PF16)),
+                    PF17 = Convert.ToString(t.GetField(owner.PF17)),
+                    PF18 = Convert.ToString(t.GetField(owner.PF18)),
+                    PF19 = Convert.ToString(t.GetField(owner.PF19)),
+                    PF20 = Convert.ToString(t.GetField(owner.PF20)),
+                    Cobra1 = Convert.ToString(t.GetField(owner.Cobra1)),
+                    Cobra2 = Convert.ToString(t.GetField(owner.Cobra2)),
+                    Cobra3 = Convert.ToString(t.GetField(owner.Cobra3)),
+                    Cobra4 = Convert.ToString(t.GetField(owner.Cobra4)),
+                    Cobra5 = Convert.ToString(t.GetField(owner.Cobra5)),
+                    Cobra6 = Convert.ToString(t.GetField(owner.Cobra6)),
+                    Cobra7 = Convert.ToString(t.GetField(owner.Cobra7)),
+                    Cobra8 = Convert.ToString(t.GetField(owner.Cobra8)),
+                    Cobra9 = Convert.ToString(t.GetField(owner.Cobra9)),
+                    Cobra10 = Convert.ToString(t.GetField(owner.Cobra10)),
+                    Cobra11 = Convert.ToString(t.GetField(owner.Cobra11)),
+                    Cobra12 = Convert.ToString(t.GetField(owner.Cobra12)),
+                    Cobra13 = Convert.ToString(t.GetField(owner.Cobra13)),
+                    Cobra14 = Convert.ToString(t.GetField(owner.Cobra14)),
+                    Cobra15 = Convert.ToString(t.GetField(owner.Cobra15)),
+                    EVASF6 = Convert.ToString(t.GetField(owner.EVASF6)),
+                    ControlAccount = Convert.ToString(t.GetField(owner.Cobra1))
+                        + (owner.DoNotExportCA2 ? "" : "-" + Convert.ToString(t.GetField(owner.Cobra2)))
+                        + (owner.DoNotExportCA3 ? "" : "-" + Convert.ToString(t.GetField(owner.Cobra3))),
+                    Cobra4Text = Convert.ToString(t.GetField(owner.Cobra4)),
                     ActualStartDate = Convert.ToString(t.ActualStart) == "NA" ? DateTime.MaxValue : Convert.ToDateTime(t.ActualStart),
                     ActualFinishDate = Convert.ToString(t.ActualFinish) == "NA" ? DateTime.MaxValue : Convert.ToDateTime(t.ActualFinish),
-                    Cobra13Date = !DateTime.TryParse(t.GetField(bpo.bqc.Cobra13), out bpo.dttemp) ? DateTime.MaxValue : Convert.ToDateTime(t.GetField(bpo.bqc.Cobra13)),
-                    Cobra14Date = !DateTime.TryParse(t.GetField(bpo.bqc.Cobra14), out bpo.dttemp) ? DateTime.MaxValue : Convert.ToDateTime(t.GetField(bpo.bqc.Cobra14)),
-                    Cobra9Date = !DateTime.TryParse(t.GetField(bpo.bqc.Cobra9), out bpo.dttemp) ? DateTime.MaxValue : Convert.ToDateTime(t.GetField(bpo.bqc.Cobra9)),
-                    Cobra10Date = !DateTime.TryParse(t.GetField(bpo.bqc.Cobra10), out bpo.dttemp) ? DateTime.MaxValue : Convert.ToDateTime(t.GetField(bpo.bqc.Cobra10)),
-                    IsDiscrete = CommonFunctions.TrueOrFalse(CommonFunctions.DiscreteDefinition(), Convert.ToString(t.GetField(bpo.bqc.EVASF1)), CommonFunctions.DiscreteLogic(), CommonFunctions.DiscreteIncludeBlanks()),
-                    IsLOE = CommonFunctions.TrueOrFalse(CommonFunctions.LOEDefinition(), Convert.ToString(t.GetField(bpo.bqc.EVASF2)), CommonFunctions.LOELogic(), CommonFunctions.LOEIncludeBlanks()),
-                    IsPP = CommonFunctions.TrueOrFalse(CommonFunctions.PPDefinition(), Convert.ToString(t.GetField(bpo.bqc.EVASF3)), CommonFunctions.PPLogic(), CommonFunctions.PPIncludeBlanks()),
-                    IsWP = CommonFunctions.TrueOrFalse(CommonFunctions.WPDefinition(), Convert.ToString(t.GetField(bpo.bqc.EVASF4)), CommonFunctions.WPLogic(), CommonFunctions.WPIncludeBlanks()),
-                    IsMS = CommonFunctions.TrueOrFalse(CommonFunctions.MSDefinition(), Convert.ToString(t.GetField(bpo.bqc.EVASF5)), CommonFunctions.MSLogic(), CommonFunctions.MSIncludeBlanks()),
-                    IsEVT = CommonFunctions.TrueOrFalse(CommonFunctions.EVTDefinition(), Convert.ToString(t.GetField(bpo.bqc.EVASF12)), CommonFunctions.EVTLogic(), CommonFunctions.EVTIncludeBlanks()),
-                    IsZ1 = CommonFunctions.TrueOrFalse(CommonFunctions.Z1Definition(), Convert.ToString(t.GetField(bpo.bqc.EVASF6)), CommonFunctions.Z1Logic(), CommonFunctions.Z1IncludeBlanks()),
-                    IsXY = CommonFunctions.TrueOrFalse(CommonFunctions.XYDefinition(), Convert.ToString(t.GetField(bpo.bqc.EVASF6)), CommonFunctions.XYLogic(), CommonFunctions.XYIncludeBlanks()),
-                    IsSMT = CommonFunctions.TrueOrFalse(CommonFunctions.SMTDefinition(), Convert.ToString(t.GetField(bpo.bqc.EVASF7)), CommonFunctions.SMTLogic(), CommonFunctions.SMTIncludeBlanks()),
-                    IsSVT = CommonFunctions.TrueOrFalse(CommonFunctions.SVTDefinition(), Convert.ToString(t.GetField(bpo.bqc.EVASF8)), CommonFunctions.SVTLogic(), CommonFunctions.SVTIncludeBlanks()),
-                    IsCP = CommonFunctions.TrueOrFalse(CommonFunctions.CPDefinition(), Convert.ToString(t.GetField(bpo.bqc.EVASF9)), CommonFunctions.CPLogic(), CommonFunctions.CPIncludeBlanks()),
-                    IsDJ = CommonFunctions.TrueOrFalse(CommonFunctions.DJDefinition(), Convert.ToString(t.GetField(bpo.bqc.EVASF10)), CommonFunctions.DJLogic(), CommonFunctions.DJIncludeBlanks())
+                    Cobra13Date = !DateTime.TryParse(t.GetField(owner.Cobra13), out dttemp) ? DateTime.MaxValue : Convert.ToDateTime(t.GetField(owner.Cobra13)),
+                    Cobra14Date = !DateTime.TryParse(t.GetField(owner.Cobra14), out dttemp) ? DateTime.MaxValue : Convert.ToDateTime(t.GetField(owner.Cobra14)),
+                    Cobra9Date = !DateTime.TryParse(t.GetField(owner.Cobra9), out dttemp) ? DateTime.MaxValue : Convert.ToDateTime(t.GetField(owner.Cobra9)),
+                    Cobra10Date = !DateTime.TryParse(t.GetField(owner.Cobra10), out dttemp) ? DateTime.MaxValue : Convert.ToDateTime(t.GetField(owner.Cobra10)),
+                    IsDiscrete = CommonFunctions.TrueOrFalse(CommonFunctions.DiscreteDefinition(), Convert.ToString(t.GetField(owner.EVASF1)), CommonFunctions.DiscreteLogic(), CommonFunctions.DiscreteIncludeBlanks()),
+                    IsLOE = CommonFunctions.TrueOrFalse(CommonFunctions.LOEDefinition(), Convert.ToString(t.GetField(owner.EVASF2)), CommonFunctions.LOELogic(), CommonFunctions.LOEIncludeBlanks()),
+                    IsPP = CommonFunctions.TrueOrFalse(CommonFunctions.PPDefinition(), Convert.ToString(t.GetField(owner.EVASF3)), CommonFunctions.PPLogic(), CommonFunctions.PPIncludeBlanks()),
+                    IsWP = CommonFunctions.TrueOrFalse(CommonFunctions.WPDefinition(), Convert.ToString(t.GetField(owner.EVASF4)), CommonFunctions.WPLogic(), CommonFunctions.WPIncludeBlanks()),
+                    IsMS = CommonFunctions.TrueOrFalse(CommonFunctions.MSDefinition(), Convert.ToString(t.GetField(owner.EVASF5)), CommonFunctions.MSLogic(), CommonFunctions.MSIncludeBlanks()),
+                    IsEVT = CommonFunctions.TrueOrFalse(CommonFunctions.EVTDefinition(), Convert.ToString(t.GetField(owner.EVASF12)), CommonFunctions.EVTLogic(), CommonFunctions.EVTIncludeBlanks()),
+                    IsZ1 = CommonFunctions.TrueOrFalse(CommonFunctions.Z1Definition(), Convert.ToString(t.GetField(owner.EVASF6)), CommonFunctions.Z1Logic(), CommonFunctions.Z1IncludeBlanks()),
+                    IsXY = CommonFunctions.TrueOrFalse(CommonFunctions.XYDefinition(), Convert.ToString(t.GetField(owner.EVASF6)), CommonFunctions.XYLogic(), CommonFunctions.XYIncludeBlanks()),
+                    IsSMT = CommonFunctions.TrueOrFalse(CommonFunctions.SMTDefinition(), Convert.ToString(t.GetField(owner.EVASF7)), CommonFunctions.SMTLogic(), CommonFunctions.SMTIncludeBlanks()),
+                    IsSVT = CommonFunctions.TrueOrFalse(CommonFunctions.SVTDefinition(), Convert.ToString(t.GetField(owner.EVASF8)), CommonFunctions.SVTLogic(), CommonFunctions.SVTIncludeBlanks()),
+                    IsCP = CommonFunctions.TrueOrFalse(CommonFunctions.CPDefinition(), Convert.ToString(t.GetField(owner.EVASF9)), CommonFunctions.CPLogic(), CommonFunctions.CPIncludeBlanks()),
+                    IsDJ = CommonFunctions.TrueOrFalse(CommonFunctions.DJDefinition(), Convert.ToString(t.GetField(owner.EVASF10)), CommonFunctions.DJLogic(), CommonFunctions.DJIncludeBlanks())
                 };
             }
 
@@ -124,11 +124,11 @@ namespace TelreTix
 
             /// <summary>
             /// A task counts as excluded only when the text of its PFExclude field is exactly equal
-            /// to g. Any other text, including empty text, keeps the task.
+            /// to ExcludeMarker. Any other text, including empty text, keeps the task.
             /// </summary>
             internal bool IsNotExcluded(Task t)
             {
-                return Convert.ToString(t.GetField(bpo.bqc.PFExclude)) != g;
+                return Convert.ToString(t.GetField(owner.PFExclude)) != ExcludeMarker;
             }
         }
     }

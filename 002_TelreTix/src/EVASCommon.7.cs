@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using Microsoft.Office.Interop.MSProject;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace TelreTix
 {
@@ -41,7 +44,7 @@ namespace TelreTix
                 };
                 var dvColumn = new DataColumn
                 {
-                    DataType = System.Type.GetType("Microsoft.Office.Interop.MSProject.Task"),
+                    DataType = typeof(Task),
                     ColumnName = "dv"
                 };
                 var UIDColumn = new DataColumn //notice I am creating these as temporary variables and only adding them to the collection
@@ -61,12 +64,12 @@ namespace TelreTix
                 };
                 var BLSColumn = new DataColumn
                 {
-                    DataType = System.Type.GetType("System.DateTime"),
+                    DataType = System.Type.GetType("System.String"), //System.DateTime, but "NA" when not set
                     ColumnName = "BaselineStart"
                 };
                 var BLFColumn = new DataColumn
                 {
-                    DataType = System.Type.GetType("System.DateTime"),
+                    DataType = System.Type.GetType("System.String"), //System.DateTime, but "NA" when not set
                     ColumnName = "BaselineFinish"
                 };
                 var BLDColumn = new DataColumn
@@ -81,7 +84,7 @@ namespace TelreTix
                 };
                 var AFColumn = new DataColumn
                 {
-                    DataType = System.Type.GetType("System.DateTime"),
+                    DataType = System.Type.GetType("System.String"), //System.DateTime, but "NA" when not set
                     ColumnName = "ActualFinish"
                 };
                 var MSColumn = new DataColumn
@@ -96,190 +99,190 @@ namespace TelreTix
                 };
                 var ASColumn = new DataColumn
                 {
-                    DataType = System.Type.GetType("System.DateTime"),
+                    DataType = System.Type.GetType("System.String"), //System.DateTime, but "NA" when not set
                     ColumnName = "ActualStart"
                 };
                 var PFColumn1 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF1
+                    ColumnName = "PF1"
                 };
                 var PFColumn2 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF2
+                    ColumnName = "PF2"
                 };
                 var PFColumn3 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF3
+                    ColumnName = "PF3"
                 };
                 var PFColumn4 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF4
+                    ColumnName = "PF4"
                 };
                 var PFColumn5 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF5
+                    ColumnName = "PF5"
                 };
                 var PFColumn6 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF6
+                    ColumnName = "PF6"
                 };
                 var PFColumn7 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF7
+                    ColumnName = "PF7"
                 };
                 var PFColumn8 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF8
+                    ColumnName = "PF8"
                 };
                 var PFColumn9 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF9
+                    ColumnName = "PF9"
                 };
                 var PFColumn10 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF10
+                    ColumnName = "PF10"
                 };
                 var PFColumn11 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF11
+                    ColumnName = "PF11"
                 };
                 var PFColumn12 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF12
+                    ColumnName = "PF12"
                 };
                 var PFColumn13 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF13
+                    ColumnName = "PF13"
                 };
                 var PFColumn14 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF14
+                    ColumnName = "PF14"
                 };
                 var PFColumn15 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF15
+                    ColumnName = "PF15"
                 };
                 var PFColumn16 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF16
+                    ColumnName = "PF16"
                 };
                 var PFColumn17 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF17
+                    ColumnName = "PF17"
                 };
                 var PFColumn18 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF18
+                    ColumnName = "PF18"
                 };
                 var PFColumn19 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF19
+                    ColumnName = "PF19"
                 };
                 var PFColumn20 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.PF20
+                    ColumnName = "PF20"
                 };
 
                 var CobraColumn1 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra1
+                    ColumnName = "Cobra1"
                 };
                 var CobraColumn2 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra2
+                    ColumnName = "Cobra2"
                 };
                 var CobraColumn3 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra3
+                    ColumnName = "Cobra3"
                 };
                 var CobraColumn4 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra4
+                    ColumnName = "Cobra4"
                 };
                 var CobraColumn5 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra5
+                    ColumnName = "Cobra5"
                 };
                 var CobraColumn6 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra6
+                    ColumnName = "Cobra6"
                 };
                 var CobraColumn7 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra7
+                    ColumnName = "Cobra7"
                 };
                 var CobraColumn8 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra8
+                    ColumnName = "Cobra8"
                 };
                 var CobraColumn9 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra9
+                    ColumnName = "Cobra9"
                 };
                 var CobraColumn10 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra10
+                    ColumnName = "Cobra10"
                 };
                 var CobraColumn11 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra11
+                    ColumnName = "Cobra11"
                 };
                 var CobraColumn12 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra12
+                    ColumnName = "Cobra12"
                 };
                 var CobraColumn13 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra13
+                    ColumnName = "Cobra13"
                 };
                 var CobraColumn14 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra14
+                    ColumnName = "Cobra14"
                 };
                 var CobraColumn15 = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.Cobra15
+                    ColumnName = "Cobra15"
                 };
 
                 var EVASF6Column = new DataColumn
                 {
                     DataType = System.Type.GetType("System.String"),
-                    ColumnName = CommonFunctions.EVASF6
+                    ColumnName = "EVASF6"
                 };
                 var MainDateString = new DataColumn
                 {
@@ -304,37 +307,37 @@ namespace TelreTix
                 };
                 var PREDCol = new DataColumn
                 {
-                    DataType = System.Type.GetType("Microsoft.Office.Interop.MSProject.Tasks"),
+                    DataType = typeof(Tasks),
                     ColumnName = "PREDECESORS"
                 };
                 var SUCCCol = new DataColumn
                 {
-                    DataType = System.Type.GetType("Microsoft.Office.Interop.MSProject.Tasks"),
+                    DataType = typeof(Tasks),
                     ColumnName = "SUCCESORS"
                 };
                 var PRSuccessors = new DataColumn
                 {
-                    DataType = System.Type.GetType("Microsoft.Office.Interop.MSProject.Tasks"),
+                    DataType = typeof(Tasks),
                     ColumnName = "PRSuccessors"
                 };
                 var PRPredecessors = new DataColumn
                 {
-                    DataType = System.Type.GetType("Microsoft.Office.Interop.MSProject.Tasks"),
+                    DataType = typeof(Tasks),
                     ColumnName = "PRPredecessors"
                 };
                 var HasFSSuccessors = new DataColumn
                 {
-                    DataType = System.Type.GetType("Microsoft.Office.Interop.MSProject.TaskDependencies"),
+                    DataType = typeof(TaskDependencies),
                     ColumnName = "HasFSSuccessors"
                 };
                 var HasFFPredecessors = new DataColumn
                 {
-                    DataType = System.Type.GetType("Microsoft.Office.Interop.MSProject.TaskDependencies"),
+                    DataType = typeof(TaskDependencies),
                     ColumnName = "HasFFPredecessors"
                 };
                 var resourceNames = new DataColumn
                 {
-                    DataType = System.Type.GetType("Microsoft.Office.Interop.MSProject.Assignments"),
+                    DataType = typeof(Assignments),
                     ColumnName = "ResourceNames"
                 };
                 dt.Columns.Add(IDColumn);
@@ -669,9 +672,8 @@ namespace TelreTix
 
                     #region nr
 
-                    // These writes use literal column names, so each CommonFunctions PF, Cobra and
-                    // EVASF6 name must equal its literal here. Otherwise the indexer throws and
-                    // the method returns null.
+                    // The PF, Cobra and EVASF6 columns are named after the record members they
+                    // hold, the names written here.
                     nr["ID"] = at.Task.ID;
                     // The live Task object is stored so later steps can reach the task without
                     // looking it up again. It is valid only while the project stays open.
@@ -765,7 +767,7 @@ namespace TelreTix
                     //90% time reached or beyond - regardless of finish date
                     var progressAdjusted =
                         (CommonFunctions.progressDate.Date == CommonFunctions.StatusDate().Date &&
-                         DateTime.Parse(Convert.ToString(at.BaselineStart)) != DateTime.Parse("1/1/1984 12:00 AM")
+                         Convert.ToString(at.BaselineStart) != "NA"
                             ? CommonFunctions.IfNA(Convert.ToString(at.BaselineDuration))
                             : CommonFunctions.Duration100pct(DateTime.Parse(Convert.ToString(at.ActualStartDate)),
                                                              DateTime.Parse(Convert.ToString(at.ActualFinishDate))));
@@ -791,7 +793,7 @@ namespace TelreTix
                     //90% time reached or beyond - regardless of finish date
                     var progressAdjusted2 =
                         (CommonFunctions.progressDate.Date == CommonFunctions.StatusDate().Date &&
-                         DateTime.Parse(Convert.ToString(at.BaselineStart)) != DateTime.Parse("1/1/1984 12:00 AM")
+                         Convert.ToString(at.BaselineStart) != "NA"
                             ? CommonFunctions.IfNA(Convert.ToString(at.BaselineDuration))
                             : CommonFunctions.Duration100pct(DateTime.Parse(Convert.ToString(at.ActualStartDate)),
                                                              DateTime.Parse(Convert.ToString(at.ActualFinishDate))));
@@ -868,6 +870,320 @@ namespace TelreTix
                 // (failed) apart from zero rows (no matching tasks).
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Loads a run's field ids from the settings (PF1-PF20 from the health check fields,
+        /// Cobra1-Cobra15, the WP and MS fields and the exclude field; a blank setting keeps the
+        /// default) and takes the status date as the progress date.
+        /// </summary>
+        private void WorkInProgressReport_Load(Microsoft.Office.Interop.MSProject.Application baseline)
+        {
+            for (int i = 1; i <= 20; i++)
+            {
+                FieldFromSetting(baseline, "PF" + i, "HC14F" + i);
+            }
+            for (int i = 1; i <= 15; i++)
+            {
+                FieldFromSetting(baseline, "Cobra" + i, "Cobra" + i);
+            }
+            FieldFromSetting(baseline, "EVASF4", "EVASF4");
+            FieldFromSetting(baseline, "EVASF5", "EVASF5");
+            FieldFromSetting(baseline, "PFExclude", "HC14Exclude");
+            CommonFunctions.progressDate = CommonFunctions.StatusDate();
+        }
+
+        private void FieldFromSetting(Microsoft.Office.Interop.MSProject.Application baseline, string Field, string Setting)
+        {
+            string name = Convert.ToString(Properties.Settings.Default[Setting]);
+            if (name != "")
+            {
+                GetType().GetField(Field).SetValue(this, baseline.FieldNameToFieldConstant(RP(name), TaskFieldType));
+            }
+        }
+
+        /// <summary>
+        /// Schedule index of a task in progress: baseline duration over forecast duration, or "NA"
+        /// when either is zero (a task with no baseline work has no schedule to earn).
+        /// </summary>
+        public string SPI(string Duration, string BaselineDuration, string BaselineWork)
+        {
+            double d = CommonFunctions.IfNA(Duration), bd = CommonFunctions.IfNA(BaselineDuration);
+            return d == 0 || bd == 0 || CommonFunctions.IfNA(BaselineWork) == 0 ? "NA" : Convert.ToString(Math.Round(bd / d, 2));
+        }
+
+        /// <summary>
+        /// Cost index of a task in progress: earned value (percent complete of the baseline cost)
+        /// over the cost of the work at the forecast duration (baseline cost per minute of
+        /// baseline work), or "NA" when there is nothing to divide.
+        /// </summary>
+        public string CPI(string PercentComplete, string Duration, string BaselineWork, string BaselineCost)
+        {
+            double pc = CommonFunctions.StringNADefaultZeroToDouble(PercentComplete) / 100, d = CommonFunctions.IfNA(Duration);
+            double bw = CommonFunctions.IfNA(BaselineWork), bc = CommonFunctions.StringNADefaultZeroToDouble(BaselineCost);
+            double actual = pc * d * (bw == 0 ? 0 : bc / bw);
+            return actual == 0 ? "NA" : Convert.ToString(Math.Round(pc * bc / actual, 2));
+        }
+
+        /// <summary>
+        /// Status of a task not finished by the progress date: COMPLETE when it has an actual
+        /// finish or 100%, REMAIN when started, else NOT_STARTED.
+        /// </summary>
+        public string OnlyFinishRemaining(string PercentComplete, string ActualFinish)
+        {
+            double pc = CommonFunctions.StringNADefaultZeroToDouble(PercentComplete);
+            if (pc >= 100 || DateTime.Parse(ActualFinish) < DateTime.MaxValue.Date)
+            {
+                return CommonFunctions.COMPLETE;
+            }
+            return pc > 0 ? CommonFunctions.REMAIN : CommonFunctions.NOT_STARTED;
+        }
+
+        /// <summary>
+        /// A task counted FINISHED is 100% complete, whatever percent was entered.
+        /// </summary>
+        public DataTable CheckCompletionPercentages(DataTable dt)
+        {
+            foreach (DataRow r in dt.Rows)
+            {
+                if (Convert.ToString(r["TaskStatus"]) == CommonFunctions.FINISHED)
+                {
+                    r["PercentComplete"] = 100;
+                }
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// One check of a run: the records it looked at (Of), the ones it flags, its threshold and
+        /// result, and for an index its value.
+        /// </summary>
+        private class CheckResult
+        {
+            public string Name, Threshold, Result, Value = "";
+            public int Of;
+            public List<dynamic> Flagged = new List<dynamic>();
+        }
+
+        // Project's constraint types Must Start On, Must Finish On, Start No Later Than, Finish No Later Than.
+        private static readonly int[] HardConstraints = { 2, 3, 5, 7 };
+
+        /// <summary>
+        /// The 14-point schedule health check on the given tasks (and the active one). "AllNoCP"
+        /// leaves out the critical path test. Writes a workbook with one sheet per failing check
+        /// and a Summary sheet last.
+        /// </summary>
+        public void HC14(List<Task> Tasks, string RunType, Task ActiveTask)
+        {
+            fl run = GatherTasks("Health Check", Tasks, ActiveTask, Properties.Settings.Default.ChbSumTasks14);
+            bool baseline = !Properties.Settings.Default.ChbIgnoreBaseline14pt;
+            DateTime sd = run.StatusDate;
+            List<dynamic> open = run.FinalTaskList.Where(x => x.ActualFinishDate == DateTime.MaxValue).ToList();
+            List<dynamic> due = run.FinalTaskList.Where(x => DateOf(baseline ? x.BaselineFinish : x.Finish) <= sd).ToList();
+            var checks = new List<CheckResult>
+            {
+                Check("1 Logic", open, x => x.PredecessorTasks.Count == 0 || x.SuccessorTasks.Count == 0, "5%"),
+                Check("2 Leads", open, x => PredecessorLinks((object)x).Any(l => Minutes(l.Lag) < 0), "0"),
+                Check("3 Lags", open, x => PredecessorLinks((object)x).Any(l => Minutes(l.Lag) > 0), "5%"),
+                Check("4 Relationship Types", open, x => PredecessorLinks((object)x).Any(l => l.Type != PjTaskLinkType.pjFinishToStart), "10%"),
+                Check("5 Hard Constraints", open, x => HardConstraints.Contains((int)Minutes(x.ConstraintType)), "5%"),
+                Check("6 High Float", open, x => Minutes(x.TotalSlack) > 44 * 480, "5%"),
+                Check("7 Negative Float", open, x => Minutes(x.TotalSlack) < 0, "0"),
+                Check("8 High Duration", open, x => Minutes(baseline ? x.BaselineDuration : x.Duration) > 44 * 480, "5%"),
+                Check("9 Invalid Dates", run.FinalTaskList, x => x.ActualStartDate != DateTime.MaxValue && x.ActualStartDate > sd || x.ActualFinishDate != DateTime.MaxValue && x.ActualFinishDate > sd
+                    || x.ActualFinishDate == DateTime.MaxValue && (x.ActualStartDate == DateTime.MaxValue && DateOf(x.Start) < sd || DateOf(x.Finish) < sd), "0"),
+                Check("10 Resources", open, x => x.Assignments.Count == 0 && (Properties.Settings.Default.Cb14ptMS || !Convert.ToBoolean(x.Milestone)), "0"),
+                Check("11 Missed Tasks", due, x => x.ActualFinishDate > DateOf(baseline ? x.BaselineFinish : x.Finish), "5%")
+            };
+            if (RunType != "AllNoCP")
+            {
+                // The critical path runs through the open tasks without float and must reach the
+                // latest forecast finish.
+                CheckResult cp = Check("12 Critical Path Test", open, x => Minutes(x.TotalSlack) <= 0, "");
+                DateTime last = open.Select(x => DateOf(x.Finish)).DefaultIfEmpty(DateTime.MinValue).Max();
+                cp.Result = cp.Flagged.Any(x => DateOf(x.Finish) == last) ? "Pass" : "Fail";
+                checks.Add(cp);
+            }
+            // CPLI = (critical path length + project float) / critical path length, in days from
+            // the status date; BEI = tasks finished / tasks due by the status date.
+            DateTime finish = run.FinalTaskList.Select(x => DateOf(x.Finish)).DefaultIfEmpty(sd).Max();
+            DateTime blFinish = run.FinalTaskList.Select(x => DateOf(x.BaselineFinish)).Where(d => d != DateTime.MaxValue).DefaultIfEmpty(finish).Max();
+            double cpl = (finish - sd).TotalDays;
+            checks.Add(Index("13 CPLI", cpl <= 0 ? double.NaN : (cpl + (blFinish - finish).TotalDays) / cpl, run.FinalTaskList.Count));
+            int done = run.FinalTaskList.Count(x => x.ActualFinishDate <= sd);
+            checks.Add(Index("14 BEI", due.Count == 0 ? double.NaN : (double)done / due.Count, due.Count));
+            WriteReport("Health Check", RunType, run, checks, baseline);
+        }
+
+        /// <summary>
+        /// Checks the tasks (and the active one) against the EVAS definitions in the settings.
+        /// "AllNoCP" leaves out the critical path test; a run on selected tasks leaves out the
+        /// work-package test, which needs every task of a work package.
+        /// </summary>
+        public void EVAS(List<Task> Tasks, string RunType, Task ActiveTask, bool SelectedRun)
+        {
+            fl run = GatherTasks("EVAS", Tasks, ActiveTask, false);
+            List<dynamic> all = run.FinalTaskList;
+            var checks = new List<CheckResult>
+            {
+                Check("1 WP Without EVT", all, x => x.IsWP && !x.IsEVT, "0"),
+                Check("2 Discrete And LOE", all, x => x.IsDiscrete && x.IsLOE, "0"),
+                Check("3 Unclassified Tasks", all, x => !x.IsDiscrete && !x.IsLOE && !x.IsPP && !x.IsMS, "0")
+            };
+            // Planning packages hold budget only: one with progress breaks its definition.
+            DataTable dt = DtEVASCommon(App);
+            if (dt != null && dt.Columns.Contains("PP"))
+            {
+                var started = new HashSet<int>(dt.Rows.Cast<DataRow>().Where(r => (bool)r["PP"] && Convert.ToString(r["OnlyStatus"]) != CommonFunctions.NOT_STARTED).Select(r => (int)r["UID"]));
+                checks.Add(Check("4 PP With Progress", all.Where(x => x.IsPP).ToList(), x => started.Contains(x.UniqueID), "0"));
+            }
+            if (RunType != "AllNoCP")
+            {
+                checks.Add(Check("5 LOE On Critical Path", all, x => x.IsLOE && Minutes(x.TotalSlack) <= 0, "0"));
+            }
+            if (!SelectedRun)
+            {
+                // Work packages (by the Cobra4 code) due by the status date but not finished.
+                foreach (dynamic x in all.Where(x => x.IsWP && x.Cobra4Text != ""))
+                {
+                    dynamic w = new { WorkPackage = (string)x.Cobra4Text, Index = run.WPDateDetailGroup.Count };
+                    if (run.bqa(w))
+                    {
+                        List<dynamic> members = all.Where(m => m.Cobra4Text == w.WorkPackage).ToList();
+                        run.WPDateDetailGroup.Add(new
+                        {
+                            Tasks = members,
+                            WorkPackage = w.WorkPackage,
+                            BaselineFinish = members.Max(m => (DateTime)DateOf(m.BaselineFinish)),
+                            FActualFinish = members.Any(m => m.ActualFinishDate == DateTime.MaxValue) ? DateTime.MaxValue : members.Max(m => (DateTime)m.ActualFinishDate)
+                        });
+                    }
+                }
+                List<dynamic> late = run.WPDateDetailGroup.Where(g => g.BaselineFinish <= run.StatusDate && run.bpz(g)).SelectMany(g => (List<dynamic>)g.Tasks).ToList();
+                checks.Add(Check("6 WP Past Baseline Finish", all.Where(x => x.IsWP).ToList(), x => late.Contains(x), "0"));
+            }
+            WriteReport("EVAS", RunType, run, checks, true);
+        }
+
+        /// <summary>
+        /// Gathers one record per task (SelectTaskFields), leaving out blank rows, summary tasks
+        /// unless asked, external tasks unless set, excluded tasks and repeats.
+        /// </summary>
+        private fl GatherTasks(string Step, List<Task> Tasks, Task ActiveTask, bool Summaries)
+        {
+            WorkInProgressReport_Load(App);
+            fl run = new fl { owner = this, step = Step, CheckExternalTasks = CommonFunctions.CheckExternalTasks(), ExcludeMarker = CommonFunctions.PFExcludeValue(), StatusDate = CommonFunctions.progressDate };
+            List<Task> all = Tasks.Concat(new[] { ActiveTask }).Where(t => t != null).ToList();
+            Progress.ResetLINQCount(Math.Max(1, all.Count));
+            foreach (Task t in all)
+            {
+                if ((Summaries || !Convert.ToBoolean(t.Summary)) && run.IncludeExternalTask(t) && run.IsNotExcluded(t) && run.bpy(run.bpx(t)))
+                {
+                    run.FinalTaskList.Add(run.SelectTaskFields(t));
+                }
+            }
+            return run;
+        }
+
+        private static CheckResult Check(string Name, List<dynamic> Of, Func<dynamic, bool> Test, string Threshold)
+        {
+            var r = new CheckResult { Name = Name, Of = Of.Count, Threshold = Threshold, Flagged = Of.Where(Test).ToList() };
+            // "5%" allows up to that share of the tasks looked at, "0" allows none.
+            double allowed = Threshold.EndsWith("%") ? double.Parse(Threshold.TrimEnd('%')) / 100 * r.Of : 0;
+            r.Result = r.Flagged.Count <= allowed ? "Pass" : "Fail";
+            return r;
+        }
+
+        private static CheckResult Index(string Name, double Value, int Of)
+        {
+            bool na = double.IsNaN(Value);
+            return new CheckResult { Name = Name, Of = Of, Threshold = "0.95", Value = na ? "NA" : Convert.ToString(Math.Round(Value, 2)), Result = na ? "NA" : Value >= 0.95 ? "Pass" : "Fail" };
+        }
+
+        private static List<TaskDependency> PredecessorLinks(object Record)
+        {
+            dynamic x = Record;
+            int uid = x.UniqueID;
+            return ((System.Collections.IEnumerable)x.TaskDependencies).Cast<TaskDependency>().Where(l => l.To.UniqueID == uid).ToList();
+        }
+
+        private static double Minutes(object Value)
+        {
+            return CommonFunctions.IfNA(Convert.ToString(Value));
+        }
+
+        // A Project date, with "NA" as DateTime.MaxValue.
+        private static DateTime DateOf(object Value)
+        {
+            return Convert.ToString(Value) == "NA" ? DateTime.MaxValue : Convert.ToDateTime(Value);
+        }
+
+        /// <summary>
+        /// Writes the report workbook: a sheet per check that flagged tasks (AppendArr's layout,
+        /// unique IDs in column AJ) and the Summary sheet last, whose table from row 13 lists
+        /// every check with its count, result and unique IDs. The workbook is left open.
+        /// </summary>
+        private void WriteReport(string Title, string RunType, fl run, List<CheckResult> checks, bool baseline)
+        {
+            xlApp = new Excel.Application();
+            Excel.Workbook wb = xlApp.Workbooks.Add();
+            Excel.Worksheet summary = wb.Worksheets[1];
+            summary.Name = "Summary";
+            // Row 1 of a check sheet after AppendArr's link in A1: Cobra2-15, PF1-20, UniqueID (AJ)
+            // and the five C columns.
+            object[,] headers = new object[1, 40];
+            for (int i = 0; i < 34; i++)
+            {
+                string setting = Convert.ToString(Properties.Settings.Default[i < 14 ? "Cobra" + (i + 2) : "HC14F" + (i - 13)]);
+                headers[0, i] = setting == "" ? "Text" + (i - 13) : RP(setting);
+            }
+            string[] last = { "UniqueID", "Check", "Name", "Predecessors", "Start", "Finish" };
+            string[] titles = { "Check", "Count", "Of", "Percent", "Threshold", "Result", "Unique IDs" };
+            object[,] rows = new object[checks.Count + 1, 7];
+            for (int i = 0; i < 7; i++)
+            {
+                headers[0, 33 + i] = i == 0 ? headers[0, 33] : last[i - 1];
+                rows[0, i] = titles[i];
+            }
+            for (int n = 0; n < checks.Count; n++)
+            {
+                CheckResult c = checks[n];
+                if (c.Flagged.Count > 0)
+                {
+                    Excel.Worksheet ws = wb.Worksheets.Add(Before: summary);
+                    ws.Name = c.Name;
+                    var issues = new HashSet<IssueFields>();
+                    foreach (dynamic x in c.Flagged)
+                    {
+                        string[] info = { c.Name, Convert.ToString(x.Task.Name), Convert.ToString(x.Predecessors), Convert.ToString(x.Start), Convert.ToString(x.Finish) };
+                        issues.Add(new IssueFields((object)x, ref info));
+                    }
+                    AppendArr(ref issues, ws);
+                    ws.Range[ws.Cells[1, 2], ws.Cells[1, 41]].Value = headers;
+                }
+                rows[n + 1, 0] = c.Name;
+                rows[n + 1, 1] = c.Value != "" ? (object)c.Value : c.Flagged.Count;
+                rows[n + 1, 2] = c.Of;
+                rows[n + 1, 3] = c.Value != "" || c.Of == 0 ? "" : Convert.ToString(Math.Round(100.0 * c.Flagged.Count / c.Of, 1)) + "%";
+                rows[n + 1, 4] = c.Threshold;
+                rows[n + 1, 5] = c.Result;
+                rows[n + 1, 6] = string.Join(",", c.Flagged.Select(x => Convert.ToString(x.UniqueID)));
+            }
+            summary.Cells[1, 1].Value = Path.GetFileNameWithoutExtension(Convert.ToString(App.ActiveProject.Name));
+            summary.Cells[1, 2].Value = Title;
+            object[,] info2 = { { "Status Date", run.StatusDate.ToString("yyyy-MM-dd") }, { "Run", RunType }, { "Tasks Checked", run.FinalTaskList.Count }, { "Data", baseline ? "Baseline" : "Current" } };
+            summary.Range["A2:B5"].Value = info2;
+            summary.Range[summary.Cells[13, 1], summary.Cells[13 + checks.Count, 7]].Value = rows;
+            for (int n = 0; n < checks.Count; n++)
+            {
+                if (checks[n].Flagged.Count > 0)
+                {
+                    summary.Hyperlinks.Add(summary.Cells[14 + n, 1], "", "'" + checks[n].Name + "'!A1");
+                }
+            }
+            summary.Columns.AutoFit();
+            summary.Activate();
+            xlApp.Visible = true;
         }
     }
 }
