@@ -9,6 +9,9 @@ using TelreTix.Properties;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
+// The add-ins keep their host in static fields (App, Globals.ThisAddIn): tests that start them must not overlap.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace AddIns.Tests
 {
     public class HealthCheckTests
@@ -68,10 +71,12 @@ namespace AddIns.Tests
                     Settings.Default[p.Name] = Convert.ChangeType(p.DefaultValue, p.PropertyType);
                 }
                 set?.Invoke(Settings.Default);
+                ClearAddIn();
                 return Run(button, out book);
             }
             finally
             {
+                ClearAddIn();
                 foreach (var o in old)
                 {
                     Settings.Default[o.Key] = o.Value;
@@ -81,8 +86,6 @@ namespace AddIns.Tests
 
         static Dictionary<string, string[]> Run(string button, out Excel.Workbook book)
         {
-            // The add-in's Globals take one ThisAddIn per process, as in Office: clear it for this start.
-            typeof(TelreTix.ThisAddIn).Assembly.GetType("TelreTix.Globals").GetField("_ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Host host = Host.Start("TelreTix", Project());
             host.Select(new[] { 1 });
             int before = Excel.Application.Instances.Count;
@@ -98,6 +101,12 @@ namespace AddIns.Tests
                 rows[Cell(summary, r, 1)] = new[] { Cell(summary, r, 2), Cell(summary, r, 7) };
             }
             return rows;
+        }
+
+        // The add-in's Globals take one ThisAddIn per process, as in Office: cleared around each start.
+        static void ClearAddIn()
+        {
+            typeof(TelreTix.ThisAddIn).Assembly.GetType("TelreTix.Globals").GetField("_ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         static string Cell(Excel.Worksheet ws, int row, int column)
