@@ -986,7 +986,7 @@ namespace TelreTix
                 Check("2 Leads", open, x => PredecessorLinks((object)x).Any(l => Minutes(l.Lag) < 0), "0"),
                 Check("3 Lags", open, x => PredecessorLinks((object)x).Any(l => Minutes(l.Lag) > 0), "5%"),
                 Check("4 Relationship Types", open, x => PredecessorLinks((object)x).Any(l => l.Type != PjTaskLinkType.pjFinishToStart), "10%"),
-                Check("5 Hard Constraints", open, x => HardConstraints.Contains((int)Minutes(x.ConstraintType)), "5%"),
+                Check("5 Hard Constraints", open, x => HardConstraints.Contains(Convert.ToInt32((object)x.ConstraintType)), "5%"),
                 Check("6 High Float", open, x => Minutes(x.TotalSlack) > 44 * 480, "5%"),
                 Check("7 Negative Float", open, x => Minutes(x.TotalSlack) < 0, "0"),
                 Check("8 High Duration", open, x => Minutes(baseline ? x.BaselineDuration : x.Duration) > 44 * 480, "5%"),
@@ -1039,7 +1039,7 @@ namespace TelreTix
             }
             if (RunType != "AllNoCP")
             {
-                checks.Add(Check("5 LOE On Critical Path", all, x => x.IsLOE && Minutes(x.TotalSlack) <= 0, "0"));
+                checks.Add(Check("5 LOE On Critical Path", all, x => x.IsLOE && x.ActualFinishDate == DateTime.MaxValue && Minutes(x.TotalSlack) <= 0, "0"));
             }
             if (!SelectedRun)
             {
@@ -1107,6 +1107,7 @@ namespace TelreTix
             return ((System.Collections.IEnumerable)x.TaskDependencies).Cast<TaskDependency>().Where(l => l.To.UniqueID == uid).ToList();
         }
 
+        // A number read from Project (durations, slack and lags are in minutes), with "NA" as 0.
         private static double Minutes(object Value)
         {
             return CommonFunctions.IfNA(Convert.ToString(Value));
@@ -1129,20 +1130,19 @@ namespace TelreTix
             Excel.Workbook wb = xlApp.Workbooks.Add();
             Excel.Worksheet summary = wb.Worksheets[1];
             summary.Name = "Summary";
-            // Row 1 of a check sheet after AppendArr's link in A1: Cobra2-15, PF1-20, UniqueID (AJ)
-            // and the five C columns.
-            object[,] headers = new object[1, 40];
-            for (int i = 0; i < 34; i++)
-            {
-                string setting = Convert.ToString(Properties.Settings.Default[i < 14 ? "Cobra" + (i + 2) : "HC14F" + (i - 13)]);
-                headers[0, i] = setting == "" ? "Text" + (i - 13) : RP(setting);
-            }
+            // Row 1 of a check sheet after AppendArr's link in A1: Cobra2-15, PF1-20 (by their
+            // field names), UniqueID (AJ) and the five C columns.
             string[] last = { "UniqueID", "Check", "Name", "Predecessors", "Start", "Finish" };
+            object[,] headers = new object[1, 40];
+            for (int i = 0; i < 40; i++)
+            {
+                string setting = i < 34 ? Convert.ToString(Properties.Settings.Default[i < 14 ? "Cobra" + (i + 2) : "HC14F" + (i - 13)]) : "";
+                headers[0, i] = i >= 34 ? last[i - 34] : setting != "" ? RP(setting) : i < 14 ? "" : "Text" + (i - 13);
+            }
             string[] titles = { "Check", "Count", "Of", "Percent", "Threshold", "Result", "Unique IDs" };
             object[,] rows = new object[checks.Count + 1, 7];
             for (int i = 0; i < 7; i++)
             {
-                headers[0, 33 + i] = i == 0 ? headers[0, 33] : last[i - 1];
                 rows[0, i] = titles[i];
             }
             for (int n = 0; n < checks.Count; n++)

@@ -35,8 +35,8 @@ namespace TelreTix
     /// properties, link and assignment collections, PF1–PF20, Cobra1–Cobra15, EVASF6, the composite
     /// key, Cobra4 again, the two normalized actual dates, four parsed custom dates and twelve type
     /// flags. It carries the members of SelectTaskFields except the live Task, under the same
-    /// names, so it can be compared with the gathered records. The text fields pass through Convert.ToString, so a null field
-    /// value becomes an empty string rather than null.
+    /// names, so it can be compared with the gathered records. The text fields pass through
+    /// Convert.ToString, so a null field value becomes an empty string rather than null.
     /// </summary>
     internal dynamic bpx(MSProject::Task t)
     {
