@@ -61,4 +61,11 @@ namespace Microsoft.Office.Interop.MSProject
         pjTaskDate5 = 188743949, pjTaskDate6 = 188743950, pjTaskDate7 = 188743951, pjTaskDate8 = 188743952,
         pjTaskDate9 = 188743953, pjTaskDate10 = 188743954
     }
+
+    public enum PjTimescaleUnit { pjTimescaleYears = 0, pjTimescaleQuarters = 1, pjTimescaleMonths = 2, pjTimescaleWeeks = 3, pjTimescaleDays = 4 }
+
+    public enum PjAssignmentTimescaledData
+    {
+        pjAssignmentTimescaledWork = 8, pjAssignmentTimescaledBaselineWork = 16, pjAssignmentTimescaledCost = 26, pjAssignmentTimescaledBaselineCost = 32
+    }
 }

@@ -140,6 +140,31 @@ namespace Microsoft.Office.Interop.MSProject
         public PjResourceTypes ResourceType => Res != null ? Res.Type : PjResourceTypes.pjResourceTypeWork;
 
         internal double Units => Convert.ToDouble(Values.Raw("Units") ?? 1.0, CultureInfo.InvariantCulture);
+
+        public int ResourceUniqueID => Res != null ? Res.UniqueID : -65535;
+
+        // The stored total (Work in minutes, Cost...) spread evenly over the working days (Mon-Fri) from the
+        // assignment's start to its finish (baseline dates for baseline data; the task's when it has none), one
+        // value per unit from StartDate to EndDate; "" where nothing falls, as MS Project shows it.
+        public TimeScaleValues TimeScaleData(object StartDate, object EndDate, PjAssignmentTimescaledData Type = PjAssignmentTimescaledData.pjAssignmentTimescaledWork,
+            PjTimescaleUnit TimeScaleUnit = PjTimescaleUnit.pjTimescaleWeeks, int Count = 1)
+        {
+            string key = Type.ToString().Substring("pjAssignmentTimescaled".Length);
+            string dates = key.StartsWith("Baseline") ? "Baseline" : "";
+            object s = Values.Raw(dates + "Start") ?? OwnerTask.Raw(dates + "Start"), f = Values.Raw(dates + "Finish") ?? OwnerTask.Raw(dates + "Finish");
+            double total = Convert.ToDouble(Values.Raw(key) ?? 0.0, CultureInfo.InvariantCulture);
+            int days = s is DateTime && f is DateTime ? Fields.WorkDays((DateTime)s, (DateTime)f) : 0;
+            var list = new List<TimeScaleValue>();
+            for (DateTime d = Convert.ToDateTime(StartDate).Date; d <= Convert.ToDateTime(EndDate); )
+            {
+                DateTime next = TimeScaleUnit == PjTimescaleUnit.pjTimescaleDays ? d.AddDays(Count) : TimeScaleUnit == PjTimescaleUnit.pjTimescaleWeeks
+                    ? d.AddDays(7 * Count) : new DateTime(d.Year, d.Month, 1).AddMonths(Count);
+                int n = days == 0 ? 0 : Fields.WorkDays(d > (DateTime)s ? d : (DateTime)s, next.AddDays(-1) < (DateTime)f ? next.AddDays(-1) : (DateTime)f);
+                list.Add(new TimeScaleValue { StartDate = d, EndDate = next, Value = n == 0 ? (object)"" : total * n / days });
+                d = next;
+            }
+            return new TimeScaleValues(list);
+        }
     }
 
     public class Resource
@@ -270,4 +295,16 @@ namespace Microsoft.Office.Interop.MSProject
         public PayRate this[object Index] => At(Index, null);
     }
 
+    public class TimeScaleValue
+    {
+        public DateTime StartDate { get; internal set; }
+        public DateTime EndDate { get; internal set; }
+        public dynamic Value { get; internal set; }
+    }
+
+    public class TimeScaleValues : StandInList<TimeScaleValue>
+    {
+        internal TimeScaleValues(IEnumerable<TimeScaleValue> items) : base(items) { }
+        public TimeScaleValue this[object Index] => At(Index, null);
+    }
 }
