@@ -87,9 +87,17 @@ namespace TelreTix
                 {
                     return null;
                 }
-                App.FileOpenEx(open.FileName, true);
+                try
+                {
+                    App.FileOpenEx(open.FileName, true);
+                }
+                catch
+                {
+                    MessageBox.Show(new Form { TopMost = true }, "Could not open " + open.FileName);
+                    return null;
+                }
                 Project other = App.ActiveProject;
-                side2 = other == project ? other.Name + " (2)" : other.Name;
+                side2 = other.Name == project.Name ? other.Name + " (2)" : other.Name;
                 sources.AddRange(CAPSources(other.Tasks.Cast<Task>().ToList(), CompareType, side2, fields, ByAssignment));
                 if (other != project)
                 {
@@ -319,6 +327,10 @@ namespace TelreTix
             Excel.Worksheet ws = wb.Worksheets[1];
             ws.Name = "CAP";
             ws.Range[ws.Cells[1, 1], ws.Cells[output.GetLength(0), output.GetLength(1)]].Value = output;
+            // The period dates: the header cells after Total, or the two period columns of OneBox.
+            int first = OneBox ? head.IndexOf("Period Start") + 1 : head.Count + 1;
+            Excel.Range dates = OneBox ? ws.Range[ws.Cells[2, first], ws.Cells[output.GetLength(0), first + 1]] : ws.Range[ws.Cells[1, first], ws.Cells[1, output.GetLength(1)]];
+            dates.NumberFormat = "m/d/yyyy";
             capApp.Visible = true;
         }
     }

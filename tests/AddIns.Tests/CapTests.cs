@@ -33,36 +33,51 @@ namespace AddIns.Tests
         // returns the CAP sheet's cells, or null when no workbook was written.
         static object[,] Run(string id, string answer = "Yes", int[] select = null, string compareTo = null, string view = null)
         {
-            // The add-in's Globals take ThisAddIn once per process, as Office starts it once; the
-            // buttons ask for all or selected tasks while ChbSelectedTasks is off.
+            // The add-in's Globals take ThisAddIn once per process (Office starts it once), so it is
+            // cleared around each start; the buttons ask for all or selected tasks while
+            // ChbSelectedTasks is off.
             Assembly addIn = typeof(TelreTix.ThisAddIn).Assembly;
-            addIn.GetType("TelreTix.Globals").GetField("_ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            FieldInfo started = addIn.GetType("TelreTix.Globals").GetField("_ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static);
             object settings = addIn.GetType("TelreTix.Properties.Settings").GetProperty("Default").GetValue(null);
-            settings.GetType().GetProperty("ChbSelectedTasks").SetValue(settings, false);
-            Host host = Host.Start("TelreTix", Project());
-            if (select != null)
+            PropertyInfo selectedTasks = settings.GetType().GetProperty("ChbSelectedTasks");
+            object saved = selectedTasks.GetValue(settings);
+            started.SetValue(null, null);
+            selectedTasks.SetValue(settings, false);
+            try
             {
-                host.Select(select);
-            }
-            if (view != null)
-            {
-                host.Project.ViewApply(view);
-            }
-            int before = Excel.Application.Instances.Count;
-            Dialogs.Answer(() => host.Click(id), (f, text) =>
-            {
-                if (text == "Select the project to compare to")
+                Host host = Host.Start("TelreTix", Project());
+                if (select != null)
                 {
-                    Dialogs.All(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = compareTo;
+                    host.Select(select);
                 }
-                Dialogs.Press(f, text == "Select the project to compare to" ? "Open" : answer);
-            });
-            if (Excel.Application.Instances.Count == before)
-            {
-                return null;
+                if (view != null)
+                {
+                    host.Project.ViewApply(view);
+                }
+                int before = Excel.Application.Instances.Count;
+                Dialogs.Answer(() => host.Click(id), (f, text) =>
+                {
+                    if (text == "Select the project to compare to")
+                    {
+                        Dialogs.All(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = compareTo;
+                    }
+                    Dialogs.Press(f, text == "Select the project to compare to" ? "Open" : answer);
+                });
+                if (Excel.Application.Instances.Count == before)
+                {
+                    return null;
+                }
+                Excel.Application app = Excel.Application.Instances.Last();
+                Excel.Worksheet ws = app.ActiveWorkbook.Worksheets["CAP"];
+                object[,] cells = ws.UsedRange.Value;
+                app.Quit();
+                return cells;
             }
-            Excel.Worksheet ws = Excel.Application.Instances.Last().ActiveWorkbook.Worksheets["CAP"];
-            return ws.UsedRange.Value;
+            finally
+            {
+                started.SetValue(null, null);
+                selectedTasks.SetValue(settings, saved);
+            }
         }
 
         // The period columns (after Total) of the row for that source, task and resource.
