@@ -171,18 +171,18 @@ namespace TelreTix
                 CAPSource source = null;
                 foreach (Assignment a in t.Assignments)
                 {
-                    bool work = DataType == "" && a.ResourceType == PjResourceTypes.pjResourceTypeWork;
+                    // "" takes work hours: an assignment's own for a work resource, at task level those of
+                    // every assignment (none for cost resources).
+                    bool hours = DataType == "" && (!ByAssignment || a.ResourceType == PjResourceTypes.pjResourceTypeWork);
                     if (source == null || ByAssignment)
                     {
-                        source = new CAPSource { Side = Side, DataType = DataType, Task = task, ID = task.CAID, RType = work || (!ByAssignment && DataType == "") ? "Work" : "Cost" };
+                        source = new CAPSource { Side = Side, DataType = DataType, Task = task, ID = task.CAID, RType = hours ? "Work" : "Cost" };
                         source.Resource = ByAssignment ? a.ResourceName : t.ResourceNames;
                         source.RGuid = ByAssignment ? Convert.ToString(a.ResourceUniqueID) : "";
                         source.Assignment = ByAssignment ? a : null;
                         list.Add(source);
                     }
                     PjAssignmentTimescaledData cost = baseline ? PjAssignmentTimescaledData.pjAssignmentTimescaledBaselineCost : PjAssignmentTimescaledData.pjAssignmentTimescaledCost;
-                    // The task CAP adds up the work hours of all its assignments (none for cost resources).
-                    bool hours = work || (!ByAssignment && DataType == "");
                     TimeScaleValues usage = a.TimeScaleData(from, to, hours ? PjAssignmentTimescaledData.pjAssignmentTimescaledWork : cost, PjTimescaleUnit.pjTimescaleDays, 1);
                     TimeScaleValues costs = a.TimeScaleData(from, to, cost, PjTimescaleUnit.pjTimescaleDays, 1);
                     var c = costs.Cast<TimeScaleValue>().ToList();

@@ -126,6 +126,10 @@ namespace AddIns.Tests
             Assert.Equal(new[] { 6000.0, 0 }, Row(a, "BaselineCost", "Build", "Engineer"));
             Assert.Equal(new[] { -2000.0, 4000 }, Row(a, "Variance", "Build", "Engineer"));
             Assert.DoesNotContain("Design", Enumerable.Range(1, a.GetLength(0)).Select(r => a[r, 5]));
+            // Compare Baseline Timephased Selected Tasks: cost of every task against its baseline.
+            a = Run("BtnCobraRF6", select: new[] { 2 });
+            Assert.Equal(new[] { 0.0, 0 }, Row(a, "Variance", "Design", "Engineer"));
+            Assert.Equal(4, a.GetLength(0));
         }
 
         [Fact]
