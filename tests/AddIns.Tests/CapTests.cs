@@ -150,6 +150,9 @@ namespace AddIns.Tests
             Assert.Equal(new[] { 0.0, 0, 0, 0 }, Row(a, "Variance", "Design", "Engineer"));
             a = Run("BtnCAPTaskCompareProjects", compareTo: Project("2400"));
             Assert.Equal(new[] { 0, 0, 20.0, 20 }, Row(a, "Variance", "Build", "Engineer,Travel"));
+            a = Run("BtnCAPAssignmentBToB", compareTo: Project());
+            Assert.Equal(new[] { 0, 0, 6000.0 }, Row(a, a[2, 1] as string, "Build", "Engineer"));
+            Assert.Equal(new[] { 0.0, 0, 0 }, Row(a, "Variance", "Build", "Engineer"));
         }
 
         [Fact]
