@@ -10,7 +10,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace AddIns.Tests
 {
     // CAP buttons: time-phased work and cost of tasks and assignments by week (ending Friday) to Excel.
-    public class CapTests
+    public class CapTests : AddInTest
     {
         // Design: 80 h over two weeks, complete. Build: 80 h over two weeks against a one-week baseline,
         // 30% done, with a cost resource (Travel, 1000).
@@ -33,15 +33,11 @@ namespace AddIns.Tests
         // returns the CAP sheet's cells, or null when no workbook was written.
         static object[,] Run(string id, string answer = "Yes", int[] select = null, string compareTo = null, string view = null)
         {
-            // The add-in's Globals take ThisAddIn once per process (Office starts it once), so it is
-            // cleared around each start; the buttons ask for all or selected tasks while
-            // ChbSelectedTasks is off.
+            // The buttons ask for all or selected tasks while ChbSelectedTasks is off.
             Assembly addIn = typeof(TelreTix.ThisAddIn).Assembly;
-            FieldInfo started = addIn.GetType("TelreTix.Globals").GetField("_ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static);
             object settings = addIn.GetType("TelreTix.Properties.Settings").GetProperty("Default").GetValue(null);
             PropertyInfo selectedTasks = settings.GetType().GetProperty("ChbSelectedTasks");
             object saved = selectedTasks.GetValue(settings);
-            started.SetValue(null, null);
             selectedTasks.SetValue(settings, false);
             try
             {
@@ -75,8 +71,7 @@ namespace AddIns.Tests
             }
             finally
             {
-                started.SetValue(null, null);
-                selectedTasks.SetValue(settings, saved);
+                    selectedTasks.SetValue(settings, saved);
             }
         }
 

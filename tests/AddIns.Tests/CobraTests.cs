@@ -12,7 +12,7 @@ using Settings = WelviRix.Properties.Settings;
 namespace AddIns.Tests
 {
     // Cobra export and compare, the rate file, rate buildups and the calendar of the Excel add-in.
-    public class CobraTests
+    public class CobraTests : AddInTest
     {
         readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "cobra" + Guid.NewGuid().ToString("N"))).FullName;
         readonly List<string> seen = new List<string>();

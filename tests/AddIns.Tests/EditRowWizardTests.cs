@@ -11,7 +11,7 @@ namespace AddIns.Tests
 {
     // The Edit Row Wizard task pane (ribbon BtnEAD) on a small BCR workbook: rows 3-6 are tasks,
     // periods are the month ends Jan-Jun 2026 in columns 51-56 (available hours in row 2).
-    public class EditRowWizardTests
+    public class EditRowWizardTests : AddInTest
     {
         static readonly double[] Hours = { 160, 160, 176, 168, 168, 176 };
         Host host;

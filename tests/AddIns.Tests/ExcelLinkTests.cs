@@ -13,7 +13,7 @@ namespace AddIns.Tests
 {
     // Excel events, settings, About, help links (WelviRix), About, scratch pad and links (TelreTix),
     // and the link from a health check workbook to MS Project.
-    public class ExcelLinkTests
+    public class ExcelLinkTests : AddInTest
     {
         // TelreTix's ThisAddIn can start only once in a process (Globals.ThisAddIn is write-once), as in MS Project.
         static readonly Lazy<Host> TelreTixHost = new Lazy<Host>(() => Host.Start("TelreTix", Path.Combine(Paths.Root, "stubs/data/sample.xml")));

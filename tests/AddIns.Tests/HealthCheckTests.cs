@@ -9,12 +9,10 @@ using TelreTix.Properties;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
-// The add-ins keep their host in static fields (App, Globals.ThisAddIn): tests that start them must not overlap.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace AddIns.Tests
 {
-    public class HealthCheckTests
+    public class HealthCheckTests : AddInTest
     {
         // Status date 2024-03-01. One fault per task: 1 no predecessor, 2 lead, 3 lag, 4 SS link,
         // 5 hard constraint, 6 high float, 7 negative float, 8 long duration, 9 actual start after
@@ -71,12 +69,10 @@ namespace AddIns.Tests
                     Settings.Default[p.Name] = Convert.ChangeType(p.DefaultValue, p.PropertyType);
                 }
                 set?.Invoke(Settings.Default);
-                ClearAddIn();
                 return Run(button, out book);
             }
             finally
             {
-                ClearAddIn();
                 foreach (var o in old)
                 {
                     Settings.Default[o.Key] = o.Value;
@@ -101,12 +97,6 @@ namespace AddIns.Tests
                 rows[Cell(summary, r, 1)] = new[] { Cell(summary, r, 2), Cell(summary, r, 7) };
             }
             return rows;
-        }
-
-        // The add-in's Globals take one ThisAddIn per process, as in Office: cleared around each start.
-        static void ClearAddIn()
-        {
-            typeof(TelreTix.ThisAddIn).Assembly.GetType("TelreTix.Globals").GetField("_ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         static string Cell(Excel.Worksheet ws, int row, int column)

@@ -10,7 +10,7 @@ namespace AddIns.Tests
 {
     // Bookmarks, clipboard filter, find and show all in the MS Project add-in, on the sample project
     // (seven tasks; after its blank row, IDs and unique IDs differ).
-    public class NavigationTests
+    public class NavigationTests : AddInTest
     {
         private static Host StartOnSample()
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using Xunit;
 
@@ -20,6 +21,24 @@ namespace AddIns.Tests
                     dir = Path.GetDirectoryName(dir);
                 }
                 return dir;
+            }
+        }
+    }
+
+    // Each test starts from both add-ins' default settings (in memory: what earlier runs saved is ignored).
+    public abstract class AddInTest
+    {
+        protected AddInTest()
+        {
+            Reset(TelreTix.Properties.Settings.Default);
+            Reset(WelviRix.Properties.Settings.Default);
+        }
+
+        private static void Reset(ApplicationSettingsBase settings)
+        {
+            foreach (SettingsProperty p in settings.Properties)
+            {
+                settings[p.Name] = Convert.ChangeType(p.DefaultValue, p.PropertyType);
             }
         }
     }
