@@ -79,10 +79,10 @@ namespace OfficeHost
         // Calls a ribbon callback by name; an exception inside it is passed on as it is.
         public object Call(string method, params object[] args)
         {
-            MethodInfo m = Ribbon.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length == args.Length);
+            MethodInfo m = Ribbon.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional));
             try
             {
-                return m.Invoke(Ribbon, args);
+                return m.Invoke(Ribbon, args.Concat(m.GetParameters().Skip(args.Length).Select(p => p.DefaultValue)).ToArray());
             }
             catch (TargetInvocationException e)
             {
@@ -109,7 +109,8 @@ namespace OfficeHost
         public string Label(XElement e)
         {
             string getLabel = (string)e.Attribute("getLabel");
-            return getLabel != null ? (string)Call(getLabel, ControlFor(e)) : (string)e.Attribute("label") ?? (string)e.Attribute("id");
+            string label = getLabel != null ? (string)Call(getLabel, ControlFor(e)) : null;
+            return string.IsNullOrEmpty(label) ? (string)e.Attribute("label") ?? (string)e.Attribute("id") : label;
         }
 
         public Image Image(XElement e)
