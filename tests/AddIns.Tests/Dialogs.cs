@@ -60,6 +60,27 @@ namespace AddIns.Tests
             }
         }
 
+        // Answers a file or folder dialog (Mono shows it as a form whose "owner" is the dialog) with
+        // that path, or cancels it when the path is null.
+        public static void Choose(Form f, string path)
+        {
+            if (path == null)
+            {
+                f.Close();
+                return;
+            }
+            object dialog = f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly).GetValue(f);
+            if (dialog is FolderBrowserDialog folder)
+            {
+                folder.SelectedPath = path;
+            }
+            else
+            {
+                ((FileDialog)dialog).FileName = path;
+            }
+            f.DialogResult = DialogResult.OK;
+        }
+
         public static IEnumerable<Control> All(Control c)
         {
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
