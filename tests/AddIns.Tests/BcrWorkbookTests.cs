@@ -100,6 +100,13 @@ namespace AddIns.Tests
             return (WelviRix.ratebuildup)Activator.CreateInstance(typeof(WelviRix.ratebuildup), a);
         }
 
+        // TelreTix's Globals take ThisAddIn once per process (as Office starts it once): cleared per start.
+        static Host StartProject()
+        {
+            typeof(TelreTix.ThisAddIn).Assembly.GetType("TelreTix.Globals").GetField("_ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            return Host.Start("TelreTix", Path.Combine(Paths.Root, "stubs/data/sample.xml"));
+        }
+
         static List<string> Names(Excel.Workbook wb) => wb.Worksheets.Cast<Excel.Worksheet>().Select(s => s.Name).ToList();
 
         [Fact]
@@ -183,7 +190,7 @@ namespace AddIns.Tests
         public void ProjectBCRWritesTheWorkbookTheExcelToolsUse()
         {
             string dir = Dir();
-            Host.Start("TelreTix", Path.Combine(Paths.Root, "stubs/data/sample.xml"));
+            StartProject();
             Assembly a = typeof(TelreTix.MyRibbon).Assembly;
             Type pt = a.GetType("TelreTix.CommonFunctions+TCAPPivot");
             IList pivots = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(pt));
@@ -223,6 +230,39 @@ namespace AddIns.Tests
             Dialogs.Seen.Clear();
             Dialogs.Answer(() => BCR(null, null, null));
             Assert.Contains(Dialogs.Seen, t => t.Contains("No task or assignment data"));
+        }
+
+        // Each report button gathers the CAP data and writes the workbook; the Project Data report
+        // is picked, the time-phased dialog cancelled.
+        [Theory]
+        [InlineData("BtnEVData")]
+        [InlineData("BtnBCR")]
+        [InlineData("BtnFCR")]
+        [InlineData("BtnCustomFCR")]
+        [InlineData("BtnTaskLevelFCR")]
+        public void ReportButtonsWriteTheBCRWorkbook(string button)
+        {
+            string ev = EVReport(Dir());
+            Host host = StartProject();
+            var s = TelreTix.Properties.Settings.Default;
+            s.ChbSelectedTasks = false;
+            s.ChbCobraEV = s.ChbCobraTP = true;
+            int before = Excel.Application.Instances.Count;
+            try
+            {
+                Run(() => host.Click(button), ev);
+            }
+            finally
+            {
+                s.ChbCobraEV = s.ChbCobraTP = false;
+            }
+            Excel.Workbook wb = Excel.Application.Instances.Skip(before).Select(x => x.ActiveWorkbook).Single(w => w != null);
+            Assert.Equal(new[] { "Changes", "Copy", "Resources at Primary Rates", "Resources at Secondary Rates", "EV" }, Names(wb));
+            Excel.Worksheet ch = wb.Worksheets["Changes"];
+            Assert.True(ch.Cells[1, 40].Value > 3.0);
+            Assert.NotNull(ch.Cells[3, 43].Value);
+            // The compare rule always, the status rule only for the forecast reports (the custom ones are asked: Yes).
+            Assert.Equal(button == "BtnEVData" || button == "BtnBCR" ? 1 : 2, ch.Range["AT3"].FormatConditions.Count);
         }
     }
 }
