@@ -43,7 +43,10 @@ namespace WelviRix
                 ends = all.Select(p => Convert.ToDateTime(Get(p, "AcctME")).Date).Distinct().OrderBy(d => d).ToList();
             }
             List<double> hours = availableHours == null ? new List<double>() : availableHours.Cast<double>().Take(ends.Count).ToList();
-            while (hours.Count < ends.Count) hours.Add(0);
+            while (hours.Count < ends.Count)
+            {
+                hours.Add(0);
+            }
             int nPeriods = ends.Count, lastCol = SpreadCol + nPeriods - 1;
 
             // One row per task and resource; the rows of one task stay together, in CAP order.
@@ -79,7 +82,10 @@ namespace WelviRix
                 int r = DetailRow + i;
                 string task = TaskKey(p);
                 bool first = !firstRow.ContainsKey(task);
-                if (first) firstRow[task] = r;
+                if (first)
+                {
+                    firstRow[task] = r;
+                }
                 string[] ca = { Text(Get(p, "tCobra1")), Text(Get(p, "tCobra2")), Text(Get(p, "tCobra3")) };
                 data[r - 1, 1] = Get(p, "tUID");
                 data[r - 1, 2] = string.Join("-", ca.Where(x => x != ""));
@@ -87,9 +93,21 @@ namespace WelviRix
                 data[r - 1, 4] = Text(Get(p, "tName"));
                 data[r - 1, 5] = Get(p, "tID") ?? Get(p, "ID");
                 data[r - 1, 6] = Text(Get(p, "tCobra5"));
-                for (int f = 0; f < 20; f++) data[r - 1, CodeCol - 1 + f] = Cell(Get(p, "tPF" + (f + 1)));
-                for (int f = 0; f < 3; f++) data[r - 1, CobraCol - 1 + f] = ca[f];
-                for (int f = 6; f <= 14; f++) if (f != 8) data[r - 1, CobraCol + f - (f > 8 ? 5 : 4)] = Cell(Get(p, "tCobra" + f));
+                for (int f = 0; f < 20; f++)
+                {
+                    data[r - 1, CodeCol - 1 + f] = Cell(Get(p, "tPF" + (f + 1)));
+                }
+                for (int f = 0; f < 3; f++)
+                {
+                    data[r - 1, CobraCol - 1 + f] = ca[f];
+                }
+                for (int f = 6; f <= 14; f++)
+                {
+                    if (f != 8)
+                    {
+                        data[r - 1, CobraCol + f - (f > 8 ? 5 : 4)] = Cell(Get(p, "tCobra" + f));
+                    }
+                }
                 data[r - 1, TypeCol - 1] = Text(Get(p, "ResourceType"));
                 data[r - 1, CountCol - 1] = Text(Get(p, "tGUID"));
                 data[r - 1, FirstInstanceCol - 1] = first ? "True" : (object)firstRow[task];
@@ -103,14 +121,20 @@ namespace WelviRix
                 }
                 else
                 {
-                    for (int c = PCCol; c <= FinishCol; c++) data[r - 1, c - 1] = "=" + Letter(c) + firstRow[task];
+                    for (int c = PCCol; c <= FinishCol; c++)
+                    {
+                        data[r - 1, c - 1] = "=" + Letter(c) + firstRow[task];
+                    }
                 }
                 double usage = 0;
                 foreach (object q in rows[i])
                 {
                     int k = Period(ends, Convert.ToDateTime(Get(q, "AcctME")));
                     double u = Convert.ToDouble(Get(q, "Usage"));
-                    if (k < 0) continue;
+                    if (k < 0)
+                    {
+                        continue;
+                    }
                     data[r - 1, SpreadCol - 1 + k] = Convert.ToDouble(data[r - 1, SpreadCol - 1 + k]) + u;
                     usage += u;
                 }
@@ -129,7 +153,10 @@ namespace WelviRix
             data[footer - 1, 1] = past > 0 ? (object)(past - 1) : null;
             data[footer - 1, ResourceCol - 1] = "Grand Total";
             data[lastRow - 1, ResourceCol - 1] = "Change Total";
-            for (int j = 0; j < resources.Count; j++) data[footer + j, ResourceCol - 1] = resources[j];
+            for (int j = 0; j < resources.Count; j++)
+            {
+                data[footer + j, ResourceCol - 1] = resources[j];
+            }
             for (int c = SpreadCol; c <= lastCol; c++)
             {
                 string col = Letter(c), body = col + "$" + DetailRow + ":" + col + "$" + (footer - 1);
@@ -142,13 +169,22 @@ namespace WelviRix
                 }
                 data[lastRow - 1, c - 1] = "=" + col + footer + "-Copy!" + col + footer;
             }
-            for (int r = footer; r <= lastRow && nPeriods > 0; r++) data[r - 1, UsageCol - 1] = "=SUM(" + Letter(SpreadCol) + r + ":" + endCol + r + ")";
+            for (int r = footer; r <= lastRow && nPeriods > 0; r++)
+            {
+                data[r - 1, UsageCol - 1] = "=SUM(" + Letter(SpreadCol) + r + ":" + endCol + r + ")";
+            }
 
             Excel.Workbook wb = app.Workbooks.Add();
             Excel.Worksheet changes = wb.Worksheets[1];
             changes.Name = "Changes";
-            foreach (int c in new[] { 3, 4, 5, 28, 29, 30, ResourceCol }) changes.Columns[c].NumberFormat = "@";
-            foreach (int c in new[] { 33, 34, 35, 36, 37, 38, StartCol, FinishCol, UsageCol + 1, UsageCol + 2 }) changes.Columns[c].NumberFormat = "mm/dd/yyyy";
+            foreach (int c in new[] { 3, 4, 5, 28, 29, 30, ResourceCol })
+            {
+                changes.Columns[c].NumberFormat = "@";
+            }
+            foreach (int c in new[] { 33, 34, 35, 36, 37, 38, StartCol, FinishCol, UsageCol + 1, UsageCol + 2 })
+            {
+                changes.Columns[c].NumberFormat = "mm/dd/yyyy";
+            }
             changes.Columns[PCCol].NumberFormat = "0%";
             changes.Range[changes.Cells[1, StatusDateCol], changes.Cells[1, Math.Max(lastCol, SpreadCol)]].NumberFormat = "mm/dd/yyyy";
             changes.Range[changes.Cells[1, 1], changes.Cells[lastRow, data.GetLength(1)]].Value = data;
@@ -185,10 +221,16 @@ namespace WelviRix
                     int r = DetailRow + i;
                     var hit = (wpList ?? Enumerable.Empty<object>()).Select(e => Tuple.Create(e, 4)).Concat((caList ?? Enumerable.Empty<object>()).Select(e => Tuple.Create(e, 3)))
                         .FirstOrDefault(x => Text(Get(x.Item1, "CAWP")) != "" && Text(Get(x.Item1, "CAWP")) == Text(data[r - 1, x.Item2 - 1]));
-                    if (hit == null) continue;
+                    if (hit == null)
+                    {
+                        continue;
+                    }
                     Excel.Range cell = changes.Cells[r, hit.Item2];
                     changes.Hyperlinks.Add(cell, "", "'" + ev.Name + "'!A" + Get(hit.Item1, "row"), "CPI " + Get(hit.Item1, "CPI") + " TCPI " + Get(hit.Item1, "TCPI"), Text(data[r - 1, hit.Item2 - 1]));
-                    if (Convert.ToDouble(Get(hit.Item1, "Delta")) < 0) cell.Interior.Color = 13421823;
+                    if (Convert.ToDouble(Get(hit.Item1, "Delta")) < 0)
+                    {
+                        cell.Interior.Color = 13421823;
+                    }
                 }
             }
 
@@ -200,8 +242,14 @@ namespace WelviRix
                     int last = footer - 1;
                     ws.Range[ws.Cells[DetailRow, 3], ws.Cells[last, 38]].Locked = false;
                     ws.Range[ws.Cells[DetailRow, StatusDateCol], ws.Cells[last, UsageCol]].Locked = false;
-                    if (past < nPeriods) ws.Range[ws.Cells[DetailRow, SpreadCol + past], ws.Cells[last, lastCol]].Locked = false;
-                    foreach (int r in firstRow.Values) ws.Range[ws.Cells[r, PCCol], ws.Cells[r, FinishCol]].Locked = false;
+                    if (past < nPeriods)
+                    {
+                        ws.Range[ws.Cells[DetailRow, SpreadCol + past], ws.Cells[last, lastCol]].Locked = false;
+                    }
+                    foreach (int r in firstRow.Values)
+                    {
+                        ws.Range[ws.Cells[r, PCCol], ws.Cells[r, FinishCol]].Locked = false;
+                    }
                 }
                 ws.Range[ws.Cells[1, CodeCol], ws.Cells[1, 42]].EntireColumn.Hidden = true;
                 ws.Protect(Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, true, Type.Missing, Type.Missing, Type.Missing,
@@ -222,7 +270,10 @@ namespace WelviRix
             List<string> names = resources.Concat(list.Select(x => x.Name)).Where(x => x != "").Distinct().OrderBy(x => x).ToList();
             object[,] sheet = new object[names.Count + 1, ends.Count + 1];
             sheet[0, 0] = "Resource";
-            for (int k = 0; k < ends.Count; k++) sheet[0, k + 1] = ends[k];
+            for (int k = 0; k < ends.Count; k++)
+            {
+                sheet[0, k + 1] = ends[k];
+            }
             for (int i = 0; i < names.Count; i++)
             {
                 sheet[i + 1, 0] = names[i];
@@ -247,7 +298,10 @@ namespace WelviRix
         // by the caller.
         static Excel.Worksheet CopyReport(Excel.Workbook wb, Excel.Worksheet after, Excel.Worksheet report)
         {
-            if (report == null) return null;
+            if (report == null)
+            {
+                return null;
+            }
             Excel.Range used = report.UsedRange;
             Excel.Worksheet ws = wb.Worksheets.Add(Type.Missing, after);
             ws.Name = report.Name;
@@ -295,7 +349,10 @@ namespace WelviRix
         static object Cell(object v)
         {
             string s = Text(v);
-            if (s == "" || s == "NA") return null;
+            if (s == "" || s == "NA")
+            {
+                return null;
+            }
             return v is DateTime || IsDate(v) && s.IndexOfAny(new[] { '/', '-', ':' }) > 0 ? Convert.ToDateTime(v) : v;
         }
 
@@ -304,14 +361,20 @@ namespace WelviRix
         {
             string s = Text(v);
             double d;
-            if (!double.TryParse(s.Replace("%", "").Trim(), out d)) return 0;
+            if (!double.TryParse(s.Replace("%", "").Trim(), out d))
+            {
+                return 0;
+            }
             return s.Contains("%") || d > 1 ? d / 100 : d;
         }
 
         static string Letter(int c)
         {
             string s = "";
-            for (; c > 0; c = (c - 1) / 26) s = (char)('A' + (c - 1) % 26) + s;
+            for (; c > 0; c = (c - 1) / 26)
+            {
+                s = (char)('A' + (c - 1) % 26) + s;
+            }
             return s;
         }
     }

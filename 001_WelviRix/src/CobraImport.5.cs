@@ -26,7 +26,10 @@ namespace WelviRix
             for (int c = 1; values != null && c <= values.GetUpperBound(1); c++)
             {
                 string name = Convert.ToString(values[1, c]).Trim();
-                if (name != "" && !col.ContainsKey(name)) col[name] = c;
+                if (name != "" && !col.ContainsKey(name))
+                {
+                    col[name] = c;
+                }
             }
             if (new[] { "Work Package", "Resource", "Date", "Value" }.Any(h => !col.ContainsKey(h)))
             {

@@ -100,11 +100,21 @@ namespace AddIns.Tests
             return (WelviRix.ratebuildup)Activator.CreateInstance(typeof(WelviRix.ratebuildup), a);
         }
 
-        // TelreTix's Globals take ThisAddIn once per process (as Office starts it once): cleared per start.
+        // TelreTix's Globals take ThisAddIn once per process (as Office starts it once): cleared per
+        // start, again if another test started it in between.
         static Host StartProject()
         {
-            typeof(TelreTix.ThisAddIn).Assembly.GetType("TelreTix.Globals").GetField("_ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            return Host.Start("TelreTix", Path.Combine(Paths.Root, "stubs/data/sample.xml"));
+            for (int i = 0; ; i++)
+            {
+                typeof(TelreTix.ThisAddIn).Assembly.GetType("TelreTix.Globals").GetField("_ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                try
+                {
+                    return Host.Start("TelreTix", Path.Combine(Paths.Root, "stubs/data/sample.xml"));
+                }
+                catch (NotSupportedException) when (i < 5)
+                {
+                }
+            }
         }
 
         static List<string> Names(Excel.Workbook wb) => wb.Worksheets.Cast<Excel.Worksheet>().Select(s => s.Name).ToList();
@@ -147,6 +157,10 @@ namespace AddIns.Tests
             host.Click("BtnHours");
             Assert.Equal("HOURS", ch.Cells[1, 39].Value);
             Assert.Equal(70.0, ch.Cells[7, 53].Value);
+            host.Select(new[] { 5 });
+            host.Click("BtnFindEV");
+            Assert.Equal("EV", ((Excel.Worksheet)host.Excel.ActiveSheet).Name);
+            Assert.Equal(4, host.Excel.ActiveCell.Row);
         }
 
         [Fact]
@@ -190,7 +204,6 @@ namespace AddIns.Tests
         public void ProjectBCRWritesTheWorkbookTheExcelToolsUse()
         {
             string dir = Dir();
-            StartProject();
             Assembly a = typeof(TelreTix.MyRibbon).Assembly;
             Type pt = a.GetType("TelreTix.CommonFunctions+TCAPPivot");
             IList pivots = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(pt));
