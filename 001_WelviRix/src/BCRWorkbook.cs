@@ -20,19 +20,18 @@ namespace WelviRix
             ResourceCol = 43, PCCol = 44, StartCol = 45, FinishCol = 46, StatusDateCol = 47, UsageCol = 48, SpreadCol = 51;
         // Column A of the first footer row holds this hidden text; the row count cell looks for it.
         public const string Marker = "SoltaBex";
-        static readonly string[] Headers = { "Change", "UID", "Control Account", "Work Package", "Task Name", "ID", "EVT" };
+        static readonly string[] Headers = { "Change", "UID", "Control Account", "Work Package", "Task Name", "ID (Resource File Link)", "EVT" };
         static readonly string[] CobraHeaders = { "CA1", "CA2", "CA3", "MS_NO", "MS Weight", "Baseline Start", "Baseline Finish", "Actual Start", "Actual Finish", "Start", "Finish",
             "Resource Type", "Task GUID", "First Instance", "Resource GUID", "Resource", "% Complete", "Task Start", "Task Finish", "Notes", "Usage", "Calculated Start", "Calculated Finish" };
 
         /// <summary>
-        /// Builds the workbook in app and returns it, with the Changes sheet active. fieldHeaders
-        /// names the 20 code columns (tPF1-tPF20); primaryRates and secondaryRates are rate
-        /// buildups (BuildupName, BuildupDate, WrapRate) and may be null; the EV and TP sheets and
+        /// Builds the workbook in app and returns it, with the Changes sheet active. primaryRates
+        /// and secondaryRates are rate buildups (BuildupName, BuildupDate, WrapRate) and may be null; the EV and TP sheets and
         /// the CA/WP lists (CAWP, row, CPI, TCPI, Delta) may be null too. activeCF adds the status
         /// conditional formatting.
         /// </summary>
         public static Excel.Workbook Write(Excel.Application app, IEnumerable<object> pivots, object[,] periodEnds, double[,] availableHours, DateTime statusDate,
-            bool activeCF, string[] fieldHeaders, IEnumerable<object> primaryRates, IEnumerable<object> secondaryRates,
+            bool activeCF, IEnumerable<object> primaryRates, IEnumerable<object> secondaryRates,
             Excel.Worksheet evSheet, Excel.Worksheet tpSheet, IEnumerable<object> caList, IEnumerable<object> wpList)
         {
             List<object> all = (pivots ?? Enumerable.Empty<object>()).Where(p => p != null).ToList();
@@ -65,7 +64,7 @@ namespace WelviRix
             data[0, StatusDateCol - 1] = statusDate.Date;
             for (int c = 0; c < 50; c++)
             {
-                data[1, c] = c < 7 ? Headers[c] : c < CobraCol - 1 ? (fieldHeaders != null && fieldHeaders.Length > c - 7 ? fieldHeaders[c - 7] : "Code " + (c - 6)) : CobraHeaders[c - CobraCol + 1];
+                data[1, c] = c < 7 ? Headers[c] : c < CobraCol - 1 ? "Code " + (c - 6) : CobraHeaders[c - CobraCol + 1];
             }
             for (int k = 0; k < nPeriods; k++)
             {
@@ -91,7 +90,7 @@ namespace WelviRix
                 data[r - 1, 2] = string.Join("-", ca.Where(x => x != ""));
                 data[r - 1, 3] = Text(Get(p, "tCobra4"));
                 data[r - 1, 4] = Text(Get(p, "tName"));
-                data[r - 1, 5] = Get(p, "tID") ?? Get(p, "ID");
+                data[r - 1, 5] = Text(Get(p, "ID"));
                 data[r - 1, 6] = Text(Get(p, "tCobra5"));
                 for (int f = 0; f < 20; f++)
                 {

@@ -14,7 +14,7 @@ namespace WelviRix
         /// package in one period: "CA1", "CA2", "CA3", "Work Package", "EVT", "Desc", "Resource",
         /// "Resource Type", "Date" (the period end) and "Value", and optionally "MS_NO", "MS
         /// Weight", "% Complete", "Baseline Start", "Baseline Finish", "Actual Start", "Actual
-        /// Finish", "Start", "Finish", "UID", "Status Date" and "Code 1" to "Code 20". The periods
+        /// Finish", "Start", "Finish", "ID (Resource File Link)", "UID", "Status Date" and "Code 1" to "Code 20". The periods
         /// and available hours come from the saved calendar when there is one, and the rates from
         /// the primary and secondary rate buildups. The EV and TP sheets and lists may be null.
         /// </summary>
@@ -53,7 +53,7 @@ namespace WelviRix
                 string code = at(r, "CA1") + "-" + at(r, "CA2") + "-" + at(r, "CA3") + "-" + at(r, "Work Package");
                 TCAPPivot p = new TCAPPivot
                 {
-                    GroupField = at(r, "Work Package"), ID = at(r, "UID") ?? code, tUID = at(r, "UID") ?? at(r, "Work Package"), tGUID = code,
+                    GroupField = at(r, "Work Package"), ID = at(r, "ID (Resource File Link)") ?? code, tUID = at(r, "UID") ?? at(r, "Work Package"), tGUID = code,
                     Resource = Convert.ToString(at(r, "Resource")), ResourceType = at(r, "Resource Type"), tName = at(r, "Desc"),
                     Usage = IsDouble(at(r, "Value")) ? Convert.ToDouble(at(r, "Value")) : 0, AcctME = Convert.ToDateTime(at(r, "Date")),
                     ProjectStart = at(r, "Start"), ProjectFinish = at(r, "Finish"),
@@ -100,7 +100,7 @@ namespace WelviRix
             CAPData data = new CAPData(pivots, ah, pe, statusDate);
 
             Progress.ChangeStep("Creating Change Request Workbook");
-            BCRWorkbook.Write(App, data.CAPPivotList, data.PeriodEndArray, data.AvailableHours, data.StatusDate, ActiveCF, null, MyRibbon.LoadRateBuildups("primaryratebuildups"), MyRibbon.LoadRateBuildups("secondaryratebuildups"),
+            BCRWorkbook.Write(App, data.CAPPivotList, data.PeriodEndArray, data.AvailableHours, data.StatusDate, ActiveCF, MyRibbon.LoadRateBuildups("primaryratebuildups"), MyRibbon.LoadRateBuildups("secondaryratebuildups"),
                 xlEVSheet, xlTPSheet, CAPList, WPList);
         }
     }

@@ -170,9 +170,7 @@ namespace TelreTix
             }
             Progress.ChangeStep("Creating Change Request Workbook");
             Properties.Settings s = Properties.Settings.Default;
-            string[] fields = { s.CAPF1, s.CAPF2, s.CAPF3, s.CAPF4, s.CAPF5, s.CAPF6, s.CAPF7, s.CAPF8, s.CAPF9, s.CAPF10,
-                s.CAPF11, s.CAPF12, s.CAPF13, s.CAPF14, s.CAPF15, s.CAPF16, s.CAPF17, s.CAPF18, s.CAPF19, s.CAPF20 };
-            WelviRix.BCRWorkbook.Write(new Microsoft.Office.Interop.Excel.Application(), capData.CAPPivotList, capData.PeriodEndArray, capData.AvailableHours, capData.StatusDate, ActiveCF, fields,
+            WelviRix.BCRWorkbook.Write(new Microsoft.Office.Interop.Excel.Application(), capData.CAPPivotList, capData.PeriodEndArray, capData.AvailableHours, capData.StatusDate, ActiveCF,
                 s.primaryratebuildups == "" ? null : MyRibbon.LoadRateBuildups("primaryratebuildups"),
                 s.secondaryratebuildups == "" ? null : MyRibbon.LoadRateBuildups("secondaryratebuildups"),
                 xlEVSheet, xlTPSheet, CAList, WPList);

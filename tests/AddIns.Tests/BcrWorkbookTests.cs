@@ -136,8 +136,9 @@ namespace AddIns.Tests
             Assert.Equal(60.0, ch.Cells[3, 48].Value);
             Assert.Equal(new object[] { 10.0, 20.0, 30.0 }, ((object[,])ch.Range["AY3:BA3"].Value).Cast<object>());
             Assert.Equal(0.5, ch.Cells[3, 44].Value);
-            Assert.Equal(Jan.ToOADate(), ch.Cells[3, 49].Value);
-            Assert.Equal(Mar.ToOADate(), ch.Cells[3, 50].Value);
+            Assert.Equal(Jan, ch.Cells[3, 49].Value);
+            Assert.Equal(Mar, ch.Cells[3, 50].Value);
+            Assert.Equal(new DateTime(2026, 1, 5), ch.Cells[4, 45].Value);
             Assert.Equal("=AR3", ch.Cells[4, 44].Formula);
             Assert.Equal(Jan, ch.Cells[1, 51].Value);
             Assert.Equal(160.0, ch.Cells[2, 51].Value);

@@ -393,6 +393,8 @@ namespace Microsoft.Office.Interop.Excel
                 case XLDataType.DateTime:
                     var d = v.GetDateTime();
                     return kind == 0 ? d.ToString(d.TimeOfDay == TimeSpan.Zero ? "d" : "G", cc) : kind == 2 ? d.ToOADate() : (object)d;
+                // A formula's number comes as a date where its cell is formatted as one, as Excel gives it.
+                case XLDataType.Number when kind == 1 && c.HasFormula && Xl.IsDate(c): return DateTime.FromOADate(v.GetUnifiedNumber());
                 default: return kind == 0 ? v.GetUnifiedNumber().ToString(cc) : (object)v.GetUnifiedNumber();
             }
         }
@@ -494,6 +496,8 @@ namespace Microsoft.Office.Interop.Excel
     {
         // Excel's error values (#NULL!, #DIV/0!, #VALUE!, #REF!, #NAME?, #NUM!, #N/A) in ClosedXML's XLError order.
         public static readonly int[] ErrorCodes = { -2146826288, -2146826281, -2146826273, -2146826265, -2146826259, -2146826252, -2146826246 };
+
+        public static bool IsDate(IXLCell c) => c.Style.NumberFormat.NumberFormatId >= 14 && c.Style.NumberFormat.NumberFormatId <= 22 || (c.Style.NumberFormat.Format ?? "").ToLowerInvariant().Contains("yy");
 
         public static bool Given(object o) => o != null && !(o is System.Reflection.Missing);
         public static int Int(object o) => Given(o) ? Convert.ToInt32(o) : 0;
