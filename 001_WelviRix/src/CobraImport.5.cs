@@ -50,10 +50,12 @@ namespace WelviRix
                 {
                     statusDate = Convert.ToDateTime(at(r, "Status Date"));
                 }
+                // The link ID is CA1-CA2-CA3-WP, as the Cobra files write it; a UID tells tasks of one work package apart.
                 string code = at(r, "CA1") + "-" + at(r, "CA2") + "-" + at(r, "CA3") + "-" + at(r, "Work Package");
+                string task = code + "|" + at(r, "UID");
                 TCAPPivot p = new TCAPPivot
                 {
-                    GroupField = at(r, "Work Package"), ID = at(r, "ID (Resource File Link)") ?? code, tUID = at(r, "UID") ?? at(r, "Work Package"), tGUID = code,
+                    GroupField = at(r, "Work Package"), ID = at(r, "ID (Resource File Link)") ?? code, tUID = at(r, "UID") ?? at(r, "Work Package"), tGUID = task,
                     Resource = Convert.ToString(at(r, "Resource")), ResourceType = at(r, "Resource Type"), tName = at(r, "Desc"),
                     Usage = IsDouble(at(r, "Value")) ? Convert.ToDouble(at(r, "Value")) : 0, AcctME = Convert.ToDateTime(at(r, "Date")),
                     ProjectStart = at(r, "Start"), ProjectFinish = at(r, "Finish"),
@@ -62,7 +64,7 @@ namespace WelviRix
                     tCobra10 = at(r, "Baseline Finish"), tCobra11 = at(r, "Actual Start"), tCobra12 = at(r, "Actual Finish"), tCobra13 = at(r, "Start"),
                     tCobra14 = at(r, "Finish"), tCobra15 = at(r, "Desc")
                 };
-                p.RecordID = code + p.Resource;
+                p.RecordID = task + p.Resource;
                 for (int f = 1; f <= 20; f++)
                 {
                     typeof(TCAPPivot).GetField("tPF" + f).SetValue(p, at(r, "Code " + f));

@@ -182,6 +182,16 @@ namespace AddIns.Tests
             Assert.Equal("SoltaBex", ch.Cells[6, 1].Value);
         }
 
+        [Fact]
+        public void CobraImportAsksForTheCAPExport()
+        {
+            Host host = Host.Start("WelviRix", null);
+            Dialogs.Seen.Clear();
+            Run(() => host.Click("BtnLoadCobraCAP"));
+            Assert.Contains(Dialogs.Seen, t => t.Contains("Open the Cobra CAP export first"));
+            Assert.Equal(1, host.Excel.Workbooks.Count);
+        }
+
         // TelreTix's CAPData and pivot rows are internal to the add-in, so the test builds them by reflection.
         static object Pivot(Type t, string uid, string name, string wp, string res, DateTime end, double usage)
         {
