@@ -13,7 +13,7 @@ namespace AddIns.Tests
 {
     // The change-request (BCR) workbook: loaded from a Cobra CAP export (WelviRix) and written by
     // the MS Project reports (TelreTix), then worked on by the BCR tools.
-    public class BcrWorkbookTests
+    public class BcrWorkbookTests : AddInTest
     {
         static readonly DateTime Jan = new DateTime(2026, 1, 31), Feb = new DateTime(2026, 2, 28), Mar = new DateTime(2026, 3, 31);
 
@@ -100,21 +100,9 @@ namespace AddIns.Tests
             return (WelviRix.ratebuildup)Activator.CreateInstance(typeof(WelviRix.ratebuildup), a);
         }
 
-        // TelreTix's Globals take ThisAddIn once per process (as Office starts it once): cleared per
-        // start, again if another test started it in between.
         static Host StartProject()
         {
-            for (int i = 0; ; i++)
-            {
-                typeof(TelreTix.ThisAddIn).Assembly.GetType("TelreTix.Globals").GetField("_ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-                try
-                {
-                    return Host.Start("TelreTix", Path.Combine(Paths.Root, "stubs/data/sample.xml"));
-                }
-                catch (NotSupportedException) when (i < 5)
-                {
-                }
-            }
+            return Host.Start("TelreTix", Path.Combine(Paths.Root, "stubs/data/sample.xml"));
         }
 
         static List<string> Names(Excel.Workbook wb) => wb.Worksheets.Cast<Excel.Worksheet>().Select(s => s.Name).ToList();
