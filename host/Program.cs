@@ -138,6 +138,11 @@ namespace OfficeHost
             }
         }
 
+        private static string ColumnName(int column)
+        {
+            return column > 26 ? ColumnName((column - 1) / 26) + (char)('A' + (column - 1) % 26) : ((char)('A' + column - 1)).ToString();
+        }
+
         // The active sheet's used cells, or the project's tasks; each row's Tag is its sheet row or task ID.
         private void FillGrid()
         {
@@ -153,7 +158,7 @@ namespace OfficeHost
                     int firstRow = used.Row, firstCol = used.Column, rows = used.Rows.Count, cols = used.Columns.Count;
                     for (int c = 0; c < cols; c++)
                     {
-                        grid.Columns.Add("C" + (firstCol + c), ws.Cells[1, firstCol + c].Address(false, false).TrimEnd("0123456789".ToCharArray()));
+                        grid.Columns.Add("C" + (firstCol + c), ColumnName(firstCol + c));
                     }
                     for (int r = 0; r < rows; r++)
                     {
