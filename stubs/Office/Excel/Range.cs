@@ -212,6 +212,9 @@ namespace Microsoft.Office.Interop.Excel
         // Whole rows and whole columns are removed (bottom or right first); other cells shift up.
         public dynamic Delete(object Shift = null)
         {
+            // ClosedXML cannot shift a formula that names a sheet the workbook lacks once it has
+            // calculated; adding and removing a scratch sheet makes it drop what it built.
+            Sheet.Book.XL.AddWorksheet("~del" + Guid.NewGuid().ToString("N").Substring(0, 8)).Delete();
             if (Boxes.All(b => b.WholeRows)) foreach (var (lo, hi) in Xl.RunsDown(Boxes.SelectMany(b => Enumerable.Range(b.R1, b.Rows)))) X.Rows(lo, hi).Delete();
             else if (Boxes.All(b => b.WholeCols)) foreach (var (lo, hi) in Xl.RunsDown(Boxes.SelectMany(b => Enumerable.Range(b.C1, b.Cols)))) X.Columns(lo, hi).Delete();
             else foreach (var b in Boxes.OrderByDescending(b => b.R1)) XR(b).Delete(XLShiftDeletedCells.ShiftCellsUp);
