@@ -130,7 +130,7 @@ namespace AddIns.Tests
             Assert.Equal(new double[] { 176, 168, 168 }, p.Skip(2).Take(3).Select(v => Math.Round(v, 6)));
             Assert.Equal(p.Sum(), Convert.ToDouble(Cell(4, 48)), 6);
 
-            // A custom curve as the Curves form saves it (Mono's charting cannot build that form).
+            // A custom curve as the Curves form saves it.
             WelviRix.Properties.Settings settings = WelviRix.Properties.Settings.Default;
             string saved = settings.CustomCurve1;
             settings.CustomCurve1 = "40, 30, 20, 10";

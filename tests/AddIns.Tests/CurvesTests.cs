@@ -1,0 +1,60 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
+using OfficeHost;
+using Xunit;
+
+namespace AddIns.Tests
+{
+    // The Curves form as the Edit Row Wizard's Curves button opens it: a custom curve that totals
+    // 100 is saved to its setting, one that does not is refused and put back.
+    public class CurvesTests
+    {
+        [Fact]
+        public void CustomCurveIsSavedOnlyWhenItTotals100()
+        {
+            // The Edit Row Wizard's small BCR workbook.
+            string bcr = (string)typeof(EditRowWizardTests).GetMethod("MakeBcr", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            Host host = Host.Start("WelviRix", bcr);
+            host.Select(new[] { 4 });
+            Dialogs.Answer(() => host.Click("BtnEAD"));
+            Form pane = Application.OpenForms.Cast<Form>().Last(f => f.Text == "Edit Row Wizard");
+
+            WelviRix.Properties.Settings settings = WelviRix.Properties.Settings.Default;
+            string saved = settings.CustomCurve3;
+            // Mono saves a setting still at its default as empty, which no curve box can chart.
+            settings.CustomCurve3 = "10, 10, 10, 10, 10, 10, 10, 10, 10, 10";
+            int seen = Dialogs.Seen.Count;
+            int points = 0;
+            string refused = null;
+            Button curves = Dialogs.All(pane).OfType<Button>().First(b => b.Name == "BtnCurves");
+            Dialogs.Answer(() => curves.PerformClick(), (form, text) =>
+            {
+                Control Get(string name) => Dialogs.All(form).First(c => c.Name == name);
+                Get("TbCustomCurve3").Focus();
+                Get("TbCustomCurve3").Text = "40, 30, 20, 10";
+                Dialogs.Answer(() => ((Button)Get("BtnUpdateCurve")).PerformClick());
+                points = ((Chart)Get("chart1")).Series[0].Points.Count;
+                // The button is armed again by entering the box again.
+                Get("TbBell").Focus();
+                Get("TbCustomCurve3").Focus();
+                Get("TbCustomCurve3").Text = "40, 30, 20";
+                Dialogs.Answer(() => ((Button)Get("BtnUpdateCurve")).PerformClick());
+                refused = Get("TbCustomCurve3").Text;
+                form.Close();
+            });
+            string after = settings.CustomCurve3;
+            settings.CustomCurve3 = saved;
+            settings.Save();
+
+            Assert.Equal("40, 30, 20, 10", after);
+            Assert.Equal(4, points);
+            Assert.Equal("40, 30, 20, 10", refused);
+            string[] shown = Dialogs.Seen.Skip(seen).ToArray();
+            Assert.Contains(shown, t => t.StartsWith("CustomCurve3 successfully updated"));
+            Assert.Contains(shown, t => t.StartsWith("CustomCurve3 values do not total 100"));
+        }
+    }
+}
