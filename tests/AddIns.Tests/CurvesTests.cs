@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using OfficeHost;
@@ -10,22 +9,19 @@ namespace AddIns.Tests
 {
     // The Curves form as the Edit Row Wizard's Curves button opens it: a custom curve that totals
     // 100 is saved to its setting, one that does not is refused and put back.
-    public class CurvesTests
+    public class CurvesTests : AddInTest
     {
         [Fact]
         public void CustomCurveIsSavedOnlyWhenItTotals100()
         {
             // The Edit Row Wizard's small BCR workbook.
-            string bcr = (string)typeof(EditRowWizardTests).GetMethod("MakeBcr", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            string bcr = EditRowWizardTests.MakeBcr();
             Host host = Host.Start("WelviRix", bcr);
             host.Select(new[] { 4 });
             Dialogs.Answer(() => host.Click("BtnEAD"));
             Form pane = Application.OpenForms.Cast<Form>().Last(f => f.Text == "Edit Row Wizard");
 
             WelviRix.Properties.Settings settings = WelviRix.Properties.Settings.Default;
-            string saved = settings.CustomCurve3;
-            // Mono saves a setting still at its default as empty, which no curve box can chart.
-            settings.CustomCurve3 = "10, 10, 10, 10, 10, 10, 10, 10, 10, 10";
             int seen = Dialogs.Seen.Count;
             int points = 0;
             string refused = null;
@@ -45,11 +41,7 @@ namespace AddIns.Tests
                 refused = Get("TbCustomCurve3").Text;
                 form.Close();
             });
-            string after = settings.CustomCurve3;
-            settings.CustomCurve3 = saved;
-            settings.Save();
-
-            Assert.Equal("40, 30, 20, 10", after);
+            Assert.Equal("40, 30, 20, 10", settings.CustomCurve3);
             Assert.Equal(4, points);
             Assert.Equal("40, 30, 20, 10", refused);
             string[] shown = Dialogs.Seen.Skip(seen).ToArray();

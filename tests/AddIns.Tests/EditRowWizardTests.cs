@@ -17,7 +17,7 @@ namespace AddIns.Tests
         Host host;
         Form pane;
 
-        static string MakeBcr()
+        internal static string MakeBcr()
         {
             string dir = Path.Combine(Path.GetTempPath(), "erw" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);

@@ -9,6 +9,17 @@ namespace WelviRix.Properties
 
         public static Settings Default { get { return defaultInstance; } }
 
+        // Mono's file provider writes a setting that was never read in this session as empty: each
+        // value is read before the save.
+        public override void Save()
+        {
+            foreach (SettingsPropertyValue v in PropertyValues)
+            {
+                v.PropertyValue = v.PropertyValue;
+            }
+            base.Save();
+        }
+
         [UserScopedSetting, DefaultSettingValue("10, 10, 10, 10, 10, 10, 10, 10, 10, 10")] public string CustomCurve1 { get { return (string)this["CustomCurve1"]; } set { this["CustomCurve1"] = value; } }
         [UserScopedSetting, DefaultSettingValue("10, 10, 10, 10, 10, 10, 10, 10, 10, 10")] public string CustomCurve2 { get { return (string)this["CustomCurve2"]; } set { this["CustomCurve2"] = value; } }
         [UserScopedSetting, DefaultSettingValue("10, 10, 10, 10, 10, 10, 10, 10, 10, 10")] public string CustomCurve3 { get { return (string)this["CustomCurve3"]; } set { this["CustomCurve3"] = value; } }
