@@ -98,6 +98,8 @@ namespace Microsoft.Office.Interop.MSProject
             return string.Join(",", Owner.Links.Where(l => (predecessors ? l.To : l.From) == this)
                 .Select(l => (predecessors ? l.From : l.To).ID + l.Suffix()));
         }
+
+        public dynamic Critical => Var("Critical");
     }
 
     public class TaskDependency
