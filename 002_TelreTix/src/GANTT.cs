@@ -149,7 +149,10 @@ namespace TelreTix
         {
             if (tasks == null)
             {
-                tasks = AllProjects().SelectMany(p => p.Tasks.Cast<Task>()).Where(x => x != null && Value(x, num) != 0).ToList();
+                // A task of a subproject that the master also lists is exported once.
+                GetSubProjectNames();
+                tasks = AllProjects().SelectMany(p => p.Tasks.Cast<Task>()).Where(x => x != null && !Convert.ToBoolean(x.ExternalTask) && Value(x, num) != 0)
+                    .GroupBy(x => x.Guid == "" ? (object)x : x.Guid).Select(g => g.First()).ToList();
             }
             if (tasks.Count == 0)
             {

@@ -64,14 +64,14 @@ namespace TelreTix
                 {
                     steps.Add(Parse(new[] { Convert.ToString(ActiveTask.UniqueID) }.Concat(r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value))).ToArray()));
                 }
+                string uid = Convert.ToString(ActiveTask.UniqueID);
+                WriteQBDs(Settings.Default.QBDLocation, ReadQBDs(Settings.Default.QBDLocation).Where(q => Convert.ToString(q.UID) != uid).Concat(steps).ToList());
             }
             catch (Exception ex)
             {
-                MessageBox.Show(new Form { TopMost = true }, "Invalid QBD step: " + ex.Message);
+                MessageBox.Show(new Form { TopMost = true }, "The QBD steps were not saved: " + ex.Message);
                 return;
             }
-            string uid = Convert.ToString(ActiveTask.UniqueID);
-            WriteQBDs(Settings.Default.QBDLocation, ReadQBDs(Settings.Default.QBDLocation).Where(q => Convert.ToString(q.UID) != uid).Concat(steps));
             Apply(ActiveTask, steps);
             Close();
         }
@@ -99,18 +99,19 @@ namespace TelreTix
                 return;
             }
             List<qbd> import;
+            var uids = new HashSet<string>();
             try
             {
                 import = ReadQBDs(open.FileName);
+                uids.UnionWith(import.Select(q => Convert.ToString(q.UID)));
+                IEnumerable<qbd> kept = ReplaceAll ? new List<qbd>() : ReadQBDs(Settings.Default.QBDLocation).Where(q => !uids.Contains(Convert.ToString(q.UID)));
+                WriteQBDs(Settings.Default.QBDLocation, kept.Concat(import).ToList());
             }
             catch (Exception ex)
             {
-                MessageBox.Show(new Form { TopMost = true }, "The import file is not valid QBD data. Nothing was imported.\r\n" + ex.Message);
+                MessageBox.Show(new Form { TopMost = true }, "Nothing was imported.\r\n" + ex.Message);
                 return;
             }
-            var uids = new HashSet<string>(import.Select(q => Convert.ToString(q.UID)));
-            IEnumerable<qbd> kept = ReplaceAll ? new List<qbd>() : ReadQBDs(Settings.Default.QBDLocation).Where(q => !uids.Contains(Convert.ToString(q.UID)));
-            WriteQBDs(Settings.Default.QBDLocation, kept.Concat(import).ToList());
             foreach (Task t in MyRibbon.App.ActiveProject.Tasks.Cast<Task>().Where(t => t != null && uids.Contains(Convert.ToString(t.UniqueID))))
             {
                 Apply(t, import.Where(q => Convert.ToString(q.UID) == Convert.ToString(t.UniqueID)).ToList());

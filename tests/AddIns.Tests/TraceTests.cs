@@ -43,6 +43,11 @@ namespace AddIns.Tests
             }
             string file = Path.Combine(dir, "trace.xml");
             root.Save(file);
+            return StartFile(file);
+        }
+
+        static Host StartFile(string file)
+        {
             Settings.Default.CBFilterNum = "Number1 ()";
             // Globals take one ThisAddIn per process, as in Office: cleared for each start.
             typeof(TelreTix.ThisAddIn).Assembly.GetType("TelreTix.Globals").GetField("_ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -82,6 +87,25 @@ namespace AddIns.Tests
         }
 
         [Fact]
+        public void TracesCrossSubprojectsByGuid()
+        {
+            // S1A in s1 follows B, which lives in s2 and shows in s1 as an external task.
+            string dir = Dir();
+            File.WriteAllText(Path.Combine(dir, "s1.xml"), "<Project><Task UniqueID='1' Guid='a' Name='S1A' OutlineLevel='1'><Predecessor UniqueID='2' Type='FS' Lag='0'/></Task>"
+                + "<Task UniqueID='2' Guid='b' Name='B' ExternalTask='true' OutlineLevel='1'/><Task UniqueID='3' Guid='d' Name='S1D' OutlineLevel='1'/></Project>");
+            File.WriteAllText(Path.Combine(dir, "s2.xml"), "<Project><Task UniqueID='1' Guid='c' Name='S2C' OutlineLevel='1'/>"
+                + "<Task UniqueID='2' Guid='b' Name='B' OutlineLevel='1'><Predecessor UniqueID='1' Type='SS' Lag='480'/></Task></Project>");
+            File.WriteAllText(Path.Combine(dir, "m.xml"), "<Project CurrentView='Gantt Chart'><View Name='Gantt Chart' Type='Task'/><Subproject Path='s1.xml'/>"
+                + "<Subproject Path='s2.xml'/><Task UniqueID='1' Guid='a' Name='S1A' OutlineLevel='1'/></Project>");
+            Host host = StartFile(Path.Combine(dir, "m.xml"));
+            host.Select(new[] { 1 });
+            host.Click("BtnAllPred");
+            Subprojects subs = host.Project.ActiveProject.Subprojects;
+            Assert.Equal(new[] { 1 }, Marks(subs[1].SourceProject).Keys);
+            Assert.Equal(new[] { 1, 2 }, Marks(subs[2].SourceProject).Keys.OrderBy(k => k));
+        }
+
+        [Fact]
         public void NewTraceWorksOnTheTemporaryCopy()
         {
             string dir = Dir();
@@ -111,6 +135,25 @@ namespace AddIns.Tests
             Assert.Equal("B", (string)ws.Cells[7, 4].Value);
             Assert.Equal(2, Convert.ToInt32(ws.Cells[7, 2].Value));
             Assert.Equal(7, Convert.ToInt32(ws.Cells[8, 1].Value));
+            // The Path Viewer shows the seven marked tasks.
+            host.Click("BtnVP");
+            dynamic viewer = System.Windows.Forms.Application.OpenForms.Cast<Form>().Last(f => f.Text == "Path Viewer");
+            System.Windows.Forms.Application.DoEvents();
+            Assert.Equal(20 * 7 + 40, viewer.AutoScrollMinSize.Height);
+            viewer.Close();
+
+            // A summary schedule in Number2: A and B share row 1 at positions 10 and 20; baseline dates.
+            Project p = host.Project.ActiveProject;
+            p.Tasks[1].SetField(PjField.pjTaskNumber2, "1.1");
+            p.Tasks[2].SetField(PjField.pjTaskNumber2, "1.2");
+            p.Tasks[3].SetField(PjField.pjTaskNumber2, "2");
+            Settings.Default.BtnMSProSS = "Number2 ()";
+            string[] answers = { "Yes", "No" };
+            int n = 0;
+            Dialogs.Answer(() => host.Click("BtnMSPro"), (f, text) => Dialogs.Press(f, answers[n++]));
+            ws = Excel.Application.Instances.Last().ActiveWorkbook.Worksheets[1];
+            Assert.Equal("Baseline Start", (string)ws.Cells[1, 6].Value);
+            Assert.Equal(new[] { "1 10 A", "1 20 B", "2 0 C" }, new[] { 2, 3, 4 }.Select(r => ws.Cells[r, 1].Value + " " + ws.Cells[r, 2].Value + " " + ws.Cells[r, 4].Value));
         }
 
         [Fact]
