@@ -222,7 +222,7 @@ namespace TelreTix
         private IEnumerable<KeyValuePair<Task, TaskDependency>> Links(Task t, bool pred)
         {
             var copies = new List<Task> { t };
-            copies.AddRange(SubProjects.Values.SelectMany(p => p.Tasks.Cast<Task>()).Where(x => x != null && x != t && x.Guid == t.Guid));
+            copies.AddRange(SubProjects.Values.SelectMany(p => p.Tasks.Cast<Task>()).Where(x => x != null && x != t && t.Guid != "" && x.Guid == t.Guid));
             foreach (Task c in copies)
             {
                 foreach (TaskDependency d in c.TaskDependencies)
@@ -238,7 +238,7 @@ namespace TelreTix
 
         private Task Real(Task t)
         {
-            if (!Convert.ToBoolean(t.ExternalTask))
+            if (!Convert.ToBoolean(t.ExternalTask) || t.Guid == "")
             {
                 return t;
             }
@@ -255,7 +255,7 @@ namespace TelreTix
         }
 
         // For the "New" traces: copies the project to Delete.mpp in the temp folder, opens the copy
-        // and returns the same task (by Guid) there.
+        // and returns the same task (by Guid and UniqueID) there.
         private Task NewFile(Task t, bool NewProj)
         {
             if (!NewProj)
@@ -263,13 +263,14 @@ namespace TelreTix
                 return t;
             }
             string guid = t.Guid;
+            int uid = t.UniqueID;
             new MyRibbon().BtnCreateTemp(null);
             if (!App.ActiveProject.Name.StartsWith("Delete", StringComparison.OrdinalIgnoreCase))
             {
                 throw new InvalidOperationException("The temporary project was not opened.");
             }
             GetSubProjectNames();
-            return AllProjects().SelectMany(p => p.Tasks.Cast<Task>()).First(x => x != null && x.Guid == guid && !Convert.ToBoolean(x.ExternalTask));
+            return AllProjects().SelectMany(p => p.Tasks.Cast<Task>()).First(x => x != null && x.Guid == guid && x.UniqueID == uid && !Convert.ToBoolean(x.ExternalTask));
         }
 
         private void SaveNewFile(bool NewProj)
