@@ -14,14 +14,8 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace AddIns.Tests
 {
     // Logic traces, paths and the Milestones export (GANTT), and QBD, run from the ribbon.
-    public class TraceTests : IDisposable
+    public class TraceTests : AddInTest
     {
-        // Globals take one ThisAddIn per process, as in Office: cleared around each start.
-        public void Dispose()
-        {
-            typeof(TelreTix.ThisAddIn).Assembly.GetType("TelreTix.Globals").GetField("_ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-
         // ID:name:total slack (days):predecessors as ID:type:lag (days). A and C drive D, B is
         // behind C by an SS link with 2 days lag and 5 days slack; E feeds F with slack.
         static readonly string[] Plan = { "1:A:0:", "2:B:5:", "3:C:0:1FS0,2SS2", "4:D:0:3FS1", "5:E:5:2FS0", "6:F:0:4FS0,5SS1", "7:G:0:", "8:H:0:6FS0" };
