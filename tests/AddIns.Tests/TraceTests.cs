@@ -49,7 +49,6 @@ namespace AddIns.Tests
         static Host StartFile(string file)
         {
             Settings.Default.CBFilterNum = "Number1 ()";
-            new TraceTests().Dispose();
             return Host.Start("TelreTix", file);
         }
 
