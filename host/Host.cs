@@ -163,12 +163,18 @@ namespace OfficeHost
         public void SaveAll(string dir)
         {
             Directory.CreateDirectory(dir);
+            HashSet<string> saved = new HashSet<string>();
             foreach (Excel.Application app in Microsoft.Office.Interop.Excel.Application.Instances.ToList())
             {
                 foreach (Excel.Workbook wb in app.Workbooks.Cast<Excel.Workbook>().ToList())
                 {
-                    string name = Path.GetFileNameWithoutExtension(wb.Name) + ".xlsx";
-                    wb.SaveAs(Path.Combine(Path.GetFullPath(dir), name));
+                    // Each new Excel names its first workbook Book1: later ones get a number.
+                    string name = Path.GetFileNameWithoutExtension(wb.Name);
+                    for (int i = 2; !saved.Add(name); i++)
+                    {
+                        name = Path.GetFileNameWithoutExtension(wb.Name) + "-" + i;
+                    }
+                    wb.SaveAs(Path.Combine(Path.GetFullPath(dir), name + ".xlsx"));
                 }
             }
             if (Project != null && Project.ActiveProject != null)
