@@ -25,6 +25,7 @@ namespace OfficeHost
         public object Ribbon;
         public List<XElement> Controls;
         public RibbonUI RibbonUI = new RibbonUI();
+        private static TelreTix.ThisAddIn telreTix;
 
         public static Host Start(string addIn, string document)
         {
@@ -52,10 +53,14 @@ namespace OfficeHost
                 {
                     host.Project.FileOpenEx(path);
                 }
-                TelreTix.ThisAddIn addin = new TelreTix.ThisAddIn(host.Project);
-                addin.ThisAddIn_Startup(addin, EventArgs.Empty);
-                COMAddIns.Register(ProgID, addin.RequestComAddInAutomationService());
-                host.Ribbon = addin.CreateRibbonExtensibilityObject();
+                // MS Project loads an add-in once per process; a later start reuses it.
+                if (telreTix == null)
+                {
+                    telreTix = new TelreTix.ThisAddIn(host.Project);
+                    telreTix.ThisAddIn_Startup(telreTix, EventArgs.Empty);
+                    COMAddIns.Register(ProgID, telreTix.RequestComAddInAutomationService());
+                }
+                host.Ribbon = telreTix.CreateRibbonExtensibilityObject();
             }
             else
             {
@@ -74,10 +79,10 @@ namespace OfficeHost
         // Calls a ribbon callback by name; an exception inside it is passed on as it is.
         public object Call(string method, params object[] args)
         {
-            MethodInfo m = Ribbon.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length == args.Length);
+            MethodInfo m = Ribbon.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional));
             try
             {
-                return m.Invoke(Ribbon, args);
+                return m.Invoke(Ribbon, args.Concat(m.GetParameters().Skip(args.Length).Select(p => p.DefaultValue)).ToArray());
             }
             catch (TargetInvocationException e)
             {
@@ -104,7 +109,8 @@ namespace OfficeHost
         public string Label(XElement e)
         {
             string getLabel = (string)e.Attribute("getLabel");
-            return getLabel != null ? (string)Call(getLabel, ControlFor(e)) : (string)e.Attribute("label") ?? (string)e.Attribute("id");
+            string label = getLabel != null ? (string)Call(getLabel, ControlFor(e)) : null;
+            return string.IsNullOrEmpty(label) ? (string)e.Attribute("label") ?? (string)e.Attribute("id") : label;
         }
 
         public Image Image(XElement e)
@@ -157,12 +163,18 @@ namespace OfficeHost
         public void SaveAll(string dir)
         {
             Directory.CreateDirectory(dir);
+            HashSet<string> saved = new HashSet<string>();
             foreach (Excel.Application app in Microsoft.Office.Interop.Excel.Application.Instances.ToList())
             {
                 foreach (Excel.Workbook wb in app.Workbooks.Cast<Excel.Workbook>().ToList())
                 {
-                    string name = Path.GetFileNameWithoutExtension(wb.Name) + ".xlsx";
-                    wb.SaveAs(Path.Combine(Path.GetFullPath(dir), name));
+                    // Each new Excel names its first workbook Book1: later ones get a number.
+                    string name = Path.GetFileNameWithoutExtension(wb.Name);
+                    for (int i = 2; !saved.Add(name); i++)
+                    {
+                        name = Path.GetFileNameWithoutExtension(wb.Name) + "-" + i;
+                    }
+                    wb.SaveAs(Path.Combine(Path.GetFullPath(dir), name + ".xlsx"));
                 }
             }
             if (Project != null && Project.ActiveProject != null)

@@ -13,7 +13,7 @@ namespace WelviRix
         public void UpdateTaskPane()
         {
             FormVisible = true;
-            CommonFunctions.BCRSettings sht1RowSettings = new CommonFunctions.BCRSettings(calcRows: true, allowPopup: true);
+            CommonFunctions.BCRSettings sht1RowSettings = new CommonFunctions.BCRSettings(UpdateColumns: true, PromptCopy: true);
             // When the settings stop processing, the panel is hidden and none of the fields below
             // are touched.
             if (sht1RowSettings.StopProcessing == true)
@@ -249,6 +249,7 @@ namespace WelviRix
                 TbName.Enabled = true;
                 TbEVT.Enabled = true;
                 TbPC.Enabled = true;
+                BtnPCColor.Enabled = true;
                 DTPStart.Enabled = true;
                 DTPFinish.Enabled = true;
                 CbUsageType.Enabled = true;
@@ -261,6 +262,7 @@ namespace WelviRix
                 TbName.Enabled = false;
                 TbEVT.Enabled = false;
                 TbPC.Enabled = false;
+                BtnPCColor.Enabled = false;
                 DTPStart.Enabled = false;
                 DTPFinish.Enabled = false;
                 CbUsageType.Enabled = false;

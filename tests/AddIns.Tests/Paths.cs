@@ -1,5 +1,10 @@
 using System;
+using System.Configuration;
 using System.IO;
+using Xunit;
+
+// The add-ins keep their state in statics, as in Office: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace AddIns.Tests
 {
@@ -16,6 +21,24 @@ namespace AddIns.Tests
                     dir = Path.GetDirectoryName(dir);
                 }
                 return dir;
+            }
+        }
+    }
+
+    // Each test starts from both add-ins' default settings (in memory: what earlier runs saved is ignored).
+    public abstract class AddInTest
+    {
+        protected AddInTest()
+        {
+            Reset(TelreTix.Properties.Settings.Default);
+            Reset(WelviRix.Properties.Settings.Default);
+        }
+
+        private static void Reset(ApplicationSettingsBase settings)
+        {
+            foreach (SettingsProperty p in settings.Properties)
+            {
+                settings[p.Name] = Convert.ChangeType(p.DefaultValue, p.PropertyType);
             }
         }
     }

@@ -212,6 +212,9 @@ namespace Microsoft.Office.Interop.Excel
         // Whole rows and whole columns are removed (bottom or right first); other cells shift up.
         public dynamic Delete(object Shift = null)
         {
+            // ClosedXML cannot shift a formula that names a sheet the workbook lacks once it has
+            // calculated; adding and removing a scratch sheet makes it drop what it built.
+            Sheet.Book.XL.AddWorksheet("~del" + Guid.NewGuid().ToString("N").Substring(0, 8)).Delete();
             if (Boxes.All(b => b.WholeRows)) foreach (var (lo, hi) in Xl.RunsDown(Boxes.SelectMany(b => Enumerable.Range(b.R1, b.Rows)))) X.Rows(lo, hi).Delete();
             else if (Boxes.All(b => b.WholeCols)) foreach (var (lo, hi) in Xl.RunsDown(Boxes.SelectMany(b => Enumerable.Range(b.C1, b.Cols)))) X.Columns(lo, hi).Delete();
             else foreach (var b in Boxes.OrderByDescending(b => b.R1)) XR(b).Delete(XLShiftDeletedCells.ShiftCellsUp);
@@ -393,6 +396,8 @@ namespace Microsoft.Office.Interop.Excel
                 case XLDataType.DateTime:
                     var d = v.GetDateTime();
                     return kind == 0 ? d.ToString(d.TimeOfDay == TimeSpan.Zero ? "d" : "G", cc) : kind == 2 ? d.ToOADate() : (object)d;
+                // A formula's number comes as a date where its cell is formatted as one, as Excel gives it.
+                case XLDataType.Number when kind == 1 && c.HasFormula && Xl.IsDate(c): return DateTime.FromOADate(v.GetUnifiedNumber());
                 default: return kind == 0 ? v.GetUnifiedNumber().ToString(cc) : (object)v.GetUnifiedNumber();
             }
         }
@@ -494,6 +499,8 @@ namespace Microsoft.Office.Interop.Excel
     {
         // Excel's error values (#NULL!, #DIV/0!, #VALUE!, #REF!, #NAME?, #NUM!, #N/A) in ClosedXML's XLError order.
         public static readonly int[] ErrorCodes = { -2146826288, -2146826281, -2146826273, -2146826265, -2146826259, -2146826252, -2146826246 };
+
+        public static bool IsDate(IXLCell c) => c.Style.NumberFormat.NumberFormatId >= 14 && c.Style.NumberFormat.NumberFormatId <= 22 || (c.Style.NumberFormat.Format ?? "").ToLowerInvariant().Contains("yy");
 
         public static bool Given(object o) => o != null && !(o is System.Reflection.Missing);
         public static int Int(object o) => Given(o) ? Convert.ToInt32(o) : 0;
