@@ -48,7 +48,7 @@ namespace TelreTix
         public EVAS()
         {
             Text = "EVAS Definitions";
-            ClientSize = new Size(980, 460);
+            ClientSize = new Size(1080, 460);
             foreach (string header in new[] { "Category", "Source field", "Value", "Test", "" })
             {
                 table.Controls.Add(new Label { Text = header, AutoSize = true });

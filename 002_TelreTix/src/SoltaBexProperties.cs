@@ -561,6 +561,9 @@ namespace TelreTix {
         {
             CenterToScreen();
             PopComboBoxes();
+            // The two captions follow their saved check boxes, as the changed handlers set them.
+            LblCurve.Text = ChbCurve.Checked ? "AT Curve*" : "AT Assignment Code";
+            LblAssign.Text = ChbAltAssign.Checked ? "AP Assignment Level" : "AP Task Level";
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace AddIns.Tests
 {
     // The settings dialog (BtnAppSettings) with FieldSelector, EVAS, export, import and restore,
     // and the EV tree form (BtnEV).
-    public class SettingsAndEvTests : IDisposable
+    public class SettingsAndEvTests : AddInTest
     {
         // A phase of two tasks: A done (baseline 1000, 40 h), B 40 % done and half through its
         // baseline at the status date (R1 2000, 80 h; R2 1000, 40 h).
@@ -35,19 +35,7 @@ namespace AddIns.Tests
         {
             Directory.CreateDirectory(Dir);
             File.WriteAllText(Path.Combine(Dir, "p.xml"), Xml);
-            ForgetAddIn();
             return Host.Start("TelreTix", Path.Combine(Dir, "p.xml"));
-        }
-
-        // Each test starts the add-in afresh, as a new MS Project would (its Globals are set once).
-        static void ForgetAddIn()
-        {
-            typeof(ThisAddIn).Assembly.GetType("TelreTix.Globals").GetField("_ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-
-        public void Dispose()
-        {
-            ForgetAddIn();
         }
 
         static T Find<T>(Form form, string name) where T : Control
@@ -67,13 +55,6 @@ namespace AddIns.Tests
         static void Later(Form form, Action action)
         {
             form.BeginInvoke(action);
-        }
-
-        // Answers a file dialog: types the path in its file name box and presses Open or Save.
-        static void FileName(Form dialog, string path, string button)
-        {
-            Dialogs.All(dialog).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-            Dialogs.Press(dialog, button);
         }
 
         static double[] Figures(MyClass m)
@@ -181,11 +162,11 @@ namespace AddIns.Tests
                 }
                 else if (text == "Save settings to a text file")
                 {
-                    FileName(form, file, "Save");
+                    Dialogs.Choose(form, file);
                 }
                 else if (text == "Open")
                 {
-                    FileName(form, file, "Open");
+                    Dialogs.Choose(form, file);
                 }
                 else
                 {
