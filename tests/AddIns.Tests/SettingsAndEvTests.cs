@@ -100,6 +100,7 @@ namespace AddIns.Tests
             Host host = Start();
             List<FieldInfo> missing = null;
             string shown = null;
+            int curves = 0;
             Dialogs.Answer(() => host.Click("BtnAppSettings"), (form, text) =>
             {
                 if (form is SoltaBexProperties)
@@ -111,6 +112,9 @@ namespace AddIns.Tests
                     {
                         Click(form, "BtnCAPA");
                         shown = Find<Button>(form, "BtnCAPA").Text;
+                        Click(form, "BtnResetBars");
+                        Click(form, "BtnCurves");
+                        curves = Application.OpenForms.OfType<WelviRix.Curves>().Count();
                         form.Close();
                     });
                 }
@@ -122,6 +126,8 @@ namespace AddIns.Tests
             });
             Assert.Empty(missing);
             Assert.Equal("Text2 (Work Package)", shown);
+            Assert.Equal(1, curves);
+            Application.OpenForms.OfType<WelviRix.Curves>().Single().Close();
             Assert.Equal("Text2 (Work Package)", new TelreTix.Properties.Settings().CAPF1);
         }
 
@@ -137,6 +143,7 @@ namespace AddIns.Tests
             string file = Path.Combine(Dir, "settings.txt");
             int opened = 0;
             bool importedPA = false;
+            string importedCAPF2 = null;
             Dialogs.Answer(() => host.Click("BtnAppSettings"), (form, text) =>
             {
                 if (form is SoltaBexProperties && ++opened == 1)
@@ -154,6 +161,7 @@ namespace AddIns.Tests
                 else if (form is SoltaBexProperties && opened == 2)
                 {
                     importedPA = Find<CheckBox>(form, "ChbPA").Checked;
+                    importedCAPF2 = s.CAPF2;
                     Later(form, () => Click(form, "BrnRestoreSettings"));
                 }
                 else if (form is SoltaBexProperties)
@@ -176,6 +184,7 @@ namespace AddIns.Tests
             Assert.Contains("CAPF2,Text7 ()", File.ReadAllLines(file));
             Assert.Contains("Settings imported successfully!", Dialogs.Seen);
             Assert.True(importedPA);
+            Assert.Equal("Text7 ()", importedCAPF2);
             Assert.Equal(3, opened);
             Assert.Equal("Text2 ()", s.CAPF2);
             Assert.False(s.ChbPA);
