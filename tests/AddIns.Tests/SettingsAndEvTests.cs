@@ -129,6 +129,8 @@ namespace AddIns.Tests
             Assert.Equal(1, curves);
             Application.OpenForms.OfType<WelviRix.Curves>().Single().Close();
             Assert.Equal("Text2 (Work Package)", new TelreTix.Properties.Settings().CAPF1);
+            TelreTix.Properties.Settings.Default.CAPF1 = "Text1 ()";
+            TelreTix.Properties.Settings.Default.Save();
         }
 
         [Fact]
