@@ -961,9 +961,7 @@ namespace WelviRix
                             item.StartDate = item.EndDate;
                         }
                         // The wrap rate in effect is the resource's latest buildup dated on or before the line's end.
-                        ratebuildup wrap = buildups.Where(b => Convert.ToString((object)b.BuildupName) == item.Resource && ToDate((object)b.BuildupDate) <= item.EndDate)
-                            .OrderBy(b => ToDate((object)b.BuildupDate)).LastOrDefault();
-                        item.Rate = wrap == null ? 0 : ToNumber((object)wrap.WrapRate);
+                        item.Rate = MyRibbon.WrapRate(buildups, item.Resource, item.EndDate);
                         // A "Cost" row holds currency; any other row holds hours.
                         bool currency = Convert.ToString(item.RType) == "Cost";
                         item.Hours = currency ? (item.Rate != 0 ? value / item.Rate : 0) : value;

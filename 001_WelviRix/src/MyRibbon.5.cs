@@ -131,6 +131,22 @@ namespace WelviRix
             }
         }
 
+        /// <summary>
+        /// The wrap rate in effect for a resource on a date: that of its latest rate buildup dated
+        /// on or before the date, or 0 when it has none. Serves the buildups of both add-ins.
+        /// </summary>
+        public static double WrapRate(IEnumerable<dynamic> Buildups, string Resource, DateTime Date)
+        {
+            Func<object, DateTime> day = o => o is DateTime t ? t : DateTime.TryParse(Convert.ToString(o), out DateTime d) ? d : DateTime.MinValue;
+            dynamic wrap = Buildups.Where(b => Convert.ToString((object)b.BuildupName) == Resource && day(b.BuildupDate) <= Date).OrderBy(b => day(b.BuildupDate)).LastOrDefault();
+            double rate = 0;
+            if (wrap != null)
+            {
+                double.TryParse(Convert.ToString((object)wrap.WrapRate), out rate);
+            }
+            return rate;
+        }
+
         public static List<ratebuildup> LoadRateBuildups(string PropertyName)
         {
             try

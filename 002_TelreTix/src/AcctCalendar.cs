@@ -94,7 +94,7 @@ namespace TelreTix
             }));
 
             cal = new List<clsPEDate>();
-            foreach (var dateItem in MyRibbon.LoadCalendar())
+            foreach (var dateItem in MyRibbon.LoadCalendar() ?? new List<object>())
             {
                 clsPEDate d = new clsPEDate();
                 d.PEDate = Convert.ToDateTime(dateItem);

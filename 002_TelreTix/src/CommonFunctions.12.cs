@@ -156,6 +156,9 @@ namespace TelreTix
             var list = new List<CAPSource>();
             double divideBy = Convert.ToDouble(Properties.Settings.Default.CbDivideBy);
             bool baseline = DataType == "BaselineCost";
+            // With ChbRateBuildup the work of work resources is costed at the wrap rates of the rate
+            // buildups (Primary or Secondary) chosen for the baseline or for the forecast.
+            List<ratebuildup> buildups = Properties.Settings.Default.ChbRateBuildup ? MyRibbon.LoadRateBuildups((baseline ? Properties.Settings.Default.CbRateBBaseline : Properties.Settings.Default.CbRateBForecast).ToLower() + "ratebuildups") : null;
             foreach (Task t in Tasks)
             {
                 if (t == null || (t.Summary && !Properties.Settings.Default.ChbSumTasksCAP) || t.ExternalTask)
@@ -184,13 +187,15 @@ namespace TelreTix
                     }
                     PjAssignmentTimescaledData cost = baseline ? PjAssignmentTimescaledData.pjAssignmentTimescaledBaselineCost : PjAssignmentTimescaledData.pjAssignmentTimescaledCost;
                     TimeScaleValues usage = a.TimeScaleData(from, to, hours ? PjAssignmentTimescaledData.pjAssignmentTimescaledWork : cost, PjTimescaleUnit.pjTimescaleDays, 1);
-                    TimeScaleValues costs = a.TimeScaleData(from, to, cost, PjTimescaleUnit.pjTimescaleDays, 1);
+                    bool wrap = buildups != null && a.ResourceType == PjResourceTypes.pjResourceTypeWork;
+                    TimeScaleValues costs = a.TimeScaleData(from, to, wrap ? (baseline ? PjAssignmentTimescaledData.pjAssignmentTimescaledBaselineWork : PjAssignmentTimescaledData.pjAssignmentTimescaledWork) : cost, PjTimescaleUnit.pjTimescaleDays, 1);
                     var c = costs.Cast<TimeScaleValue>().ToList();
                     int k = 0;
                     foreach (TimeScaleValue v in usage)
                     {
                         double u = IsDouble(v.Value) ? Convert.ToDouble(v.Value) / (hours ? divideBy : 1) : 0;
-                        double m = IsDouble(c[k].Value) ? Convert.ToDouble(c[k].Value) : 0;
+                        double m = IsDouble(c[k].Value) ? Convert.ToDouble(c[k].Value) * (wrap ? WelviRix.MyRibbon.WrapRate(buildups, a.ResourceName, c[k].StartDate) / divideBy : 1) : 0;
+                        u = wrap && !hours ? m : u;
                         k++;
                         if (u == 0 && m == 0)
                         {

@@ -13,7 +13,17 @@ namespace TelreTix
 {
     partial class CommonFunctions
     {
-        public void CobraStatusFile(List<Task> Tasks)
+        /// <summary>
+        /// The status file grouped by work package (ChbStatusFileGBWP): its work package lines
+        /// gather every detail task that has a work package code, not only the tasks that the
+        /// EVAS work package definition picks.
+        /// </summary>
+        public void CobraStatusFileWP(List<Task> Tasks)
+        {
+            CobraStatusFile(Tasks, true);
+        }
+
+        public void CobraStatusFile(List<Task> Tasks, bool GroupByWP = false)
         {
             Cursor.Current = Cursors.WaitCursor;
             var excelActivated = false;
@@ -134,9 +144,9 @@ namespace TelreTix
                                          IsWP = TrueOrFalse(WPDefinition(), Convert.ToString(t.GetField(EVASF4)), WPLogic(), WPIncludeBlanks()),
                                          IsMS = TrueOrFalse(MSDefinition(), Convert.ToString(t.GetField(EVASF5)), MSLogic(), MSIncludeBlanks())
                                      }).ToList();
-                // When no task yields a row, calculation is set back to automatic before returning
-                // so Project is not left in manual mode.
-                if (allMileStones.Count == 0)
+                // When no task makes a work package or milestone row below, calculation is set back
+                // to automatic before returning so Project is not left in manual mode.
+                if (!allMileStones.Any(t => !t.Summary && (t.IsMS || GroupByWP && t.WorkPackage != "") || !GroupByWP && t.IsWP))
                 {
                     // A new TopMost form is used as the owner so the message appears above the
                     // Project window.
@@ -148,11 +158,12 @@ namespace TelreTix
                 Progress.ChangeMessage("Finding Work Packages", "Finding Work Packages");
                 Progress.ResetLINQCount(allMileStones.Count);
                 step = "Gathering task information for tasks defined as Work Packages";
-                // Only work package tasks are kept, one row per distinct CA and work package key.
+                // Only work package tasks (with GroupByWP, every detail task that has a work package)
+                // are kept, one row per distinct CA and work package key.
                 // The other fields come from the first task in the group, and NumWP counts the
                 // tasks that were merged.
                 var m = (from t in allMileStones
-                         where t.IsWP
+                         where GroupByWP ? !t.Summary && t.WorkPackage != "" : t.IsWP
                          group t by new { t.CA1, t.CA2, t.CA3, t.WorkPackage, t.ID } into g
                          select new
                          {

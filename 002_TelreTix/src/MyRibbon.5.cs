@@ -140,11 +140,11 @@ public partial class MyRibbon : Microsoft.Office.Core.IRibbonExtensibility
             xlApp.Quit();
             // Each wrapper held in a variable is released after Quit; the ones not held
             // (UsedRange, Rows, header and table ranges) are left to the collector.
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(xlRange1);
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_worksheet);
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(xlWorkBook);
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(xlWorkBooks);
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(xlApp);
+            Marshal.FinalReleaseComObject(xlRange1);
+            Marshal.FinalReleaseComObject(_worksheet);
+            Marshal.FinalReleaseComObject(xlWorkBook);
+            Marshal.FinalReleaseComObject(xlWorkBooks);
+            Marshal.FinalReleaseComObject(xlApp);
 
             Form TopMostForm = new Form { TopMost = true };
             MessageBox.Show(TopMostForm, "Rates Buildup imported successfully!");
@@ -152,7 +152,7 @@ public partial class MyRibbon : Microsoft.Office.Core.IRibbonExtensibility
         else
         {
             xlApp.Quit();
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(xlApp);
+            Marshal.FinalReleaseComObject(xlApp);
         }
     }
     public void BtnCAP(Microsoft.Office.Core.IRibbonControl control)
