@@ -150,16 +150,17 @@ namespace TelreTix.Properties
         [UserScopedSetting, DefaultSettingValue("False")] public bool RiskPERT { get { return (bool)this["RiskPERT"]; } set { this["RiskPERT"] = value; } }
         [UserScopedSetting, DefaultSettingValue("4")] public string RiskPERTML { get { return (string)this["RiskPERTML"]; } set { this["RiskPERTML"] = value; } }
 
-        [UserScopedSetting, DefaultSettingValue("10, 10, 10, 10, 10, 10, 10, 10, 10, 10")] public string CustomCurve1 { get { return (string)this["CustomCurve1"]; } set { this["CustomCurve1"] = value; } }
-        [UserScopedSetting, DefaultSettingValue("10, 10, 10, 10, 10, 10, 10, 10, 10, 10")] public string CustomCurve2 { get { return (string)this["CustomCurve2"]; } set { this["CustomCurve2"] = value; } }
-        [UserScopedSetting, DefaultSettingValue("10, 10, 10, 10, 10, 10, 10, 10, 10, 10")] public string CustomCurve3 { get { return (string)this["CustomCurve3"]; } set { this["CustomCurve3"] = value; } }
-        [UserScopedSetting, DefaultSettingValue("10, 10, 10, 10, 10, 10, 10, 10, 10, 10")] public string CustomCurve4 { get { return (string)this["CustomCurve4"]; } set { this["CustomCurve4"] = value; } }
-        [UserScopedSetting, DefaultSettingValue("10, 10, 10, 10, 10, 10, 10, 10, 10, 10")] public string CustomCurve5 { get { return (string)this["CustomCurve5"]; } set { this["CustomCurve5"] = value; } }
-        [UserScopedSetting, DefaultSettingValue("10, 10, 10, 10, 10, 10, 10, 10, 10, 10")] public string CustomCurve6 { get { return (string)this["CustomCurve6"]; } set { this["CustomCurve6"] = value; } }
-        [UserScopedSetting, DefaultSettingValue("10, 10, 10, 10, 10, 10, 10, 10, 10, 10")] public string CustomCurve7 { get { return (string)this["CustomCurve7"]; } set { this["CustomCurve7"] = value; } }
-        [UserScopedSetting, DefaultSettingValue("10, 10, 10, 10, 10, 10, 10, 10, 10, 10")] public string CustomCurve8 { get { return (string)this["CustomCurve8"]; } set { this["CustomCurve8"] = value; } }
-        [UserScopedSetting, DefaultSettingValue("10, 10, 10, 10, 10, 10, 10, 10, 10, 10")] public string CustomCurve9 { get { return (string)this["CustomCurve9"]; } set { this["CustomCurve9"] = value; } }
-        [UserScopedSetting, DefaultSettingValue("10, 10, 10, 10, 10, 10, 10, 10, 10, 10")] public string CustomCurve10 { get { return (string)this["CustomCurve10"]; } set { this["CustomCurve10"] = value; } }
+        // The custom curves are the Excel add-in's settings: its Curves form edits them for both add-ins.
+        public string CustomCurve1 { get { return WelviRix.Properties.Settings.Default.CustomCurve1; } }
+        public string CustomCurve2 { get { return WelviRix.Properties.Settings.Default.CustomCurve2; } }
+        public string CustomCurve3 { get { return WelviRix.Properties.Settings.Default.CustomCurve3; } }
+        public string CustomCurve4 { get { return WelviRix.Properties.Settings.Default.CustomCurve4; } }
+        public string CustomCurve5 { get { return WelviRix.Properties.Settings.Default.CustomCurve5; } }
+        public string CustomCurve6 { get { return WelviRix.Properties.Settings.Default.CustomCurve6; } }
+        public string CustomCurve7 { get { return WelviRix.Properties.Settings.Default.CustomCurve7; } }
+        public string CustomCurve8 { get { return WelviRix.Properties.Settings.Default.CustomCurve8; } }
+        public string CustomCurve9 { get { return WelviRix.Properties.Settings.Default.CustomCurve9; } }
+        public string CustomCurve10 { get { return WelviRix.Properties.Settings.Default.CustomCurve10; } }
 
         [UserScopedSetting, DefaultSettingValue("Weekly")] public string CAPTimeInterval { get { return (string)this["CAPTimeInterval"]; } set { this["CAPTimeInterval"] = value; } }
         [UserScopedSetting, DefaultSettingValue("Friday")] public string CAPDOW { get { return (string)this["CAPDOW"]; } set { this["CAPDOW"] = value; } }
