@@ -140,7 +140,6 @@ namespace AddIns.Tests
             TelreTix.Properties.Settings s = TelreTix.Properties.Settings.Default;
             s.CAPF2 = "Text7 ()";
             s.ChbPA = true;
-            s.CustomCurve1 = "50, 50";
             s.Save();
             string file = Path.Combine(Dir, "settings.txt");
             int opened = 0;
@@ -155,7 +154,6 @@ namespace AddIns.Tests
                         Click(form, "BtnExportSettings");
                         s.CAPF2 = "Text9 ()";
                         s.ChbPA = false;
-                        s.CustomCurve1 = "";
                         s.Save();
                         Click(form, "BtnLoadSettings");
                     });
@@ -190,7 +188,6 @@ namespace AddIns.Tests
             Assert.Equal(3, opened);
             Assert.Equal("Text2 ()", s.CAPF2);
             Assert.False(s.ChbPA);
-            Assert.Equal("10, 10, 10, 10, 10, 10, 10, 10, 10, 10", new TelreTix.Properties.Settings().CustomCurve1);
         }
 
         [Fact]
