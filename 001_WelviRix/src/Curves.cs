@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -267,6 +268,62 @@ namespace WelviRix
                 }
                 BtnUpdateCurve.Text = "Update";
             }
+        }
+
+        /// <summary>
+        /// Spreads CUsage over TotalPeriods periods by a curve of percentages (ten totalling 100
+        /// for the presets): the Edit Row Wizard's spread, which the MS Project add-in's CAP also
+        /// uses. Returns one amount per period.
+        /// </summary>
+        public static List<double> Spread(double[] CurveArray, int TotalPeriods, double CUsage)
+        {
+            List<double> CurveList = new List<double>();
+            List<double> PercentArray = new List<double>();
+            foreach (double Percent in CurveArray)
+            {
+                PercentArray.Add(Percent);
+            }
+            double PercentArraylength = PercentArray.Count;
+            // Each curve is a list of percentages, and its points are stretched evenly
+            // across the task's periods. For example, a 10-point curve over 4 periods
+            // gives a step of 2.5 curve points per period.
+            double SumationpercentX = PercentArraylength * (1.0 / TotalPeriods);
+            double XAxis = 0;
+            double PreviousTotal = 0;
+            // XAxis is the running position on the curve at the end of each period.
+            // perTemp is the cumulative percentage up to that position, including the
+            // fractional part of the next point. With the 10-point "Equally By Period"
+            // curve and 4 periods, period 1 sums 10 + 10 + 0.5 × 10 = 25%.
+            for (int period = 1; period <= TotalPeriods; period++)
+            {
+                XAxis += SumationpercentX;
+                double perTemp = 0;
+                int perintX = (int)XAxis;
+                double dblperX = XAxis - perintX;
+                for (int counterX = 1; counterX <= PercentArray.Count; counterX++)
+                {
+                    // The small tolerance keeps floating-point drift in XAxis from
+                    // skipping the curve point that matches the period end exactly.
+                    if (counterX >= XAxis - 0.00000001)
+                    {
+                        for (int percentIndex = 1; percentIndex <= perintX; percentIndex++)
+                        {
+                            perTemp = perTemp + PercentArray[percentIndex - 1];
+                        }
+                        if (dblperX > 0.00000001)
+                        {
+                            perTemp = perTemp + (PercentArray[perintX] * dblperX);
+                        }
+                        // Each period gets the cumulative amount minus what earlier
+                        // periods already received, so the periods together add up to
+                        // the cumulative share of CUsage.
+                        CurveList.Add((perTemp / 100) * CUsage - PreviousTotal);
+                        PreviousTotal += CurveList[CurveList.Count - 1];
+                        break;
+                    }
+                }
+            }
+            return CurveList;
         }
     }
 }

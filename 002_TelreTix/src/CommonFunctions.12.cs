@@ -75,6 +75,15 @@ namespace TelreTix
                 MessageBox.Show(new Form { TopMost = true }, "A CAP or Cobra field in Application Settings is not a Project field.  Check the CAP and Cobra tabs and re-run.");
                 return null;
             }
+            // With CAPCurve the task's CAPF19 field names the curve, by the names the Edit Row
+            // Wizard gives them, that spreads each record's totals over its periods.
+            if (CurveData && !CurveSetup())
+            {
+                return null;
+            }
+            var curves = new Dictionary<string, double[]>(StringComparer.OrdinalIgnoreCase) { { "Back Load", BackLoad }, { "Front Load", FrontLoad }, { "Bell", Bell }, { "Camel", Camel },
+                { "Duck", Duck }, { "Reverse Duck", ReverseDuck }, { "Custom 1", Custom1 }, { "Custom 2", Custom2 }, { "Custom 3", Custom3 }, { "Custom 4", Custom4 }, { "Custom 5", Custom5 },
+                { "Custom 6", Custom6 }, { "Custom 7", Custom7 }, { "Custom 8", Custom8 }, { "Custom 9", Custom9 }, { "Custom 10", Custom10 } };
             Progress.ChangeStep("Gathering Time-phased Data");
             Project project = App.ActiveProject;
             string side1 = CompareProjects ? project.Name : (DataType == "" ? "CAP" : DataType);
@@ -126,13 +135,24 @@ namespace TelreTix
             foreach (CAPSource s in sources)
             {
                 double total = s.Days.Values.Sum(v => v[0]);
+                // A curve takes the usage and cost totals over the periods from the record's first
+                // to its last day, one value per period; a blank or unknown name keeps the days.
+                string curve = CurveData ? Convert.ToString((object)s.Task.PF19).Trim() : "";
+                double[] percents;
+                if (curves.TryGetValue(curve, out percents) && s.Days.Count > 0)
+                {
+                    DateTime first = s.Days.Keys.Min(), last = s.Days.Keys.Max();
+                    List<int> span = Enumerable.Range(0, PeriodEndList.Count).Where(i => PeriodEndList[i] >= first && PeriodStartList[i] <= last).ToList();
+                    List<double> usage = WelviRix.Curves.Spread(percents, span.Count, total), cost = WelviRix.Curves.Spread(percents, span.Count, s.Days.Values.Sum(v => v[1]));
+                    s.Days = Enumerable.Range(0, span.Count).ToDictionary(k => PeriodStartList[span[k]], k => new[] { usage[k], cost[k] });
+                }
                 for (int i = 0; i < PeriodEndList.Count; i++)
                 {
                     var inPeriod = s.Days.Where(d => d.Key >= PeriodStartList[i] && d.Key <= PeriodEndList[i]).Select(d => d.Value).ToList();
                     if (inPeriod.Any(v => v[0] != 0 || v[1] != 0))
                     {
                         pivots.Add(new KeyValuePair<string, TCAPPivot>(s.Side, AppendInfo(s.ID, s.RGuid, s.Resource, i, inPeriod.Sum(v => v[0]), AvailableHours[0, i], s.Task,
-                            inPeriod.Sum(v => v[1]), s.RType, s.DataType, "", "", ByAssignment ? "Assignment Level" : "Task Level", s.Assignment, total)));
+                            inPeriod.Sum(v => v[1]), s.RType, s.DataType, curve, "", ByAssignment ? "Assignment Level" : "Task Level", s.Assignment, total)));
                     }
                 }
             }

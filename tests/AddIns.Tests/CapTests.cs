@@ -31,7 +31,7 @@ namespace AddIns.Tests
 
         // Clicks the button answering Run All Tasks? with the given button (and a file dialog with the file);
         // returns the CAP sheet's cells, or null when no workbook was written.
-        static object[,] Run(string id, string answer = "Yes", int[] select = null, string compareTo = null, string view = null)
+        static object[,] Run(string id, string answer = "Yes", int[] select = null, string compareTo = null, string view = null, string project = null)
         {
             // The buttons ask for all or selected tasks while ChbSelectedTasks is off.
             Assembly addIn = typeof(TelreTix.ThisAddIn).Assembly;
@@ -41,7 +41,7 @@ namespace AddIns.Tests
             selectedTasks.SetValue(settings, false);
             try
             {
-                Host host = Host.Start("TelreTix", Project());
+                Host host = Host.Start("TelreTix", project ?? Project());
                 if (select != null)
                 {
                     host.Select(select);
@@ -156,6 +156,29 @@ namespace AddIns.Tests
             Dialogs.Seen.Clear();
             Assert.Null(Run("BtnCobraRF2", "No", view: "Resource Sheet"));
             Assert.Contains("Error, must be on a task", Dialogs.Seen);
+        }
+
+        [Fact]
+        public void CurveSpreadsByTheTasksCurveField()
+        {
+            // CAPF19 (Text19) of Build names Back Load (5, 5, 5, 5, 5 | 5, 5, 15, 20, 30): 25% in
+            // the first of its two weeks, 75% in the second, where the days give 50% each.
+            string file = Project();
+            File.WriteAllText(file, File.ReadAllText(file).Replace("Name=\"Build\"", "Name=\"Build\" Text19=\"Back Load\""));
+            object settings = typeof(TelreTix.ThisAddIn).Assembly.GetType("TelreTix.Properties.Settings").GetProperty("Default").GetValue(null);
+            PropertyInfo curve = settings.GetType().GetProperty("CAPCurve");
+            curve.SetValue(settings, true);
+            try
+            {
+                object[,] a = Run("BtnCobraRF2", project: file);
+                Assert.Equal(new[] { 0, 0, 20.0, 60 }, Row(a, "CAP", "Build", "Engineer"));
+                Assert.Equal(new[] { 0, 0, 250.0, 750 }, Row(a, "CAP", "Build", "Travel"));
+                Assert.Equal(new[] { 40.0, 40, 0, 0 }, Row(a, "CAP", "Design", "Engineer"));
+            }
+            finally
+            {
+                curve.SetValue(settings, false);
+            }
         }
     }
 }
