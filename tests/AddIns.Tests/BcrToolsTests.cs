@@ -17,8 +17,7 @@ namespace AddIns.Tests
 
         public BcrToolsTests()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "bcrtools" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = Paths.NewFolder();
             DateTime jan = new DateTime(2026, 1, 31), feb = new DateTime(2026, 2, 28), mar = new DateTime(2026, 3, 31);
             Func<string, string, string, DateTime, double, object[]> row = (wp, name, res, d, v) =>
                 new object[] { "CA-1", wp, "B", name, res, res == "MAT" ? "Cost" : "Work", d, v, "50%", new DateTime(2026, 1, 5), new DateTime(2026, 3, 20), feb };

@@ -17,13 +17,6 @@ namespace AddIns.Tests
     {
         static readonly DateTime Jan = new DateTime(2026, 1, 31), Feb = new DateTime(2026, 2, 28), Mar = new DateTime(2026, 3, 31);
 
-        static string Dir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "bcr" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         static string Book(string dir, string name, params object[][] rows)
         {
             Excel.Application app = new Excel.Application();
@@ -110,7 +103,7 @@ namespace AddIns.Tests
         [Fact]
         public void CobraCAPBecomesTheBCRWorkbookWithTheEVReport()
         {
-            string dir = Dir();
+            string dir = Paths.NewFolder();
             // The EV report is picked, the time-phased dialog is cancelled: the import goes on without it.
             Host host = LoadCobraCAP(dir, true, true, EVReport(dir), true);
             Excel.Workbook wb = host.Excel.ActiveWorkbook;
@@ -155,7 +148,7 @@ namespace AddIns.Tests
         [Fact]
         public void CobraCAPLoadsWithoutReportsAndTheToolsAddAndRestore()
         {
-            Host host = LoadCobraCAP(Dir(), false, false);
+            Host host = LoadCobraCAP(Paths.NewFolder(), false, false);
             Excel.Workbook wb = host.Excel.ActiveWorkbook;
             Assert.Equal(new[] { "Changes", "Copy", "Resources at Primary Rates", "Resources at Secondary Rates" }, Names(wb));
             Excel.Worksheet ch = wb.Worksheets["Changes"];
@@ -202,7 +195,7 @@ namespace AddIns.Tests
         [Fact]
         public void ProjectBCRWritesTheWorkbookTheExcelToolsUse()
         {
-            string dir = Dir();
+            string dir = Paths.NewFolder();
             Assembly a = typeof(TelreTix.MyRibbon).Assembly;
             Type pt = a.GetType("TelreTix.CommonFunctions+TCAPPivot");
             IList pivots = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(pt));
@@ -254,7 +247,7 @@ namespace AddIns.Tests
         [InlineData("BtnTaskLevelFCR")]
         public void ReportButtonsWriteTheBCRWorkbook(string button)
         {
-            string ev = EVReport(Dir());
+            string ev = EVReport(Paths.NewFolder());
             Host host = StartProject();
             var s = TelreTix.Properties.Settings.Default;
             s.ChbSelectedTasks = false;

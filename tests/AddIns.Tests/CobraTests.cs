@@ -14,7 +14,7 @@ namespace AddIns.Tests
     // Cobra export and compare, the rate file, rate buildups and the calendar of the Excel add-in.
     public class CobraTests : AddInTest
     {
-        readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "cobra" + Guid.NewGuid().ToString("N"))).FullName;
+        readonly string dir = Paths.NewFolder();
         readonly List<string> seen = new List<string>();
 
         public CobraTests()

@@ -19,8 +19,7 @@ namespace AddIns.Tests
 
         internal static string MakeBcr()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "erw" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = Paths.NewFolder();
             XLWorkbook wb = new XLWorkbook();
             IXLWorksheet ws = wb.AddWorksheet("Changes");
             ws.Cell(1, 39).Value = "Work";

@@ -18,13 +18,6 @@ namespace AddIns.Tests
         // TelreTix's ThisAddIn can start only once in a process (Globals.ThisAddIn is write-once), as in MS Project.
         static readonly Lazy<Host> TelreTixHost = new Lazy<Host>(() => Host.Start("TelreTix", Path.Combine(Paths.Root, "stubs/data/sample.xml")));
 
-        static string Dir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "excellink" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         // A workbook with the named sheets (the first one active), filled by fill.
         static string Book(string dir, string name, Action<XLWorkbook> fill, params string[] sheets)
         {
@@ -58,7 +51,7 @@ namespace AddIns.Tests
         [Fact]
         public void EnableEventsGuardsTheChangesSheetAndSaves()
         {
-            string dir = Dir();
+            string dir = Paths.NewFolder();
             Host host = Host.Start("WelviRix", Book(dir, "BCR", x => { }, "Data", "Changes", "Copy"));
             Excel.Application app = host.Excel;
             Excel.Workbook wb = app.ActiveWorkbook;
@@ -99,7 +92,7 @@ namespace AddIns.Tests
             settings.ChbCobraTP = false;
             try
             {
-                Host host = Host.Start("WelviRix", Book(Dir(), "BCR", x => { }, "Changes"));
+                Host host = Host.Start("WelviRix", Book(Paths.NewFolder(), "BCR", x => { }, "Changes"));
                 Click(host, "BtnAppSettings", f => Dialogs.All(f).OfType<CheckBox>().First(c => c.Text.Contains("Project Data")).Checked = true);
                 Assert.True(settings.ChbCobraEV);
                 Assert.False(settings.ChbCobraTP);
@@ -180,7 +173,7 @@ namespace AddIns.Tests
         [Fact]
         public void HealthCheckOpensFlaggedTasksInProjectAndUpdatesIt()
         {
-            string dir = Dir();
+            string dir = Paths.NewFolder();
             string plan = Path.Combine(dir, "HCPlan.xml");
             File.Copy(Path.Combine(Paths.Root, "stubs/data/sample.xml"), plan);
             Host project = TelreTixHost.Value;
@@ -205,7 +198,7 @@ namespace AddIns.Tests
         [Fact]
         public void HealthCheckWithoutSummarySheetIsRefused()
         {
-            Host host = Host.Start("WelviRix", HealthCheck(Dir(), "HCPlan", false));
+            Host host = Host.Start("WelviRix", HealthCheck(Paths.NewFolder(), "HCPlan", false));
             Assert.StartsWith("The Summary Sheet is not the last sheet", Click(host, "BtnHC").Single());
             Assert.StartsWith("The Summary Sheet is not the last sheet", Click(host, "BtnProj").Single());
         }

@@ -49,8 +49,7 @@ namespace AddIns.Tests
                 xml.Add(f[0] == "10" ? "</Task>" : "<Assignment ResourceUniqueID=\"1\" Units=\"1\" /></Task>");
             }
             xml.Add("</Project>");
-            string dir = Path.Combine(Path.GetTempPath(), "hc" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = Paths.NewFolder();
             string file = Path.Combine(dir, "Faults.xml");
             File.WriteAllLines(file, xml);
             return file;

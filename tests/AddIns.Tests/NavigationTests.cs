@@ -14,8 +14,7 @@ namespace AddIns.Tests
     {
         private static Host StartOnSample()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "nav" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = Paths.NewFolder();
             string file = Path.Combine(dir, "sample.xml");
             File.Copy(Path.Combine(Paths.Root, "stubs/data/sample.xml"), file);
             return Host.Start("TelreTix", file);

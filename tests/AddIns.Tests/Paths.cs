@@ -23,6 +23,12 @@ namespace AddIns.Tests
                 return dir;
             }
         }
+
+        // A new empty folder for a test's files.
+        public static string NewFolder()
+        {
+            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "addins" + Guid.NewGuid().ToString("N"))).FullName;
+        }
     }
 
     // Each test starts from both add-ins' default settings (in memory: what earlier runs saved is ignored).

@@ -29,11 +29,10 @@ namespace AddIns.Tests
     <Assignment ResourceUniqueID=""2"" Work=""2400"" Cost=""1000"" BaselineWork=""2400"" BaselineCost=""1000"" ActualWork=""960"" ActualCost=""400"" /></Task>
 </Project>";
 
-        static readonly string Dir = Path.Combine(Path.GetTempPath(), "j5-" + Guid.NewGuid().ToString("N"));
+        static readonly string Dir = Paths.NewFolder();
 
         static Host Start()
         {
-            Directory.CreateDirectory(Dir);
             File.WriteAllText(Path.Combine(Dir, "p.xml"), Xml);
             return Host.Start("TelreTix", Path.Combine(Dir, "p.xml"));
         }

@@ -20,13 +20,6 @@ namespace AddIns.Tests
         // behind C by an SS link with 2 days lag and 5 days slack; E feeds F with slack.
         static readonly string[] Plan = { "1:A:0:", "2:B:5:", "3:C:0:1FS0,2SS2", "4:D:0:3FS1", "5:E:5:2FS0", "6:F:0:4FS0,5SS1", "7:G:0:", "8:H:0:6FS0" };
 
-        static string Dir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "TraceTests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         static Host Start(string dir)
         {
             var root = new XElement("Project", new XAttribute("Title", "Trace"), new XAttribute("CurrentView", "Gantt Chart"),
@@ -77,7 +70,7 @@ namespace AddIns.Tests
         [InlineData("BtnCP", 4, "1,3,4,6,8")]
         public void TracesMarkTheLinkedTasks(string button, int id, string expected)
         {
-            Host host = Start(Dir());
+            Host host = Start(Paths.NewFolder());
             Dictionary<int, double> marks = Run(host, button, id);
             Assert.Equal(expected, string.Join(",", marks.Keys.OrderBy(k => k)));
             // The filter leaves only the marked tasks in the view.
@@ -87,7 +80,7 @@ namespace AddIns.Tests
         [Fact]
         public void CompletedTasksAreTracedOnlyWithTraceActuals()
         {
-            Host host = Start(Dir());
+            Host host = Start(Paths.NewFolder());
             host.Project.ActiveProject.Tasks[3].SetField(PjField.pjTaskPercentComplete, "100");
             Assert.Equal(new[] { 4 }, Run(host, "BtnAllPred", 4).Keys);
             Settings.Default.CbTraceActuals = true;
@@ -105,7 +98,7 @@ namespace AddIns.Tests
         public void TracesCrossSubprojectsByGuid()
         {
             // S1A in s1 follows B, which lives in s2 and shows in s1 as an external task.
-            string dir = Dir();
+            string dir = Paths.NewFolder();
             File.WriteAllText(Path.Combine(dir, "s1.xml"), "<Project><Task UniqueID='1' Guid='a' Name='S1A' OutlineLevel='1'><Predecessor UniqueID='2' Type='FS' Lag='0'/></Task>"
                 + "<Task UniqueID='2' Guid='b' Name='B' ExternalTask='true' OutlineLevel='1'/><Task UniqueID='3' Guid='d' Name='S1D' OutlineLevel='1'/></Project>");
             File.WriteAllText(Path.Combine(dir, "s2.xml"), "<Project><Task UniqueID='1' Guid='c' Name='S2C' OutlineLevel='1'/>"
@@ -123,7 +116,7 @@ namespace AddIns.Tests
         [Fact]
         public void NewTraceWorksOnTheTemporaryCopy()
         {
-            string dir = Dir();
+            string dir = Paths.NewFolder();
             Environment.SetEnvironmentVariable("Temp", dir);
             Host host = Start(dir);
             Project original = host.Project.ActiveProject;
@@ -137,7 +130,7 @@ namespace AddIns.Tests
         [Fact]
         public void QuickPathsAndMilestonesExport()
         {
-            Host host = Start(Dir());
+            Host host = Start(Paths.NewFolder());
             Settings.Default.CbNumPathsToRun = "2";
             Dictionary<int, double> marks = Run(host, "BtnQuickCP", 8);
             // Path 1: H and its zero slack predecessors; path 2: the ones with 5 days slack.
@@ -174,7 +167,7 @@ namespace AddIns.Tests
         [Fact]
         public void MoreInfoAndNoTaskMessages()
         {
-            Host host = Start(Dir());
+            Host host = Start(Paths.NewFolder());
             host.Select(new[] { 3 });
             Dialogs.Answer(() => host.Click("BtnMoreInfo"));
             Assert.Contains("* 1 A   FS   Total Slack 0d", Dialogs.Seen.Last());
@@ -208,7 +201,7 @@ namespace AddIns.Tests
         [Fact]
         public void QBDStepsDriveTheTaskAndExportImport()
         {
-            string dir = Dir();
+            string dir = Paths.NewFolder();
             Host host = Start(dir);
             Settings.Default.QBDLocation = Path.Combine(dir, "qbd.txt");
             host.Select(new[] { 4 });
