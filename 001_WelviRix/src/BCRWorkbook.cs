@@ -115,8 +115,8 @@ namespace WelviRix
                 if (first)
                 {
                     data[r - 1, PCCol - 1] = Percent(Get(p, "tCobra8"));
-                    data[r - 1, StartCol - 1] = Cell(Get(p, "ProjectStart") ?? Get(p, "tCobra13"));
-                    data[r - 1, FinishCol - 1] = Cell(Get(p, "ProjectFinish") ?? Get(p, "tCobra14"));
+                    data[r - 1, StartCol - 1] = Cell(Get(p, "ProjectStart")) ?? Cell(Get(p, "tCobra13"));
+                    data[r - 1, FinishCol - 1] = Cell(Get(p, "ProjectFinish")) ?? Cell(Get(p, "tCobra14"));
                 }
                 else
                 {
@@ -344,11 +344,12 @@ namespace WelviRix
             return v is DateTime || (v != null && !(v is double) && DateTime.TryParse(Convert.ToString(v), out d));
         }
 
-        // Dates as dates, "NA" and blanks as empty cells, anything else as it is.
+        // Dates as dates, "NA", blanks and the least date (a blank read as a date) as empty cells,
+        // anything else as it is.
         static object Cell(object v)
         {
             string s = Text(v);
-            if (s == "" || s == "NA")
+            if (s == "" || s == "NA" || DateTime.MinValue.Equals(v))
             {
                 return null;
             }

@@ -266,6 +266,8 @@ namespace AddIns.Tests
             Excel.Worksheet ch = wb.Worksheets["Changes"];
             Assert.True(ch.Cells[1, 40].Value > 3.0);
             Assert.NotNull(ch.Cells[3, 43].Value);
+            // The task's dates with default settings (not the least date a blank field gives).
+            Assert.Equal(new[] { 2024, 2024 }, new[] { 45, 46 }.Select(c => ((DateTime)ch.Cells[3, c].Value).Year));
             // The compare rule always, the status rule only for the forecast reports (the custom ones are asked: Yes).
             Assert.Equal(button == "BtnEVData" || button == "BtnBCR" ? 1 : 2, ch.Range["AT3"].FormatConditions.Count);
         }
