@@ -65,11 +65,11 @@ namespace TelreTix
                                 dynamic cwr = rate.StandardRate;
                                 try
                                 {
-                                    // Keeps the text before the "/" in the rate, minus one more
-                                    // character. When there is no "/", IndexOf gives -1, Substring
+                                    // Keeps the text before the "/" in the rate.
+                                    // When there is no "/", IndexOf gives -1, Substring
                                     // throws, and the catch keeps the whole value. The same
                                     // happens when StandardRate is not a string.
-                                    cwr = cwr.Substring(0, cwr.IndexOf("/") - 1);
+                                    cwr = cwr.Substring(0, cwr.IndexOf("/"));
                                 }
                                 catch
                                 {
@@ -113,7 +113,7 @@ namespace TelreTix
                         dynamic cwr = rate.StandardRate;
                         try
                         {
-                            cwr = cwr.Substring(0, cwr.IndexOf("/") - 1);
+                            cwr = cwr.Substring(0, cwr.IndexOf("/"));
                         }
                         catch
                         {

@@ -122,7 +122,7 @@ namespace AddIns.Tests
             object[,] a = Run(host, "BtnExportRates", "Rates");
             Assert.Equal(new[] { "Engineer", "Engineer", "Welder" }, Column(a, "Rate Name"));
             Assert.Equal(new[] { 2024, 2025, 2024 }, Column(a, "Date").Select(d => DateTime.Parse(d).Year));
-            Assert.Equal(new[] { "$100.0", "$110.0", "$80.0" }, Column(a, "Wrap Rate"));
+            Assert.Equal(new[] { "$100.00", "$110.00", "$80.00" }, Column(a, "Wrap Rate"));
         }
 
         [Fact]
