@@ -331,7 +331,7 @@ namespace TelreTix
                             v[PeriodEndList.IndexOf(p.Value.AcctME)] += p.Value.Usage;
                         }
                         values.Add(v);
-                        rows.Add(describe(side, record.First().Value).Concat(new object[] { v.Sum() }).Concat(v.Cast<object>()).ToArray());
+                        rows.Add(describe(side, record.FirstOrDefault(p => p.Key == side).Value ?? record.First().Value).Concat(new object[] { v.Sum() }).Concat(v.Cast<object>()).ToArray());
                     }
                 }
             }

@@ -138,12 +138,17 @@ namespace AddIns.Tests
         [Fact]
         public void CompareProjectsReadsTheSecondFile()
         {
-            object[,] a = Run("BtnCAPAssignmentCompareProjects", compareTo: Project("2400"));
+            // Build is renamed Make in the second project, whose rows show its own name.
+            string other = Project("2400");
+            File.WriteAllText(other, File.ReadAllText(other).Replace("\"Build\"", "\"Make\""));
+            object[,] a = Run("BtnCAPAssignmentCompareProjects", compareTo: other);
             string[] sources = Enumerable.Range(2, a.GetLength(0) - 1).Select(r => (string)a[r, 1]).Distinct().ToArray();
             Assert.Equal(3, sources.Length);
+            Assert.Equal(new[] { 0, 0, 20.0, 20 }, Row(a, sources[1], "Make", "Engineer"));
             Assert.Equal(new[] { 0, 0, 20.0, 20 }, Row(a, "Variance", "Build", "Engineer"));
             Assert.Equal(new[] { 0.0, 0, 0, 0 }, Row(a, "Variance", "Design", "Engineer"));
-            a = Run("BtnCAPTaskCompareProjects", compareTo: Project("2400"));
+            a = Run("BtnCAPTaskCompareProjects", compareTo: other);
+            Assert.Equal(new[] { 0, 0, 20.0, 20 }, Row(a, sources[1], "Make", "Engineer,Travel"));
             Assert.Equal(new[] { 0, 0, 20.0, 20 }, Row(a, "Variance", "Build", "Engineer,Travel"));
             a = Run("BtnCAPAssignmentBToB", compareTo: Project());
             Assert.Equal(new[] { 0, 0, 6000.0 }, Row(a, a[2, 1] as string, "Build", "Engineer"));
