@@ -175,8 +175,12 @@ namespace AddIns.Tests
             host.Project.ViewApply("Resource Sheet");
             Dialogs.Answer(() => host.Click("BtnAllPred"));
             Assert.StartsWith("Error, Are you on a non summary task line or null task?", Dialogs.Seen.Last());
-            Dialogs.Answer(() => host.Click("BtnQBD"));
-            Assert.Equal("Error, must be on a task", Dialogs.Seen.Last());
+            foreach (string button in new[] { "BtnQBD", "BtnCP", "BtnEV" })
+            {
+                Dialogs.Answer(() => host.Click(button));
+                Assert.Equal("Error, must be on a task", Dialogs.Seen.Last());
+            }
+            Assert.Equal(PjCalculation.pjAutomatic, host.Project.Calculation);
         }
 
         // A file dialog gets the path typed in; a message box gets answer.

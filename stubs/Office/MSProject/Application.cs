@@ -36,7 +36,12 @@ namespace Microsoft.Office.Interop.MSProject
             get
             {
                 Project p = Need();
-                return new Cell(p.TaskView ? p.ActiveTask : null, p.ActiveField);
+                // As in MS Project, a view of resources has no task under the cursor: asking fails.
+                if (!p.TaskView)
+                {
+                    throw Fields.Fail("The active cell is not on a task.");
+                }
+                return new Cell(p.ActiveTask, p.ActiveField);
             }
         }
 
