@@ -989,6 +989,9 @@ namespace TelreTix
             CbRateBF = Combo("Rate buildup forecast", "CbRateBF", CbRateBF_SelectedIndexChanged);
             CbRateBBL.MouseClick += CbRateBBL_MouseClick;
             CbRateBF.MouseClick += CbRateBF_MouseClick;
+            // The rate buildups that the CAP reads: primaryratebuildups or secondaryratebuildups.
+            CbRateBBL.Items.AddRange(new object[] { "Primary", "Secondary" });
+            CbRateBF.Items.AddRange(new object[] { "Primary", "Secondary" });
             foreach (ComboBox c in new[] { CbCAPTimeInterval, CbCAPDOW, CbDivideBy, CbRWAutoCalc })
             {
                 c.DropDownStyle = ComboBoxStyle.DropDownList;
