@@ -77,15 +77,15 @@ namespace TelreTix
             Progress.ProgressForm.Show();
             if (Source == "Bookmark")
             {
-                // Bookmarks are joined one per line and put on the clipboard, so the bookmark path
-                // reuses the same parsing as a pasted list. This overwrites whatever the user had
-                // copied.
-                Clipboard.SetText(
+                // The unique IDs that the bookmarks ("UniqueID-Name") begin with are joined one per
+                // line and put on the clipboard, so the bookmark path reuses the same parsing as a
+                // pasted list. This overwrites whatever the user had copied.
+                Clipboard.SetText(string.Join("\n",
                     Convert.ToString(Properties.Settings.Default.Bookmark1 + "\r\n" + Properties.Settings.Default.Bookmark2 + "\r\n" +
                     Properties.Settings.Default.Bookmark3 + "\r\n" + Properties.Settings.Default.Bookmark4 + "\r\n" +
                     Properties.Settings.Default.Bookmark5 + "\r\n" + Properties.Settings.Default.Bookmark6 + "\r\n" +
                     Properties.Settings.Default.Bookmark7 + "\r\n" + Properties.Settings.Default.Bookmark8 + "\r\n" +
-                    Properties.Settings.Default.Bookmark9 + "\r\n" + Properties.Settings.Default.Bookmark10));
+                    Properties.Settings.Default.Bookmark9 + "\r\n" + Properties.Settings.Default.Bookmark10).Split('\n').Select(b => b.Split('-')[0])));
             }
             IDataObject clipboardData = Clipboard.GetDataObject();
             int g = 0;

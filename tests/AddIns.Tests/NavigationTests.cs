@@ -35,6 +35,9 @@ namespace AddIns.Tests
             host.Select(new[] { 5 });
             host.Click("GotoBookmark2");
             Assert.Equal(3, host.Project.ActiveCell.Task.UniqueID);
+            // The Bookmark Clipboard Filter shows the bookmarked task.
+            Dialogs.Answer(() => host.Click("CBFilter"), (f, text) => Dialogs.Press(f, "Yes"));
+            Assert.Equal(new[] { 3 }, ShownUniqueIDs(host));
         }
 
         [Fact]
