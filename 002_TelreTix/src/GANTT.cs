@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.MSProject;
@@ -105,7 +104,6 @@ namespace TelreTix
         /// </summary>
         public void CriticalPathDeadlineMethod(Task t, int NumPaths, bool NewProj)
         {
-            t = NewFile(t, NewProj);
             List<Task> preds = Trace(t, true, "All").Skip(1).ToList();
             var paths = preds.GroupBy(Slack).OrderBy(g => g.Key).Take(Math.Max(1, NumPaths)).Select(g => g.ToList()).ToList();
             if (paths.Count == 0)
@@ -114,7 +112,6 @@ namespace TelreTix
             }
             paths[0].Insert(0, t);
             MarkPaths(paths);
-            SaveNewFile(NewProj);
         }
 
         /// <summary>
@@ -143,17 +140,14 @@ namespace TelreTix
         /// number (tasks sharing it are consolidated). The part after the decimal is the vertical
         /// position within the row for a summary schedule (SS) and the path number, with its own
         /// colour, for a path analysis. ForOrBase exports baseline instead of forecast dates. The
-        /// workbook stays open; it is saved when a file name is given (Delete replaces an old file).
+        /// workbook stays open.
         /// </summary>
         public void ExportToMSPro(PjField num, List<Task> tasks, string FileName, bool Visible, bool Delete, bool SS, bool ForOrBase)
         {
-            if (tasks == null)
-            {
-                // A task of a subproject that the master also lists is exported once.
-                GetSubProjectNames();
-                tasks = AllProjects().SelectMany(p => p.Tasks.Cast<Task>()).Where(x => x != null && !Convert.ToBoolean(x.ExternalTask) && Value(x, num) != 0)
-                    .GroupBy(x => x.Guid == "" ? (object)x : x.Guid).Select(g => g.First()).ToList();
-            }
+            // A task of a subproject that the master also lists is exported once.
+            GetSubProjectNames();
+            tasks = AllProjects().SelectMany(p => p.Tasks.Cast<Task>()).Where(x => x != null && !Convert.ToBoolean(x.ExternalTask) && Value(x, num) != 0)
+                .GroupBy(x => x.Guid == "" ? (object)x : x.Guid).Select(g => g.First()).ToList();
             if (tasks.Count == 0)
             {
                 throw new InvalidOperationException("No task has a value in " + App.FieldConstantToFieldName(num));
@@ -178,14 +172,6 @@ namespace TelreTix
                     ws.Cells[r, c + 1].Value = row[c];
                 }
                 r++;
-            }
-            if (FileName != null)
-            {
-                if (Delete && File.Exists(FileName))
-                {
-                    File.Delete(FileName);
-                }
-                wb.SaveAs(FileName);
             }
         }
 

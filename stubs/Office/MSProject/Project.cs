@@ -55,12 +55,6 @@ namespace Microsoft.Office.Interop.MSProject
         public dynamic ProjectFinish => Rollup("Finish");
         public dynamic StatusDate { get { return StatusDateValue ?? "NA"; } set { StatusDateValue = Fields.Coerce('D', value); } }
 
-        // For the host: the fields (columns) of the current table.
-        public IList<string> CurrentTableFields
-        {
-            get { return CurrentTable != null && Tables.ContainsKey(CurrentTable) ? Tables[CurrentTable] : new List<string>(); }
-        }
-
         public void Activate()
         {
             Application.Active = this;
