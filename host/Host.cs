@@ -26,9 +26,18 @@ namespace OfficeHost
         public List<XElement> Controls;
         public RibbonUI RibbonUI = new RibbonUI();
         private static TelreTix.ThisAddIn telreTix;
+        // The stand-in MS Project started in this process by either add-in (null when none was).
+        public static MSProject.Application Started;
 
         public static Host Start(string addIn, string document)
         {
+            // Windows always sets Temp; the MS Project add-in builds its temporary copy's path from it.
+            if (Environment.GetEnvironmentVariable("Temp") == null)
+            {
+                Environment.SetEnvironmentVariable("Temp", Path.GetTempPath().TrimEnd(Path.DirectorySeparatorChar));
+            }
+            // Office loads MS Project's add-ins whenever MS Project starts, also when the Excel add-in starts it.
+            MSProject.Application.Started = LoadTelreTix;
             Host host = new Host { AddIn = addIn };
             string path = document == null ? null : Path.GetFullPath(document);
             if (addIn == "WelviRix")
@@ -53,13 +62,6 @@ namespace OfficeHost
                 {
                     host.Project.FileOpenEx(path);
                 }
-                // MS Project loads an add-in once per process; a later start reuses it.
-                if (telreTix == null)
-                {
-                    telreTix = new TelreTix.ThisAddIn(host.Project);
-                    telreTix.ThisAddIn_Startup(telreTix, EventArgs.Empty);
-                    COMAddIns.Register(ProgID, telreTix.RequestComAddInAutomationService());
-                }
                 host.Ribbon = telreTix.CreateRibbonExtensibilityObject();
             }
             else
@@ -74,6 +76,19 @@ namespace OfficeHost
                 host.Call(onLoad, host.RibbonUI);
             }
             return host;
+        }
+
+        // MS Project loads an add-in once per process (a later start reuses it) and registers its
+        // automation object under its ProgID.
+        private static void LoadTelreTix(MSProject.Application app)
+        {
+            Started = app;
+            if (telreTix == null)
+            {
+                telreTix = new TelreTix.ThisAddIn(app);
+                telreTix.ThisAddIn_Startup(telreTix, EventArgs.Empty);
+            }
+            COMAddIns.Register(ProgID, telreTix.RequestComAddInAutomationService());
         }
 
         // Calls a ribbon callback by name; an exception inside it is passed on as it is.
@@ -106,11 +121,13 @@ namespace OfficeHost
             return new RibbonControl { Id = (string)e.Attribute("id"), Tag = (string)e.Attribute("tag") };
         }
 
+        // A control's label, after the captions of the menus or galleries it sits in.
         public string Label(XElement e)
         {
             string getLabel = (string)e.Attribute("getLabel");
             string label = getLabel != null ? (string)Call(getLabel, ControlFor(e)) : null;
-            return string.IsNullOrEmpty(label) ? (string)e.Attribute("label") ?? (string)e.Attribute("id") : label;
+            label = string.IsNullOrEmpty(label) ? (string)e.Attribute("label") ?? (string)e.Attribute("id") : label;
+            return e.Parent.Name.LocalName == "menu" || e.Parent.Name.LocalName == "gallery" ? Label(e.Parent) + " > " + label : label;
         }
 
         public Image Image(XElement e)
@@ -145,8 +162,7 @@ namespace OfficeHost
         {
             if (Excel != null)
             {
-                Excel.Worksheet ws = Excel.ActiveSheet;
-                ws.Range[string.Join(",", rows.Select(r => r + ":" + r))].Select();
+                Select(string.Join(",", rows.Select(r => r + ":" + r)));
             }
             else
             {
@@ -159,27 +175,44 @@ namespace OfficeHost
             }
         }
 
-        // Saves every workbook still open in any stand-in Excel, and the project, into dir.
+        // Selects cells of the active sheet by their address (Excel).
+        public void Select(string address)
+        {
+            Excel.Worksheet ws = Excel.ActiveSheet;
+            ws.Range[address].Select();
+        }
+
+        // Saves every workbook still open in any stand-in Excel, and every project open in MS Project, into dir.
         public void SaveAll(string dir)
         {
             Directory.CreateDirectory(dir);
             HashSet<string> saved = new HashSet<string>();
+            // Each new Excel names its first workbook Book1: later ones (and projects of the same name) get a number.
+            Func<string, string, string> free = (file, ext) =>
+            {
+                string name = Path.GetFileNameWithoutExtension(file);
+                for (int i = 2; !saved.Add(name + ext); i++)
+                {
+                    name = Path.GetFileNameWithoutExtension(file) + "-" + i;
+                }
+                return Path.Combine(Path.GetFullPath(dir), name + ext);
+            };
             foreach (Excel.Application app in Microsoft.Office.Interop.Excel.Application.Instances.ToList())
             {
                 foreach (Excel.Workbook wb in app.Workbooks.Cast<Excel.Workbook>().ToList())
                 {
-                    // Each new Excel names its first workbook Book1: later ones get a number.
-                    string name = Path.GetFileNameWithoutExtension(wb.Name);
-                    for (int i = 2; !saved.Add(name); i++)
-                    {
-                        name = Path.GetFileNameWithoutExtension(wb.Name) + "-" + i;
-                    }
-                    wb.SaveAs(Path.Combine(Path.GetFullPath(dir), name + ".xlsx"));
+                    wb.SaveAs(free(wb.Name, ".xlsx"));
                 }
             }
-            if (Project != null && Project.ActiveProject != null)
+            if (Started != null && Started.ActiveProject != null)
             {
-                Project.FileSaveAs(Path.Combine(Path.GetFullPath(dir), Path.GetFileNameWithoutExtension(Project.ActiveProject.Name) + ".xml"));
+                MSProject.Project active = Started.ActiveProject;
+                foreach (MSProject.Project p in Started.Projects.Cast<MSProject.Project>().ToList())
+                {
+                    p.Activate();
+                    Started.FileSaveAs(free(p.Name, ".xml"));
+                }
+                active.Activate();
             }
         }
     }

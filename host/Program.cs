@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Excel = Microsoft.Office.Interop.Excel;
 using MSProject = Microsoft.Office.Interop.MSProject;
 
 namespace OfficeHost
@@ -65,7 +66,7 @@ namespace OfficeHost
         private readonly Host host;
         private readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false };
         private readonly Dictionary<string, Control> buttons = new Dictionary<string, Control>();
-        private bool filling;
+        private bool filling, shown;
 
         public HostWindow(Host host)
         {
@@ -88,7 +89,12 @@ namespace OfficeHost
             host.RibbonUI.ControlInvalidated += Refresh;
             grid.SelectionChanged += (s, a) =>
             {
-                if (!filling)
+                if (!filling && shown && host.Excel != null)
+                {
+                    string cells = Address();
+                    Run(() => host.Select(cells));
+                }
+                else if (!filling && shown)
                 {
                     List<int> rows = grid.SelectedCells.Cast<DataGridViewCell>().Select(c => (int)grid.Rows[c.RowIndex].Tag).Distinct().ToList();
                     Run(() => host.Select(rows));
@@ -97,6 +103,42 @@ namespace OfficeHost
             Controls.Add(grid);
             Controls.Add(ribbon);
             FillGrid();
+            // The grid picks its first cell when it is shown: the stand-in's selection (--select) is shown again.
+            Shown += (s, a) =>
+            {
+                FillGrid();
+                shown = true;
+            };
+        }
+
+        // The cells picked in the grid as an Excel address: whole rows (picked by their headers) or
+        // blocks, each run of cells along a row joined with the same run in the rows below.
+        private string Address()
+        {
+            List<int[]> blocks = new List<int[]>();
+            foreach (DataGridViewRow row in grid.Rows)
+            {
+                int r = (int)row.Tag;
+                List<int> cols = row.Selected ? new List<int> { 0 } : row.Cells.Cast<DataGridViewCell>().Where(c => c.Selected).Select(c => (int)grid.Columns[c.ColumnIndex].Tag).ToList();
+                for (int i = 0; i < cols.Count; i++)
+                {
+                    int first = cols[i];
+                    while (i + 1 < cols.Count && cols[i + 1] == cols[i] + 1)
+                    {
+                        i++;
+                    }
+                    int[] above = blocks.FirstOrDefault(b => b[2] == r - 1 && b[1] == first && b[3] == cols[i]);
+                    if (above != null)
+                    {
+                        above[2] = r;
+                    }
+                    else
+                    {
+                        blocks.Add(new[] { r, first, r, cols[i] });
+                    }
+                }
+            }
+            return string.Join(",", blocks.Select(b => b[1] == 0 ? b[0] + ":" + b[2] : ColumnName(b[1]) + b[0] + ":" + ColumnName(b[3]) + b[2]));
         }
 
         private void Run(Action action)
@@ -109,7 +151,18 @@ namespace OfficeHost
             {
                 MessageBox.Show(this, e.ToString(), "Add-in error");
             }
-            FillGrid();
+            // An MS Project that the Excel add-in made visible shows in a window of its own, with its add-in's ribbon.
+            List<HostWindow> windows = System.Windows.Forms.Application.OpenForms.OfType<HostWindow>().ToList();
+            if (host.Excel != null && Host.Started != null && Host.Started.Visible && windows.All(w => w.host.Excel != null))
+            {
+                HostWindow project = new HostWindow(Host.Start("TelreTix", null));
+                project.Show();
+                windows.Add(project);
+            }
+            foreach (HostWindow w in windows)
+            {
+                w.FillGrid();
+            }
             foreach (string id in buttons.Keys.ToList())
             {
                 Refresh(id);
@@ -159,6 +212,7 @@ namespace OfficeHost
                     for (int c = 0; c < cols; c++)
                     {
                         grid.Columns.Add("C" + (firstCol + c), ColumnName(firstCol + c));
+                        grid.Columns[c].Tag = firstCol + c;
                     }
                     for (int r = 0; r < rows; r++)
                     {
@@ -188,8 +242,31 @@ namespace OfficeHost
                     }
                 }
             }
-            grid.ClearSelection();
+            ShowSelection();
             filling = false;
+        }
+
+        // Shows the stand-in's selection: the active cell and the selected cells of the active sheet, or
+        // the selected tasks.
+        private void ShowSelection()
+        {
+            grid.ClearSelection();
+            List<DataGridViewCell> cells = grid.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()).ToList();
+            if (host.Excel != null && host.Excel.ActiveSheet != null)
+            {
+                Excel.Range active = host.Excel.ActiveCell, sel = host.Excel.Selection;
+                List<Excel.Range> areas = Enumerable.Range(1, sel.Areas.Count).Select(i => sel.Areas[i]).ToList();
+                Func<DataGridViewCell, Excel.Range, bool> inside = (cell, a) => (int)cell.OwningRow.Tag >= a.Row && (int)cell.OwningRow.Tag < a.Row + a.Rows.Count
+                    && (int)cell.OwningColumn.Tag >= a.Column && (int)cell.OwningColumn.Tag < a.Column + a.Columns.Count;
+                grid.CurrentCell = cells.FirstOrDefault(c => inside(c, active));
+                cells.ForEach(c => c.Selected = areas.Any(a => inside(c, a)));
+            }
+            else if (host.Project != null && host.Project.ActiveProject != null && host.Project.ActiveSelection.Tasks != null)
+            {
+                List<int> ids = host.Project.ActiveSelection.Tasks.Cast<MSProject.Task>().Select(t => t.ID).ToList();
+                grid.CurrentCell = cells.FirstOrDefault(c => (int)c.OwningRow.Tag == ids[0] && c.ColumnIndex == 2);
+                cells.ForEach(c => c.Selected = ids.Contains((int)c.OwningRow.Tag));
+            }
         }
     }
 }

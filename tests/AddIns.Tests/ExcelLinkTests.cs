@@ -176,14 +176,16 @@ namespace AddIns.Tests
             string dir = Paths.NewFolder();
             string plan = Path.Combine(dir, "HCPlan.xml");
             File.Copy(Path.Combine(Paths.Root, "stubs/data/sample.xml"), plan);
-            Host project = TelreTixHost.Value;
-            project.Project.FileOpenEx(plan);
             Host host = Host.Start("WelviRix", HealthCheck(dir, "HCPlan", true));
+            MSProject.Application project = new MSProject.Application();
+            project.FileOpenEx(plan);
+            // As before MS Project loads its add-ins: the Excel add-in's start of MS Project must load them.
+            Microsoft.Office.Core.COMAddIns.Register(Host.ProgID, null);
 
             Click(host, "BtnHC");
-            MSProject.Project pj = project.Project.ActiveProject;
+            MSProject.Project pj = project.ActiveProject;
             Assert.Equal("HCPlan.xml", pj.Name);
-            List<MSProject.Task> shown = project.Project.VisibleTasks.Cast<MSProject.Task>().Where(t => t != null && !t.Summary).ToList();
+            List<MSProject.Task> shown = project.VisibleTasks.Cast<MSProject.Task>().Where(t => t != null && !t.Summary).ToList();
             Assert.Equal(new[] { "5:1", "3:2" }, shown.Select(t => t.UniqueID + ":" + t.GetField(MSProject.PjField.pjTaskNumber1)));
 
             // Text2 and Finish of task 3 change; ID cannot; 99 is not in the project.

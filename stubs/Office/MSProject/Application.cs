@@ -15,6 +15,14 @@ namespace Microsoft.Office.Interop.MSProject
         static bool visible;
         static object statusBar = false;
 
+        // For the host: told of each new Application, as Office loads MS Project's add-ins when it starts.
+        public static Action<Application> Started;
+
+        public Application()
+        {
+            Started?.Invoke(this);
+        }
+
         public Project ActiveProject => Active;
         public Projects Projects => new Projects(Open);
         public COMAddIns COMAddIns => new COMAddIns();
