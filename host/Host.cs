@@ -121,13 +121,13 @@ namespace OfficeHost
             return new RibbonControl { Id = (string)e.Attribute("id"), Tag = (string)e.Attribute("tag") };
         }
 
-        // A control's label, after the captions of the menus or galleries it sits in.
+        // A control's label, after the captions of the group, menus or galleries it sits in.
         public string Label(XElement e)
         {
             string getLabel = (string)e.Attribute("getLabel");
             string label = getLabel != null ? (string)Call(getLabel, ControlFor(e)) : null;
             label = string.IsNullOrEmpty(label) ? (string)e.Attribute("label") ?? (string)e.Attribute("id") : label;
-            return e.Parent.Name.LocalName == "menu" || e.Parent.Name.LocalName == "gallery" ? Label(e.Parent) + " > " + label : label;
+            return new[] { "group", "menu", "gallery" }.Contains(e.Parent.Name.LocalName) ? Label(e.Parent) + " > " + label : label;
         }
 
         public Image Image(XElement e)

@@ -92,12 +92,12 @@ namespace OfficeHost
                 if (!filling && shown && host.Excel != null)
                 {
                     string cells = Address();
-                    Run(() => host.Select(cells));
+                    Run(() => host.Select(cells), true);
                 }
                 else if (!filling && shown)
                 {
                     List<int> rows = grid.SelectedCells.Cast<DataGridViewCell>().Select(c => (int)grid.Rows[c.RowIndex].Tag).Distinct().ToList();
-                    Run(() => host.Select(rows));
+                    Run(() => host.Select(rows), true);
                 }
             };
             Controls.Add(grid);
@@ -141,7 +141,8 @@ namespace OfficeHost
             return string.Join(",", blocks.Select(b => b[1] == 0 ? b[0] + ":" + b[2] : ColumnName(b[1]) + b[0] + ":" + ColumnName(b[3]) + b[2]));
         }
 
-        private void Run(Action action)
+        // Runs an action, then shows what it changed; a selection picked in the grid is shown already.
+        private void Run(Action action, bool picked = false)
         {
             try
             {
@@ -150,6 +151,10 @@ namespace OfficeHost
             catch (Exception e)
             {
                 MessageBox.Show(this, e.ToString(), "Add-in error");
+            }
+            if (picked)
+            {
+                return;
             }
             // An MS Project that the Excel add-in made visible shows in a window of its own, with its add-in's ribbon.
             List<HostWindow> windows = System.Windows.Forms.Application.OpenForms.OfType<HostWindow>().ToList();
