@@ -156,15 +156,20 @@ namespace WelviRix
             {
                 data[footer + j, ResourceCol - 1] = resources[j];
             }
+            // The ranges start at the header row, so a row moved or inserted at the first detail
+            // row stays inside them. As in the Cobra import, a "Cost" row holds currency and any
+            // other row holds hours.
             for (int c = SpreadCol; c <= lastCol; c++)
             {
-                string col = Letter(c), body = col + "$" + DetailRow + ":" + col + "$" + (footer - 1);
+                string col = Letter(c), body = col + "$2:" + col + "$" + (footer - 1);
                 data[footer - 1, c - 1] = resources.Count == 0 ? (object)0 : "=SUM(" + col + (footer + 1) + ":" + col + (footer + resources.Count) + ")";
                 for (int j = 0; j < resources.Count; j++)
                 {
                     int r = footer + 1 + j;
-                    string rate = "'Resources at Primary Rates'!" + Letter(c - SpreadCol + 2) + ":" + Letter(c - SpreadCol + 2);
-                    data[r - 1, c - 1] = rows.Count == 0 ? (object)0 : "=SUMIF($AQ$" + DetailRow + ":$AQ$" + (footer - 1) + ",$AQ" + r + "," + body + ")*IF($AM$1=\"HOURS\",1,IF($AM$1=\"HEADS\",IF(" + col + "$2=0,0,1/" + col + "$2),IFERROR(INDEX(" + rate + ",MATCH($AQ" + r + ",'Resources at Primary Rates'!$A:$A,0)),1)))";
+                    string rate = "IFERROR(INDEX('Resources at Primary Rates'!" + Letter(c - SpreadCol + 2) + ":" + Letter(c - SpreadCol + 2) + ",MATCH($AQ" + r + ",'Resources at Primary Rates'!$A:$A,0)),1)";
+                    string sum = "SUMIFS(" + body + ",$AQ$2:$AQ$" + (footer - 1) + ",$AQ" + r + ",$AM$2:$AM$" + (footer - 1) + ",";
+                    string work = sum + "\"<>Cost\")", cost = sum + "\"Cost\")";
+                    data[r - 1, c - 1] = rows.Count == 0 ? (object)0 : "=IF(OR($AM$1=\"HOURS\",$AM$1=\"HEADS\"),(" + work + "+IFERROR(" + cost + "/" + rate + ",0))*IF($AM$1=\"HEADS\",IF(" + col + "$2=0,0,1/" + col + "$2),1)," + work + "*" + rate + "+" + cost + ")";
                 }
                 data[lastRow - 1, c - 1] = "=" + col + footer + "-Copy!" + col + footer;
             }

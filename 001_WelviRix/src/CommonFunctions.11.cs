@@ -69,6 +69,8 @@ namespace WelviRix
             Worksheet excelSheet = NewWorkbook.Worksheets[1];
             excelSheetCopy.Name = "Copy";
             excelSheet.Name = "Changes";
+            // The footer's rates are looked up on this sheet.
+            bCRr.BCRPrimaryRatesSheet.Copy(After: excelSheetCopy);
 
             //Delete Conditional Formatting
             excelSheet.Cells.FormatConditions.Delete();

@@ -74,7 +74,7 @@ namespace WelviRix
 				BeforeRowList.Add(new SortDetail(i + RowOffset, null, tempObject, TempV));
 			}
 
-			workRangeCopySheet.Formula = RowValues;
+			workRangeCopySheet.Formula = WorkRangeCopyValues;
 
 			workRange.Sort(workRange.Columns[ActiveColumn, Type.Missing], SortOrderType);
 			workRangeCopySheet.Sort(workRangeCopySheet.Columns[ActiveColumn, Type.Missing], SortOrderType);

@@ -20,6 +20,7 @@ namespace WelviRix
         private Excel.WorkbookEvents_AfterSaveEventHandler Event_AfterSave;
         private Excel.WorkbookEvents_SheetActivateEventHandler Event_SheetActivated;
         private Excel.WorkbookEvents_SheetDeactivateEventHandler Event_SheetDeactivated;
+        private static readonly HashSet<Excel.Workbook> EventsWorkbooks = new HashSet<Excel.Workbook>();
         public int changeattemps;
         public Excel.Workbook SaveActWb;
         public Excel.Worksheet SaveActSh;
@@ -131,6 +132,11 @@ namespace WelviRix
         public void EnableEvents()
         {
             App.EnableEvents = true;
+            // Another click on the same workbook attaches nothing more.
+            if (!EventsWorkbooks.Add(ActWb))
+            {
+                return;
+            }
             Event_SelectionChange = new Excel.DocEvents_SelectionChangeEventHandler(SelectionChange);
             Event_Change = new Excel.DocEvents_ChangeEventHandler(Change);
             foreach (Excel.Worksheet ws in ActWb.Worksheets)

@@ -163,7 +163,7 @@ namespace WelviRix
             // Only the Workbooks collection is released here, because the workbook and sheet are
             // handed to the caller.
             if ((oExcelWorkbooks != null))
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(oExcelWorkbooks);
+                Marshal.FinalReleaseComObject(oExcelWorkbooks);
 
             var returnData = new EVData() { CAList = cList, WPList = wpList, EVReportOpened = blnEVReportOpened, xlEVSheet = xlEVSheet, xlEVWb = xlEVWB };
 

@@ -41,7 +41,7 @@ namespace WelviRix
 
             // Only the Workbooks collection is released here. The opened workbook and sheet go
             // back to the caller, who owns them.
-            if(xlWorkBooks != null) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(xlWorkBooks);
+            if(xlWorkBooks != null) Marshal.FinalReleaseComObject(xlWorkBooks);
 
             return new TPData() { xlTPWb = xlBaselineWb, xlTPSheet = xlTimephasedSheet, TPReportOpened = blnReportOpened };
         }

@@ -90,8 +90,9 @@ namespace WelviRix
             }
             BtnNext.Enabled = true;
             BtnNext.Text = "Row " + NextRow + " >>";
-            // The comparison is >=, so NextRow equal to RowCount also counts as the end.
-            if (NextRow >= sht1RowSettings.RowCount)
+            // RowCount is the last body row; rows past it are the footer, so there is nothing to
+            // step on to.
+            if (NextRow > sht1RowSettings.RowCount)
             {
                 BtnNext.Enabled = false;
                 BtnNext.Text = "End";

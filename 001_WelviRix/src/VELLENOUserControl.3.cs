@@ -118,7 +118,7 @@ namespace WelviRix
 
         private void CbCurve_MouseUp(object sender, MouseEventArgs e)
         {
-            if (App.ActiveCell.Row != UsageCell.Row) { MessageBox.Show(new Form { TopMost = true }, "Will move back to queued row " + App.ActiveCell.Column + " from row " + App.ActiveCell.Row); }
+            if (App.ActiveCell.Row != UsageCell.Row) { MessageBox.Show(new Form { TopMost = true }, "Will move back to queued row " + UsageCell.Row + " from row " + App.ActiveCell.Row); }
         }
 
         private void TbUsage_MouseUp(object sender, MouseEventArgs e)

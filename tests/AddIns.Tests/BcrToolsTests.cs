@@ -130,8 +130,11 @@ namespace AddIns.Tests
             Click("BtnFilterToggle");
             Assert.False(ch.AutoFilterMode);
             ch.Range["E4"].Select();
+            ch.Cells[5, 53].Value = 0;
             Click("BtnSortD");
             Assert.Equal("Test/QA,Design/ENG,Design/MAT,Build/ENG", Names());
+            // Copy keeps its own values, so the change against it stays.
+            Assert.Equal(-40.0, ch.Cells[11, 53].Value);
             host.Select(new[] { 5 });
             Click("BtnScrollToResource");
             Assert.Equal(5, host.Excel.ActiveWindow.Panes[4].ScrollRow);
@@ -165,6 +168,7 @@ namespace AddIns.Tests
             Assert.Equal("Design/MAT,Test/QA", c.Cells[3, 5].Value + "/" + c.Cells[3, 43].Value + "," + c.Cells[4, 5].Value + "/" + c.Cells[4, 43].Value);
             Assert.Equal("0.5", c.Cells[3, 44].Formula);
             Assert.Equal("SoltaBex", c.Cells[5, 1].Value);
+            Assert.Equal(15.0, c.Cells[5, 53].Value);
             Assert.Equal("Design", bcr.Worksheets["Changes"].Cells[3, 5].Value);
         }
 

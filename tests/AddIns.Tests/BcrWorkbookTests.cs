@@ -60,11 +60,11 @@ namespace AddIns.Tests
         }
 
         // The saved calendar and primary rate buildups are used when given; otherwise none.
-        static Host LoadCobraCAP(string dir, bool ev, bool tp, string evPath = null, bool saved = false)
+        static Host LoadCobraCAP(string dir, bool ev, bool tp, string evPath = null, bool saved = false, string tpPath = null)
         {
             var s = WelviRix.Properties.Settings.Default;
             s.calendarinfo = !saved ? "" : Saved(new List<WelviRix.calendar> { new WelviRix.calendar(Jan, 160), new WelviRix.calendar(Feb, 150), new WelviRix.calendar(Mar, 170), new WelviRix.calendar(Mar.AddMonths(1), 160) });
-            s.primaryratebuildups = !saved ? "" : Saved(new List<WelviRix.ratebuildup> { Rate("ENG", new DateTime(2025, 1, 1), 100), Rate("ENG", new DateTime(2026, 3, 1), 110) });
+            s.primaryratebuildups = !saved ? "" : Saved(new List<WelviRix.ratebuildup> { Rate("ENG", new DateTime(2025, 1, 1), 100), Rate("ENG", new DateTime(2026, 3, 1), 110), Rate("MAT", new DateTime(2025, 1, 1), 50) });
             s.secondaryratebuildups = "";
             object[] h = { "CA1", "CA2", "CA3", "Work Package", "EVT", "Desc", "Resource", "Resource Type", "Date", "Value", "% Complete", "Start", "Finish", "Status Date" };
             Func<string, string, string, string, DateTime, double, object[]> row = (wp, name, res, type, d, v) =>
@@ -76,7 +76,7 @@ namespace AddIns.Tests
             try
             {
                 Host host = Host.Start("WelviRix", cap);
-                Run(() => host.Click("BtnLoadCobraCAP"), evPath);
+                Run(() => host.Click("BtnLoadCobraCAP"), evPath, tpPath);
                 return host;
             }
             finally
@@ -104,10 +104,10 @@ namespace AddIns.Tests
         public void CobraCAPBecomesTheBCRWorkbookWithTheEVReport()
         {
             string dir = Paths.NewFolder();
-            // The EV report is picked, the time-phased dialog is cancelled: the import goes on without it.
-            Host host = LoadCobraCAP(dir, true, true, EVReport(dir), true);
+            // The EV and time-phased reports are picked.
+            Host host = LoadCobraCAP(dir, true, true, EVReport(dir), true, Book(dir, "tp.xlsx", new object[] { "WP-200", 40.0 }));
             Excel.Workbook wb = host.Excel.ActiveWorkbook;
-            Assert.Equal(new[] { "Changes", "Copy", "Resources at Primary Rates", "Resources at Secondary Rates", "EV" }, Names(wb));
+            Assert.Equal(new[] { "Changes", "Copy", "Resources at Primary Rates", "Resources at Secondary Rates", "EV", "TP" }, Names(wb));
             Excel.Worksheet ch = wb.Worksheets["Changes"];
             Assert.Equal("Design", ch.Cells[3, 5].Value);
             Assert.Equal("WP-100", ch.Cells[3, 4].Value);
@@ -129,6 +129,8 @@ namespace AddIns.Tests
             Assert.Equal(1.0, ch.Cells[6, 2].Value);
             Assert.Equal("Grand Total", ch.Cells[6, 43].Value);
             Assert.Equal(7700.0, ch.Cells[6, 53].Value);
+            // A Cost row holds currency: MAT's 500 counts as is, and as 500 / 50 hours.
+            Assert.Equal(2500.0, ch.Cells[6, 52].Value);
             Assert.Equal(0.0, ch.Cells[9, 53].Value);
             // The CPI below TCPI of WP-200 marks its work package cell.
             Assert.Equal(13421823, (int)ch.Cells[5, 4].Interior.Color);
@@ -139,10 +141,22 @@ namespace AddIns.Tests
             host.Click("BtnHours");
             Assert.Equal("HOURS", ch.Cells[1, 39].Value);
             Assert.Equal(70.0, ch.Cells[7, 53].Value);
+            Assert.Equal(30.0, ch.Cells[6, 52].Value);
+            host.Click("BtnFTE");
+            Assert.Equal(0.2, ch.Cells[6, 52].Value, 9);
             host.Select(new[] { 5 });
             host.Click("BtnFindEV");
             Assert.Equal("EV", ((Excel.Worksheet)host.Excel.ActiveSheet).Name);
             Assert.Equal(4, host.Excel.ActiveCell.Row);
+
+            // Rows linked to the EV report move and are added; a task moved to the first detail row stays in the totals.
+            ch.Activate();
+            host.Select(new[] { 5 });
+            Run(() => host.Click("BtnMoveUp"));
+            Assert.Equal("Build", ch.Cells[3, 5].Value);
+            Assert.Equal(70.0 / 170, ch.Cells[6, 53].Value, 9);
+            Run(() => host.Click("BtnAdd"));
+            Assert.Equal("Design", ch.Cells[5, 5].Value);
         }
 
         [Fact]

@@ -141,6 +141,7 @@ namespace AddIns.Tests
             Dialogs.Answer(() => Get<Button>("BtnNext").PerformClick());
             Assert.Equal("Task C", Get<TextBox>("TbName").Text);
             Assert.Equal(5, host.Excel.ActiveCell.Row);
+            Assert.Equal("Row 6 >>", Get<Button>("BtnNext").Text);
             Dialogs.Answer(() => Get<Button>("BtnPrevious").PerformClick());
             Dialogs.Answer(() => Get<Button>("BtnPrevious").PerformClick());
             Assert.Equal("Task A", Get<TextBox>("TbName").Text);

@@ -56,6 +56,8 @@ namespace AddIns.Tests
             Excel.Application app = host.Excel;
             Excel.Workbook wb = app.ActiveWorkbook;
             Excel.Worksheet data = wb.Sheets["Data"];
+            // A second click attaches nothing more.
+            host.Click("BtnEnableEvents");
             host.Click("BtnEnableEvents");
 
             ((Excel.Worksheet)wb.Sheets["Changes"]).Activate();

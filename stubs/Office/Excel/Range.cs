@@ -183,7 +183,7 @@ namespace Microsoft.Office.Interop.Excel
             bool right = Xl.Given(Shift) && Convert.ToInt32(Shift) == (int)XlInsertShiftDirection.xlShiftToRight;
             foreach (var b in Boxes)
             {
-                if (b.WholeRows) X.Row(b.R1).InsertRowsAbove(b.Rows);
+                if (b.WholeRows) KeepLinks(r => r >= b.R1 ? r + b.Rows : r, () => X.Row(b.R1).InsertRowsAbove(b.Rows));
                 else if (b.WholeCols) X.Column(b.C1).InsertColumnsBefore(b.Cols);
                 else if (right) XR(b).InsertColumnsBefore(b.Cols);
                 else XR(b).InsertRowsAbove(b.Rows);
@@ -195,8 +195,16 @@ namespace Microsoft.Office.Interop.Excel
         {
             int n = s.Rows;
             if (to >= s.R1 && to <= s.R2 + 1) return;
-            X.Row(to).InsertRowsAbove(n);
             int from = s.R1 >= to ? s.R1 + n : s.R1;
+            // A moved row lands at to and the others shift with the insert there; then the rows
+            // below those deleted at from go up.
+            Func<int, int> row = r => r >= s.R1 && r <= s.R2 ? to + r - s.R1 : r >= to ? r + n : r;
+            KeepLinks(r => row(r) >= from + n ? row(r) - n : row(r), () => ShiftRows(n, to, from));
+        }
+
+        void ShiftRows(int n, int to, int from)
+        {
+            X.Row(to).InsertRowsAbove(n);
             int last = X.LastColumnUsed(XLCellsUsedOptions.All)?.ColumnNumber() ?? 1;
             X.Range(from, 1, from + n - 1, last).CopyTo(X.Cell(to, 1));
             for (int i = 0; i < n; i++)
@@ -207,6 +215,16 @@ namespace Microsoft.Office.Interop.Excel
                 if (a.IsHidden) d.Hide();
             }
             X.Rows(from, from + n - 1).Delete();
+        }
+
+        // ClosedXML fails when it shifts a hyperlink onto another link's cell, so the links are taken
+        // off while rows shift and put back on the rows their cells went to.
+        void KeepLinks(Func<int, int> row, Action shift)
+        {
+            var links = X.Hyperlinks.Select(h => (h, h.Cell.Address.RowNumber, h.Cell.Address.ColumnNumber)).ToList();
+            foreach (var l in links) X.Hyperlinks.Delete(l.h);
+            shift();
+            foreach (var (h, r, c) in links) X.Cell(row(r), c).SetHyperlink(h);
         }
 
         // Whole rows and whole columns are removed (bottom or right first); other cells shift up.
