@@ -113,7 +113,7 @@ namespace WelviRix
 				RowOutput[iSortRow, SortColumn1 - 1] = itemPair.before.RowC1PriorValue;
 				for (int i = 1; i < itemPair.after.RowDetail.Count(); i++)
 				{
-					RowOutput[iSortRow, i] = itemPair.after.RowDetail[i];
+					RowOutput[iSortRow, i - 1] = itemPair.after.RowDetail[i - 1];
 				}
 
 				iSortRow += 1;

@@ -135,6 +135,7 @@ namespace AddIns.Tests
             Assert.Equal("Test/QA,Design/ENG,Design/MAT,Build/ENG", Names());
             // Copy keeps its own values, so the change against it stays.
             Assert.Equal(-40.0, ch.Cells[11, 53].Value);
+            Assert.Null(((Excel.Worksheet)host.Excel.ActiveWorkbook.Sheets["Copy"]).Cells[3, 54].Value);
             host.Select(new[] { 5 });
             Click("BtnScrollToResource");
             Assert.Equal(5, host.Excel.ActiveWindow.Panes[4].ScrollRow);
