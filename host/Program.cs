@@ -89,12 +89,16 @@ namespace OfficeHost
             host.RibbonUI.ControlInvalidated += Refresh;
             grid.SelectionChanged += (s, a) =>
             {
-                if (!filling && shown && host.Excel != null)
+                if (filling || !shown)
+                {
+                    return;
+                }
+                if (host.Excel != null)
                 {
                     string cells = Address();
                     Run(() => host.Select(cells), true);
                 }
-                else if (!filling && shown)
+                else
                 {
                     List<int> rows = grid.SelectedCells.Cast<DataGridViewCell>().Select(c => (int)grid.Rows[c.RowIndex].Tag).Distinct().ToList();
                     Run(() => host.Select(rows), true);
