@@ -157,6 +157,16 @@ namespace AddIns.Tests
             Assert.Equal(70.0 / 170, ch.Cells[6, 53].Value, 9);
             Run(() => host.Click("BtnAdd"));
             Assert.Equal("Design", ch.Cells[5, 5].Value);
+            // Restore deletes the selected Add row, and the EV links below it move up with their rows.
+            host.Select(new[] { 3, 6 });
+            Run(() => host.Click("BtnAdd"));
+            host.Select(new[] { 3, 5 });
+            Run(() => host.Click("BtnRestore"));
+            Assert.Equal("Design", ch.Cells[7, 5].Value);
+            string saved = Path.Combine(dir, "saved.xlsx");
+            wb.SaveAs(saved);
+            using (var x = new ClosedXML.Excel.XLWorkbook(saved))
+                Assert.Equal("C6 C7 D3", string.Join(" ", x.Worksheet("Changes").Hyperlinks.Select(h => h.Cell.Address.ToString()).OrderBy(a => a)));
         }
 
         [Fact]

@@ -218,13 +218,13 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         // ClosedXML fails when it shifts a hyperlink onto another link's cell, so the links are taken
-        // off while rows shift and put back on the rows their cells went to.
+        // off while rows shift and put back on the rows their cells went to (none for a deleted row).
         void KeepLinks(Func<int, int> row, Action shift)
         {
             var links = X.Hyperlinks.Select(h => (h, h.Cell.Address.RowNumber, h.Cell.Address.ColumnNumber)).ToList();
             foreach (var l in links) X.Hyperlinks.Delete(l.h);
             shift();
-            foreach (var (h, r, c) in links) X.Cell(row(r), c).SetHyperlink(h);
+            foreach (var (h, r, c) in links) if (row(r) > 0) X.Cell(row(r), c).SetHyperlink(h);
         }
 
         // Whole rows and whole columns are removed (bottom or right first); other cells shift up.
@@ -233,7 +233,8 @@ namespace Microsoft.Office.Interop.Excel
             // ClosedXML cannot shift a formula that names a sheet the workbook lacks once it has
             // calculated; adding and removing a scratch sheet makes it drop what it built.
             Sheet.Book.XL.AddWorksheet("~del" + Guid.NewGuid().ToString("N").Substring(0, 8)).Delete();
-            if (Boxes.All(b => b.WholeRows)) foreach (var (lo, hi) in Xl.RunsDown(Boxes.SelectMany(b => Enumerable.Range(b.R1, b.Rows)))) X.Rows(lo, hi).Delete();
+            if (Boxes.All(b => b.WholeRows)) foreach (var (lo, hi) in Xl.RunsDown(Boxes.SelectMany(b => Enumerable.Range(b.R1, b.Rows))))
+                    KeepLinks(r => r > hi ? r - (hi - lo + 1) : r < lo ? r : 0, () => X.Rows(lo, hi).Delete());
             else if (Boxes.All(b => b.WholeCols)) foreach (var (lo, hi) in Xl.RunsDown(Boxes.SelectMany(b => Enumerable.Range(b.C1, b.Cols)))) X.Columns(lo, hi).Delete();
             else foreach (var b in Boxes.OrderByDescending(b => b.R1)) XR(b).Delete(XLShiftDeletedCells.ShiftCellsUp);
             return true;
