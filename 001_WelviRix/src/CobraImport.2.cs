@@ -47,6 +47,7 @@ namespace WelviRix
                 {
                     MessageBox.Show(new Form { TopMost = true }, "Calculation File must have at least 20 Columns.\r\n\r\nThe standard Export Calculations report from Cobra 5.1+ is recommended");
                     xlTempWorkbook.Close();
+                    xlApp.Quit();
                     Marshal.FinalReleaseComObject(xlTempWorkbook);
                     Marshal.FinalReleaseComObject(xlWorkBooks);
                     Marshal.FinalReleaseComObject(xlApp);
@@ -68,6 +69,7 @@ namespace WelviRix
                     if (result == (int)DialogResult.No)
                     {
                         xlTempWorkbook.Close();
+                        xlApp.Quit();
                         Marshal.FinalReleaseComObject(xlTempWorkbook);
                         Marshal.FinalReleaseComObject(xlWorkBooks);
                         Marshal.FinalReleaseComObject(xlApp);
@@ -124,6 +126,7 @@ namespace WelviRix
                 {
                     MessageBox.Show(new Form { TopMost = true }, "Rate File must have at least 5 Columns.\r\n\r\nThe standard Export Rates report from Cobra 5.1+ is recommended");
                     xlTempWorkbook.Close();
+                    xlApp.Quit();
                     Marshal.FinalReleaseComObject(xlTempWorkbook);
                     Marshal.FinalReleaseComObject(xlWorkBooks);
                     Marshal.FinalReleaseComObject(xlApp);
@@ -145,6 +148,7 @@ namespace WelviRix
                     if (result == (int)DialogResult.No)
                     {
                         xlTempWorkbook.Close();
+                        xlApp.Quit();
                         Marshal.FinalReleaseComObject(xlTempWorkbook);
                         Marshal.FinalReleaseComObject(xlWorkBooks);
                         Marshal.FinalReleaseComObject(xlApp);
@@ -196,14 +200,15 @@ namespace WelviRix
                             // Fraction done for the progress bar, rounded to two places. Example:
                             // record 3 of 8 gives 0.38.
                             double progress = System.Math.Round((double)counter / (double)totalresources, 2);
-                            // Cancelling closes the progress form, releases Excel and returns
-                            // before any workbook is built.
+                            // Cancelling closes the progress form, quits and releases Excel, and
+                            // returns before any workbook is built.
                             if (Progress.cancel)
                             {
                                 Progress.ProgressForm.Close();
                                 Progress.ProgressForm.Dispose();
                                 try
                                 {
+                                    xlApp.Quit();
                                     Marshal.FinalReleaseComObject(xlWorkBooks);
                                     Marshal.FinalReleaseComObject(xlApp);
                                 }
@@ -442,10 +447,11 @@ namespace WelviRix
                             results[rowIndex, 1] = y.Resource;
                             results[rowIndex, 2] = y.Date;
                             results[rowIndex, 3] = y.WrapRate;
-                            for (int i = 0; i < BuildupFields.Count; i++)
+                            for (int i = 0; i < 15; i++)
                             {
                                 // A field's buildup string goes into the column whose header
-                                // matches its field name.
+                                // matches its field name. Only the first 15 names have a
+                                // column; the Code columns follow them.
                                 if ((BuildupFields[i] == y.FieldName))
                                 {
                                     int col = i + fixedColumnCount;
@@ -497,13 +503,21 @@ namespace WelviRix
                     Marshal.FinalReleaseComObject(xlWorkBooks);
                     Marshal.FinalReleaseComObject(xlApp);
                 }
+                else
+                {
+                    // A cancelled dialog leaves nothing to join, so Excel is quit as well.
+                    xlApp.Quit();
+                    Marshal.FinalReleaseComObject(xlWorkBooks);
+                    Marshal.FinalReleaseComObject(xlApp);
+                }
             }
             catch
             {
-                // Any failure in the join or the output ends with this message. Excel is released
-                // without showing a workbook.
+                // Any failure in the join or the output ends with this message. Excel is quit and
+                // released without showing a workbook.
                 MessageBox.Show(new Form { TopMost = true }, "Something went wrong. Make sure the Calculation and Rate File are standard exports from Cobra 5.1+. If correct, please contact the administator/support.");
 
+                xlApp.Quit();
                 Marshal.FinalReleaseComObject(xlWorkBooks);
                 Marshal.FinalReleaseComObject(xlApp);
             }      

@@ -67,7 +67,7 @@ namespace WelviRix
                                 dynamic oVal = oRng[r, 1];
                                 // Reading stops at the first PMB line, so rows after the baseline
                                 // summary are never loaded.
-                                if (oVal == stRef)
+                                if (Convert.ToString(oVal) == stRef)
                                 {
                                     break;
                                 }

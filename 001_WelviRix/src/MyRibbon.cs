@@ -641,6 +641,9 @@ namespace WelviRix
             catch
             {
             }
+            // The separate Excel instance is no longer needed once its reports are closed.
+            xlApp.Quit();
+            Marshal.FinalReleaseComObject(xlApp);
             // Progress is set to 1 before the form is closed and disposed. The same closing order
             // is used in every progress-backed handler below.
             Progress.UpdateProgress(1, "Process Complete", "Process Complete");
@@ -848,10 +851,9 @@ namespace WelviRix
 
             try
             {
-                // This is an ordinal string comparison, not a numeric one. String.CompareTo(null)
-                // returns a positive value, so a null sL never enters this branch and falls
-                // through to the null check.
-                if (ThisVersion.CompareTo(Convert.ToString(sL)) < 0)
+                // The versions are compared part by part as numbers, so 1.0.10 is newer than
+                // 1.0.9. A null sL never enters this branch and falls through to the null check.
+                if (sL != null && new Version(ThisVersion) < new Version(sL))
                 {
                     string sMsg = "New version detected. (" + sL + ")";
                     const string sCaption = "Download the new version?";

@@ -65,7 +65,7 @@ namespace WelviRix
                             {
                                 
                                 MSProjectFile.FileOpenEx(MSPFile.FileName, ReadOnly: false, NoAuto: true, openPool: PjPoolOpen.pjPromptPool, IgnoreReadOnlyRecommended: false);
-                                var test2 = MSProjectFile.Projects[MSPFile.FileName];
+                                var test2 = MSProjectFile.Projects[System.IO.Path.GetFileName(MSPFile.FileName)];
                                 
                             }
                             catch

@@ -189,6 +189,32 @@ namespace AddIns.Tests
         }
 
         [Fact]
+        public void RateFileWithMoreThanFifteenFieldsKeepsTheCodeColumns()
+        {
+            object[] head = new object[] { "Resource File", "Resource", "Description", "Field Name", "Result", "Line", "Units", "Rate Set", "Currency", "Result Code" }
+                .Concat(Enumerable.Range(1, 10).Select(k => "Source " + k)).ToArray();
+            object[][] calc = new[] { head }.Concat(Enumerable.Range(1, 21).Select(k => new object[] { "RF", "ENG", null, "F" + k, null, k, "$", "S" + k, "T$" })).ToArray();
+            object[][] rates = new[] { new object[] { "Rate File", "Rate Set", "Description", "Date", "Value" } }
+                .Concat(Enumerable.Range(1, 21).Select(k => new object[] { "Plant", "S" + k, null, new DateTime(2026, 1, 1), k })).ToArray();
+            Host host = Host.Start("WelviRix", null);
+            Click(host, "BtnRates", Xlsx(Path.Combine(dir, "calc.xlsx"), calc), Xlsx(Path.Combine(dir, "rates.xlsx"), rates));
+            Excel.Worksheet wrap = Sheet("VELLENO Rates");
+            // Fields past the fifteenth have no column; the Code columns stay blank.
+            Assert.Equal(new object[] { "F15", "Code 1" }, new[] { 19, 20 }.Select(c => Cell(wrap, 1, c)));
+            Assert.Equal(new object[] { 15.0, null }, new[] { 19, 20 }.Select(c => Cell(wrap, 2, c)));
+        }
+
+        [Fact]
+        public void LoadCobraCapQuitsTheExcelItStarts()
+        {
+            Host host = Host.Start("WelviRix", Xlsx(Path.Combine(dir, "cap.xlsx"), new object[] { "Work Package", "Resource", "Date", "Value" },
+                new object[] { "WP1", "ENG", new DateTime(2026, 1, 31), 10 }));
+            int excels = Excel.Application.Instances.Count;
+            Click(host, "BtnLoadCobraCAP");
+            Assert.Equal(excels, Excel.Application.Instances.Count);
+        }
+
+        [Fact]
         public void CompareButtonsCompareTheFilesAndFoldersTheyAskFor()
         {
             Host host = Host.Start("WelviRix", Bcr("a.xlsx"));
@@ -225,7 +251,9 @@ namespace AddIns.Tests
             Click(host, "BtnCobraExportMultiple", (string)null);
             Click(host, "BtnCalendar", (string)null);
             Click(host, "BtnRateBuildupsP", (string)null);
+            int excels = Excel.Application.Instances.Count;
             Click(host, "BtnRates", null, null);
+            Assert.Equal(excels, Excel.Application.Instances.Count);
             Assert.Equal(5, seen.Count);
             Assert.DoesNotContain(seen, t => t.Contains("found") || t.Contains("success") || t.Contains("wrong"));
             Assert.Equal("", Settings.Default.calendarinfo + Settings.Default.primaryratebuildups);
