@@ -141,7 +141,8 @@ namespace WelviRix
                         }
                     }
                     // Screen updating stays off while workbooks are opened and activated one after
-                    // another. It is set back to true only at the end of this folder branch.
+                    // another. It is set back to true at the end of this folder branch and before
+                    // each return inside it.
                     App.ScreenUpdating = false;
                     int i = 0;
                     // Every file is tried in turn. A file that fails to open, or has no "Changes"
@@ -156,15 +157,17 @@ namespace WelviRix
                             // UpdateElapsedTime reports that UpdateInterval has passed, so a
                             // cancel click may take effect a few files late.
                             if (Progress.UpdateElapsedTime(UpdateInterval)) {
-                                double percent = Math.Round((Double)i / xlsx.Count + 1, 2);
+                                double percent = Math.Round((Double)i / xlsx.Count, 2);
                                 // User has clicked the Cancel button, get out of this code.
                                 if (Progress.cancel) {
                                     Progress.ProgressForm.Close();
                                     Progress.ProgressForm.Dispose();
                                     try {
+                                        wb.Close(false);
                                         Marshal.FinalReleaseComObject(wb);
                                     }
                                     catch { }
+                                    App.ScreenUpdating = true;
                                     return;
                                 }
                                 Progress.UpdateProgress(percent, "Exporting Main Files", "Exporting File " + i + " of " + xlsx.Count);
@@ -230,6 +233,7 @@ namespace WelviRix
                             if (xlsx2.Count == 0) {
                                 // Nothing to do, so report and get out of here.
                                 MessageBox.Show(new Form { TopMost = true }, "No Comparison Files Found");
+                                App.ScreenUpdating = true;
                                 return;
                             }
                             else {
@@ -237,6 +241,7 @@ namespace WelviRix
                                 string msg = xlsx2.Count + " workbooks found. Do you want to continue?";
                                 if (MessageBox.Show(new Form { TopMost = true }, msg,
                                 cap, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) {
+                                    App.ScreenUpdating = true;
                                     return;
                                 }
                             }
@@ -255,9 +260,11 @@ namespace WelviRix
                                             Progress.ProgressForm.Close();
                                             Progress.ProgressForm.Dispose();
                                             try {
+                                                wb.Close(false);
                                                 Marshal.FinalReleaseComObject(wb);
                                             }
                                             catch { }
+                                            App.ScreenUpdating = true;
                                             return;
                                         }
                                         Progress.UpdateProgress(percent, "Exporting Comparison Files", "Exporting File " + i + " of " + xlsx2.Count);

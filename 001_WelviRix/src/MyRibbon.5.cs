@@ -56,7 +56,7 @@ namespace WelviRix
                             if (IsDouble(hours))
                             {
                                 successCount++;
-                                Convert.ToDouble(hours);
+                                hours = Convert.ToDouble(hours);
                             }
                             else
                             {

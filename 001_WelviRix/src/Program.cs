@@ -101,79 +101,89 @@ namespace WelviRix
             if (ratesFDlg.FileName != null && ratesFDlg.FileName != "")
             {
                 Workbooks xlWorkBooks = xlApp.Workbooks;
-                Workbook xlSelectWB = xlWorkBooks.Open(ratesFDlg.FileName);
-
-                // This is the first sheet of the workbook just opened, because the new Excel
-                // instance holds no other workbook.
-                Worksheet ws = xlApp.Worksheets[1];
-                Range ratebfsh = ws.Cells;
-                int Prows = ws.UsedRange.Rows.Count;
-                // The fixed width of 24 columns matches the 24 values passed to ratebuildup, so
-                // later columns are ignored.
-                int Pcols = 24;
-                object[,] RbHArray = new object[1, Pcols];
-                object[,] ratehArray = new object[Prows, Pcols];
-                Range rbfRange = ws.Range[ws.Cells[1, 1], ws.Cells[1, Pcols]];
-                Range ratebfRange = ws.Range[ws.Cells[1, 1], ws.Cells[Prows, Pcols]];
-                RbHArray = rbfRange.Cells.Value;
-                // Range.Value returns a 1-based two-dimensional array, so the loops below index
-                // from 1.
-                ratehArray = ratebfRange.Cells.Value;
-                List<ratebuildup> rateDetailsListt = new List<ratebuildup>();
-                // Setting Properties ratebuildup headers
-                string rbHeadersOut = "";
-                // Builds a comma-joined header list with one entry per column, and a blank header
-                // becomes "RB" plus its column, e.g. an empty column 3 gives "RB3".
-                for (int rbcol = 1; rbcol <= Pcols; rbcol++)
+                try
                 {
-                    if (rbcol == 1)
+                    Workbook xlSelectWB = xlWorkBooks.Open(ratesFDlg.FileName);
+
+                    // This is the first sheet of the workbook just opened, because the new Excel
+                    // instance holds no other workbook.
+                    Worksheet ws = xlApp.Worksheets[1];
+                    Range ratebfsh = ws.Cells;
+                    int Prows = ws.UsedRange.Rows.Count;
+                    // The fixed width of 24 columns matches the 24 values passed to ratebuildup, so
+                    // later columns are ignored.
+                    int Pcols = 24;
+                    object[,] RbHArray = new object[1, Pcols];
+                    object[,] ratehArray = new object[Prows, Pcols];
+                    Range rbfRange = ws.Range[ws.Cells[1, 1], ws.Cells[1, Pcols]];
+                    Range ratebfRange = ws.Range[ws.Cells[1, 1], ws.Cells[Prows, Pcols]];
+                    RbHArray = rbfRange.Cells.Value;
+                    // Range.Value returns a 1-based two-dimensional array, so the loops below index
+                    // from 1.
+                    ratehArray = ratebfRange.Cells.Value;
+                    List<ratebuildup> rateDetailsListt = new List<ratebuildup>();
+                    // Setting Properties ratebuildup headers
+                    string rbHeadersOut = "";
+                    // Builds a comma-joined header list with one entry per column, and a blank header
+                    // becomes "RB" plus its column, e.g. an empty column 3 gives "RB3".
+                    for (int rbcol = 1; rbcol <= Pcols; rbcol++)
                     {
-                        string rbVals = Convert.ToString(RbHArray[1, rbcol]);
-                        if (rbVals == "")
+                        if (rbcol == 1)
                         {
-                            rbVals = "RB" + rbcol;
+                            string rbVals = Convert.ToString(RbHArray[1, rbcol]);
+                            if (rbVals == "")
+                            {
+                                rbVals = "RB" + rbcol;
+                            }
+                            rbHeadersOut = rbVals;
                         }
-                        rbHeadersOut = rbVals;
+                        else
+                        {
+                            string rbVals = Convert.ToString(RbHArray[1, rbcol]);
+                            if (rbVals == "")
+                            {
+                                rbVals = "RB" + rbcol;
+                            }
+                            rbHeadersOut = rbHeadersOut + "," + rbVals;
+                        }
                     }
-                    else
+                    Properties.Settings.Default.ratebuildupHeader = rbHeadersOut;
+                    Properties.Settings.Default.Save();
+                    // Only rows whose column 3 parses as a date are kept, which also drops the header
+                    // row.
+                    for (int rprow = 1; rprow <= Prows; rprow++)
                     {
-                        string rbVals = Convert.ToString(RbHArray[1, rbcol]);
-                        if (rbVals == "")
+                        DateTime temp;
+                        if (DateTime.TryParse(Convert.ToString(ratehArray[rprow, 3]), out temp))
                         {
-                            rbVals = "RB" + rbcol;
+                            rateDetailsListt.Add(new ratebuildup(ratehArray[rprow, 1], ratehArray[rprow, 2], ratehArray[rprow, 3], ratehArray[rprow, 4], ratehArray[rprow, 5], ratehArray[rprow, 6], ratehArray[rprow, 7], ratehArray[rprow, 8], ratehArray[rprow, 9], ratehArray[rprow, 10], ratehArray[rprow, 11], ratehArray[rprow, 12], ratehArray[rprow, 13]
+                                , ratehArray[rprow, 14], ratehArray[rprow, 15], ratehArray[rprow, 16], ratehArray[rprow, 17], ratehArray[rprow, 18], ratehArray[rprow, 19], ratehArray[rprow, 20], ratehArray[rprow, 21], ratehArray[rprow, 22], ratehArray[rprow, 23], ratehArray[rprow, 24]));
                         }
-                        rbHeadersOut = rbHeadersOut + "," + rbVals;
                     }
+                    SaveRateBuildups(rateDetailsListt, PropertyName);
+
+                    // Forcing a collection finalizes the wrappers for intermediate COM objects, such
+                    // as the ranges and UsedRange, so that the separate Excel instance can exit after
+                    // Quit.
+                    GC.Collect();
+                    GC.WaitForPendingFinalizers();
+                    //close and release
+                    xlSelectWB.Close(0);
+
+                    xlApp.Quit();
+                    Marshal.FinalReleaseComObject(ratebfsh);
+                    Marshal.FinalReleaseComObject(ws);
+                    Marshal.FinalReleaseComObject(xlSelectWB);
+                    Marshal.FinalReleaseComObject(xlWorkBooks);
+                    Marshal.FinalReleaseComObject(xlApp);
                 }
-                Properties.Settings.Default.ratebuildupHeader = rbHeadersOut;
-                Properties.Settings.Default.Save();
-                // Only rows whose column 3 parses as a date are kept, which also drops the header
-                // row.
-                for (int rprow = 1; rprow <= Prows; rprow++)
+                catch
                 {
-                    DateTime temp;
-                    if (DateTime.TryParse(Convert.ToString(ratehArray[rprow, 3]), out temp))
-                    {
-                        rateDetailsListt.Add(new ratebuildup(ratehArray[rprow, 1], ratehArray[rprow, 2], ratehArray[rprow, 3], ratehArray[rprow, 4], ratehArray[rprow, 5], ratehArray[rprow, 6], ratehArray[rprow, 7], ratehArray[rprow, 8], ratehArray[rprow, 9], ratehArray[rprow, 10], ratehArray[rprow, 11], ratehArray[rprow, 12], ratehArray[rprow, 13]
-                            , ratehArray[rprow, 14], ratehArray[rprow, 15], ratehArray[rprow, 16], ratehArray[rprow, 17], ratehArray[rprow, 18], ratehArray[rprow, 19], ratehArray[rprow, 20], ratehArray[rprow, 21], ratehArray[rprow, 22], ratehArray[rprow, 23], ratehArray[rprow, 24]));
-                    }
+                    // A failed open, read or save still quits the separate Excel instance.
+                    xlApp.Quit();
+                    Marshal.FinalReleaseComObject(xlApp);
+                    throw;
                 }
-                SaveRateBuildups(rateDetailsListt, PropertyName);
-
-                // Forcing a collection finalizes the wrappers for intermediate COM objects, such
-                // as the ranges and UsedRange, so that the separate Excel instance can exit after
-                // Quit.
-                GC.Collect();
-                GC.WaitForPendingFinalizers();
-                //close and release
-                xlSelectWB.Close(0);
-
-                xlApp.Quit();
-                Marshal.FinalReleaseComObject(ratebfsh);
-                Marshal.FinalReleaseComObject(ws);
-                Marshal.FinalReleaseComObject(xlSelectWB);
-                Marshal.FinalReleaseComObject(xlWorkBooks);
-                Marshal.FinalReleaseComObject(xlApp);
                 // An owner form marked TopMost keeps the message above Excel.
                 Form topMost = new Form() { TopMost = true };
                 MessageBox.Show(topMost, "Rates Buildup imported successfully!");

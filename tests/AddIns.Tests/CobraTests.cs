@@ -242,6 +242,27 @@ namespace AddIns.Tests
             Assert.Equal(8, Rows(Sheet("Resource")));
             Click(host, "BtnCobraExportMultiple", Path.Combine(dir, "this"), "Yes");
             Assert.Equal(4, Rows(Sheet("Resource")));
+
+            // Declining the 'Last' folder after a 'This' workbook without a Changes sheet, or cancelling
+            // an export, gives back screen updating; the cancelled export closes the workbook it read.
+            Xlsx(Path.Combine(Directory.CreateDirectory(Path.Combine(dir, "plain")).FullName, "p.xlsx"), new object[] { "x" });
+            Click(host, "BtnCompareMainMultipleDifferent", Path.Combine(dir, "plain"), "Yes", "OK", Path.Combine(dir, "last"), "No");
+            Assert.True(host.Excel.ScreenUpdating);
+            int books = host.Excel.Workbooks.Count;
+            Dialogs.Answer(() => host.Click("BtnCobraExportMultiple"), (f, t) =>
+            {
+                if (f.GetType().Name == "DialogForm")
+                {
+                    Dialogs.Choose(f, Path.Combine(dir, "this"));
+                    return;
+                }
+                // The progress form's Cancel, clicked before the first workbook is read.
+                WelviRix.Progress.cancel = true;
+                System.Threading.Thread.Sleep(1100);
+                Dialogs.Press(f, "Yes");
+            });
+            Assert.True(host.Excel.ScreenUpdating);
+            Assert.Equal(books, host.Excel.Workbooks.Count);
         }
 
         [Fact]
