@@ -97,7 +97,7 @@ namespace WelviRix
 
                     // 2014-08-07 - Support for column hiding
                     // Restore previous visibility state of columns
-                    for (int col = 0; col < sheet.UsedRange.Columns.Count - 1; col++)
+                    for (int col = 0; col < ColumnVisibilityStatus.Count; col++)
                     {
                         ((Range)sheet.Range[sheet.Cells[1, col + 1], sheet.Cells[1, col + 1]]).EntireColumn.Hidden = ColumnVisibilityStatus[col];
                     }

@@ -37,7 +37,7 @@ namespace WelviRix
             for (int PEC = 1; PEC <= performanceStartDate.GetUpperBound(1); PEC++)
             {
                 DateTime ColumnDate = performanceStartDate[1, PEC];
-                if (ColumnDate >= dateNow)
+                if (ColumnDate >= dateThen)
                 {
                     PerformanceEndColumn = PEC;
                     break;
@@ -58,8 +58,8 @@ namespace WelviRix
                 var TaskDateRange = TaskDateCells.Value2;
                 double AccumulatedACWPDelta = 0;
                 double CumACWPTemp = 0;
-                // Rows marked "Add" are still zeroed and rebooked below; only their marker is left
-                // unchanged.
+                // Rows marked "Add" cannot be replanned: they are neither zeroed nor rebooked, and
+                // keep their marker.
                 for (int FirstAddRow = 1; FirstAddRow <= rowRange; FirstAddRow++)
                 {
                     // Convert.ToString turns an empty cell into an empty string, so only a
@@ -85,6 +85,7 @@ namespace WelviRix
                             MessageBox.Show(new Form() { TopMost = true }, "\"Add\" line detected and cannot be replanned.\r\nRestore Row(s) can be used to delete them if need be.\r\n\r\n");
                             WarningIsOn = true;
                         }
+                        continue;
                     }
                     else if (ImportedRow)
                     {
