@@ -34,7 +34,8 @@ namespace WelviRix
         */
         public void BCRNew()
         {
-            Forms.MessageBox.Show(new Form () {TopMost = true }, "This will show you the cost of a specific group of tasks/resources.\r\n" +
+            using (Form owner = new Form() { TopMost = true })
+                Forms.MessageBox.Show(owner, "This will show you the cost of a specific group of tasks/resources.\r\n" +
                                                          "\r\n" +
                                                          "A new workbook will be created for informational purposes only. All conditional formatting and task level formulas will be deleted. Sheet will be unlocked so normal filters and hiding will be available through traditional Excel operations.\r\n" +
                                                          "\r\n" +

@@ -42,7 +42,8 @@ namespace WelviRix
                 // Clearing cut mode drops the pending cut, so a paste after this cannot move the
                 // source cells.
                 App.CutCopyMode = 0;
-                MessageBox.Show(new Form { TopMost = true }, "Please DO NOT Cut and Paste. Use Copy and Paste; then delete the source.");
+                using (Form owner = new Form { TopMost = true })
+                    MessageBox.Show(owner, "Please DO NOT Cut and Paste. Use Copy and Paste; then delete the source.");
             }
         }
 
