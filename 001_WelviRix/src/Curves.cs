@@ -95,8 +95,17 @@ namespace WelviRix
 
             // Split leaves the spaces after each comma, and double.Parse accepts surrounding white
             // space but throws on an empty entry, such as from a trailing comma or an empty box.
-            // Parsing follows the current culture's decimal separator.
-            double[] DataPointsArray = Array.ConvertAll(CurveString.Split(','), double.Parse);
+            // Parsing follows the current culture's decimal separator. A curve that does not parse
+            // (an empty box, or an edit in progress) leaves the chart empty.
+            double[] DataPointsArray;
+            try
+            {
+                DataPointsArray = Array.ConvertAll(CurveString.Split(','), double.Parse);
+            }
+            catch (FormatException)
+            {
+                return;
+            }
             for (int i = 0; i <= DataPointsArray.GetUpperBound(0); i++)
             {
                 series1.Points.AddXY(i + 1, DataPointsArray[i]);

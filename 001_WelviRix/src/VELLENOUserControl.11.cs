@@ -219,6 +219,15 @@ namespace WelviRix
             TbEVT.Enabled = true;
             TbName.Enabled = true;
             TbPC.Enabled = true;
+            // The percent-complete actions that DisablePCFields greys out on other rows.
+            BtnZero.Enabled = true;
+            BtnSequalP.Enabled = true;
+            BtnNetZero.Enabled = true;
+            label16.Enabled = true;
+            label18.Enabled = true;
+            BtnNetZero.ForeColor = Color.Black;
+            BtnSequalP.ForeColor = Color.Black;
+            BtnZero.ForeColor = Color.Black;
             DTPFinish.Enabled = true;
             DTPFinish.CalendarForeColor = SystemColors.ControlText;
             DTPFinish.CalendarMonthBackground = SystemColors.Control;
@@ -254,11 +263,12 @@ namespace WelviRix
         }
 
         /// <summary>
-        /// Unlocks resource selection, unlocks usage curve
+        /// Unlocks resource selection, usage and usage curve
         /// </summary>
         public void UnLockUsage()
         {
             CbResources.Enabled = true;
+            TbUsage.Enabled = true;
             CbResources.BackColor = SystemColors.Window;
             this.CbCurve.BackColor = SystemColors.Window;
             this.CbCurve.Enabled = true;

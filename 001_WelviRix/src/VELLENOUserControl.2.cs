@@ -48,7 +48,10 @@ namespace WelviRix
                 // PreviousRow: its last row when the whole area lies above, otherwise the row just
                 // above the working row. The first area ending below the working row sets NextRow
                 // and stops the scan. Example: areas 5-10 and 15-20 with row 8 selected give 7 and
-                // 9; with row 15 selected they give 10 and 16.
+                // 9; with row 15 selected they give 10 and 16. With no visible row above or below
+                // the working row, the button on that side ends the table.
+                PreviousRow = 0;
+                NextRow = sht1RowSettings.RowCount + 1;
                 for (int i = 1; i <= areas.Count; i++)
                 {
                     int areaRow = areas[i].Row;
@@ -176,17 +179,20 @@ namespace WelviRix
             Resource = CurrentRowData[1, ResourceNameColumnNum];
 
             Start = CurrentRowData[1, TaskStartColumnNum];
-            // An unparseable start or finish is replaced with today at midnight. That way the
-            // ToString("MM/dd/yyyy") calls below have a date to format.
+            // A start or finish is kept as its date, even when the cell holds date text, and an
+            // unparseable one is replaced with today at midnight. That way the date comparisons
+            // and ToString("MM/dd/yyyy") calls below have a date to work on.
             if (!DateTime.TryParse(Convert.ToString(Start), out DateTime myTestDateS))
             {
-                Start = CurrentDate;
+                myTestDateS = CurrentDate;
             }
+            Start = myTestDateS;
             Finish = CurrentRowData[1, TaskFinishColumnNum];
             if (!DateTime.TryParse(Convert.ToString(Finish), out DateTime myTestDateF))
             {
-                Finish = CurrentDate;
+                myTestDateF = CurrentDate;
             }
+            Finish = myTestDateF;
 
 
             Usage = CurrentRowData[1, ResourceUsageColumnNum];
@@ -276,9 +282,10 @@ namespace WelviRix
             {
                 int ratesSheetRows = sht1RowSettings.BCRPrimaryRatesSheet.UsedRange.Rows.Count;
 
-                // The range runs from row 2 of column 1 to the used row count, so the header in
-                // row 1 is skipped.
-                dynamic ratesDataArray = sht1RowSettings.BCRPrimaryRatesSheet.Range[sht1RowSettings.BCRPrimaryRatesSheet.Cells[2 , 1], sht1RowSettings.BCRPrimaryRatesSheet.Cells[ratesSheetRows, 1]].Value;
+                // The range runs from row 2 to the used row count, so the header in row 1 is
+                // skipped. Two columns are read so that a single data row still gives an array;
+                // only column 1 is listed.
+                dynamic ratesDataArray = sht1RowSettings.BCRPrimaryRatesSheet.Range[sht1RowSettings.BCRPrimaryRatesSheet.Cells[2 , 1], sht1RowSettings.BCRPrimaryRatesSheet.Cells[ratesSheetRows, 2]].Value;
                 List<string> ratesDropDown = new List<string>();
 
                 int j = 1;
@@ -286,7 +293,7 @@ namespace WelviRix
                 // GetUpperBound(0).
                 while( j <= ratesDataArray.GetUpperBound(0))
                 {
-                    ratesDropDown.Add(ratesDataArray[j, 1]);
+                    ratesDropDown.Add(Convert.ToString(ratesDataArray[j, 1]));
                     j++;
                 }
                 // These three fixed choices always follow the rates list.

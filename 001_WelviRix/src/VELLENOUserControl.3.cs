@@ -51,9 +51,9 @@ namespace WelviRix
             // inclusive. The loop stops at the "Grand Total" row or at the end of the array,
             // whichever comes first. If no such row exists, every cell down to the bottom of the
             // range is listed.
-            while (i <= range_resources.GetUpperBound(0) && range_resources[i, 1] != "Grand Total")//detecting the bottom of the pivot table
+            while (i <= range_resources.GetUpperBound(0) && Convert.ToString(range_resources[i, 1]) != "Grand Total")//detecting the bottom of the pivot table
             {
-                detectedresources.Add(range_resources[i,1]);
+                detectedresources.Add(Convert.ToString(range_resources[i,1]));
                 i++;
             }
             // Rebinding replaces any list shown earlier, so clicking again reloads the names
@@ -119,6 +119,7 @@ namespace WelviRix
         private void CbCurve_MouseUp(object sender, MouseEventArgs e)
         {
             if (App.ActiveCell.Row != UsageCell.Row) { MessageBox.Show(new Form { TopMost = true }, "Will move back to queued row " + UsageCell.Row + " from row " + App.ActiveCell.Row); }
+            UsageCell.Activate();
         }
 
         private void TbUsage_MouseUp(object sender, MouseEventArgs e)

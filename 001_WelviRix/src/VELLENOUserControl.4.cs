@@ -54,8 +54,8 @@ namespace WelviRix
                 {
                     // The list stops at the "Grand Total" label, so neither that row nor any row
                     // below it is offered as a resource.
-                    if (resourceArray[i, 1] == "Grand Total") { break; }
-                    resourcesList.Add(resourceArray[i, 1]);
+                    if (Convert.ToString(resourceArray[i, 1]) == "Grand Total") { break; }
+                    resourcesList.Add(Convert.ToString(resourceArray[i, 1]));
                 }
 
                 this.CbResources.DataSource = resourcesList;
@@ -117,6 +117,7 @@ namespace WelviRix
             {
                 MessageBox.Show(new Form { TopMost = true }, "Will move back to queued row " + UsageCell.Row + " from row " + App.ActiveCell.Row);
             }
+            UsageCell.Activate();
         }
 
         private void BtnResourceEnabled_Click(object sender, EventArgs e)

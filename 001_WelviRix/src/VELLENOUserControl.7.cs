@@ -19,10 +19,6 @@ namespace WelviRix
         /// </summary>
         private void BtnUpdateRow_Click(object sender, EventArgs e)
         {
-            // Calculation is switched to manual before any cell is written; every early return
-            // below leaves it manual, since it is only switched back to automatic at the end.
-            BCRSheet.Application.Calculation = XlCalculation.xlCalculationManual;
-
             UsageWarningDisplayed = false;
 
             int activeRow = App.ActiveCell.Row;
@@ -81,15 +77,18 @@ namespace WelviRix
             // MMM/dd/yyyy format in VELLENO spreadsheet
             Finish = CurrentRowData[1, TaskFinishColumnNum];
 
-            // Used only as the out target for TryParse; the parsed value itself is never read.
+            // The out target for TryParse: the parsed start and finish are kept as dates, as
+            // UpdateTaskPane keeps them.
             DateTime parsedDate = default(DateTime);
 
             // Dates that can't be read are replaced by the current date.
             if (!DateTime.TryParse(Convert.ToString(Start), out parsedDate))
-                Start = CurrentDate;
+                parsedDate = CurrentDate;
+            Start = parsedDate;
 
             if (!DateTime.TryParse(Convert.ToString(Finish), out parsedDate))
-                Finish = CurrentDate;
+                parsedDate = CurrentDate;
+            Finish = parsedDate;
 
             // Usage - number - Column 13
             Usage = CurrentRowData[1, ResourceUsageColumnNum];
@@ -219,6 +218,10 @@ namespace WelviRix
 
             if (BCRValues.StopProcessing == true)
                 return;
+
+            // Calculation is switched to manual once every check has passed, just before the first
+            // cell is written, and back to automatic at the end.
+            BCRSheet.Application.Calculation = XlCalculation.xlCalculationManual;
 
             // Get the edit
             string edtType = Convert.ToString(EditRow.Value);

@@ -46,7 +46,7 @@ namespace WelviRix
                     CurveIssue = true;
                     return;
                 }
-                if (StartValue > FinishValue)
+                if (TempStart > TempFinish)
                 {
                     MessageBox.Show(new Form { TopMost = true }, "Start is greater than Finish in Row " + RowToUse + ". Process will stop at this row. Re-run from this row after the issue is resolved.");
                     CurveIssue = true;
@@ -54,7 +54,7 @@ namespace WelviRix
                 }
                 // The task must finish by the last calendar period end, otherwise it has no period
                 // to land in.
-                if (FinishValue > TaskPEDatesList[TaskPEDatesList.Count - 1])
+                if (TempFinish > TaskPEDatesList[TaskPEDatesList.Count - 1])
                 {
                     MessageBox.Show(new Form { TopMost = true }, "Finish is greater than Calendar Finish in Row " + RowToUse + ". Process will stop at this row. Re-run from this row after the issue is resolved.");
                     CurveIssue = true;
@@ -338,8 +338,10 @@ namespace WelviRix
                             ReturnList.Add(TempValue2);
                         }
 
-                        int NotZeroIndex = ReturnList.FindIndex(x => x != 0);
-                        int LastNotZeroIndex = ReturnList.FindLastIndex(x => x != 0);
+                        // ReturnList starts at the first period after the frozen ones, so its
+                        // indexes are moved by PastCellValue + 1 onto the calendar's.
+                        int NotZeroIndex = ReturnList.FindIndex(x => x != 0) + PastCellValue + 1;
+                        int LastNotZeroIndex = ReturnList.FindLastIndex(x => x != 0) + PastCellValue + 1;
                         double SumAvialberHours = AvilHoursList.Sum();
                         double SumCheck = Math.Round(SumAvialberHours, 2);
                         // If the existing values start and end on the task's first and last

@@ -25,6 +25,7 @@ namespace AddIns.Tests
             int seen = Dialogs.Seen.Count;
             int points = 0;
             string refused = null;
+            int emptyPoints = -1;
             Button curves = Dialogs.All(pane).OfType<Button>().First(b => b.Name == "BtnCurves");
             Dialogs.Answer(() => curves.PerformClick(), (form, text) =>
             {
@@ -39,11 +40,17 @@ namespace AddIns.Tests
                 Get("TbCustomCurve3").Text = "40, 30, 20";
                 Dialogs.Answer(() => ((Button)Get("BtnUpdateCurve")).PerformClick());
                 refused = Get("TbCustomCurve3").Text;
+                // A box left empty charts nothing when it is entered again.
+                Get("TbCustomCurve3").Text = "";
+                Get("TbBell").Focus();
+                Get("TbCustomCurve3").Focus();
+                emptyPoints = ((Chart)Get("chart1")).Series[0].Points.Count;
                 form.Close();
             });
             Assert.Equal("40, 30, 20, 10", settings.CustomCurve3);
             Assert.Equal(4, points);
             Assert.Equal("40, 30, 20, 10", refused);
+            Assert.Equal(0, emptyPoints);
             string[] shown = Dialogs.Seen.Skip(seen).ToArray();
             Assert.Contains(shown, t => t.StartsWith("CustomCurve3 successfully updated"));
             Assert.Contains(shown, t => t.StartsWith("CustomCurve3 values do not total 100"));

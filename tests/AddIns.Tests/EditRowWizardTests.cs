@@ -60,9 +60,9 @@ namespace AddIns.Tests
             return path;
         }
 
-        void Open(int row)
+        void Open(int row, string bcr = null)
         {
-            host = Host.Start("WelviRix", MakeBcr());
+            host = Host.Start("WelviRix", bcr ?? MakeBcr());
             host.Select(new[] { row });
             Dialogs.Answer(() => host.Click("BtnEAD"));
             pane = Application.OpenForms.Cast<Form>().Last(f => f.Text == "Edit Row Wizard");
@@ -137,6 +137,13 @@ namespace AddIns.Tests
             settings.CustomCurve1 = saved;
             Assert.Equal(new double[] { 0, 160, 120, 80, 40, 0 }, Periods(4).Select(v => Math.Round(v, 6)));
 
+            // With January and February frozen, a profile that already totals the usage is kept.
+            Sheet.Cells[7, 2].Value = 1;
+            Sheet.Range["BA4:BD4"].Value = new object[] { 100, 100, 0, 0 };
+            Update("Current Profile (Default)", 200, new DateTime(2026, 3, 1), new DateTime(2026, 4, 30));
+            Sheet.Cells[7, 2].Value = null;
+            Assert.Equal(new double[] { 100, 100, 0, 0 }, Periods(4).Skip(2));
+
             // Next and previous move the pane (and the active cell).
             Dialogs.Answer(() => Get<Button>("BtnNext").PerformClick());
             Assert.Equal("Task C", Get<TextBox>("TbName").Text);
@@ -146,18 +153,37 @@ namespace AddIns.Tests
             Dialogs.Answer(() => Get<Button>("BtnPrevious").PerformClick());
             Assert.Equal("Task A", Get<TextBox>("TbName").Text);
             Assert.False(Get<Button>("BtnPrevious").Enabled);
+
+            // With rows 4 and 7 filtered out, row 6 is the last row to step on to.
+            Sheet.Range["A4"].EntireRow.Hidden = true;
+            Sheet.Range["A7"].EntireRow.Hidden = true;
+            Dialogs.Answer(() => Get<Button>("BtnChooseRow").PerformClick());
+            Dialogs.Answer(() => Get<Button>("BtnNext").PerformClick());
+            Dialogs.Answer(() => Get<Button>("BtnNext").PerformClick());
+            Assert.Equal(6, host.Excel.ActiveCell.Row);
+            Assert.False(Get<Button>("BtnNext").Enabled);
         }
 
         [Fact]
         public void StartAfterFinishWritesNothing()
         {
-            Open(5);
+            // A single rate, named by a number.
+            string bcr = MakeBcr();
+            using (XLWorkbook wb = new XLWorkbook(bcr))
+            {
+                wb.Worksheet("Resources at Primary Rates").Cell(2, 1).Value = 1234;
+                wb.Worksheet("Resources at Primary Rates").Cell(3, 1).Clear();
+                wb.Save();
+            }
+            Open(5, bcr);
+            Assert.Equal("1234", Get<ComboBox>("CbResources").Items[0]);
             int seen = Dialogs.Seen.Count;
             Update("Equally By Period", 999, new DateTime(2026, 4, 1), new DateTime(2026, 3, 1));
             Assert.Contains("Start Date is greater than the Finish Date!", Dialogs.Seen.Skip(seen));
             Assert.Equal(new DateTime(2026, 2, 10), Convert.ToDateTime(Cell(5, 45)));
             Assert.Equal(300d, Convert.ToDouble(Cell(5, 48)));
             Assert.Equal(new double[] { 0, 150, 150, 0, 0, 0 }, Periods(5));
+            Assert.Equal(Excel.XlCalculation.xlCalculationAutomatic, host.Excel.Calculation);
         }
 
         [Fact]
@@ -165,6 +191,9 @@ namespace AddIns.Tests
         {
             Open(4);
             Get<ComboBox>("CbCurve").SelectedItem = "Equally By Period";
+            // Row 5's start and finish are date text.
+            Sheet.Range["AS5:AT5"].NumberFormat = "@";
+            Sheet.Range["AS5:AT5"].Value = new[] { "2026-02-10", "2026-03-20" };
             host.Select(new[] { 3, 4, 5 });
             Dialogs.Answer(() => Get<Button>("BtnSpread").PerformClick(), (form, text) => Dialogs.Press(form, "Yes"));
             // Each row keeps its usage and dates (Feb 10 - Mar 20): half in Feb, half in Mar.
@@ -181,6 +210,12 @@ namespace AddIns.Tests
             });
             Assert.StartsWith("Row 4", shown);
             Assert.Contains("Task Name=Task B", shown);
+
+            host.Select(new[] { 5 });
+            Dialogs.Answer(() => Get<Button>("BtnChooseRow").PerformClick());
+            Assert.Equal(new DateTime(2026, 3, 20), Get<DateTimePicker>("DTPFinish").Value.Date);
+            Dialogs.Answer(() => Get<Button>("BtnUpdateRow").PerformClick());
+            Assert.Equal("Edit", Cell(5, 1));
         }
     }
 }
