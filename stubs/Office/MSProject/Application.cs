@@ -211,11 +211,12 @@ namespace Microsoft.Office.Interop.MSProject
             return true;
         }
 
-        // "All Tasks" shows every task again and clears the AutoFilter criteria.
+        // "All Tasks" shows every task again and clears the AutoFilter criteria; a view of resources has no
+        // task filters.
         public bool FilterApply(object Name, object Highlight = null, object Value1 = null, object Value2 = null)
         {
             Project p = Need();
-            if (!string.Equals(Convert.ToString(Name), "All Tasks", StringComparison.OrdinalIgnoreCase))
+            if (!p.TaskView || !string.Equals(Convert.ToString(Name), "All Tasks", StringComparison.OrdinalIgnoreCase))
             {
                 throw Fields.Fail("The filter was not found: " + Name);
             }

@@ -2,7 +2,7 @@
 //   <Project Title StatusDate CurrentView CurrentTable>
 //     <Field Name="Text1" Alias="..."/>           custom field names
 //     <View Name Type="Task|Resource"/>  <Table Name Fields="ID,Name,..."/>  <Subproject Path/>
-//     <Resource UniqueID Name Type="Work|Material|Cost" ...> <Rate Table="A" EffectiveDate StandardRate .../>
+//     <Resource UniqueID Name Type="Work|Material|Cost" ...> <Rate Table="A" EffectiveDate StandardRate .../>   (<Resource/> is a blank row)
 //     <Task UniqueID Name OutlineLevel Start Finish Duration ... Text1 Number1 Flag1 ...>   (<Task/> is a blank row)
 //       <Predecessor UniqueID Type="FS|SS|FF|SF" Lag/>  <Assignment ResourceUniqueID Units Work Cost .../>
 //     <SummaryTask .../>                           stored fields of the project summary task
@@ -53,7 +53,7 @@ namespace Microsoft.Office.Interop.MSProject
                             rate.Values.Read(x);
                             r.Rates.Add(rate);
                         }
-                        p.ResourceList.Add(r);
+                        p.ResourceList.Add(e.HasAttributes ? r : null);
                         break;
                     case "Task":
                         Task t = null;
@@ -93,7 +93,7 @@ namespace Microsoft.Office.Interop.MSProject
                 }
                 foreach (XElement x in tasks[i].Elements("Assignment"))
                 {
-                    var a = new Assignment { OwnerTask = t, Res = p.ResourceList.FirstOrDefault(r => r.UniqueID == (int?)x.Attribute("ResourceUniqueID")) };
+                    var a = new Assignment { OwnerTask = t, Res = p.ResourceList.FirstOrDefault(r => r != null && r.UniqueID == (int?)x.Attribute("ResourceUniqueID")) };
                     a.Values.Read(x);
                     p.AssignmentList.Add(a);
                 }
@@ -119,7 +119,7 @@ namespace Microsoft.Office.Interop.MSProject
             root.Add(p.ViewList.Select(v => new XElement("View", new XAttribute("Name", v.Name), new XAttribute("Type", v.Type == PjItemType.pjResourceItem ? "Resource" : "Task"))));
             root.Add(p.Tables.Select(kv => new XElement("Table", new XAttribute("Name", kv.Key), new XAttribute("Fields", string.Join(",", kv.Value)))));
             root.Add(p.SubList.Select(s => new XElement("Subproject", new XAttribute("Path", s.File))));
-            foreach (Resource r in p.ResourceList)
+            foreach (Resource r in p.ResourceList.Select(x => x ?? new Resource()))
             {
                 var e = new XElement("Resource");
                 r.Values.Write(e);

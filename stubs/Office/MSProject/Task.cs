@@ -238,7 +238,7 @@ namespace Microsoft.Office.Interop.MSProject
     }
 
 
-    // The COM collections: 1-based, counted, enumerable. A project's Tasks holds null for blank rows.
+    // The COM collections: 1-based, counted, enumerable. A project's Tasks and Resources hold null for blank rows.
     public abstract class StandInList<T> : IEnumerable where T : class
     {
         internal readonly List<T> Items;
