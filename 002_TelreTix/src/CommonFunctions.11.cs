@@ -49,9 +49,9 @@ namespace TelreTix
             /// </summary>
             internal object CreateRow(TaskCodes a)
             {
-                // Any actual or baseline date string that does not parse becomes DateTime.MaxValue
-                // rather than failing, so MaxValue in a row means the date was missing or
-                // unparseable.
+                // Any actual, baseline or Cobra13/Cobra14 date string that does not parse becomes
+                // DateTime.MaxValue rather than failing, so MaxValue in a row means the date was
+                // missing or unparseable.
                 return new
                 {
                     Step = Progress.ChangeLINQMessage(step),
@@ -65,8 +65,8 @@ namespace TelreTix
                     CA2 = a.ca2,
                     CA3 = a.ca3,
                     WorkPackage = a.wp,
-                    Cobra13 = Convert.ToDateTime(a.t.GetField(owner.Cobra13)),
-                    Cobra14 = Convert.ToDateTime(a.t.GetField(owner.Cobra14)),
+                    Cobra13 = !DateTime.TryParse(a.t.GetField(owner.Cobra13), out dttemp) == true ? (DateTime.MaxValue) : (Convert.ToDateTime(a.t.GetField(owner.Cobra13))),
+                    Cobra14 = !DateTime.TryParse(a.t.GetField(owner.Cobra14), out dttemp) == true ? (DateTime.MaxValue) : (Convert.ToDateTime(a.t.GetField(owner.Cobra14))),
                     Cobra8 = Convert.ToString(a.t.GetField(owner.Cobra8)),
                     FullCode = a.ca1 + "-" + (owner.DoNotExportCA2 == true ? "" : a.ca2 + "-") + (owner.DoNotExportCA3 == true ? "" : a.ca3 + "-") + a.wp,
                     Summary = a.t.Summary,

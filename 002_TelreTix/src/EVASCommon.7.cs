@@ -825,14 +825,13 @@ namespace TelreTix
 
                     #endregion
 
-                    // Only the exact text "NA" maps to the DateTime.MaxValue sentinel. Any other
-                    // text that is not a date throws, which lands in the catch and makes the whole
-                    // method return null.
-                    nr["Cobra13 dt"] = at.Cobra13 == "NA" ? DateTime.MaxValue : Convert.ToDateTime(at.Cobra13);
-                    nr["Cobra14 dt"] = at.Cobra14 == "NA" ? DateTime.MaxValue : Convert.ToDateTime(at.Cobra14);
+                    // The dates parsed in the query: text that is not a date ("NA" or a blank text
+                    // field) is the DateTime.MaxValue sentinel.
+                    nr["Cobra13 dt"] = at.Cobra13Date;
+                    nr["Cobra14 dt"] = at.Cobra14Date;
 
-                    nr["Cobra9 dt"] = at.Cobra9 == "NA" ? DateTime.MaxValue : Convert.ToDateTime(at.Cobra9);
-                    nr["Cobra10 dt"] = at.Cobra10 == "NA" ? DateTime.MaxValue : Convert.ToDateTime(at.Cobra10);
+                    nr["Cobra9 dt"] = at.Cobra9Date;
+                    nr["Cobra10 dt"] = at.Cobra10Date;
 
                     nr["DS"] = at.DS;
                     nr["LE"] = at.LE;

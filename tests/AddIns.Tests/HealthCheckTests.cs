@@ -149,6 +149,8 @@ namespace AddIns.Tests
                 s.CbWP = "WP";
                 s.EVASF5 = "Text5 ()";
                 s.CbMS = "MS";
+                // A blank text field as the Cobra13 date is no date, not a failed task table.
+                s.Cobra13 = "Text13 ()";
             };
             Dictionary<string, string[]> rows = Run("EVASImagewCP", out book, definitions);
             Assert.Equal(new[] { "3", "2,3,11" }, rows["1 WP Without EVT"]);

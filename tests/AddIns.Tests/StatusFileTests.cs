@@ -104,6 +104,10 @@ namespace AddIns.Tests
             // The work package runs over its tasks; its other fields come from the first.
             Assert.Equal(new[] { new DateTime(2024, 1, 8), new DateTime(2024, 1, 19) }, new[] { Column(a, "Start")[0], Column(a, "Finish")[0] }.Select(DateTime.Parse));
             Assert.Equal("20%", Column(a, "EV % Complete")[0]);
+
+            // A blank text field as the finish date is no date.
+            TelreTix.Properties.Settings.Default.Cobra14 = "Text14 ()";
+            Assert.Equal("NA", Column(Run(host, "BtnCobraSF", "Cobra Status File"), "Finish")[0]);
         }
 
         [Fact]
