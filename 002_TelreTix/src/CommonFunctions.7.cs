@@ -47,7 +47,7 @@ namespace TelreTix
                 {
                     try
                     {
-                        foreach (Microsoft.Office.Interop.MSProject.Resource r in sp.SourceProject.Resources)
+                        foreach (Microsoft.Office.Interop.MSProject.Resource r in sp.SourceProject.Resources.Cast<Microsoft.Office.Interop.MSProject.Resource>().Where(x => x != null))
                         {
                             string name = r.Name;
                             foreach (PayRate rate in r.CostRateTables[payRate].PayRates)
@@ -87,19 +87,19 @@ namespace TelreTix
                     catch
                     {
                         Form form4 = new Form { TopMost = true };
-                        // Reading the name can throw again here if the source project cannot be
-                        // reached. That exception is not caught.
-                        MessageBox.Show(form4, "All Subprojects must be loaded. Will continue without loading " + sp.SourceProject.Name);
-                        // The first subproject that throws stops the whole loop, so later
-                        // subprojects are never read. Rows already collected from earlier
-                        // subprojects are still written.
-                        break;
+                        // The subproject is named by its path, which needs no source project.
+                        MessageBox.Show(form4, "All Subprojects must be loaded. Will continue without loading " + sp.Path);
+                        // A subproject that throws is skipped and the loop goes on to the next
+                        // one. Rows already collected from it and earlier subprojects are still
+                        // written.
+                        continue;
                     }
                 }
             }
             else
             {
-                foreach (Microsoft.Office.Interop.MSProject.Resource r in pj.Resources)
+                // Blank rows of the resource sheet come back as null resources and are skipped.
+                foreach (Microsoft.Office.Interop.MSProject.Resource r in pj.Resources.Cast<Microsoft.Office.Interop.MSProject.Resource>().Where(x => x != null))
                 {
                     string name = r.Name;
                     foreach (PayRate rate in r.CostRateTables[payRate].PayRates)

@@ -14,7 +14,8 @@ namespace AddIns.Tests
     public class StatusFileTests : AddInTest
     {
         // Two work packages under one control account (Text21 CA, Text24 WP, Text25 EVT); the tasks
-        // (outline level 2) are the milestones by the EVAS definition the tests set.
+        // (outline level 2) are the milestones by the EVAS definition the tests set. The resource
+        // sheet has a blank row.
         static string Project()
         {
             string file = Path.Combine(Path.GetTempPath(), "sf" + Guid.NewGuid().ToString("N") + ".xml");
@@ -24,7 +25,7 @@ namespace AddIns.Tests
                 + "<Assignment ResourceUniqueID=\"1\" Work=\"2400\" Cost=\"4000\" BaselineWork=\"2400\" BaselineCost=\"4000\" /></Task>";
             File.WriteAllText(file, "<Project Title=\"Status\" StatusDate=\"2024-01-26T17:00:00\" CurrentView=\"Gantt Chart\"><View Name=\"Gantt Chart\" Type=\"Task\" />"
                 + "<Resource UniqueID=\"1\" Name=\"Engineer\" Type=\"Work\"><Rate Table=\"A\" EffectiveDate=\"2024-01-01T00:00:00\" StandardRate=\"100\" />"
-                + "<Rate Table=\"A\" EffectiveDate=\"2025-01-01T00:00:00\" StandardRate=\"110\" /></Resource>"
+                + "<Rate Table=\"A\" EffectiveDate=\"2025-01-01T00:00:00\" StandardRate=\"110\" /></Resource><Resource />"
                 + "<Resource UniqueID=\"2\" Name=\"Welder\" Type=\"Work\"><Rate Table=\"A\" EffectiveDate=\"2024-01-01T00:00:00\" StandardRate=\"80\" /></Resource>"
                 + "<Task UniqueID=\"1\" Name=\"Phase\" OutlineLevel=\"1\" Start=\"2024-01-08T08:00:00\" Finish=\"2024-02-02T17:00:00\" Text21=\"CA1\" />"
                 + task(2, "Design", "WP1", "2024-01-08", "2024-01-12") + task(3, "Review", "WP1", "2024-01-15", "2024-01-19")
@@ -127,6 +128,13 @@ namespace AddIns.Tests
             Assert.Equal(new[] { "Engineer", "Engineer", "Welder" }, Column(a, "Rate Name"));
             Assert.Equal(new[] { 2024, 2025, 2024 }, Column(a, "Date").Select(d => DateTime.Parse(d).Year));
             Assert.Equal(new[] { "$100.00", "$110.00", "$80.00" }, Column(a, "Wrap Rate"));
+
+            // A master reads its subprojects: one that cannot be opened is named and skipped.
+            string sub = Project(), master = Path.Combine(Path.GetDirectoryName(sub), "m" + Path.GetFileName(sub));
+            File.WriteAllText(master, "<Project Title=\"Master\"><Subproject Path=\"gone.xml\" /><Subproject Path=\"" + Path.GetFileName(sub) + "\" /></Project>");
+            a = Run(Host.Start("TelreTix", master), "BtnExportRates", "Rates");
+            Assert.Equal(new[] { "Engineer", "Engineer", "Welder" }, Column(a, "Rate Name"));
+            Assert.Contains("All Subprojects must be loaded. Will continue without loading " + Path.Combine(Path.GetDirectoryName(sub), "gone.xml"), Dialogs.Seen);
         }
 
         [Fact]
