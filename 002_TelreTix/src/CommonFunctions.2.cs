@@ -60,8 +60,8 @@ namespace TelreTix
         /// <summary>
         /// Resets the active view to ID order, no grouping and the All Tasks filter, then
         /// optionally expands subprojects. Calculation is switched to manual for the whole run and
-        /// only goes back to automatic when AutoCalc is true, so a failed or AutoCalc=false run
-        /// leaves the project in manual calculation.
+        /// goes back to automatic at its end, or when it fails, only when AutoCalc is true, so an
+        /// AutoCalc=false run leaves the project in manual calculation.
         /// </summary>
         public void ShowAll(bool showsummary, bool indent, bool OutShowAllTasks, bool AutoCalc = true, bool AskToDisable = false)
         {
@@ -276,6 +276,12 @@ namespace TelreTix
             }
             catch (System.Exception ex)
             {
+                //Reset calculation to automatic; a retry below sets manual again
+                if (AutoCalc == true)
+                {
+                    App.Calculation = PjCalculation.pjAutomatic;
+                }
+
                 // ShowAllTries is never reset here, so the count carries across calls. The first
                 // failure offers the default view, the second falls straight to Gantt, and from
                 // the third on only the error text is shown.

@@ -53,6 +53,11 @@ namespace AddIns.Tests
 
             host.Click("ShowAll");
             Assert.Equal(7, ShownUniqueIDs(host).Length);
+
+            // In a view of resources Show All fails; declining the task view leaves calculation automatic.
+            host.Project.ViewApply("Resource Sheet");
+            Dialogs.Answer(() => host.Click("ShowAll"), (f, text) => Dialogs.Press(f, "No"));
+            Assert.Equal(MSProject.PjCalculation.pjAutomatic, host.Project.Calculation);
         }
 
         [Fact]
