@@ -142,6 +142,12 @@ namespace TelreTix
                         System.Windows.Forms.Application.DoEvents();                                                 // only update the progress dialog box every UpdateInterval seconds
                         if (Progress.cancel)
                         {
+                            // The hidden Excel started above is closed and released before leaving.
+                            workbook.Close(0);
+                            xlApp.Quit();
+                            Marshal.FinalReleaseComObject(workbook);
+                            Marshal.FinalReleaseComObject(workbooks);
+                            Marshal.FinalReleaseComObject(xlApp);
                             Progress.ProgressForm.Close();
                             Progress.ProgressForm.Dispose();
                             return;
