@@ -82,7 +82,10 @@ namespace TelreTix
             catch
             {
                 // Any failure after input lands here, including a non-task view.
-                MessageBox.Show(new Form() { TopMost = true }, FieldToFind + " could not be found in the current view or you are in a non task view (Pane).");
+                using (Form owner = new Form() { TopMost = true })
+                {
+                    MessageBox.Show(owner, FieldToFind + " could not be found in the current view or you are in a non task view (Pane).");
+                }
             }
         }
     }

@@ -19,7 +19,7 @@ namespace TelreTix
         public static MSProject.Application App = null;
         public static MSProject.Project pj = null;
         public static Excel.Application xlApp = null;
-        private string[,] CheckHeadersExcel = new string[5, 1] { { "Cobra 1.0" }, { "Cobra 2.0 - Optional" }, { "Contractor Additions" }, { "Computed Fields" }, { "Tracker" } }; 
+        private string[,] CheckHeadersExcel = new string[1, 5] { { "Cobra 1.0", "Cobra 2.0 - Optional", "Contractor Additions", "Computed Fields", "Tracker" } }; 
         public MSProject.PjFieldType TaskFieldType = MSProject.PjFieldType.pjTask;
         /// <summary>
         /// PF1–PF20 map to task Text1–Text20, and Cobra1–Cobra15 map to Text21–Text35. AppendArr
