@@ -59,15 +59,17 @@ public class CustomSettingsProvider : System.Configuration.SettingsProvider
             SetValue(propVal);
         }
 
-        // Any save failure is swallowed; the new values then live only in the cached document.
+        // A save failure is shown to the user; the new values then live only in the cached
+        // document.
         try
         {
             // The folder is made on first save; without it the save fails and nothing is kept.
             Directory.CreateDirectory(this.GetAppSettingsPath());
             SettingsXml.Save(Path.Combine(this.GetAppSettingsPath(), this.GetAppSettingsFilename()));
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            System.Windows.Forms.MessageBox.Show("Settings could not be saved to " + this.GetAppSettingsPath() + "\r\n" + ex.Message);
         }
         
     }

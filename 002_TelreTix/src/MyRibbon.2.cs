@@ -590,16 +590,15 @@ namespace TelreTix
                 else if (MessageResult == DialogResult.No)
                 {
                     //Just Replace
-                    QBD.UploadAllQBDs(false);
+                    QBD.UploadAllQBDs(true);
                 }
             }
             else if (MessageResult == DialogResult.No)
             {
                 //Just replace UIDs contained in file
                 Progress.ProgressForm.Show();
-                // false limits the import to the UIDs in the file, the same as "Just Replace"
-                // under Replace All. Only the true argument, used after the backup, is passed
-                // differently.
+                // false limits the import to the UIDs in the file; both Replace All answers pass
+                // true.
                 QBD.UploadAllQBDs(false);
             }
 

@@ -183,6 +183,7 @@ namespace TelreTix
                         string b = "There are " + lines.Length + " tasks to Flag by Ordering in " + "\r\n" + Properties.Settings.Default.CBFilterNum + "\r\n\r\nContinue?\r\n(This warning can be disabled in Application Options)";
                         if (MessageBox.Show(new Form { TopMost = true }, b, a, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                         {
+                            App.Calculation = PjCalculation.pjAutomatic;
                             Progress.UpdateProgress(1, "Process Complete", "Process Complete");
                             Prog.Close();
                             Prog.Dispose();

@@ -68,83 +68,92 @@ public partial class MyRibbon : Microsoft.Office.Core.IRibbonExtensibility
         if (open.FileName != null && open.FileName != "")
         {
             Microsoft.Office.Interop.Excel.Workbooks xlWorkBooks = xlApp.Workbooks;
-            Microsoft.Office.Interop.Excel.Workbook xlWorkBook = xlWorkBooks.Open(open.FileName);
-
-            Microsoft.Office.Interop.Excel.Worksheet _worksheet = xlApp.Worksheets[1];
-            Microsoft.Office.Interop.Excel.Range xlRange1 = _worksheet.Cells;
-
-            int rowCount = _worksheet.UsedRange.Rows.Count;
-            // The table is read as exactly 24 columns, matching the 24 arguments passed to each
-            // ratebuildup below; changing one means changing the other.
-            int colCount = 24;
-
-            object[,] heads = new object[1, colCount];
-            object[,] arr = new object[rowCount, colCount];
-
-            Microsoft.Office.Interop.Excel.Range headrange = _worksheet.Range[_worksheet.Cells[1, 1], _worksheet.Cells[1, colCount]];
-            // Range.Value returns a 1-based array, so indexing starts at [1, 1] here and in the
-            // row loop.
-            heads = headrange.Cells.Value;
-
-            Microsoft.Office.Interop.Excel.Range tablerange = _worksheet.Range[_worksheet.Cells[1, 1], _worksheet.Cells[rowCount, colCount]];
-            arr = tablerange.Cells.Value;
-
-            List<ratebuildup> RateBuildups = new List<ratebuildup>();
-
-            string RateHeader = "";
-            // Builds a comma-separated header list, using "RB" plus the column number for blank
-            // cells, e.g. headers "Name", blank, "Date" give "Name,RB2,Date".
-            for (int i = 1; i <= colCount; i++)
+            Microsoft.Office.Interop.Excel.Workbook xlWorkBook = null;
+            Microsoft.Office.Interop.Excel.Worksheet _worksheet = null;
+            Microsoft.Office.Interop.Excel.Range xlRange1 = null;
+            try
             {
-                if (i == 1)
-                {
-                    string HeadCell = Convert.ToString(heads[1, i]);
-                    // Convert.ToString turns an empty cell's null into "", so this catches blank
-                    // headers.
-                    if (HeadCell == "")
-                    {
-                        HeadCell = "RB" + i;
-                    }
-                    RateHeader = HeadCell;
-                }
-                else
-                {
-                    string HeadCell = Convert.ToString(heads[1, i]);
-                    if (HeadCell == "")
-                    {
-                        HeadCell = "RB" + i;
-                    }
-                    RateHeader = RateHeader + "," + HeadCell;
-                }
-            }
-            Properties.Settings.Default.ratebuildupHeader = RateHeader;
-            Properties.Settings.Default.Save();
+                xlWorkBook = xlWorkBooks.Open(open.FileName);
 
-            // Row 1 is included, but a header row normally has no date in column 3 and is skipped
-            // by the check below along with any other non-data row.
-            for (int i = 1; i <= rowCount; i++)
+                _worksheet = xlApp.Worksheets[1];
+                xlRange1 = _worksheet.Cells;
+
+                int rowCount = _worksheet.UsedRange.Rows.Count;
+                // The table is read as exactly 24 columns, matching the 24 arguments passed to each
+                // ratebuildup below; changing one means changing the other.
+                int colCount = 24;
+
+                object[,] heads = new object[1, colCount];
+                object[,] arr = new object[rowCount, colCount];
+
+                Microsoft.Office.Interop.Excel.Range headrange = _worksheet.Range[_worksheet.Cells[1, 1], _worksheet.Cells[1, colCount]];
+                // Range.Value returns a 1-based array, so indexing starts at [1, 1] here and in the
+                // row loop.
+                heads = headrange.Cells.Value;
+
+                Microsoft.Office.Interop.Excel.Range tablerange = _worksheet.Range[_worksheet.Cells[1, 1], _worksheet.Cells[rowCount, colCount]];
+                arr = tablerange.Cells.Value;
+
+                List<ratebuildup> RateBuildups = new List<ratebuildup>();
+
+                string RateHeader = "";
+                // Builds a comma-separated header list, using "RB" plus the column number for blank
+                // cells, e.g. headers "Name", blank, "Date" give "Name,RB2,Date".
+                for (int i = 1; i <= colCount; i++)
+                {
+                    if (i == 1)
+                    {
+                        string HeadCell = Convert.ToString(heads[1, i]);
+                        // Convert.ToString turns an empty cell's null into "", so this catches blank
+                        // headers.
+                        if (HeadCell == "")
+                        {
+                            HeadCell = "RB" + i;
+                        }
+                        RateHeader = HeadCell;
+                    }
+                    else
+                    {
+                        string HeadCell = Convert.ToString(heads[1, i]);
+                        if (HeadCell == "")
+                        {
+                            HeadCell = "RB" + i;
+                        }
+                        RateHeader = RateHeader + "," + HeadCell;
+                    }
+                }
+                Properties.Settings.Default.ratebuildupHeader = RateHeader;
+                Properties.Settings.Default.Save();
+
+                // Row 1 is included, but a header row normally has no date in column 3 and is skipped
+                // by the check below along with any other non-data row.
+                for (int i = 1; i <= rowCount; i++)
+                {
+                    DateTime test;
+                    if (DateTime.TryParse(Convert.ToString(arr[i, 3]), out test))
+                    {
+                        RateBuildups.Add(new ratebuildup(arr[i, 1], arr[i, 2], arr[i, 3], arr[i, 4], arr[i, 5], arr[i, 6], arr[i, 7], arr[i, 8], arr[i, 9], arr[i, 10], arr[i, 11], arr[i, 12], arr[i, 13], arr[i, 14], arr[i, 15], arr[i, 16], arr[i, 17], arr[i, 18], arr[i, 19], arr[i, 20], arr[i, 21], arr[i, 22], arr[i, 23], arr[i, 24]));
+                    }
+                }
+                SaveRateBuildups(RateBuildups, PropertyName);
+            }
+            finally
             {
-                DateTime test;
-                if (DateTime.TryParse(Convert.ToString(arr[i, 3]), out test))
-                {
-                    RateBuildups.Add(new ratebuildup(arr[i, 1], arr[i, 2], arr[i, 3], arr[i, 4], arr[i, 5], arr[i, 6], arr[i, 7], arr[i, 8], arr[i, 9], arr[i, 10], arr[i, 11], arr[i, 12], arr[i, 13], arr[i, 14], arr[i, 15], arr[i, 16], arr[i, 17], arr[i, 18], arr[i, 19], arr[i, 20], arr[i, 21], arr[i, 22], arr[i, 23], arr[i, 24]));
-                }
+                // Collecting and waiting for finalizers first lets stray interop wrappers release
+                // their Excel references so Quit can end the process.
+                System.GC.Collect();
+                System.GC.WaitForPendingFinalizers();
+                // The workbook is still null when it could not be opened.
+                xlWorkBook?.Close(0);
+                xlApp.Quit();
+                // Each wrapper held in a variable is released after Quit; the ones not held
+                // (UsedRange, Rows, header and table ranges) are left to the collector.
+                Marshal.FinalReleaseComObject(xlRange1);
+                Marshal.FinalReleaseComObject(_worksheet);
+                Marshal.FinalReleaseComObject(xlWorkBook);
+                Marshal.FinalReleaseComObject(xlWorkBooks);
+                Marshal.FinalReleaseComObject(xlApp);
             }
-            SaveRateBuildups(RateBuildups, PropertyName);
-
-            // Collecting and waiting for finalizers first lets stray interop wrappers release
-            // their Excel references so Quit can end the process.
-            System.GC.Collect();
-            System.GC.WaitForPendingFinalizers();
-            xlWorkBook.Close(0);
-            xlApp.Quit();
-            // Each wrapper held in a variable is released after Quit; the ones not held
-            // (UsedRange, Rows, header and table ranges) are left to the collector.
-            Marshal.FinalReleaseComObject(xlRange1);
-            Marshal.FinalReleaseComObject(_worksheet);
-            Marshal.FinalReleaseComObject(xlWorkBook);
-            Marshal.FinalReleaseComObject(xlWorkBooks);
-            Marshal.FinalReleaseComObject(xlApp);
 
             Form TopMostForm = new Form { TopMost = true };
             MessageBox.Show(TopMostForm, "Rates Buildup imported successfully!");

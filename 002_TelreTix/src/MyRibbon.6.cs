@@ -117,7 +117,7 @@ namespace TelreTix
                                 EVSeg.Delta = CPI - TCPI;
 
                                 //Detect the segment type from the indentation of the row
-                                if (!WPSeg && EVLevel.Substring(0, 4) != "    ")
+                                if (!WPSeg && !CASeg && EVLevel.Substring(0, 4) != "    ")
                                 {
                                     // Two leading spaces mark a work package; any other start
                                     // marks a control account.

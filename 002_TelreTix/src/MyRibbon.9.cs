@@ -707,8 +707,8 @@ namespace TelreTix
         }
 
         /// <summary>
-        /// Checks the published version, offers the download page when the site's version sorts
-        /// after ThisVersion, and otherwise tells the user the result. The wait cursor is reset at
+        /// Checks the published version, offers the download page when the site's version number is
+        /// above ThisVersion, and otherwise tells the user the result. The wait cursor is reset at
         /// the end on every path because both steps catch their own errors.
         /// </summary>
         public void UpdateAvailable()
@@ -731,7 +731,7 @@ namespace TelreTix
             try
             {
                 //Check the found version against the current version
-                if (ThisVersion.CompareTo(Convert.ToString(newVersion)) < 0)
+                if (newVersion != null && new Version(ThisVersion) < new Version(newVersion))
                 {
                     string caption = "New version detected. (" + newVersion + ")";
                     string message = "Download the new version?";

@@ -219,10 +219,13 @@ namespace TelreTix
         {
             string ThisPath = Settings.Default.QBDLocation;
             // The current location is offered as the default text, so confirming without edits
-            // stores the same path again.
+            // stores the same path again. Cancel, or an emptied box, returns "" and keeps it.
             string NewLocation = Microsoft.VisualBasic.Interaction.InputBox("Enter the address for the QBD Text file", "Location", ThisPath);
-            Settings.Default.QBDLocation = NewLocation;
-            Settings.Default.Save();
+            if (NewLocation != "")
+            {
+                Settings.Default.QBDLocation = NewLocation;
+                Settings.Default.Save();
+            }
         }
 
         private void CbUpdateInterval_SelectedIndexChanged(object sender, EventArgs e)

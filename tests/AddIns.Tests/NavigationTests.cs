@@ -53,6 +53,10 @@ namespace AddIns.Tests
 
             host.Click("ShowAll");
             Assert.Equal(7, ShownUniqueIDs(host).Length);
+
+            // Declining the flagging leaves calculation automatic.
+            Dialogs.Answer(() => host.Click("FilterImage"), (f, text) => Dialogs.Press(f, text.Contains("to Flag") ? "No" : "Yes"));
+            Assert.Equal(MSProject.PjCalculation.pjAutomatic, host.Project.Calculation);
         }
 
         [Fact]

@@ -97,6 +97,7 @@ namespace AddIns.Tests
         public void SettingsDialogHasItsControlsAndAFieldChosenStaysAfterARestart()
         {
             Host host = Start();
+            TelreTix.Properties.Settings.Default.QBDLocation = "q.txt";
             List<FieldInfo> missing = null;
             string shown = null;
             int curves = 0;
@@ -114,8 +115,13 @@ namespace AddIns.Tests
                         Click(form, "BtnResetBars");
                         Click(form, "BtnCurves");
                         curves = Application.OpenForms.OfType<WelviRix.Curves>().Count();
+                        Click(form, "BrnQBDWeb");
                         form.Close();
                     });
+                }
+                else if (text == "Location")
+                {
+                    Dialogs.Press(form, "Cancel");
                 }
                 else if (form is FieldSelector)
                 {
@@ -126,9 +132,11 @@ namespace AddIns.Tests
             Assert.Empty(missing);
             Assert.Equal("Text2 (Work Package)", shown);
             Assert.Equal(1, curves);
+            Assert.Equal("q.txt", TelreTix.Properties.Settings.Default.QBDLocation);
             Application.OpenForms.OfType<WelviRix.Curves>().Single().Close();
             Assert.Equal("Text2 (Work Package)", new TelreTix.Properties.Settings().CAPF1);
             TelreTix.Properties.Settings.Default.CAPF1 = "Text1 ()";
+            TelreTix.Properties.Settings.Default.QBDLocation = "";
             TelreTix.Properties.Settings.Default.Save();
         }
 

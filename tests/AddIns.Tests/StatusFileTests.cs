@@ -144,6 +144,12 @@ namespace AddIns.Tests
             TelreTix.Properties.Settings.Default.CbRateBBaseline = "Secondary";
             object[,] a = Run(host, "BtnCobraRF3", "CAP");
             Assert.Contains("Design 4820", Column(a, "Task Name").Zip(Column(a, "Total"), (n, t) => n + " " + t));
+
+            // A file that is no workbook fails the import, and its hidden Excel has quit.
+            int before = Excel.Application.Instances.Count;
+            File.WriteAllText(file, "no workbook");
+            Assert.ThrowsAny<Exception>(() => Run(host, "BtnRateBuildupsP", null, file));
+            Assert.Equal(before, Excel.Application.Instances.Count);
         }
 
         // Opens View Calendar, reads the periods it shows once it has loaded (a message box during its

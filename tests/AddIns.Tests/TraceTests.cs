@@ -229,6 +229,10 @@ namespace AddIns.Tests
             Dialogs.Answer(() => host.Click("BtnImportQBD"), Files(export, "No"));
             Assert.Equal(new[] { "4", "4", "2" }, File.ReadAllLines(Settings.Default.QBDLocation).Skip(1).Select(l => l.Split('\t')[0]));
             Assert.Equal("100%", p.Tasks[2].GetField(PjField.pjTaskPhysicalPercentComplete));
+
+            // Replace All without a backup keeps only the imported steps.
+            Dialogs.Answer(() => host.Click("BtnImportQBD"), (f, text) => Files(export, text.StartsWith("This process") ? "No" : "Yes")(f, text));
+            Assert.Equal(new[] { "2" }, File.ReadAllLines(Settings.Default.QBDLocation).Skip(1).Select(l => l.Split('\t')[0]));
         }
     }
 }
