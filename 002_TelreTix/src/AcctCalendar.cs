@@ -72,8 +72,8 @@ namespace TelreTix
             {
                 DateTimePicker calendar = new DateTimePicker();
                 calendar.Format = DateTimePickerFormat.Short;
-                calendar.MinDate = DateTime.MinValue;
-                calendar.MaxDate = DateTime.MaxValue;
+                calendar.MinDate = DateTimePicker.MinimumDateTime;
+                calendar.MaxDate = DateTimePicker.MaximumDateTime;
                 calendar.MaximumSize = new Size(110, 20);
                 calendar.MinimumSize = new Size(110, 20);
                 calendar.Size = new Size(110, 20);

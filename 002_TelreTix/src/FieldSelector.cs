@@ -389,21 +389,21 @@ namespace TelreTix
                 string sCaption = "Field Changed";
                 string sMessage = "Field value was " + fieldvalueatload + " and now it's " + CbField.Text + "\r\n\r\nAre you sure you want to close the form without updating?";
 
-                DialogResult result = MessageBox.Show(new Form { TopMost = true }, sMessage, sCaption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                DialogResult result = MessageBox.Show(this, sMessage, sCaption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
                 {
                     e.Cancel = false;
                 }
                 else if (result == DialogResult.No)
                 {
-                    MessageBox.Show(new Form { TopMost = true }, "Select Update Field to close and save!");
+                    MessageBox.Show(this, "Select Update Field to close and save!");
 
                     e.Cancel = true;
                     return;
                 }
                 else
                 {
-                    MessageBox.Show(new Form { TopMost = true }, "Select Update Field to close and save!");
+                    MessageBox.Show(this, "Select Update Field to close and save!");
                     e.Cancel = true;
                     return;
                 }

@@ -320,7 +320,8 @@ namespace TelreTix
                     catch
                     {
                         MessageBox.Show(new Form { TopMost = true }, "All Subprojects must be loaded.");
-                        break;
+                        App.Calculation = PjCalculation.pjAutomatic;
+                        return;
                     }
                     sp.Application.Calculation = PjCalculation.pjManual;
                 }

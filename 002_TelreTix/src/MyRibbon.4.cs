@@ -424,15 +424,16 @@ namespace TelreTix
                             calendars.Add(new calendar(name));
                         }
                     }
+                    // Only a sheet read to the end replaces the stored calendar.
+                    SaveCalendar(calendars);
                 }
                 catch
                 {
+                    // A failed read keeps the stored calendar and imports nothing.
+                    calendars.Clear();
                     Form frmInvisible = new Form() { TopMost = true };
                     MessageBox.Show(frmInvisible, "Something went wrong. Make sure the calendar is in the correct format!");
                 }
-                // This runs even after a failure in the loop, so the stored calendar is replaced
-                // by whatever rows were parsed before the error, possibly an empty list.
-                SaveCalendar(calendars);
 
 
                 //Cleanup:
@@ -454,7 +455,7 @@ namespace TelreTix
                 Marshal.FinalReleaseComObject(xlApp);
 
                 // The count is read after cleanup, so a count of zero means either no date rows
-                // were found or parsing failed on the first row.
+                // were found or the read failed.
                 var count = calendars.Count;
                 if (count == 0)
                 {

@@ -63,7 +63,7 @@ namespace TelreTix
                     {
                         dynamic EVType = sheetData[EVRow, 1];
                         // The PMB row ends the list; rows after it are never classified.
-                        if (EVType == EVData)
+                        if (Convert.ToString(EVType) == EVData)
                         {
                             break;
                         }

@@ -13,6 +13,7 @@ namespace TelreTix
 
         private void BtnLoadSettings_Click(object sender, EventArgs e)
         {
+            StreamReader streamReader = null;
             try
             {
                 OpenFileDialog OPF = new OpenFileDialog();
@@ -24,7 +25,7 @@ namespace TelreTix
                 if (TheFile != null && TheFile != "")
                 {
                     var fileStream = new FileStream(@TheFile, FileMode.Open, FileAccess.Read);
-                    var streamReader = new StreamReader(fileStream);
+                    streamReader = new StreamReader(fileStream);
                     string Problem = "";
                     int counter = 0;
                     while (!streamReader.EndOfStream)
@@ -133,6 +134,11 @@ namespace TelreTix
                 MessageBox.Show(fc, "Something went wrong! File may be open.  Check your settings file and try again or report a bug");
 
             }
+            finally
+            {
+                // A failed read skips the close above; closing the reader also closes the file.
+                streamReader?.Close();
+            }
 
         }
         private void BrnRestoreSettings_Click(object sender, EventArgs e)
@@ -170,8 +176,8 @@ namespace TelreTix
                 Close();
 
                 SoltaBexProperties n = new SoltaBexProperties();
+                n.tabCPProperties.SelectedTab = n.tabCPProperties.TabPages[2];
                 n.ShowDialog();
-                tabCPProperties.SelectedTab = tabCPProperties.TabPages[2];
             }
         }
         private void BtnResetBars_Click(object sender, EventArgs e)

@@ -507,16 +507,15 @@ namespace TelreTix {
                     // true.
                     if (ChbPA.Checked)
                     {
-                        // The owner form is made TopMost so the message appears above the host
-                        // application and not behind it.
-                        MessageBox.Show(new Form { TopMost = true }, "Mirror Project Assignments can't be checked when using curves. This setting will be unchecked and set to false.");
+                        // This dialog owns the message, so it appears in front of the dialog.
+                        MessageBox.Show(this, "Mirror Project Assignments can't be checked when using curves. This setting will be unchecked and set to false.");
                         ChbPA.Checked = false;
                     }
                     if (!ChbDivide100.Checked)
                     {
                         // This is advice only. Nothing is changed and the check box stays as it
                         // is.
-                        MessageBox.Show(new Form { TopMost = true }, "If curving MS Project Work consider applying the Divide Usage by 60 setting.");
+                        MessageBox.Show(this, "If curving MS Project Work consider applying the Divide Usage by 60 setting.");
                     }
                 }
                 else 
@@ -526,7 +525,7 @@ namespace TelreTix {
                     if (!ChbPA.Checked)
                     {
                         // This is a suggestion only. ChbPA is left unchanged.
-                        MessageBox.Show(new Form { TopMost = true }, "If you will be using MS Project Assignments consider checking Mirror Project Assignments at the top of this screen.");
+                        MessageBox.Show(this, "If you will be using MS Project Assignments consider checking Mirror Project Assignments at the top of this screen.");
                     }
                 }
                 // A single save covers the curve flag, and the ChbPA change has already been

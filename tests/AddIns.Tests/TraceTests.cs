@@ -111,6 +111,14 @@ namespace AddIns.Tests
             Subprojects subs = host.Project.ActiveProject.Subprojects;
             Assert.Equal(new[] { 1 }, Marks(subs[1].SourceProject).Keys);
             Assert.Equal(new[] { 1, 2 }, Marks(subs[2].SourceProject).Keys.OrderBy(k => k));
+
+            // Critical Path stops at a subproject that is not loaded and leaves calculation automatic.
+            File.WriteAllText(Path.Combine(dir, "m2.xml"), "<Project><Subproject Path='gone.xml'/><Task UniqueID='1' Guid='a' Name='S1A' OutlineLevel='1'/></Project>");
+            host = StartFile(Path.Combine(dir, "m2.xml"));
+            host.Select(new[] { 1 });
+            Dialogs.Answer(() => host.Click("BtnCP"));
+            Assert.Equal("All Subprojects must be loaded.", Dialogs.Seen.Last());
+            Assert.Equal(PjCalculation.pjAutomatic, host.Project.Calculation);
         }
 
         [Fact]
