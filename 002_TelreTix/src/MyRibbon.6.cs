@@ -63,7 +63,7 @@ namespace TelreTix
                     {
                         dynamic EVType = sheetData[EVRow, 1];
                         // The PMB row ends the list; rows after it are never classified.
-                        if (EVType == EVData)
+                        if (Convert.ToString(EVType) == EVData)
                         {
                             break;
                         }
@@ -117,7 +117,7 @@ namespace TelreTix
                                 EVSeg.Delta = CPI - TCPI;
 
                                 //Detect the segment type from the indentation of the row
-                                if (!WPSeg && EVLevel.Substring(0, 4) != "    ")
+                                if (!WPSeg && !CASeg && EVLevel.Substring(0, 4) != "    ")
                                 {
                                     // Two leading spaces mark a work package; any other start
                                     // marks a control account.

@@ -54,6 +54,10 @@ namespace AddIns.Tests
             host.Click("ShowAll");
             Assert.Equal(7, ShownUniqueIDs(host).Length);
 
+            // Declining the flagging leaves calculation automatic.
+            Dialogs.Answer(() => host.Click("FilterImage"), (f, text) => Dialogs.Press(f, text.Contains("to Flag") ? "No" : "Yes"));
+            Assert.Equal(MSProject.PjCalculation.pjAutomatic, host.Project.Calculation);
+
             // In a view of resources Show All fails; declining the task view leaves calculation automatic.
             host.Project.ViewApply("Resource Sheet");
             Dialogs.Answer(() => host.Click("ShowAll"), (f, text) => Dialogs.Press(f, "No"));
