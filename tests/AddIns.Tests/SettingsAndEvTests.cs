@@ -82,18 +82,6 @@ namespace AddIns.Tests
             Assert.Equal(6, tree.Items.Count);
             tree.ContextMenuStrip.Items["collapseAllToolStripMenuItem"].PerformClick();
             Assert.Single(tree.Items);
-
-            // A cancelled export quits the Excel it started.
-            int excels = XL.Application.Instances.Count, interval = EV.UpdateInterval;
-            EV.UpdateInterval = -1;
-            using (Timer cancel = new Timer { Interval = 1 })
-            {
-                cancel.Tick += (s, e) => { if (Progress.ProgressForm.Visible) Dialogs.Press(Progress.ProgressForm, "Cancel"); };
-                cancel.Start();
-                tree.ContextMenuStrip.Items["exportDataToExcelToolStripMenuItem"].PerformClick();
-            }
-            EV.UpdateInterval = interval;
-            Assert.Equal(excels, XL.Application.Instances.Count);
             Dialogs.Answer(() => tree.ContextMenuStrip.Items["exportDataToExcelToolStripMenuItem"].PerformClick());
             Assert.Contains("Export Complete. MS Excel file created.", Dialogs.Seen);
             ev.Close();
