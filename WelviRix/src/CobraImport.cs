@@ -19,10 +19,10 @@ namespace WelviRix
         public bool IsDateTime(Object PassedValue)
         {
 
-            DateTime temp_for_ismy_chart;
+            DateTime parsedDate;
             // Parsing follows the current culture, so the same cell text can pass on one machine
             // and fail on another.
-            if (DateTime.TryParse(Convert.ToString(PassedValue), out temp_for_ismy_chart))
+            if (DateTime.TryParse(Convert.ToString(PassedValue), out parsedDate))
             {
                 return true;
             }
@@ -32,9 +32,9 @@ namespace WelviRix
         public bool IsDouble(Object PassedValue)
         {
 
-            double temp_for_ismy_chart;
+            double parsedNumber;
             // Null input becomes empty text and returns false; thousands separators are accepted.
-            if (double.TryParse(Convert.ToString(PassedValue), out temp_for_ismy_chart))
+            if (double.TryParse(Convert.ToString(PassedValue), out parsedNumber))
             {
                 return true;
             }

@@ -102,31 +102,31 @@ namespace WelviRix
                                         // that carry the level.
                                         ev.CAWP = oRng[r, 1];      //Store in key column - WBS Reference
 
-                                        double d1 = 0;
+                                        double cpi = 0;
                                         if (IsDouble(oRng[r, 15]))
                                         {
-                                            d1 = Convert.ToDouble(oRng[r, 15]);
+                                            cpi = Convert.ToDouble(oRng[r, 15]);
                                         }
-                                        double d2 = 0;
+                                        double tcpi = 0;
                                         if (IsDouble(oRng[r, 17]))
                                         {
-                                            d2 = Convert.ToDouble(oRng[r, 17]);
+                                            tcpi = Convert.ToDouble(oRng[r, 17]);
                                         }
-                                        ev.CPI = d1;
-                                        ev.TCPI = d2;
+                                        ev.CPI = cpi;
+                                        ev.TCPI = tcpi;
                                         // Non-numeric cells count as 0, so CPI 0.95 and TCPI 1.10
                                         // give -0.15, and a blank TCPI gives Delta = CPI.
-                                        ev.Delta = d1 - d2;
+                                        ev.Delta = cpi - tcpi;
                                         // For longer keys, two leading spaces mean a work package
                                         // and none mean a cost account. A key starting with four
                                         // spaces sets neither flag and is dropped.
-                                        if (isLev1 == false && vString.Length > 4 && (string)vString.Substring(0, 4) != "    ")
+                                        if (isLev1 == false && vString.Length > 4 && vString.Substring(0, 4) != "    ")
                                         {
-                                            if ((string)vString.Substring(0, 2) == "  ")
+                                            if (vString.Substring(0, 2) == "  ")
                                             {
                                                 isLev1 = true;
                                             }
-                                            else if ((string)vString.Substring(0, 2) != "  ")
+                                            else if (vString.Substring(0, 2) != "  ")
                                             {
                                                 isLev2 = true;    //Use the 3rd level of the WBS.
                                             }

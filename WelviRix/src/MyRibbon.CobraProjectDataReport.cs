@@ -51,22 +51,22 @@ namespace WelviRix
                 reportOpened = true;
                 xlEVSheet = (Excel.Worksheet)xlApp.Worksheets.get_Item(1);
                 // The whole used range is read once so the loop does not make a COM call per cell.
-                dynamic test = xlEVSheet.UsedRange.Value;
-                if (test != null)
+                dynamic reportValues = xlEVSheet.UsedRange.Value;
+                if (reportValues != null)
                 {
                     // Data starts at row 3, so rows 1 and 2 are never read.
-                    int rowCount = 3;
-                    string test3 = "Currency reported in:";
-                    int num3 = 19;
+                    int startRow = 3;
+                    string footerText = "Currency reported in:";
+                    int lastColumn = 19;
                     // CPI and TCPI are read from columns 18 and 19, so a narrower sheet loads no
                     // rows and only shows a warning.
-                    if (test.GetUpperBound(1) >= num3)
+                    if (reportValues.GetUpperBound(1) >= lastColumn)
                     {
-                        for (int j = (rowCount); j <= test.GetUpperBound(0); j++)
+                        for (int j = (startRow); j <= reportValues.GetUpperBound(0); j++)
                         {
-                            string cell1 = Convert.ToString(test[j, 1]);
-                            string cell2 = Convert.ToString(test[j, 2]);
-                            string cell5 = Convert.ToString(test[j, 5]);
+                            string cell1 = Convert.ToString(reportValues[j, 1]);
+                            string cell2 = Convert.ToString(reportValues[j, 2]);
+                            string cell5 = Convert.ToString(reportValues[j, 5]);
                             if (cell1 == "")
                                 cell1 = null;
                             if (cell2 == "")
@@ -79,13 +79,12 @@ namespace WelviRix
                             {
                                 try
                                 {
-                                    string test2 = cell1;
                                     // The currency footer in column 1 ends the data, and no rows
                                     // after it are read.
-                                    if (test2 != null && test2.Contains(test3))
+                                    if (cell1 != null && cell1.Contains(footerText))
                                         break;
-                                    bool flag = false;
-                                    bool flag2 = false;
+                                    bool isWorkPackage = false;
+                                    bool isControlAccount = false;
                                     EarnedValue ev = new EarnedValue();
                                     ev.row = j;
                                     // A name in column 1 alone marks a control account. A name in
@@ -93,34 +92,34 @@ namespace WelviRix
                                     // filled.
                                     if (cell2 == null)
                                     {
-                                        flag2 = true;
-                                        ev.CAWP = Convert.ToString(test[j, 1]);
+                                        isControlAccount = true;
+                                        ev.CAWP = Convert.ToString(reportValues[j, 1]);
                                     }
                                     else
                                     {
-                                        flag = true;
-                                        ev.CAWP = Convert.ToString(test[j, 2]);
+                                        isWorkPackage = true;
+                                        ev.CAWP = Convert.ToString(reportValues[j, 2]);
                                     }
-                                    double num4 = 0.0;
+                                    double cpi = 0.0;
                                     // Blank or non-numeric index cells count as 0.
-                                    if (IsDouble(test[j, 18]))
+                                    if (IsDouble(reportValues[j, 18]))
                                     {
-                                        num4 = Convert.ToDouble(test[j, 18]);
+                                        cpi = Convert.ToDouble(reportValues[j, 18]);
                                     }
-                                    double num5 = 0.0;
-                                    if (IsDouble(test[j, 19]))
+                                    double tcpi = 0.0;
+                                    if (IsDouble(reportValues[j, 19]))
                                     {
-                                        num5 = Convert.ToDouble(test[j, 19]);
+                                        tcpi = Convert.ToDouble(reportValues[j, 19]);
                                     }
-                                    ev.CPI = num4;
-                                    ev.TCPI = num5;
+                                    ev.CPI = cpi;
+                                    ev.TCPI = tcpi;
                                     // Delta is CPI minus TCPI, e.g. 0.95 - 1.10 = -0.15.
-                                    ev.Delta = (num4 - num5);
-                                    if (flag)
+                                    ev.Delta = (cpi - tcpi);
+                                    if (isWorkPackage)
                                     {
                                         WPList.Add(ev);
                                     }
-                                    else if (flag2)
+                                    else if (isControlAccount)
                                     {
                                         CAList.Add(ev);
                                     }
@@ -146,7 +145,7 @@ namespace WelviRix
             {
                 // Only the Workbooks collection is released here. The workbook and sheet go back
                 // to the caller.
-                Marshal.FinalReleaseComObject((object)xlWbsEV);
+                Marshal.FinalReleaseComObject(xlWbsEV);
             }
             return new EVData
             {
