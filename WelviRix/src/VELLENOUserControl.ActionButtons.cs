@@ -12,42 +12,42 @@ namespace WelviRix
     {
         private void BtnCurves_Click(object sender, EventArgs e)
         {
-            Curves obj = new Curves();
-            obj.ShowDialog();
+            Curves curves = new Curves();
+            curves.ShowDialog();
         }
 
         private void BtnRestoreRow_Click(object sender, EventArgs e)
         {
-            CommonFunctions obj = new CommonFunctions();
-            obj.BCRRestore();
+            CommonFunctions functions = new CommonFunctions();
+            functions.BCRRestore();
             UpdateTaskPane();
         }
 
         private void BtnRestoreCell_Click(object sender, EventArgs e)
         {
-            CommonFunctions obj = new CommonFunctions();
-            obj.BCRRestoreCells();
+            CommonFunctions functions = new CommonFunctions();
+            functions.BCRRestoreCells();
             UpdateTaskPane();
         }
 
         private void BtnSequalP_Click(object sender, EventArgs e)
         {
-            CommonFunctions obj = new CommonFunctions();
-            obj.BCRDelete("SequalsP");
+            CommonFunctions functions = new CommonFunctions();
+            functions.BCRDelete("SequalsP");
             UpdateTaskPane();
         }
 
         private void BtnNetZero_Click(object sender, EventArgs e)
         {
-            CommonFunctions obj = new CommonFunctions();
-            obj.BCRDelete("SequalsS");
+            CommonFunctions functions = new CommonFunctions();
+            functions.BCRDelete("SequalsS");
             UpdateTaskPane();
         }
 
         private void BtnZero_Click(object sender, EventArgs e)
         {
-            CommonFunctions obj = new CommonFunctions();
-            obj.BCRDelete("SZero");
+            CommonFunctions functions = new CommonFunctions();
+            functions.BCRDelete("SZero");
             UpdateTaskPane();
         }
 
@@ -76,9 +76,9 @@ namespace WelviRix
 
         private void BtnAdd_Click(object sender, EventArgs e)
         {
-            CommonFunctions obj = new CommonFunctions();
+            CommonFunctions functions = new CommonFunctions();
 
-            obj.BCRAdd(ChbCopyAbove.Checked);
+            functions.BCRAdd(ChbCopyAbove.Checked);
             UpdateTaskPane();
         }
 
@@ -100,19 +100,19 @@ namespace WelviRix
             }
 
             this.CurveIssue = false;
-            CommonFunctions.BCRSettings obj = new CommonFunctions.BCRSettings(true, false);
+            CommonFunctions.BCRSettings settings = new CommonFunctions.BCRSettings(true, false);
 
-            if (obj.StopProcessing)
+            if (settings.StopProcessing)
             {
                 return;
             }
 
             // Areas is a 1-based collection; each block of the selection is processed separately.
-            for (int area = 1; area <= obj.CurrentRange.Areas.Count; area++)
+            for (int area = 1; area <= settings.CurrentRange.Areas.Count; area++)
             {
-                int firstRow = obj.CurrentRange.Areas[area].Row;
-                int RowsCount = obj.CurrentRange.Areas[area].Rows.Count;
-                dynamic RUData = obj.CurrentRange.Areas[area].Value2;
+                int firstRow = settings.CurrentRange.Areas[area].Row;
+                int RowsCount = settings.CurrentRange.Areas[area].Rows.Count;
+                dynamic RUData = settings.CurrentRange.Areas[area].Value2;
 
                 // Value2 of a multi-cell area is a 1-based two-dimensional array, so r runs from
                 // 1. Sheet row is firstRow + r - 1: an area starting at row 10 maps r = 3 to row
@@ -123,12 +123,12 @@ namespace WelviRix
                     // are skipped, but the loop still runs to the end.
                     if (!CurveIssue)
                     {
-                        double abc;
+                        double parsedUsage;
                         string RUTest = Convert.ToString(RUData[r, ResourceUsageColumnNum]);
 
                         // Blank or non-numeric usage cells fail the parse and are skipped, so only
                         // rows with a numeric usage are respread.
-                        if (double.TryParse(RUTest, out abc))
+                        if (double.TryParse(RUTest, out parsedUsage))
                         {
                             CurveData(Convert.ToDouble(RUTest), RowsCount, firstRow + r - 1);
                         }
@@ -140,8 +140,8 @@ namespace WelviRix
             }
 
             // Both sheets are protected again once every area has been processed.
-            obj.ProtectSheet(obj.BCRSheet, true);
-            obj.ProtectSheet(obj.BCRCopySheet, true);
+            settings.ProtectSheet(settings.BCRSheet, true);
+            settings.ProtectSheet(settings.BCRCopySheet, true);
         }
 
         protected override void Dispose(bool disposing)

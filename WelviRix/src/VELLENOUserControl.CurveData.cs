@@ -11,7 +11,7 @@ namespace WelviRix
         public void CurveData(double CUsage, Int32 NumRows, Int32 RowToUse = 0)
         {
             DateTime TempStart;
-            double Factor;
+            double parsedValue;
             DateTime TempFinish;
             List<DateTime> TaskPEDatesList = new List<DateTime>();
             foreach (dynamic PE in PEDates.Value)
@@ -206,8 +206,8 @@ namespace WelviRix
                             List<double> CWPHList = new List<double>();
                             foreach (dynamic AH in AvailableHours.Value)
                             {
-                                double TempValue2 = Convert.ToDouble(AH);
-                                CWPHList.Add(TempValue2);
+                                double periodValue = Convert.ToDouble(AH);
+                                CWPHList.Add(periodValue);
                             }
                             List<double> UpdatedCWPHDatesList = (CWPHList.Skip(CurveStartIndex)).Take(CurveFinishIndex - CurveStartIndex + 1).ToList();
                             List<double> FTECurveList = new List<double>();
@@ -257,8 +257,8 @@ namespace WelviRix
                         List<double> CWPHList = new List<double>();
                         foreach (dynamic AH in AvailableHours.Value)
                         {
-                            double TempValue2 = Convert.ToDouble(AH);
-                            CWPHList.Add(TempValue2);
+                            double periodValue = Convert.ToDouble(AH);
+                            CWPHList.Add(periodValue);
                         }
                         List<double> UpdatedCWPHDatesList = (CWPHList.Skip(CurveStartIndex)).Take(CurveFinishIndex - CurveStartIndex + 1).ToList();
                         List<double> CWPHCurveList = new List<double>();
@@ -326,16 +326,16 @@ namespace WelviRix
                         List<double> ReturnList = new List<double>();
                         foreach (dynamic AH in UpdateSpreadRange.Value)
                         {
-                            double TempValue2 = 0;
+                            double periodValue = 0;
                             if (AH != null)
                             {
-                                if (double.TryParse(Convert.ToString(AH), out Factor))
+                                if (double.TryParse(Convert.ToString(AH), out parsedValue))
                                     {
-                                    TempValue2 = Convert.ToDouble(AH);
+                                    periodValue = Convert.ToDouble(AH);
                                 }
-                                AvilHoursList.Add(TempValue2);
+                                AvilHoursList.Add(periodValue);
                             }
-                            ReturnList.Add(TempValue2);
+                            ReturnList.Add(periodValue);
                         }
 
                         // ReturnList starts at the first period after the frozen ones, so its

@@ -11,11 +11,11 @@ namespace WelviRix
     {
         private void GoToRow()
         {
-            string text = "Go To Task Row?";
-            string text2 = "This is not the first row instance of the task.Would you like to change the current editable row to Row " + TaskFirstInstanceRowNumber + "?";
+            string caption = "Go To Task Row?";
+            string message = "This is not the first row instance of the task.Would you like to change the current editable row to Row " + TaskFirstInstanceRowNumber + "?";
             // The owner form is TopMost so the prompt shows in front of the spreadsheet window.
             // Answering No leaves the selection where it is.
-            if (DialogResult.No == MessageBox.Show(new Form { TopMost = true }, text2, text, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+            if (DialogResult.No == MessageBox.Show(new Form { TopMost = true }, message, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
             {
                 return;
             }

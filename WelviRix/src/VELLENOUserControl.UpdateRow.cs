@@ -95,10 +95,10 @@ namespace WelviRix
 
             // Usage that cannot be read as a number compares as 0, so an empty usage cell matches
             // a snapshot of 0.
-            double uDouble = 0.0;
+            double parsedNumber = 0.0;
             double currentUsage = 0.0;
 
-            if (Double.TryParse(Convert.ToString(Usage), out uDouble))
+            if (Double.TryParse(Convert.ToString(Usage), out parsedNumber))
                 currentUsage = Math.Round(Convert.ToDouble(Usage), 2);
 
             // Get Multiuse cell value - string - Column 18
@@ -153,7 +153,7 @@ namespace WelviRix
             // example, "45" becomes 0.45 and "150" becomes 1.5, which is rejected.
             double percentComplete = -1;
 
-            if (Double.TryParse(TbPC.Text, out uDouble))
+            if (Double.TryParse(TbPC.Text, out parsedNumber))
                 percentComplete = Convert.ToDouble(TbPC.Text) / 100;
 
             if (percentComplete < 0 || percentComplete > 1)
@@ -164,7 +164,7 @@ namespace WelviRix
 
             double newUsage = 0;
 
-            if (Double.TryParse(TbUsage.Text, out uDouble))
+            if (Double.TryParse(TbUsage.Text, out parsedNumber))
                 newUsage = Math.Round(Convert.ToDouble(TbUsage.Text), 2);
             else
             {
@@ -303,7 +303,7 @@ namespace WelviRix
 
                 // Spreads the whole new usage as a constant curve; the arguments 1 and 0 give the
                 // 100% constant shape.
-                CurveData(Convert.ToDouble(newUsage), 1, 0);  // 100% constant
+                CurveData(newUsage, 1, 0);  // 100% constant
                 Usage = newUsage;
             }
             else
