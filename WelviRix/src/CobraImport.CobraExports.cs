@@ -432,8 +432,8 @@ namespace WelviRix
                         arrActivity[i, 44] = ActivityItemsList[i].SumEV;
                     }
                     
-                    Excel.Worksheet rasBpWorkSheet = workbook.Worksheets.Add();
-                    rasBpWorkSheet.Name = "Activity";
+                    Excel.Worksheet activitySheet = workbook.Worksheets.Add();
+                    activitySheet.Name = "Activity";
 					
 					// These are 1-based sheet columns: CA1, CA2, CA3, Work Package and "ID
 					// (Resource File Link)". They are kept as text to match the resource sheet's
@@ -447,12 +447,12 @@ namespace WelviRix
 					
 					foreach (var tc in textColumns)
 					{
-						rasBpWorkSheet.Columns[tc].NumberFormat = "@";
+						activitySheet.Columns[tc].NumberFormat = "@";
 					}
 
 					
 					if (ActivityItemsList.Count > 0) {
-                        rasBpWorkSheet.Range[rasBpWorkSheet.Cells[1, 1], rasBpWorkSheet.Cells[arrActivity.GetUpperBound(0) + 1, arrActivity.GetUpperBound(1) + 1]] = arrActivity;
+                        activitySheet.Range[activitySheet.Cells[1, 1], activitySheet.Cells[arrActivity.GetUpperBound(0) + 1, arrActivity.GetUpperBound(1) + 1]] = arrActivity;
 
                     }
                     
@@ -466,7 +466,7 @@ namespace WelviRix
                     for (int i = 0; i <= headerRow.GetUpperBound(0); i++){
                         headerArray[0, i] = headerRow[i];
                     }
-                    Excel.Worksheet ws = rasBpWorkSheet;
+                    Excel.Worksheet ws = activitySheet;
                     // The data is written from row 1 first. Inserting a row here shifts it down by
                     // one, and the header then goes into the freed row 1. Each report sheet below
                     // follows the same order.

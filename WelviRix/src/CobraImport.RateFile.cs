@@ -30,7 +30,7 @@ namespace WelviRix
             Progress.ChangeMessage("Choose a Rate Calculation File", "Choose a Rate Calculation File");
             openFileDialog1.ShowDialog();
 
-            List<RateCalculations> RC = new List<RateCalculations>();
+            List<RateCalculations> calculationRows = new List<RateCalculations>();
 
             // Cancelling the dialog leaves the file name empty and the list empty. The join step
             // then produces no workbook.
@@ -104,7 +104,7 @@ namespace WelviRix
                     r.Source8 = values[row, 18];
                     r.Source9 = values[row, 19];
                     r.Source10 = values[row, 20];
-                    RC.Add(r);
+                    calculationRows.Add(r);
                 }
             }
   
@@ -115,7 +115,7 @@ namespace WelviRix
             Progress.ChangeMessage("Choose a Rate File", "Choose a Rate File");
             openFileDialog1.ShowDialog();
 
-            List<Rates> R = new List<Rates>();
+            List<Rates> rateRows = new List<Rates>();
             if(openFileDialog1.FileName != null && openFileDialog1.FileName != "")
             {
                 xlTempWorkbook = xlWorkBooks.Open(openFileDialog1.FileName);
@@ -166,28 +166,28 @@ namespace WelviRix
                     rr.RateDescription = Convert.ToString(values[row, 3]);
                     rr.Date = values[row, 4];
                     rr.Value = values[row, 5];
-                    R.Add(rr);
+                    rateRows.Add(rr);
                 }
             }
 
             try
             {
-                List<VELLENORates> I = new List<VELLENORates>();
+                List<VELLENORates> rateRecords = new List<VELLENORates>();
                 string rateFile = "";
                 
                 //Join Records
-                if (R.Count > 0 && RC.Count > 0)
+                if (rateRows.Count > 0 && calculationRows.Count > 0)
                 {
                     // The last distinct rate-file name in the rate export fills the "Rate File"
                     // column of every output row.
-                    rateFile = Convert.ToString(R.Select(s => s.RateFile).Distinct().ToList()[R.Select(s => s.RateFile).Distinct().ToList().Count - 1]);
+                    rateFile = Convert.ToString(rateRows.Select(s => s.RateFile).Distinct().ToList()[rateRows.Select(s => s.RateFile).Distinct().ToList().Count - 1]);
 
                     // For each resource, the first field name among its "T"-currency rows. These
                     // names lead the output column order.
-                    List<dynamic> ratesets = RC.Where(r => Convert.ToString(r.Currency).StartsWith("T")).GroupBy(r => r.Resource).Select(g => g.Select(x => x.FieldName).FirstOrDefault()).Distinct().ToList();
+                    List<dynamic> ratesets = calculationRows.Where(r => Convert.ToString(r.Currency).StartsWith("T")).GroupBy(r => r.Resource).Select(g => g.Select(x => x.FieldName).FirstOrDefault()).Distinct().ToList();
                     // Drops rows whose first cell is the header text, so the header row is not
                     // taken as a resource.
-                    List<dynamic> resources = RC.Where(w => w.ResourceFile != "Resource File").Select(x => x.Resource).Distinct().ToList();
+                    List<dynamic> resources = calculationRows.Where(w => w.ResourceFile != "Resource File").Select(x => x.Resource).Distinct().ToList();
                     int counter = 1;
                     int totalresources = resources.Count;
 
@@ -224,12 +224,12 @@ namespace WelviRix
 
                         // Rows with result code "F" are left out. Ordering by Line makes each
                         // referenced field's factor exist before the lines that use it.
-                        List<RateCalculations> rates = RC.Where(x => x.Resource == resource && x.ResultCode != "F").OrderBy(o => o.Line).ToList();
+                        List<RateCalculations> rates = calculationRows.Where(x => x.Resource == resource && x.ResultCode != "F").OrderBy(o => o.Line).ToList();
                         
                         // Pairs each rate set used by this resource with every rate row of the
                         // same set. The result gives the dated values that the match and the date
                         // loop read.
-                        var resultsDatesValues = rates.GroupBy(c => c.RateSet).Join(R,
+                        var resultsDatesValues = rates.GroupBy(c => c.RateSet).Join(rateRows,
                                                                 grp => grp.FirstOrDefault<RateCalculations>().RateSet,
                                                                 rt => rt.RateSet,
                                                                 (grp, rt) => new { rt.RateSet, rt.Date, rt.Value }).ToList();
@@ -348,11 +348,11 @@ namespace WelviRix
                                 buildup.Add(Convert.ToString(rate.FieldName), wrapBuildup);
                                 if (Convert.ToString(rate.Currency).StartsWith("T") == true)
                                 {
-                                    VELLENORates IMSR = new VELLENORates();
-                                    IMSR.Resource = rate.Resource;
-                                    IMSR.FieldName = rate.FieldName;
-                                    IMSR.Date = resourcedate;
-                                    IMSR.Value = wrapBuildup;
+                                    VELLENORates rateRecord = new VELLENORates();
+                                    rateRecord.Resource = rate.Resource;
+                                    rateRecord.FieldName = rate.FieldName;
+                                    rateRecord.Date = resourcedate;
+                                    rateRecord.Value = wrapBuildup;
                                     // Strips identity terms so the string shows only real factors.
                                     // "1+0.2" becomes "0.2" and "0+0.3" becomes "0.3". A trailing
                                     // "+0" blanks the whole string, and a trailing "+1" is cut
@@ -377,10 +377,10 @@ namespace WelviRix
                                     {
                                         buildupStr = "";
                                     }
-                                    IMSR.BuildupString = buildupStr;
-                                    IMSR.Line = rate.Line;
-                                    IMSR.WrapRate = wrapRate;
-                                    I.Add(IMSR);
+                                    rateRecord.BuildupString = buildupStr;
+                                    rateRecord.Line = rate.Line;
+                                    rateRecord.WrapRate = wrapRate;
+                                    rateRecords.Add(rateRecord);
                                 }
                             }
                         }
@@ -390,12 +390,12 @@ namespace WelviRix
                     
                     // One output row per resource and date. Each field fills its own column; every
                     // record writes the wrap rate, so the last record in the group sets it.
-                    var Final = I.GroupBy(r => new { r.Resource, r.Date })
+                    var Final = rateRecords.GroupBy(r => new { r.Resource, r.Date })
                                         .Select(g => new { g.Key.Resource, g.Key.Date, Data = g.ToList() })
                                         .ToList();
 
                     int count = Final.Count();
-                    List<dynamic> AllBuildupFields = I.Select(x => x.FieldName).Distinct().ToList();
+                    List<dynamic> AllBuildupFields = rateRecords.Select(x => x.FieldName).Distinct().ToList();
                     List<string> BuildupFields = new List<string>();
 
                     foreach (var j in ratesets)
