@@ -19,8 +19,8 @@ namespace WelviRix
         public static string Camel = "5, 12.5, 15, 12.5, 5, 5, 12.5, 15, 12.5, 5";
         public static string Duck = "7, 9, 9, 5, 5, 5, 11, 17, 17, 15";
         public static string ReverseDuck = "15, 17, 17, 11, 5, 5, 5, 9, 9, 7";
-        private System.Windows.Forms.DataVisualization.Charting.ChartArea CA1;
-        private System.Windows.Forms.DataVisualization.Charting.SeriesCollection CS;
+        private System.Windows.Forms.DataVisualization.Charting.ChartArea chartArea;
+        private System.Windows.Forms.DataVisualization.Charting.SeriesCollection chartSeries;
 
 
         public TextBox CurrentCustomTb;
@@ -44,17 +44,17 @@ namespace WelviRix
             {
                  
                 this.CenterToScreen();
-                CA1 = chart1.ChartAreas[0];
+                chartArea = chart1.ChartAreas[0];
 
-                CS = chart1.Series;
+                chartSeries = chart1.Series;
 
-                CA1.Position = new ElementPosition(0, 0, 100, 100);
-                CA1.BackColor = Color.FromArgb(128, 252, 252, 252);
-                CA1.AxisY.LabelStyle.Angle = -70;
-                CA1.AxisX.LabelStyle.Angle = -70;
-                CA1.AxisX.Interval = 1;
-                CA1.AxisX.IntervalOffset = 1;
-                CA1.AxisX.MajorGrid.Enabled = false;
+                chartArea.Position = new ElementPosition(0, 0, 100, 100);
+                chartArea.BackColor = Color.FromArgb(128, 252, 252, 252);
+                chartArea.AxisY.LabelStyle.Angle = -70;
+                chartArea.AxisX.LabelStyle.Angle = -70;
+                chartArea.AxisX.Interval = 1;
+                chartArea.AxisX.IntervalOffset = 1;
+                chartArea.AxisX.MajorGrid.Enabled = false;
                 TbFrontLoad.Text = FrontLoad;
                 TbBackLoad.Text = BackLoad;
                 TbBell.Text = Bell;
@@ -82,15 +82,15 @@ namespace WelviRix
 
         /// <summary>
         /// Charts a comma-separated curve as a single series named after the box's
-        /// AccessibleDescription. Needs CA1 and CS, which are only assigned in Curves_Load.
+        /// AccessibleDescription. Needs chartArea and chartSeries, which are only assigned in Curves_Load.
         /// </summary>
         public void CreateChart(TextBox Tb, string CurveString)
         {
 
             // Clearing first keeps one series at a time, so custom boxes that share an
             // AccessibleDescription never add a second series with the same name.
-            CS.Clear();
-            var series1 = CS.Add(Tb.AccessibleDescription);
+            chartSeries.Clear();
+            var series1 = chartSeries.Add(Tb.AccessibleDescription);
 
 
             // Split leaves the spaces after each comma, and double.Parse accepts surrounding white
@@ -112,10 +112,10 @@ namespace WelviRix
 
             }
             // Headroom above the tallest point: FrontLoad peaks at 30, so the axis stops at 32.
-            CA1.AxisY.Maximum = Convert.ToDouble(DataPointsArray.Max()) + 2;
+            chartArea.AxisY.Maximum = DataPointsArray.Max() + 2;
             // Points sit at x = 1..n, so n + 1 leaves a gap after the last point; ten values give
             // a maximum of 11.
-            CA1.AxisX.Maximum = DataPointsArray.Length + 1;
+            chartArea.AxisX.Maximum = DataPointsArray.Length + 1;
             series1.IsVisibleInLegend = false;
         }
 
