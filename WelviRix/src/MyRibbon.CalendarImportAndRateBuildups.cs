@@ -41,18 +41,18 @@ namespace WelviRix
 
                 // Value comes back as a 1-based two-dimensional array, so rows run from 1 to
                 // GetUpperBound(0) and column 2 is B.
-                var v = ws.UsedRange.Cells.Value; //All values from this worksheet
+                var values = ws.UsedRange.Cells.Value; //All values from this worksheet
                 List<calendar> list = new List<calendar>();
                 int successCount = 0;
                 try
                 {
                     //Iterate over it
-                    for (int i = 1; i <= v.GetUpperBound(0); i++) //rowIndex
+                    for (int i = 1; i <= values.GetUpperBound(0); i++) //rowIndex
                     {
-                        var date = v[i, 2];
+                        var date = values[i, 2];
                         if (IsDateTime(date)) //If column 2 is a date (don't want the header row - it's not a date)
                         {
-                            var hours = v[i, 3];
+                            var hours = values[i, 3];
                             if (IsDouble(hours))
                             {
                                 successCount++;
@@ -100,12 +100,12 @@ namespace WelviRix
                 }
                 else
                 {
-                    string c = "";
+                    string conversionNote = "";
                     if (conversions != 0)
                     {
-                        c = conversions + " hours couldn't be converted to a valid number so 1 was used.";
+                        conversionNote = conversions + " hours couldn't be converted to a valid number so 1 was used.";
                     }
-                    MessageBox.Show(new Form { TopMost = true }, totalCount + " periods imported successfully!\r\n" + c);
+                    MessageBox.Show(new Form { TopMost = true }, totalCount + " periods imported successfully!\r\n" + conversionNote);
                 }
             }
             else

@@ -842,20 +842,20 @@ namespace WelviRix
         public void UpdateAvailable()
         {
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
-            string sL = null;
+            string latestVersion = null;
             // The latest version is read from the version element of a remote XML file. On any
-            // failure sL stays null and a message is shown, then the code goes on to the
+            // failure latestVersion stays null and a message is shown, then the code goes on to the
             // comparison.
-            try { sL = XDocument.Load("http://addin-vendor.example/Files/version.xml").Root.Element("version").Value; }
+            try { latestVersion = XDocument.Load("http://addin-vendor.example/Files/version.xml").Root.Element("version").Value; }
             catch { MessageBox.Show(new Form { TopMost = true }, "Couldn't determine version from the site\r\nor no Internet Connectivity.  Report a bug. \r\nCurrent Version: " + ThisVersion); }
 
             try
             {
                 // The versions are compared part by part as numbers, so 1.0.10 is newer than
-                // 1.0.9. A null sL never enters this branch and falls through to the null check.
-                if (sL != null && new Version(ThisVersion) < new Version(sL))
+                // 1.0.9. A null latestVersion never enters this branch and falls through to the null check.
+                if (latestVersion != null && new Version(ThisVersion) < new Version(latestVersion))
                 {
-                    string sMsg = "New version detected. (" + sL + ")";
+                    string sMsg = "New version detected. (" + latestVersion + ")";
                     const string sCaption = "Download the new version?";
                     const MessageBoxButtons btnButtons = MessageBoxButtons.YesNo;
                     const MessageBoxIcon icnIcon = MessageBoxIcon.Question;
@@ -866,7 +866,7 @@ namespace WelviRix
                         Process.Start("https://addin-vendor.example/Home/Download");
                     }
                 }
-                else if (sL == null)
+                else if (latestVersion == null)
                 {
                     MessageBox.Show(new Form { TopMost = true }, "Could not detect the latest version. \r\nPossibly due to Internet Connectivity.Current Version: " + ThisVersion);
                 }
