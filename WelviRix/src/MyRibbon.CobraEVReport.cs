@@ -45,8 +45,8 @@ namespace WelviRix
                 blnEVReportOpened = true;
                 // Worksheets on the application resolves against the active workbook.
                 xlEVSheet = xlApp.Worksheets[1];                        //Specify the worksheet to use in the application.
-                dynamic oRng = xlEVSheet.UsedRange.Value;
-                if (oRng != null)                                       //Assure it contains values.
+                dynamic reportValues = xlEVSheet.UsedRange.Value;
+                if (reportValues != null)                                       //Assure it contains values.
                 {
                     {                        //Create report having Level 3 - WP (Level of Effort) and Cost Account (for TCPI calculation)                   
 
@@ -57,14 +57,14 @@ namespace WelviRix
                         // 15.
                         int colCount = 17;                              //Specify the colum that should be counted.
                                                                         //Make sure there are enough columns.
-                        if (oRng.GetUpperBound(1) >= colCount)
+                        if (reportValues.GetUpperBound(1) >= colCount)
                         {
 
                             //Specify the for loop to look for the WPs.
-                            for (int r = stRow; r <= oRng.GetUpperBound(0); r++)
+                            for (int r = stRow; r <= reportValues.GetUpperBound(0); r++)
                             {
                                 //Get the value of the key field and look for the phrase.
-                                dynamic oVal = oRng[r, 1];
+                                dynamic oVal = reportValues[r, 1];
                                 // Reading stops at the first PMB line, so rows after the baseline
                                 // summary are never loaded.
                                 if (Convert.ToString(oVal) == stRef)
@@ -100,17 +100,17 @@ namespace WelviRix
                                         ev.row = r;                   //Store full data in this row.
                                         // The raw cell is stored, including the leading spaces
                                         // that carry the level.
-                                        ev.CAWP = oRng[r, 1];      //Store in key column - WBS Reference
+                                        ev.CAWP = reportValues[r, 1];      //Store in key column - WBS Reference
 
                                         double cpi = 0;
-                                        if (IsDouble(oRng[r, 15]))
+                                        if (IsDouble(reportValues[r, 15]))
                                         {
-                                            cpi = Convert.ToDouble(oRng[r, 15]);
+                                            cpi = Convert.ToDouble(reportValues[r, 15]);
                                         }
                                         double tcpi = 0;
-                                        if (IsDouble(oRng[r, 17]))
+                                        if (IsDouble(reportValues[r, 17]))
                                         {
-                                            tcpi = Convert.ToDouble(oRng[r, 17]);
+                                            tcpi = Convert.ToDouble(reportValues[r, 17]);
                                         }
                                         ev.CPI = cpi;
                                         ev.TCPI = tcpi;

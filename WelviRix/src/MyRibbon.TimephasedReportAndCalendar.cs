@@ -61,8 +61,7 @@ namespace WelviRix
                 stream.Position = 0;
                 byte[] buffer = new byte[(int)stream.Length];
                 stream.Read(buffer, 0, buffer.Length);
-            string s = Convert.ToBase64String(buffer);
-            WelviRix.Properties.Settings.Default.calendarinfo = s;
+            WelviRix.Properties.Settings.Default.calendarinfo = Convert.ToBase64String(buffer);
             WelviRix.Properties.Settings.Default.Save();}
         }
 

@@ -513,7 +513,7 @@ namespace WelviRix
         {
             Progress LoadCobraStatus = new Progress("Starting Process");
             Progress.ProgressForm.Show();
-            CobraImport C = new CobraImport();
+            CobraImport cobraImport = new CobraImport();
 
             // A new Excel instance is stored in the static xlApp. The ActiveWindow calls below
             // refer to this instance, not to the instance in App.
@@ -602,7 +602,7 @@ namespace WelviRix
             }
             // Runs even when both reports failed or were turned off. In that case the workbook,
             // sheets and lists it receives are null.
-            C.ImportCobraData(false, xlEVWb, xlEVSheet, xlTPSheet, CAPList, WPList);
+            cobraImport.ImportCobraData(false, xlEVWb, xlEVSheet, xlTPSheet, CAPList, WPList);
             try
             {
                 // Collecting and waiting for finalizers first lets pending runtime wrappers for
@@ -655,9 +655,9 @@ namespace WelviRix
         {
             Progress CreateRateStatus = new Progress("Starting Process");
             Progress.ProgressForm.Show();
-            CobraImport C = new CobraImport();
+            CobraImport cobraImport = new CobraImport();
 
-            C.CreateRateFile();
+            cobraImport.CreateRateFile();
             Progress.UpdateProgress(1, "Process Complete", "Process Complete");
             CreateRateStatus.Close();
             CreateRateStatus.Dispose();
@@ -667,11 +667,11 @@ namespace WelviRix
         {
             Progress CobraFBStatus = new Progress("Starting Process");
             Progress.ProgressForm.Show();
-            CobraImport F = new CobraImport();
+            CobraImport cobraImport = new CobraImport();
             // MultipleCobraExports is called with a scope ("ThisFile" or "Multiple"), three flags
             // and a sheet name ("Changes" or "Copy"). The export buttons pass false for all three
             // flags.
-            F.MultipleCobraExports("ThisFile", false, false, false, "Changes");
+            cobraImport.MultipleCobraExports("ThisFile", false, false, false, "Changes");
             Progress.UpdateProgress(1, "Process Complete", "Process Complete");
             CobraFBStatus.Close();
             CobraFBStatus.Dispose();
@@ -681,8 +681,8 @@ namespace WelviRix
         {
             Progress CobraFBStatus = new Progress("Starting Process");
             Progress.ProgressForm.Show();
-            CobraImport F = new CobraImport();
-            F.MultipleCobraExports("Multiple", false, false, false, "Changes");
+            CobraImport cobraImport = new CobraImport();
+            cobraImport.MultipleCobraExports("Multiple", false, false, false, "Changes");
             Progress.UpdateProgress(1, "Process Complete", "Process Complete");
             CobraFBStatus.Close();
             CobraFBStatus.Dispose();
@@ -711,10 +711,10 @@ namespace WelviRix
         {
             Progress alertStatus = new Progress("Starting Process");
             Progress.ProgressForm.Show();
-            CobraImport C = new CobraImport();
+            CobraImport cobraImport = new CobraImport();
             // The compare buttons set the first flag. The "Different" variants also set the second
             // flag, and BtnCompareFiles sets the third flag instead.
-            C.MultipleCobraExports("ThisFile", true, false, false, "Changes");
+            cobraImport.MultipleCobraExports("ThisFile", true, false, false, "Changes");
             Progress.UpdateProgress(1, "Process Complete", "Process Complete");
             alertStatus.Close();
             alertStatus.Dispose();
@@ -724,8 +724,8 @@ namespace WelviRix
         {
             Progress alertStatus = new Progress("Starting Process");
             Progress.ProgressForm.Show();
-            CobraImport C = new CobraImport();
-            C.MultipleCobraExports("Multiple", true, false, false, "Changes");
+            CobraImport cobraImport = new CobraImport();
+            cobraImport.MultipleCobraExports("Multiple", true, false, false, "Changes");
             Progress.UpdateProgress(1, "Process Complete", "Process Complete");
             alertStatus.Close();
             alertStatus.Dispose();
@@ -735,8 +735,8 @@ namespace WelviRix
         {
             Progress alertStatus = new Progress("Starting Process");
             Progress.ProgressForm.Show();
-            CobraImport C = new CobraImport();
-            C.MultipleCobraExports("Multiple", true, true, false, "Copy");
+            CobraImport cobraImport = new CobraImport();
+            cobraImport.MultipleCobraExports("Multiple", true, true, false, "Copy");
             Progress.UpdateProgress(1, "Process Complete", "Process Complete");
             alertStatus.Close();
             alertStatus.Dispose();
@@ -746,8 +746,8 @@ namespace WelviRix
         {
             Progress alertStatus = new Progress("Starting Process");
             Progress.ProgressForm.Show();
-            CobraImport C = new CobraImport();
-            C.MultipleCobraExports("Multiple", true, true, false, "Changes");
+            CobraImport cobraImport = new CobraImport();
+            cobraImport.MultipleCobraExports("Multiple", true, true, false, "Changes");
             Progress.UpdateProgress(1, "Process Complete", "Process Complete");
             alertStatus.Close();
             alertStatus.Dispose();
@@ -758,8 +758,8 @@ namespace WelviRix
         {
             Progress alertStatus = new Progress("Starting Process");
             Progress.ProgressForm.Show();
-            CobraImport C = new CobraImport();
-            C.MultipleCobraExports("ThisFile", true, false, true, "Changes");
+            CobraImport cobraImport = new CobraImport();
+            cobraImport.MultipleCobraExports("ThisFile", true, false, true, "Changes");
             Progress.UpdateProgress(1, "Process Complete", "Process Complete");
             alertStatus.Close();
             alertStatus.Dispose();
@@ -769,8 +769,8 @@ namespace WelviRix
         {
             Progress importProjectStatus = new Progress("Gathering MS Project Information");
             Progress.ProgressForm.Show();
-            ProjectImport PI = new ProjectImport();
-            PI.UpdateProject();
+            ProjectImport projectImport = new ProjectImport();
+            projectImport.UpdateProject();
             Progress.UpdateProgress(1, "Process Complete", "Process Complete");
             importProjectStatus.Close();
             importProjectStatus.Dispose();
@@ -778,8 +778,8 @@ namespace WelviRix
 
         public void BtnViewHCInProject(Microsoft.Office.Core.IRibbonControl control)
         {
-            ProjectImport PI = new ProjectImport();
-            PI.ViewHCInProject();
+            ProjectImport projectImport = new ProjectImport();
+            projectImport.ViewHCInProject();
         }
 
         public void BtnEnableEvents(Microsoft.Office.Core.IRibbonControl control)
