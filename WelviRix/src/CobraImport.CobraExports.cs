@@ -596,15 +596,15 @@ namespace WelviRix
                         
                     }
 
-                    List<ActivityItems> TaskFileThisList1 = ActivityItemsList.Where(x => x.ThisOrLast == "This").ToList();
+                    List<ActivityItems> ActivityThisList = ActivityItemsList.Where(x => x.ThisOrLast == "This").ToList();
                     // Rows with an empty MS_NO are matched by CobraID below, and rows with any
                     // other MS_NO are matched by MS_NO. A null MS_NO fails the first test and
                     // passes the second, so it is grouped with the MS_NO rows.
-                    List<ActivityItems> TaskThisMStasks = TaskFileThisList1.Where(x => x.MS_NO == "").ToList();
-                    List<ActivityItems> TaskThisNONMStasks = TaskFileThisList1.Where(x => x.MS_NO != "").ToList();
-                    List<ActivityItems> TaskFileLastList1 = ActivityItemsList.Where(x => x.ThisOrLast == "Last").ToList();
-                    List<ActivityItems> TaskLastMStasks = TaskFileLastList1.Where(x => x.MS_NO == "").ToList();
-                    List<ActivityItems> TaskLastNONMStasks = TaskFileLastList1.Where(x => x.MS_NO != "").ToList();
+                    List<ActivityItems> TaskThisMStasks = ActivityThisList.Where(x => x.MS_NO == "").ToList();
+                    List<ActivityItems> TaskThisNONMStasks = ActivityThisList.Where(x => x.MS_NO != "").ToList();
+                    List<ActivityItems> ActivityLastList = ActivityItemsList.Where(x => x.ThisOrLast == "Last").ToList();
+                    List<ActivityItems> TaskLastMStasks = ActivityLastList.Where(x => x.MS_NO == "").ToList();
+                    List<ActivityItems> TaskLastNONMStasks = ActivityLastList.Where(x => x.MS_NO != "").ToList();
 
                     // This uses the same two-way outer join and sentinel-date scheme as the
                     // task-file comparison, keyed on MS_NO.
