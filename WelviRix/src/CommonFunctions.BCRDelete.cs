@@ -17,14 +17,14 @@ namespace WelviRix
         /// </summary>
         public void BCRDelete(string DeleteType )
         {
-            double AddTemp = 0;
+            double parsedValue = 0;
             //    Declare the Settings object and set it
             BCRSettings ThisBCR = new BCRSettings(true, false);
             if (ThisBCR.StopProcessing)
             {
                 return;
             }
-            var performanceStartDate = ThisBCR.PEDateRange.Value ;
+            var periodEndDates = ThisBCR.PEDateRange.Value ;
 
             DateTime dateNow = Convert.ToDateTime(ThisBCR.StatusDateRange.Value);
             // Pushing the status date to 23:59:59 makes any column dated on that day count as on
@@ -34,23 +34,23 @@ namespace WelviRix
             int PerformanceEndColumn = 1;
             // Stays 1 if no column date reaches the status date, so rebooking then falls back to
             // the first column.
-            for (int PEC = 1; PEC <= performanceStartDate.GetUpperBound(1); PEC++)
+            for (int PEC = 1; PEC <= periodEndDates.GetUpperBound(1); PEC++)
             {
-                DateTime ColumnDate = performanceStartDate[1, PEC];
+                DateTime ColumnDate = periodEndDates[1, PEC];
                 if (ColumnDate >= dateThen)
                 {
                     PerformanceEndColumn = PEC;
                     break;
                 }
             }
-            for (int ObjectIndex = 1; ObjectIndex <= ThisBCR.ResourceRange.Areas.Count; ObjectIndex++)
+            for (int AreaIndex = 1; AreaIndex <= ThisBCR.ResourceRange.Areas.Count; AreaIndex++)
             {
-                var CriticalityRange = ThisBCR.ResourceRange.Areas[ObjectIndex].Value2;
-                var PlannedRange = ThisBCR.TaskDetailsRange.Areas[ObjectIndex].Value2;
-                int StartingRow = ThisBCR.ResourceRange.Areas[ObjectIndex].Row;
-                int rowRange = ThisBCR.ResourceRange.Areas[ObjectIndex].Rows.Count;
+                var ResourceValues = ThisBCR.ResourceRange.Areas[AreaIndex].Value2;
+                var TaskDetails = ThisBCR.TaskDetailsRange.Areas[AreaIndex].Value2;
+                int StartingRow = ThisBCR.ResourceRange.Areas[AreaIndex].Row;
+                int rowRange = ThisBCR.ResourceRange.Areas[AreaIndex].Rows.Count;
                 int EndingRow = StartingRow + rowRange - 1;
-                int ColumnCount = CriticalityRange.GetUpperBound(1);
+                int ColumnCount = ResourceValues.GetUpperBound(1);
                 bool WarningIsOn = false;
                 Excel.Range WWCells = ThisBCR.BCRSheet.Range[ThisBCR.BCRSheet.Cells[StartingRow, 1], ThisBCR.BCRSheet.Cells[EndingRow, 2]];
                 var WWRange = WWCells.Value;
@@ -60,20 +60,20 @@ namespace WelviRix
                 double CumACWPTemp = 0;
                 // Rows marked "Add" cannot be replanned: they are neither zeroed nor rebooked, and
                 // keep their marker.
-                for (int FirstAddRow = 1; FirstAddRow <= rowRange; FirstAddRow++)
+                for (int RowIndex = 1; RowIndex <= rowRange; RowIndex++)
                 {
                     // Convert.ToString turns an empty cell into an empty string, so only a
                     // non-string null would skip the marker checks.
-                    string foo = Convert.ToString(WWRange[FirstAddRow, 1]);
+                    string marker = Convert.ToString(WWRange[RowIndex, 1]);
                     bool ImportedRow = false;
                     bool AddedRow = false;
-                    if (foo != null)
+                    if (marker != null)
                     {
-                        if (foo.Contains("Import"))
+                        if (marker.Contains("Import"))
                         {
                             ImportedRow = true;
                         }
-                        if (foo.Contains("Add"))
+                        if (marker.Contains("Add"))
                         {
                             AddedRow = true;
                         }
@@ -91,50 +91,50 @@ namespace WelviRix
                     {
                         // Imported rows keep their origin in the marker so they stay
                         // distinguishable from ordinary deletions.
-                        WWRange[FirstAddRow, 1] = "DeleteImport";
+                        WWRange[RowIndex, 1] = "DeleteImport";
                     }
                     else
                     {
-                        WWRange[FirstAddRow, 1] = "Delete";
+                        WWRange[RowIndex, 1] = "Delete";
                     }
                     // Reset per row so one row's actuals never carry into the next.
                     AccumulatedACWPDelta = 0;
                     int AddPerfMonth = 0;
                     int LastIni = 1;
-                    var AddDate = TaskDateRange[FirstAddRow, 2];
-                    for (int LastAddRow = 1; LastAddRow <= ColumnCount; LastAddRow++)
+                    var AddDate = TaskDateRange[RowIndex, 2];
+                    for (int ColumnIndex = 1; ColumnIndex <= ColumnCount; ColumnIndex++)
                     {
-                        if (CriticalityRange[FirstAddRow, LastAddRow] != null)
+                        if (ResourceValues[RowIndex, ColumnIndex] != null)
                         {
-                            DateTime compDate = Convert.ToDateTime(performanceStartDate[1, LastAddRow]);
+                            DateTime compDate = Convert.ToDateTime(periodEndDates[1, ColumnIndex]);
                             compDate = new DateTime(compDate.Year, compDate.Month, compDate.Day, 23, 59, 59);
                             // Periods after the status date are always zeroed; with "SZero" every
                             // period is zeroed, past actuals included.
                             if (compDate > dateNow || DeleteType == "SZero")
                             {
-                                CriticalityRange[FirstAddRow, LastAddRow] = 0;
-                                TaskDateRange[FirstAddRow, 2] = AddDate;
+                                ResourceValues[RowIndex, ColumnIndex] = 0;
+                                TaskDateRange[RowIndex, 2] = AddDate;
                                 // Remembers the last column cleared, whose date later decides
                                 // whether the finish date is moved.
-                                LastIni = LastAddRow;
+                                LastIni = ColumnIndex;
                             }
                             else
                             {
                                 // Non-numeric cells are skipped so text in a period does not break
                                 // the sum.
-                                if (double.TryParse(Convert.ToString(CriticalityRange[FirstAddRow, LastAddRow]), out AddTemp))
+                                if (double.TryParse(Convert.ToString(ResourceValues[RowIndex, ColumnIndex]), out parsedValue))
                                 {
-                                    AccumulatedACWPDelta += CriticalityRange[FirstAddRow, LastAddRow];
+                                    AccumulatedACWPDelta += ResourceValues[RowIndex, ColumnIndex];
                                     // Holds the value of the latest past period, which is left out
                                     // of the reversal when the booking lands in that same column.
-                                    CumACWPTemp = CriticalityRange[FirstAddRow, LastAddRow];
+                                    CumACWPTemp = ResourceValues[RowIndex, ColumnIndex];
                                 }
                             }
                             if (compDate <= dateNow)
                             {
                                 // Ends as the last period on or before the status date that has a
                                 // value.
-                                AddPerfMonth = LastAddRow;
+                                AddPerfMonth = ColumnIndex;
                             }
                         }
                     }
@@ -153,29 +153,29 @@ namespace WelviRix
                         {
                             // Overwrites the last past period with the negated earlier actuals;
                             // e.g. 10 and 5 with the target on the 5 gives -10.
-                            CriticalityRange[FirstAddRow, AddPerfMonth] = (AccumulatedACWPDelta - CumACWPTemp) * -1;
-                            if (performanceStartDate[1, LastIni] < dateThen)
+                            ResourceValues[RowIndex, AddPerfMonth] = (AccumulatedACWPDelta - CumACWPTemp) * -1;
+                            if (periodEndDates[1, LastIni] < dateThen)
                             {
-                                TaskDateRange[FirstAddRow, 2] = dateThen;
+                                TaskDateRange[RowIndex, 2] = dateThen;
                             }
                         }
                         if (DeleteType == "SequalsP")
                         {
                             // Defaults to a full reversal when percent complete is not numeric.
                             double PercentCompleteDelta = 1;
-                            if (double.TryParse(Convert.ToString(PlannedRange[FirstAddRow, ThisBCR.PercentCompleteColumn]), out AddTemp))
+                            if (double.TryParse(Convert.ToString(TaskDetails[RowIndex, ThisBCR.PercentCompleteColumn]), out parsedValue))
                             {
                                 // E.g. 40% complete (0.4) reverses 60% of the actuals.
-                                PercentCompleteDelta = 1 - PlannedRange[FirstAddRow, ThisBCR.PercentCompleteColumn];
+                                PercentCompleteDelta = 1 - TaskDetails[RowIndex, ThisBCR.PercentCompleteColumn];
                             }
                             // A task already at 100% needs no rebooking.
                             if (PercentCompleteDelta != 0)
                             {
-                                double yearDelta = (AccumulatedACWPDelta - CumACWPTemp) * PercentCompleteDelta * -1;
-                                CriticalityRange[FirstAddRow, AddPerfMonth] = yearDelta;
-                                if (performanceStartDate[1, LastIni] < dateThen && yearDelta != 0)
+                                double reversal = (AccumulatedACWPDelta - CumACWPTemp) * PercentCompleteDelta * -1;
+                                ResourceValues[RowIndex, AddPerfMonth] = reversal;
+                                if (periodEndDates[1, LastIni] < dateThen && reversal != 0)
                                 {
-                                    TaskDateRange[FirstAddRow, 2] = dateThen;
+                                    TaskDateRange[RowIndex, 2] = dateThen;
                                 }
                             }
                         }
@@ -188,7 +188,7 @@ namespace WelviRix
                 Excel.Range MultiuseCells = ThisBCR.BCRSheet.Range[ThisBCR.BCRSheet.Cells[StartingRow, ThisBCR.MultiuseColumnNumber], ThisBCR.BCRSheet.Cells[EndingRow, ThisBCR.MultiuseColumnNumber]];
                 MultiuseCells.Locked = false;
                 //    Put back objects
-                ThisBCR.ResourceRange.Areas[ObjectIndex].Value2 = CriticalityRange;
+                ThisBCR.ResourceRange.Areas[AreaIndex].Value2 = ResourceValues;
                 WWCells.Value = WWRange;
                 TaskDateCells.Value2 = TaskDateRange;
             }

@@ -20,33 +20,33 @@ namespace WelviRix
                 int r1 = set.ResourceRange.Areas[i].Row;
                 int rows = set.ResourceRange.Areas[i].Rows.Count;
                 int r2 = r1 + rows - 1;
-                Excel.Range rngT = set.BCRSheet.Range[set.BCRSheet.Cells[r1, 1], set.BCRSheet.Cells[r2, 2]];
+                Excel.Range markerCells = set.BCRSheet.Range[set.BCRSheet.Cells[r1, 1], set.BCRSheet.Cells[r2, 2]];
                 // Reads the block as one 1-based 2D array; writing it back at the end keeps COM
                 // calls to one read and one write per area.
-                dynamic resources = rngT.Value;
-                bool imported = false;
+                dynamic markers = markerCells.Value;
+                bool warned = false;
                 for (int r = 1; r <= rows; r++)
                 {
-                    var imp = resources[r, 1];
-                    if (imp == null)
+                    var marker = markers[r, 1];
+                    if (marker == null)
                     {
-                        resources[r, 1] = "Import";
+                        markers[r, 1] = "Import";
                     }
                     else
                     {
-                        string text = Convert.ToString(imp);
+                        string text = Convert.ToString(marker);
                         if (!text.Contains("Import"))
                         {
                             if (!text.Contains("Add"))
                             {
-                                imp = "Import";
+                                marker = "Import";
                                 // Appends to the existing text, so "Done" becomes "DoneImport";
                                 // rows already holding "Import" are left unchanged.
-                                resources[r, 1] += imp;
+                                markers[r, 1] += marker;
                             }
-                            else if (!imported)
+                            else if (!warned)
                             {
-                                imported = true;
+                                warned = true;
                                 _ = MessageBox.Show(new Form() { TopMost = true }, 
                                     "You cannot Import Added Rows, they must be entered into MS Project manually. " +
                                     "Will continue to flag eligible rows.", "Warning", MessageBoxButtons.OK, 
@@ -55,7 +55,7 @@ namespace WelviRix
                         }
                     }
                 }
-                rngT.Value = resources;
+                markerCells.Value = markers;
             }
             // Protection is applied after all areas are written.
             set.ProtectSheet(set.BCRSheet, true);

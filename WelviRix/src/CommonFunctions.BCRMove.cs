@@ -32,32 +32,32 @@ namespace WelviRix
             int DestinationEnd;
             int RowCount;
             dynamic TaskArray;
-            dynamic TaskData2;
+            dynamic TaskArrayBelow;
             string TaskGuid;
             int MoveToRow;
             int MoveBeforeRow;
             int TaskIndex;
-            int ParentIndex;
-            int ValueToLookFor;
+            int FirstMovedRow;
+            int LastMovedRow;
             Microsoft.Office.Interop.Excel.Range rngAfter;
             Microsoft.Office.Interop.Excel.Range rngTask;
-            Microsoft.Office.Interop.Excel.Range rngTask2;
+            Microsoft.Office.Interop.Excel.Range rngTaskBelow;
             Microsoft.Office.Interop.Excel.Range rngBefore;
-            string MyMessage;
             string MyTitle;
+            string MyMessage;
 
             // See if the Autofilter is enabled.  If yet, inform the user that they will only be move appropriately
             // if the autofilter is disabled.
             if (_BCRSheet.AutoFilterMode == true)
             {
-                MyMessage = "Filter Detected";
-                MyTitle = "In order to move row(s), Autofilter can not be enabled since the row(s) must be moved"
+                MyTitle = "Filter Detected";
+                MyMessage = "In order to move row(s), Autofilter can not be enabled since the row(s) must be moved"
                     + " above or below the last instance of a task. Also, all selected rows must be contiguous or"
                     + " you will an abort message." + "\r\n\r\n" + "Would you like to remove the Autofilter to attempt"
                     + " to move the row(s)?";
 
                 // If user says "No", simply return without doing anything.  Else, turn off the Autofilter.
-                if (MessageBox.Show(new Form { TopMost = true }, MyTitle, MyMessage, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+                if (MessageBox.Show(new Form { TopMost = true }, MyMessage, MyTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                 {
                     return;
                 }
@@ -95,12 +95,12 @@ namespace WelviRix
 
             // Read the task guids above and below the selection
             rngTask = BCRStructure.BCRSheet.Range[BCRStructure.BCRSheet.Cells[1, BCRStructure.TaskGuidColumnNumber], BCRStructure.BCRSheet.Cells[SelectedRowStart, BCRStructure.TaskGuidColumnNumber]];
-            rngTask2 = BCRStructure.BCRSheet.Range[BCRStructure.BCRSheet.Cells[SelectedRowFinish, BCRStructure.TaskGuidColumnNumber], BCRStructure.BCRSheet.Cells[BCRStructure.RowCount + 1, BCRStructure.TaskGuidColumnNumber]];
+            rngTaskBelow = BCRStructure.BCRSheet.Range[BCRStructure.BCRSheet.Cells[SelectedRowFinish, BCRStructure.TaskGuidColumnNumber], BCRStructure.BCRSheet.Cells[BCRStructure.RowCount + 1, BCRStructure.TaskGuidColumnNumber]];
             // Value of a multi-cell range is a 1-based two-dimensional array. Because rngTask
-            // starts at row 1, TaskArray[r, 1] is sheet row r. TaskData2[k, 1] is sheet row
+            // starts at row 1, TaskArray[r, 1] is sheet row r. TaskArrayBelow[k, 1] is sheet row
             // SelectedRowFinish + k - 1.
             TaskArray = rngTask.Value;
-            TaskData2 = rngTask2.Value;
+            TaskArrayBelow = rngTaskBelow.Value;
 
             // Search upward for the task above the selected task and the first row of that task
             TaskGuid = Convert.ToString(TaskArray[SelectedRowStart, 1]);
@@ -156,11 +156,11 @@ namespace WelviRix
             }
 
             // Search downward for the last row of the selected task and the last row of the task below it
-            TaskGuid = Convert.ToString(TaskData2[1, 1]);
+            TaskGuid = Convert.ToString(TaskArrayBelow[1, 1]);
 
             // A blank guid on the last selected row and on the row below it makes the block end at
             // the selection, with the swap partner being the single row below.
-            if (TaskGuid == null && Convert.ToString(TaskData2[2, 1]) == null)
+            if (TaskGuid == null && Convert.ToString(TaskArrayBelow[2, 1]) == null)
             {
                 RowCount = SelectedRowFinish + 1;
                 DestinationEnd = SelectedRowFinish;
@@ -170,11 +170,11 @@ namespace WelviRix
                 string NextGuid = "";
                 int NextRow = 0;
 
-                for (int Counter = 2; Counter <= TaskData2.GetLength(0); Counter++)
+                for (int Counter = 2; Counter <= TaskArrayBelow.GetLength(0); Counter++)
                 {
-                    if (Convert.ToString(TaskData2[Counter, 1]) != TaskGuid)
+                    if (Convert.ToString(TaskArrayBelow[Counter, 1]) != TaskGuid)
                     {
-                        NextGuid = Convert.ToString(TaskData2[Counter, 1]);
+                        NextGuid = Convert.ToString(TaskArrayBelow[Counter, 1]);
                         NextRow = Counter;
                         // The block ends on the row before the first different guid. For example,
                         // SelectedRowFinish 10 and Counter 4 means row 13 differs, so
@@ -186,11 +186,11 @@ namespace WelviRix
 
                 // When the task below starts on the last row read (RowCount + 1), its end is not
                 // searched and RowCount keeps its default value.
-                if (NextRow != TaskData2.GetLength(0))
+                if (NextRow != TaskArrayBelow.GetLength(0))
                 {
-                    for (int Counter = NextRow + 1; Counter <= TaskData2.GetLength(0); Counter++)
+                    for (int Counter = NextRow + 1; Counter <= TaskArrayBelow.GetLength(0); Counter++)
                     {
-                        if (Convert.ToString(TaskData2[Counter, 1]) != NextGuid)
+                        if (Convert.ToString(TaskArrayBelow[Counter, 1]) != NextGuid)
                         {
                             // RowCount now holds the last row of the task below, so a downward
                             // move inserts after it.
@@ -259,8 +259,8 @@ namespace WelviRix
             }
 
             TaskIndex = RowCount;
-            ParentIndex = 3;
-            ValueToLookFor = 3;
+            FirstMovedRow = 3;
+            LastMovedRow = 3;
 
             // A downward move is refused when the task below ends past the last detail row.
             if (TaskIndex > BCRStructure.RowCount && MoveBy == 1)
@@ -273,8 +273,8 @@ namespace WelviRix
             }
             // The same row numbers are cut on the copy sheet so that both sheets stay row-aligned
             // after the move.
-            Excel.Range ParentRange = BCRStructure.BCRSheet.Rows[$"{RowEnd}:{DestinationEnd}"];
-            Excel.Range ParentRangeCopy = BCRStructure.BCRCopySheet.Rows[$"{RowEnd}:{DestinationEnd}"];
+            Excel.Range BlockRange = BCRStructure.BCRSheet.Rows[$"{RowEnd}:{DestinationEnd}"];
+            Excel.Range BlockRangeCopy = BCRStructure.BCRCopySheet.Rows[$"{RowEnd}:{DestinationEnd}"];
 
             // Move the rows
             if (MoveBy == 1)
@@ -283,36 +283,36 @@ namespace WelviRix
                 // row places the block directly below that task.
                 TaskIndex = TaskIndex + 1;
                 rngAfter = BCRStructure.BCRSheet.Rows[$"{TaskIndex}:{TaskIndex}"];
-                rngAfter.Insert(XlInsertShiftDirection.xlShiftDown, ParentRange.Cut());
+                rngAfter.Insert(XlInsertShiftDirection.xlShiftDown, BlockRange.Cut());
                 rngAfter = BCRStructure.BCRCopySheet.Rows[$"{TaskIndex}:{TaskIndex}"];
-                rngAfter.Insert(XlInsertShiftDirection.xlShiftDown, ParentRangeCopy.Cut());
+                rngAfter.Insert(XlInsertShiftDirection.xlShiftDown, BlockRangeCopy.Cut());
                 TaskIndex = TaskIndex - 1;
                 // After the cut rows leave their old place, the block ends at TaskIndex. For
                 // example, RowEnd 10, DestinationEnd 12 and TaskIndex 20 give selected rows 18 to
                 // 20.
-                ParentIndex = TaskIndex - (DestinationEnd - RowEnd);
-                ValueToLookFor = TaskIndex;
+                FirstMovedRow = TaskIndex - (DestinationEnd - RowEnd);
+                LastMovedRow = TaskIndex;
             }
             else if (MoveBy == -1)
             {
                 rngBefore = BCRStructure.BCRSheet.Rows[$"{MoveBeforeRow}:{MoveBeforeRow}"];
-                rngBefore.Insert(XlInsertShiftDirection.xlShiftDown, ParentRange.Cut());
+                rngBefore.Insert(XlInsertShiftDirection.xlShiftDown, BlockRange.Cut());
                 rngBefore = BCRStructure.BCRCopySheet.Rows[$"{MoveBeforeRow}:{MoveBeforeRow}"];
-                rngBefore.Insert(XlInsertShiftDirection.xlShiftDown, ParentRangeCopy.Cut());
-                ParentIndex = MoveBeforeRow;
+                rngBefore.Insert(XlInsertShiftDirection.xlShiftDown, BlockRangeCopy.Cut());
+                FirstMovedRow = MoveBeforeRow;
                 // When moving up, the block starts at the first row of the previous task and keeps
                 // its height.
-                ValueToLookFor = MoveBeforeRow + (DestinationEnd - RowEnd);
+                LastMovedRow = MoveBeforeRow + (DestinationEnd - RowEnd);
             }
             else
             {
                 if (MoveToRow >= SelectedRowStart)
                 {
                     // User entered a destination row below the selection: move after the last row of the task at that row
-                    TaskData2 = ((Excel.Range)BCRStructure.BCRSheet.Range[BCRStructure.BCRSheet.Cells[MoveToRow, BCRStructure.TaskGuidColumnNumber], BCRStructure.BCRSheet.Cells[BCRStructure.RowCount + 1, BCRStructure.TaskGuidColumnNumber]]).Value;
-                    // TaskData2 is reread from MoveToRow, so TaskData2[k, 1] here is sheet row
+                    TaskArrayBelow = ((Excel.Range)BCRStructure.BCRSheet.Range[BCRStructure.BCRSheet.Cells[MoveToRow, BCRStructure.TaskGuidColumnNumber], BCRStructure.BCRSheet.Cells[BCRStructure.RowCount + 1, BCRStructure.TaskGuidColumnNumber]]).Value;
+                    // TaskArrayBelow is reread from MoveToRow, so TaskArrayBelow[k, 1] here is sheet row
                     // MoveToRow + k - 1.
-                    TaskGuid = Convert.ToString(TaskData2[1, 1]);
+                    TaskGuid = Convert.ToString(TaskArrayBelow[1, 1]);
 
                     if (TaskGuid == null)
                     {
@@ -322,9 +322,9 @@ namespace WelviRix
                     }
                     else
                     {
-                        for (int Counter = 2; Counter <= TaskData2.GetLength(0); Counter++)
+                        for (int Counter = 2; Counter <= TaskArrayBelow.GetLength(0); Counter++)
                         {
-                            if (Convert.ToString(TaskData2[Counter, 1]) != TaskGuid)
+                            if (Convert.ToString(TaskArrayBelow[Counter, 1]) != TaskGuid)
                             {
                                 // MoveToRow becomes the row after the last row of the target task,
                                 // so the block lands below the whole task rather than inside it.
@@ -336,9 +336,9 @@ namespace WelviRix
                     }
 
                     // The cut rows sat above the target, so once they are removed the block ends
-                    // at MoveToRow - 1 and starts ParentRange.Rows.Count rows earlier.
-                    ParentIndex = MoveToRow - ParentRange.Rows.Count;
-                    ValueToLookFor = MoveToRow - 1;
+                    // at MoveToRow - 1 and starts BlockRange.Rows.Count rows earlier.
+                    FirstMovedRow = MoveToRow - BlockRange.Rows.Count;
+                    LastMovedRow = MoveToRow - 1;
                 }
                 else
                 {
@@ -364,18 +364,18 @@ namespace WelviRix
 
                     // Moving up leaves the rows above the target unchanged, so the block starts
                     // exactly at MoveToRow.
-                    ParentIndex = MoveToRow;
-                    ValueToLookFor = MoveToRow + ParentRange.Rows.Count - 1;
+                    FirstMovedRow = MoveToRow;
+                    LastMovedRow = MoveToRow + BlockRange.Rows.Count - 1;
                 }
 
                 rngAfter = BCRStructure.BCRSheet.Rows[$"{MoveToRow}:{MoveToRow}"];
-                rngAfter.Insert(XlInsertShiftDirection.xlShiftDown, ParentRange.Cut());
+                rngAfter.Insert(XlInsertShiftDirection.xlShiftDown, BlockRange.Cut());
                 rngAfter = BCRStructure.BCRCopySheet.Rows[$"{MoveToRow}:{MoveToRow}"];
-                rngAfter.Insert(XlInsertShiftDirection.xlShiftDown, ParentRangeCopy.Cut());
+                rngAfter.Insert(XlInsertShiftDirection.xlShiftDown, BlockRangeCopy.Cut());
             }
 
             // Select the moved rows
-            rngAfter = BCRStructure.BCRSheet.Rows[$"{ParentIndex}:{ValueToLookFor}"];
+            rngAfter = BCRStructure.BCRSheet.Rows[$"{FirstMovedRow}:{LastMovedRow}"];
             rngAfter.Select();
 
             if (MoveBy == 0)
@@ -384,11 +384,11 @@ namespace WelviRix
                 // scrollable area.
                 if (App.ActiveWindow.Panes.Count >= 4)
                 {
-                    App.ActiveWindow.Panes[4].ScrollRow = ParentIndex;
+                    App.ActiveWindow.Panes[4].ScrollRow = FirstMovedRow;
                 }
                 else
                 {
-                    App.ActiveWindow.ScrollRow = ParentIndex;
+                    App.ActiveWindow.ScrollRow = FirstMovedRow;
                 }
             }
 

@@ -10,8 +10,8 @@ namespace WelviRix
 	{
 		public void BCRSort(string SortOrder)
 		{
-			var command = new BCRSettings(true, false);
-			if (command.StopProcessing)
+			var settings = new BCRSettings(true, false);
+			if (settings.StopProcessing)
 			{
 				return;
 			}
@@ -27,30 +27,30 @@ namespace WelviRix
 			}
 
 			// Remembered so the filter can be restored after the sort.
-			bool BCRFilterState = command.BCRSheet.AutoFilterMode;
-			command.BCRSheet.AutoFilterMode = false;
+			bool BCRFilterState = settings.BCRSheet.AutoFilterMode;
+			settings.BCRSheet.AutoFilterMode = false;
 
 			// Find the active cell column number
-			var ActiveColumn = command.ActiveRange.Column;
+			var ActiveColumn = settings.ActiveRange.Column;
 			// A column past the used range would sort outside workRange.
-			if (ActiveColumn > command.ResourceSpreadFinishColumn)
+			if (ActiveColumn > settings.ResourceSpreadFinishColumn)
 			{
 				MessageBox.Show(new Form() { TopMost = true }, @"Sort column greater than used column range");
-				command.ProtectSheet(command.BCRSheet, true);
-				command.ProtectSheet(command.BCRCopySheet, true);
+				settings.ProtectSheet(settings.BCRSheet, true);
+				settings.ProtectSheet(settings.BCRCopySheet, true);
 				return;
 			}
 
 			// The tracking column sits one past the last used column, so sorting never mixes it
 			// with report data.
-			var SortColumn1 = command.ResourceSpreadFinishColumn + 1;
-			Excel.Range workRange = command.BCRSheet.Range[command.BCRSheet.Cells[command.StartDetailRow, 1]
-				, command.BCRSheet.Cells[command.RowCount, SortColumn1]];
+			var TrackingColumn = settings.ResourceSpreadFinishColumn + 1;
+			Excel.Range workRange = settings.BCRSheet.Range[settings.BCRSheet.Cells[settings.StartDetailRow, 1]
+				, settings.BCRSheet.Cells[settings.RowCount, TrackingColumn]];
 
-			Excel.Range workRangeCopySheet = command.BCRCopySheet.Range[command.BCRCopySheet.Cells[command.StartDetailRow, 1]
-				, command.BCRCopySheet.Cells[command.RowCount, SortColumn1]];
+			Excel.Range workRangeCopySheet = settings.BCRCopySheet.Range[settings.BCRCopySheet.Cells[settings.StartDetailRow, 1]
+				, settings.BCRCopySheet.Cells[settings.RowCount, TrackingColumn]];
 
-			var RowOffset = command.StartDetailRow - 1;
+			var RowOffset = settings.StartDetailRow - 1;
 
 			//Add row number column for tracking
 			List<SortDetail> BeforeRowList = new List<SortDetail>();
@@ -60,7 +60,7 @@ namespace WelviRix
 			// row.
 			for (int i = 1; i <= RowValues.GetUpperBound(0); i++)
 			{
-				RowValues[i, SortColumn1] = i + RowOffset;
+				RowValues[i, TrackingColumn] = i + RowOffset;
 			}
 
 			//Store before value for column 1
@@ -68,10 +68,10 @@ namespace WelviRix
 			dynamic WorkRangeCopyValues = workRangeCopySheet.Formula;
 			for (int i = 1; i <= WorkRangeCopyValues.GetUpperBound(0); i++)
 			{
-				object TempV = Convert.ToString(i + RowOffset);
-				object tempObject = WorkRangeCopyValues[i, SortColumn1];
-				WorkRangeCopyValues[i, SortColumn1] = i + RowOffset;
-				BeforeRowList.Add(new SortDetail(i + RowOffset, null, tempObject, TempV));
+				object rowNumber = Convert.ToString(i + RowOffset);
+				object priorValue = WorkRangeCopyValues[i, TrackingColumn];
+				WorkRangeCopyValues[i, TrackingColumn] = i + RowOffset;
+				BeforeRowList.Add(new SortDetail(i + RowOffset, null, priorValue, rowNumber));
 			}
 
 			workRangeCopySheet.Formula = WorkRangeCopyValues;
@@ -83,12 +83,12 @@ namespace WelviRix
 			for (int Irow = 1; Irow <= WorkRangeValues.GetUpperBound(0); Irow++)
 			{
 				List<object> RowDetail = new List<object>();
-				object RMax = Convert.ToString(WorkRangeValues[Irow, SortColumn1]);
+				object rowNumber = Convert.ToString(WorkRangeValues[Irow, TrackingColumn]);
 				for (int iCol = 1; iCol <= WorkRangeValues.GetUpperBound(1); iCol++)
 				{
 					RowDetail.Add(WorkRangeValues[Irow, iCol]);
 				}
-				AfterRowList.Add(new SortDetail(Irow + RowOffset, RowDetail, "", RMax));
+				AfterRowList.Add(new SortDetail(Irow + RowOffset, RowDetail, "", rowNumber));
 			}
 
 			// Both lists are keyed by sheet row, so this pairs each sorted row with the value that
@@ -104,13 +104,13 @@ namespace WelviRix
 
 			// RowOutput is 0-based while RowDetail is read from a 1-based array, so the indices
 			// shift by one between them.
-			object[,] RowOutput = new object[Joined.Count, SortColumn1];
+			object[,] RowOutput = new object[Joined.Count, TrackingColumn];
 			int iSortRow = 0;
 			foreach (var itemPair in Joined)
 			{
 				// The tracking column is overwritten with the copy sheet's original contents for
 				// that row position, so the row numbers never stay on the sheet.
-				RowOutput[iSortRow, SortColumn1 - 1] = itemPair.before.RowC1PriorValue;
+				RowOutput[iSortRow, TrackingColumn - 1] = itemPair.before.RowC1PriorValue;
 				for (int i = 1; i < itemPair.after.RowDetail.Count(); i++)
 				{
 					RowOutput[iSortRow, i - 1] = itemPair.after.RowDetail[i - 1];
@@ -123,15 +123,14 @@ namespace WelviRix
 
 			if (BCRFilterState)
 			{
-				var RowOffsetA = command.StartDetailRow - 1;
 				// The autofilter is reapplied on the header row, the row just above the first
 				// detail row.
-				command.BCRSheet.Rows[RowOffsetA.ToString() + ":" + RowOffsetA.ToString(), Type.Missing]
+				settings.BCRSheet.Rows[RowOffset.ToString() + ":" + RowOffset.ToString(), Type.Missing]
                    .AutoFilter(1, Type.Missing, Excel.XlAutoFilterOperator.xlAnd, Type.Missing, Type.Missing);
             }
 
-			command.ProtectSheet(command.BCRSheet, true);
-			command.ProtectSheet(command.BCRCopySheet, true);
+			settings.ProtectSheet(settings.BCRSheet, true);
+			settings.ProtectSheet(settings.BCRCopySheet, true);
 		}
 	}
 }

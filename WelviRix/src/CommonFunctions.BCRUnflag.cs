@@ -20,26 +20,26 @@ namespace WelviRix
             }
             for (int j = 1; j <= bcrsettings.ResourceRange.Areas.Count; j++)
             {
-                int rows = bcrsettings.ResourceRange.Areas[j].Row;
-                int cOUNT = bcrsettings.ResourceRange.Areas[j].Rows.Count;
-                int num = rows + cOUNT - 1;
+                int startRow = bcrsettings.ResourceRange.Areas[j].Row;
+                int rowCount = bcrsettings.ResourceRange.Areas[j].Rows.Count;
+                int endRow = startRow + rowCount - 1;
                 // Reads rows of the area but always columns A and B; only column A is changed, and
                 // B is written back with the value read.
-                Microsoft.Office.Interop.Excel.Range range = bcrsettings.BCRSheet.Range[bcrsettings.BCRSheet.Cells[rows, 1], bcrsettings.BCRSheet.Cells[num, 2]];
+                Microsoft.Office.Interop.Excel.Range range = bcrsettings.BCRSheet.Range[bcrsettings.BCRSheet.Cells[startRow, 1], bcrsettings.BCRSheet.Cells[endRow, 2]];
                 // One bulk read and one bulk write per area avoids a round trip to Excel for each
                 // cell.
                 dynamic value = range.Value;
-                for (int k = 1; k <= cOUNT; k++)
+                for (int k = 1; k <= rowCount; k++)
                 {
-                    dynamic obj = value[k, 1];
-                    if (obj != null)
+                    dynamic label = value[k, 1];
+                    if (label != null)
                     {
-                        if (Convert.ToString(obj).Contains("Import"))
+                        if (Convert.ToString(label).Contains("Import"))
                         {
                             // Every occurrence of "Import" in the label is removed, not only the
                             // first.
-                            obj = obj.Replace("Import", "");
-                            value[k, 1] = obj;
+                            label = label.Replace("Import", "");
+                            value[k, 1] = label;
                         }
                     }
                 }
