@@ -56,9 +56,9 @@ namespace WelviRix
             string szDataWorkbook = "[" + App.ActiveWorkbook.Name + "]";
 
 
-            Workbooks NewWB = App.Workbooks;
+            Workbooks workbooks = App.Workbooks;
 
-            Workbook NewWorkbook = NewWB.Add();
+            Workbook NewWorkbook = workbooks.Add();
 
             // Copy the source sheets over to the new Excel file
             bCRr.BCRCopySheet.Copy(Before: NewWorkbook.Worksheets[1]);
@@ -95,7 +95,7 @@ namespace WelviRix
             // Work on the build cost report area so it refers to the new workbook
             Microsoft.Office.Interop.Excel.Range WorkRange = excelSheet.Range[excelSheet.Cells[bCRr.RowCount + 1, 1], excelSheet.Cells[bCRr.BCRRange.Rows.Count, bCRr.ResourceSpreadFinishColumn]];
             dynamic formulaValues = bCRr.BCRRange.Formula;
-            int r = 1;
+            int firstResourceRow = 1;
            
             int RowEnd = 1;
             // Establish the ending seperator (Assumes last line in Grand Total Line - change if that is not true)
@@ -109,14 +109,14 @@ namespace WelviRix
 
                 if (strCheck == "Grand Total")
                 {
-                    r = i + 1;
+                    firstResourceRow = i + 1;
                     break;
                 }
             }
-            Microsoft.Office.Interop.Excel.Range CopyWorkRange2 = excelSheet.Range[excelSheet.Cells[r, bCRr.ResourceSpreadStartColumn], excelSheet.Cells[RowEnd, bCRr.ResourceSpreadFinishColumn]];
+            Microsoft.Office.Interop.Excel.Range FooterResourceRange = excelSheet.Range[excelSheet.Cells[firstResourceRow, bCRr.ResourceSpreadStartColumn], excelSheet.Cells[RowEnd, bCRr.ResourceSpreadFinishColumn]];
             // Read the whole block's formulas as one 1-based 2D array, so the edits need a single
             // round trip to Excel.
-            formulaValues = CopyWorkRange2.Formula;
+            formulaValues = FooterResourceRange.Formula;
 
             for (int rr = 1; rr <= formulaValues.GetUpperBound(0); rr++)
             {
@@ -130,7 +130,7 @@ namespace WelviRix
             }
 
             // Write the edited array back in one assignment.
-            CopyWorkRange2.Formula = formulaValues;
+            FooterResourceRange.Formula = formulaValues;
 
             // Convert the detail rows of the copy sheet to values as well
             Microsoft.Office.Interop.Excel.Range CopyWorkRange = excelSheetCopy.Range[excelSheetCopy.Cells[bCRr.StartDetailRow, 1], excelSheetCopy.Cells[bCRr.RowCount, bCRr.ResourceSpreadFinishColumn]];
@@ -139,7 +139,7 @@ namespace WelviRix
             CopyWorkRange.PasteSpecial(Microsoft.Office.Interop.Excel.XlPasteType.xlPasteValues);
 
             // Determine which rows you uniquely should delete
-            List<int> rowsToDelete = new List<int>();
+            List<int> selectedRows = new List<int>();
 
             // Areas covers a selection made of several separate blocks. Each area adds all of its
             // rows.
@@ -150,50 +150,50 @@ namespace WelviRix
 
                 for (int j = startRow + numRows - 1; j >= startRow; j--)
                 {
-                    rowsToDelete.Add(j);
+                    selectedRows.Add(j);
                 }
             }
 
             // Every detail row outside the selected resource areas is deleted. Except also drops
             // duplicates. For example, StartDetailRow 5, RowCount 10 and a selection of 6 to 7
             // give 5, 8, 9 and 10.
-            var req = Enumerable.Range(bCRr.StartDetailRow, bCRr.RowCount - bCRr.StartDetailRow + 1).ToList();
-            var rowsToDelete2 = req.Except(rowsToDelete).ToList();
+            var detailRows = Enumerable.Range(bCRr.StartDetailRow, bCRr.RowCount - bCRr.StartDetailRow + 1).ToList();
+            var rowsToDelete = detailRows.Except(selectedRows).ToList();
 
-            if (rowsToDelete2.Count > 0)
+            if (rowsToDelete.Count > 0)
             {
                 // Seed the union with the first row so App.Union always has a valid range to start
                 // from.
-                Microsoft.Office.Interop.Excel.Range rangeToDelete = excelSheet.Rows[rowsToDelete2[0] + ":" + rowsToDelete2[0]];
-                Microsoft.Office.Interop.Excel.Range rangeToDelete2 = excelSheetCopy.Rows[rowsToDelete2[0] + ":" + rowsToDelete2[0]];
+                Microsoft.Office.Interop.Excel.Range rangeToDelete = excelSheet.Rows[rowsToDelete[0] + ":" + rowsToDelete[0]];
+                Microsoft.Office.Interop.Excel.Range copyRangeToDelete = excelSheetCopy.Rows[rowsToDelete[0] + ":" + rowsToDelete[0]];
                 int firstRow = 0;
                 int lastRow = 0;
 
                 // Runs of consecutive rows are merged into "first:last" ranges and joined with
                 // Union. This keeps the number of ranges in the union small.
-                for (int i = 0; i < rowsToDelete2.Count; i++)
+                for (int i = 0; i < rowsToDelete.Count; i++)
                 {
-                    firstRow = rowsToDelete2[i];
+                    firstRow = rowsToDelete[i];
 
-                    if (i == rowsToDelete2.Count - 1)
+                    if (i == rowsToDelete.Count - 1)
                     {
-                        Microsoft.Office.Interop.Excel.Range cc = excelSheet.Rows[firstRow + ":" + firstRow];
-                        Microsoft.Office.Interop.Excel.Range cc2 = excelSheetCopy.Rows[firstRow + ":" + firstRow];
-                        rangeToDelete = App.Union(rangeToDelete, cc);
-                        rangeToDelete2 = App.Union(rangeToDelete2, cc2);
+                        Microsoft.Office.Interop.Excel.Range row = excelSheet.Rows[firstRow + ":" + firstRow];
+                        Microsoft.Office.Interop.Excel.Range copyRow = excelSheetCopy.Rows[firstRow + ":" + firstRow];
+                        rangeToDelete = App.Union(rangeToDelete, row);
+                        copyRangeToDelete = App.Union(copyRangeToDelete, copyRow);
                     }
                     else
                     {
                         // Step through cells until find the end of the contiguous range
-                        while (i < rowsToDelete2.Count - 2 && rowsToDelete2[i] + 1 == rowsToDelete2[i + 1])
+                        while (i < rowsToDelete.Count - 2 && rowsToDelete[i] + 1 == rowsToDelete[i + 1])
                         {
                             i++;
                         }
-                        lastRow = rowsToDelete2[i];
-                        Microsoft.Office.Interop.Excel.Range bb = excelSheet.Rows[firstRow + ":" + lastRow];
-                        Microsoft.Office.Interop.Excel.Range colB2 = excelSheetCopy.Rows[firstRow + ":" + lastRow];
-                        rangeToDelete = App.Union(rangeToDelete, bb);
-                        rangeToDelete2 = App.Union(rangeToDelete2, colB2);
+                        lastRow = rowsToDelete[i];
+                        Microsoft.Office.Interop.Excel.Range rows = excelSheet.Rows[firstRow + ":" + lastRow];
+                        Microsoft.Office.Interop.Excel.Range copyRows = excelSheetCopy.Rows[firstRow + ":" + lastRow];
+                        rangeToDelete = App.Union(rangeToDelete, rows);
+                        copyRangeToDelete = App.Union(copyRangeToDelete, copyRows);
                     }
 
                 }
@@ -202,7 +202,7 @@ namespace WelviRix
                 // numbers of later ones. The same rows go from both sheets, which keeps them
                 // aligned.
                 rangeToDelete.Delete();
-                rangeToDelete2.Delete();
+                copyRangeToDelete.Delete();
             }
 
             excelSheet.Cells[1, 1] = "Copy";
@@ -212,7 +212,7 @@ namespace WelviRix
             Marshal.ReleaseComObject(excelSheetCopy);
             Marshal.ReleaseComObject(excelSheet);
             Marshal.ReleaseComObject(NewWorkbook);
-            Marshal.ReleaseComObject(NewWB);
+            Marshal.ReleaseComObject(workbooks);
 
             // The sheets in the original workbook are protected again when done. Only the new
             // workbook stays unlocked.

@@ -17,15 +17,15 @@ namespace WelviRix
             string LmessageBoxTitle = "Confirm Restore";
             if (MessageBox.Show(new Form { TopMost = true }, Lmessage, LmessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
             var BCRSettings = new BCRSettings(true, false);
-            if ((bool)BCRSettings.StopProcessing) return;
+            if (BCRSettings.StopProcessing) return;
             BCRSettings.RemoveCompareConditionalFormating();
             var aryAddedRowsToDelete = new List<int>();
             var totRows = 0;
             for (int AreaIndexBCR = 1, loop = BCRSettings.CurrentRange.Areas.Count; AreaIndexBCR <= loop; AreaIndexBCR++)
             {
-                int StartRow = (int)BCRSettings.CurrentRange.Areas[AreaIndexBCR].Row;
-                int RowCount = (int)BCRSettings.CurrentRange.Areas[AreaIndexBCR].Rows.Count;
-                totRows += (int)BCRSettings.CurrentRange.Areas[AreaIndexBCR].Rows.Count;
+                int StartRow = BCRSettings.CurrentRange.Areas[AreaIndexBCR].Row;
+                int RowCount = BCRSettings.CurrentRange.Areas[AreaIndexBCR].Rows.Count;
+                totRows += BCRSettings.CurrentRange.Areas[AreaIndexBCR].Rows.Count;
                 int EndRow = StartRow + RowCount - 1;
                 dynamic OldValues = BCRSettings.CurrentRange.Areas[AreaIndexBCR].Formula;
                 for (int iRecordIndexBCR = 1; iRecordIndexBCR <= OldValues.GetUpperBound(0); iRecordIndexBCR++)
@@ -45,7 +45,7 @@ namespace WelviRix
 
             // Ascending order is required by the row offset below.
             aryAddedRowsToDelete.Sort();
-            int SelectedRow = (int)BCRSettings.SelectedRowStart;
+            int SelectedRow = BCRSettings.SelectedRowStart;
             int Incrementor = 0;
             foreach (int DeleteRow in aryAddedRowsToDelete)
             {
@@ -75,11 +75,11 @@ namespace WelviRix
             string LmessageBoxTitle = "Confirm Restore";
             if (MessageBox.Show(new Form { TopMost = true }, Lmessage, LmessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
             var BCRSettings = new BCRSettings(true, false);
-            if ((bool)BCRSettings.StopProcessing) return;
-            Microsoft.Office.Interop.Excel.Range ws = BCRSettings.BCRSheet.Range["B1"];
+            if (BCRSettings.StopProcessing) return;
+            Microsoft.Office.Interop.Excel.Range cellB1 = BCRSettings.BCRSheet.Range["B1"];
             // The union with B1 means SpecialCells never gets a single cell. B1 is then restored
             // along with the selection.
-            Microsoft.Office.Interop.Excel.Range AoR = App.Union(ws, App.Selection).SpecialCells(Microsoft.Office.Interop.Excel.XlCellType.xlCellTypeVisible);
+            Microsoft.Office.Interop.Excel.Range AoR = App.Union(cellB1, App.Selection).SpecialCells(Microsoft.Office.Interop.Excel.XlCellType.xlCellTypeVisible);
             for (int AreaIndexBCR = 1, loop = AoR.Areas.Count; AreaIndexBCR <= loop; AreaIndexBCR++)
             {
                 // Only the first column of each area is checked. Any area starting in column A
@@ -96,8 +96,6 @@ namespace WelviRix
 
             for (int AreaIndexBCR = 1, loop = AoR.Areas.Count; AreaIndexBCR <= loop; AreaIndexBCR++)
             {
-                int StartRow = (int)AoR.Areas[AreaIndexBCR].Row;
-                int RowCount = (int)AoR.Areas[AreaIndexBCR].Rows.Count;
                 // The same address on the copy sheet holds the originals, so both sheets must
                 // share one layout.
                 dynamic NewValues = BCRSettings.BCRCopySheet.Range[AoR.Areas[AreaIndexBCR].Address].Formula;

@@ -184,30 +184,30 @@ namespace WelviRix
                 // we need to do our best as the conditions were applied on different ranges (rows)
                 foreach (CommonFunctions.OldFormatConditions fc in CommonFunctions.OldFCs)
                 {
-                    Range aa = fc.AppliesTo;
+                    Range appliesTo = fc.AppliesTo;
 
                     // This is the last row the range would reach if it started at StartDetailRow.
                     // For example, 10 rows with StartDetailRow 5 gives 14, which is then compared
                     // with rowCnt.
-                    int firstRow = aa.Rows.Count + StartDetailRow - 1;
+                    int lastRowFromStart = appliesTo.Rows.Count + StartDetailRow - 1;
 
                     // 2019-03-21
-                    if (aa.Row > StartDetailRow || firstRow != rowCnt)
+                    if (appliesTo.Row > StartDetailRow || lastRowFromStart != rowCnt)
                     {
                         // 2019-03-21
                         // part of the range was removed so we need to extendit
 
                         // Resource Spread has always origin in A1
-                        if (aa.Row != 1)
+                        if (appliesTo.Row != 1)
                         {
-                            int firstColumn = aa.Column;
-                            int lastColumn = firstColumn + aa.Columns.Count - 1;
+                            int firstColumn = appliesTo.Column;
+                            int lastColumn = firstColumn + appliesTo.Columns.Count - 1;
 
                             // The range keeps its columns and is stretched to cover
                             // StartDetailRow..rowCnt. For example, columns 3..5 with
                             // StartDetailRow 5 and rowCnt 20 become C5:E20.
-                            aa = (Range)BCRSheet.Range[BCRSheet.Cells[StartDetailRow, firstColumn], BCRSheet.Cells[rowCnt, lastColumn]];
-                            fc.AppliesTo = aa;
+                            appliesTo = (Range)BCRSheet.Range[BCRSheet.Cells[StartDetailRow, firstColumn], BCRSheet.Cells[rowCnt, lastColumn]];
+                            fc.AppliesTo = appliesTo;
                         }
                     }
 

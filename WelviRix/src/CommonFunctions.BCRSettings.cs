@@ -72,13 +72,13 @@ namespace WelviRix {
 
                 // Row 1 of the row-count column holds a count that includes the summary line.
                 RowCountCell = BCRSheet.Range[BCRSheet.Cells[1, RowCountColumnNumber], BCRSheet.Cells[1, RowCountColumnNumber]];
-                object SecondsValue = RowCountCell.Value;
+                object RowCountValue = RowCountCell.Value;
 
-                int n;
-                bool isNumeric = int.TryParse(Convert.ToString(SecondsValue), out n);
+                int count;
+                bool isNumeric = int.TryParse(Convert.ToString(RowCountValue), out count);
                 // A non-integer or negative count leaves no reliable body boundary. The sheet is
                 // protected again before returning, because it was unprotected above.
-                if (!isNumeric || n < 0) {
+                if (!isNumeric || count < 0) {
                     MessageBox.Show(new Form { TopMost = true }, "Body row count cannot be determined. This is only possible if the sheet was unprotected and one of two cells were manipulated.\r\n\r\nColumn AN Row 1 looks for the hidden text 'SoltaBex' at the end of the task records in Column A.\r\n\r\nFix these two cells or start over and copy/paste your data.\r\n\r\nUnprotecting a sheet should be used with extreme caution!");
                     RequiredSheetsFound = false;
                     StopProcessing = true;
@@ -88,16 +88,16 @@ namespace WelviRix {
 
                 // For example, a stored count of 120 gives a RowCount of 119. Row RowCount + 1
                 // then starts the footer.
-                RowCount = Convert.ToInt32(Convert.ToString(SecondsValue)) - NumSummaryLines;
+                RowCount = Convert.ToInt32(Convert.ToString(RowCountValue)) - NumSummaryLines;
                 PastCellValue = -1;
                 // Column B of the first footer row is read as an integer marker. PastCellValue
                 // stays -1 when that cell is empty or not numeric.
                 object CheckMarkCell = BCRSheet.Range[BCRSheet.Cells[RowCount + 1, 2], BCRSheet.Cells[RowCount + 1, 2]].Value;
-                if ((CheckMarkCell != null) && int.TryParse(Convert.ToString(CheckMarkCell), out n)) {
+                if ((CheckMarkCell != null) && int.TryParse(Convert.ToString(CheckMarkCell), out count)) {
                     PastCellValue = Convert.ToInt32(Convert.ToString(CheckMarkCell));
                 }
                 // The header covers rows 1 through StartDetailRow - 1, which is rows 1 to 2.
-                HeaderRange = BCRSheet.Rows[(object)"1" + ":" + (StartDetailRow - 1), Type.Missing];
+                HeaderRange = BCRSheet.Rows["1" + ":" + (StartDetailRow - 1), Type.Missing];
                 // The footer runs from just after the body to the last used row. This assumes the
                 // used range starts at row 1.
                 FooterRange = BCRSheet.Rows[((RowCount + 1) + ":" + BCRSheet.UsedRange.Rows.Count), Type.Missing];

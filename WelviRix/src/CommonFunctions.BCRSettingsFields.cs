@@ -28,11 +28,11 @@ namespace WelviRix
                 App.ActiveWorkbook.Sheets["VELLENO"].Activate();
                 Worksheet BCRWorksheetMain = App.ActiveSheet;
 
-                Microsoft.Office.Interop.Excel.Range CurrentCell2 = BCRWorksheetMain.Cells[1, 1];
+                Microsoft.Office.Interop.Excel.Range FirstCell = BCRWorksheetMain.Cells[1, 1];
                 // Find uses partial matching on formulas, so a UID such as 12 can match a cell
                 // holding 112 or a formula containing 12; the first hit after A1 wins. If nothing
                 // matches, Find returns null and Activate throws, which lands in the catch below.
-                BCRWorksheetMain.Cells.Find(What: Convert.ToString(CurrentUID), After: CurrentCell2, LookIn: Microsoft.Office.Interop.Excel.XlFindLookIn.xlFormulas, LookAt: Microsoft.Office.Interop.Excel.XlLookAt.xlPart, SearchDirection: XlSearchDirection.xlNext).Activate();
+                BCRWorksheetMain.Cells.Find(What: Convert.ToString(CurrentUID), After: FirstCell, LookIn: Microsoft.Office.Interop.Excel.XlFindLookIn.xlFormulas, LookAt: Microsoft.Office.Interop.Excel.XlLookAt.xlPart, SearchDirection: XlSearchDirection.xlNext).Activate();
                 // Selection relies on Find having just activated the matched cell.
                 App.ActiveCell.EntireRow.Select();
             }

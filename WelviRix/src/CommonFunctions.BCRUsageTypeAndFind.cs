@@ -102,16 +102,16 @@ namespace WelviRix
                 // Column 4 of the selected row supplies the search key; a blank cell yields an
                 // empty key, so Find then matches the first non-empty cell after A1 rather than
                 // failing.
-                object WBC = (ActiveWorksheet.Cells[ActiveCell.Row, 4]).Value;
+                object SearchKey = (ActiveWorksheet.Cells[ActiveCell.Row, 4]).Value;
                 // Switching sheets happens before the search, so on any later failure the user is
                 // left on the EV sheet, or on the original sheet if "EV" does not exist.
                 CommonFunctions.App.ActiveWorkbook.Sheets["EV"].Activate();
-                Excel.Worksheet ActiveWorksheet2 = CommonFunctions.App.ActiveSheet;
-                Excel.Range ActiveCell2 = ActiveWorksheet2.Cells[1, 1];
+                Excel.Worksheet ReportSheet = CommonFunctions.App.ActiveSheet;
+                Excel.Range FirstCell = ReportSheet.Cells[1, 1];
                 // The key is matched as part of the cell formula text, so the first cell
                 // containing it anywhere wins; a key that is a prefix of another can land on the
                 // wrong row.
-                ActiveWorksheet2.Cells.Find(What: Convert.ToString((dynamic)WBC), After: ActiveCell2, LookIn: Excel.XlFindLookIn.xlFormulas,
+                ReportSheet.Cells.Find(What: Convert.ToString(SearchKey), After: FirstCell, LookIn: Excel.XlFindLookIn.xlFormulas,
                         LookAt: Excel.XlLookAt.xlPart, SearchDirection: Excel.XlSearchDirection.xlNext).Activate();
                 CommonFunctions.App.ActiveCell.EntireRow.Select();
             }
@@ -128,11 +128,11 @@ namespace WelviRix
             {
                 Excel.Worksheet ActiveWorksheet = CommonFunctions.App.ActiveSheet;
                 Excel.Range ActiveCell = CommonFunctions.App.ActiveCell;
-                object WBC = (ActiveWorksheet.Cells[ActiveCell.Row, 4]).Value;
+                object SearchKey = (ActiveWorksheet.Cells[ActiveCell.Row, 4]).Value;
                 CommonFunctions.App.ActiveWorkbook.Sheets["TP"].Activate();
-                Excel.Worksheet ActiveWorksheet2 = CommonFunctions.App.ActiveSheet;
-                Excel.Range ActiveCell2 = ActiveWorksheet2.Cells[1, 1];
-                ActiveWorksheet2.Cells.Find(What: Convert.ToString((dynamic)WBC), After: ActiveCell2, LookIn: Excel.XlFindLookIn.xlFormulas,
+                Excel.Worksheet ReportSheet = CommonFunctions.App.ActiveSheet;
+                Excel.Range FirstCell = ReportSheet.Cells[1, 1];
+                ReportSheet.Cells.Find(What: Convert.ToString(SearchKey), After: FirstCell, LookIn: Excel.XlFindLookIn.xlFormulas,
                         LookAt: Excel.XlLookAt.xlPart, SearchDirection: Excel.XlSearchDirection.xlNext).Activate();
                 CommonFunctions.App.ActiveCell.EntireRow.Select();
             }
