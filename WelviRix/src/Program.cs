@@ -108,29 +108,29 @@ namespace WelviRix
                     // This is the first sheet of the workbook just opened, because the new Excel
                     // instance holds no other workbook.
                     Worksheet ws = xlApp.Worksheets[1];
-                    Range ratebfsh = ws.Cells;
-                    int Prows = ws.UsedRange.Rows.Count;
+                    Range cells = ws.Cells;
+                    int rowCount = ws.UsedRange.Rows.Count;
                     // The fixed width of 24 columns matches the 24 values passed to ratebuildup, so
                     // later columns are ignored.
-                    int Pcols = 24;
-                    object[,] RbHArray = new object[1, Pcols];
-                    object[,] ratehArray = new object[Prows, Pcols];
-                    Range rbfRange = ws.Range[ws.Cells[1, 1], ws.Cells[1, Pcols]];
-                    Range ratebfRange = ws.Range[ws.Cells[1, 1], ws.Cells[Prows, Pcols]];
-                    RbHArray = rbfRange.Cells.Value;
+                    int columnCount = 24;
+                    object[,] headerValues = new object[1, columnCount];
+                    object[,] rateValues = new object[rowCount, columnCount];
+                    Range headerRange = ws.Range[ws.Cells[1, 1], ws.Cells[1, columnCount]];
+                    Range rateRange = ws.Range[ws.Cells[1, 1], ws.Cells[rowCount, columnCount]];
+                    headerValues = headerRange.Cells.Value;
                     // Range.Value returns a 1-based two-dimensional array, so the loops below index
                     // from 1.
-                    ratehArray = ratebfRange.Cells.Value;
-                    List<ratebuildup> rateDetailsListt = new List<ratebuildup>();
+                    rateValues = rateRange.Cells.Value;
+                    List<ratebuildup> rateBuildups = new List<ratebuildup>();
                     // Setting Properties ratebuildup headers
                     string rbHeadersOut = "";
                     // Builds a comma-joined header list with one entry per column, and a blank header
                     // becomes "RB" plus its column, e.g. an empty column 3 gives "RB3".
-                    for (int rbcol = 1; rbcol <= Pcols; rbcol++)
+                    for (int rbcol = 1; rbcol <= columnCount; rbcol++)
                     {
                         if (rbcol == 1)
                         {
-                            string rbVals = Convert.ToString(RbHArray[1, rbcol]);
+                            string rbVals = Convert.ToString(headerValues[1, rbcol]);
                             if (rbVals == "")
                             {
                                 rbVals = "RB" + rbcol;
@@ -139,7 +139,7 @@ namespace WelviRix
                         }
                         else
                         {
-                            string rbVals = Convert.ToString(RbHArray[1, rbcol]);
+                            string rbVals = Convert.ToString(headerValues[1, rbcol]);
                             if (rbVals == "")
                             {
                                 rbVals = "RB" + rbcol;
@@ -151,16 +151,16 @@ namespace WelviRix
                     Properties.Settings.Default.Save();
                     // Only rows whose column 3 parses as a date are kept, which also drops the header
                     // row.
-                    for (int rprow = 1; rprow <= Prows; rprow++)
+                    for (int row = 1; row <= rowCount; row++)
                     {
                         DateTime temp;
-                        if (DateTime.TryParse(Convert.ToString(ratehArray[rprow, 3]), out temp))
+                        if (DateTime.TryParse(Convert.ToString(rateValues[row, 3]), out temp))
                         {
-                            rateDetailsListt.Add(new ratebuildup(ratehArray[rprow, 1], ratehArray[rprow, 2], ratehArray[rprow, 3], ratehArray[rprow, 4], ratehArray[rprow, 5], ratehArray[rprow, 6], ratehArray[rprow, 7], ratehArray[rprow, 8], ratehArray[rprow, 9], ratehArray[rprow, 10], ratehArray[rprow, 11], ratehArray[rprow, 12], ratehArray[rprow, 13]
-                                , ratehArray[rprow, 14], ratehArray[rprow, 15], ratehArray[rprow, 16], ratehArray[rprow, 17], ratehArray[rprow, 18], ratehArray[rprow, 19], ratehArray[rprow, 20], ratehArray[rprow, 21], ratehArray[rprow, 22], ratehArray[rprow, 23], ratehArray[rprow, 24]));
+                            rateBuildups.Add(new ratebuildup(rateValues[row, 1], rateValues[row, 2], rateValues[row, 3], rateValues[row, 4], rateValues[row, 5], rateValues[row, 6], rateValues[row, 7], rateValues[row, 8], rateValues[row, 9], rateValues[row, 10], rateValues[row, 11], rateValues[row, 12], rateValues[row, 13]
+                                , rateValues[row, 14], rateValues[row, 15], rateValues[row, 16], rateValues[row, 17], rateValues[row, 18], rateValues[row, 19], rateValues[row, 20], rateValues[row, 21], rateValues[row, 22], rateValues[row, 23], rateValues[row, 24]));
                         }
                     }
-                    SaveRateBuildups(rateDetailsListt, PropertyName);
+                    SaveRateBuildups(rateBuildups, PropertyName);
 
                     // Forcing a collection finalizes the wrappers for intermediate COM objects, such
                     // as the ranges and UsedRange, so that the separate Excel instance can exit after
@@ -171,7 +171,7 @@ namespace WelviRix
                     xlSelectWB.Close(0);
 
                     xlApp.Quit();
-                    Marshal.FinalReleaseComObject(ratebfsh);
+                    Marshal.FinalReleaseComObject(cells);
                     Marshal.FinalReleaseComObject(ws);
                     Marshal.FinalReleaseComObject(xlSelectWB);
                     Marshal.FinalReleaseComObject(xlWorkBooks);

@@ -6,7 +6,7 @@ namespace WelviRix
     public partial class Progress : Form
     {
         public static Progress ProgressForm;
-        private static System.Diagnostics.Stopwatch aTimer;
+        private static System.Diagnostics.Stopwatch stopwatch;
         public static double ElapsedRolling = 0;
         public static TimeSpan ElapsedLast;
         public static double ElapsedIncrement = 0;
@@ -22,8 +22,7 @@ namespace WelviRix
             ProgressForm.LblBar.Width = Convert.ToInt32(Math.Round(groupBoxWidth * pc, 0));
             ProgressForm.LblPC.Text = Convert.ToString(pc * 100) + "% Complete";
             ProgressForm.LblStep.Text = step;
-            TimeSpan ts = aTimer.Elapsed;
-            ProgressForm.LblTimer.Text = ts.ToString(@"mm\:ss") + " minutes:seconds";
+            ProgressForm.LblTimer.Text = stopwatch.Elapsed.ToString(@"mm\:ss") + " minutes:seconds";
             ProgressForm.LblMessage.Text=message;
             // Refresh repaints at once, so changes show while the caller keeps the thread busy.
             ProgressForm.Refresh();
@@ -60,7 +59,7 @@ namespace WelviRix
                 // Rounded to two places before scaling, so 150 of 1000 gives 0.15, "15% Complete"
                 // and a bar of 45 pixels. A LINQCount of zero makes the ratio infinite, and
                 // Convert.ToInt32 then throws.
-                double pc = Math.Round((double)LINQIncrement / (double)LINQCount, 2);
+                double pc = Math.Round((double)LINQIncrement / LINQCount, 2);
                 ProgressForm.LblBar.Width = Convert.ToInt32(Math.Round(groupBoxWidth * pc, 0));
                 ProgressForm.LblPC.Text = Convert.ToString(pc * 100) + "% Complete";
                 ProgressForm.LblStep.Text = step;
@@ -73,7 +72,7 @@ namespace WelviRix
         public static bool UpdateElapsedTime(double UpdateInterval)
         {
             TimeSpan elapsed;
-            elapsed = aTimer.Elapsed;
+            elapsed = stopwatch.Elapsed;
             ElapsedIncrement = elapsed.TotalSeconds - ElapsedLast.TotalSeconds;
             ElapsedRolling = ElapsedRolling + ElapsedIncrement;
             ElapsedLast = elapsed;
@@ -97,9 +96,9 @@ namespace WelviRix
             // constructed first.
             ProgressForm = this;
             // Full bar is 99% of the group box: 306 * 0.99 = 302.94, so pc 0.5 draws 151 pixels.
-            groupBoxWidth = (double)ProgressForm.GbBar.Width * 0.99;
-            aTimer = new System.Diagnostics.Stopwatch();
-            aTimer.Start();
+            groupBoxWidth = ProgressForm.GbBar.Width * 0.99;
+            stopwatch = new System.Diagnostics.Stopwatch();
+            stopwatch.Start();
             cancel = false;
             ElapsedIncrement = 0;
             ElapsedRolling = 0;

@@ -24,23 +24,23 @@ namespace WelviRix
         /// </summary>
         public void UpdateProject()
         {
-            Microsoft.Office.Interop.MSProject.Application MSProjectFile = new Microsoft.Office.Interop.MSProject.Application();
-            Excel.Worksheet excelSheet = App.Worksheets[App.Worksheets.Count];
+            Microsoft.Office.Interop.MSProject.Application MSProjectApp = new Microsoft.Office.Interop.MSProject.Application();
+            Excel.Worksheet summarySheet = App.Worksheets[App.Worksheets.Count];
             Excel.Worksheet currentSheet = App.ActiveSheet;
-            if (excelSheet.Name != "Summary" || Convert.ToString(currentSheet.Cells[1, 36].Value) != "UniqueID")
+            if (summarySheet.Name != "Summary" || Convert.ToString(currentSheet.Cells[1, 36].Value) != "UniqueID")
             {
                 MessageBox.Show(new Form { TopMost = true }, "The Summary Sheet is not the last sheet in this workbook or Cell AJ1 is not equal to 'UniqueID'.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            string schName = Convert.ToString(excelSheet.Cells[1, 1].Value);
+            string schName = Convert.ToString(summarySheet.Cells[1, 1].Value);
             Project pj;
             try
             {
-                pj = MSProjectFile.Projects[schName + ".mpp"];
+                pj = MSProjectApp.Projects[schName + ".mpp"];
             }
             catch
             {
-                pj = MSProjectFile.ActiveProject;
+                pj = MSProjectApp.ActiveProject;
             }
             if (pj == null)
             {
@@ -60,7 +60,7 @@ namespace WelviRix
                 {
                     if (c != 36)
                     {
-                        fields[c] = MSProjectFile.FieldNameToFieldConstant(Convert.ToString(data[1, c]), PjFieldType.pjTask);
+                        fields[c] = MSProjectApp.FieldNameToFieldConstant(Convert.ToString(data[1, c]), PjFieldType.pjTask);
                     }
                 }
                 catch

@@ -17,32 +17,32 @@ namespace WelviRix
         public void ViewHCInProject()
         {
 
-            Microsoft.Office.Interop.MSProject.Application MSProjectFile = new Microsoft.Office.Interop.MSProject.Application();
-            Microsoft.Office.Interop.Excel.Worksheet excelSheet = App.Worksheets[App.Worksheets.Count];//This will get the last sheet rather than the first
+            Microsoft.Office.Interop.MSProject.Application MSProjectApp = new Microsoft.Office.Interop.MSProject.Application();
+            Microsoft.Office.Interop.Excel.Worksheet summarySheet = App.Worksheets[App.Worksheets.Count];//This will get the last sheet rather than the first
 
-            Worksheet currentSheet = App.ActiveSheet; //This will get the active worksheet.  If currentsheet and excelsheet are not the same then use currentsheet
+            Worksheet currentSheet = App.ActiveSheet; //This will get the active worksheet.  If currentsheet and summarySheet are not the same then use currentsheet
             string colName = Convert.ToString(currentSheet.Cells[1, 36].Value);
             // Two checks on two sheets: the sheet name comes from the last sheet, while the
             // "UniqueID" header in AJ1 is read from the active sheet, because the IDs are
             // collected from the active sheet.
-            if (excelSheet.Name != "Summary" || colName != "UniqueID")
+            if (summarySheet.Name != "Summary" || colName != "UniqueID")
             {
                 MessageBox.Show(new Form { TopMost = true }, "The Summary Sheet is not the last sheet in this workbook or Cell AJ1 is not equal to 'UniqueID'.", "Error",MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
 
             }
-            string schName = Convert.ToString(excelSheet.Cells[1, 1].Value); //this will get the schedule name from cell A1
+            string schName = Convert.ToString(summarySheet.Cells[1, 1].Value); //this will get the schedule name from cell A1
             try
             {
                 // Used only as an existence probe: if the indexer throws, no project named after
                 // cell A1 is open in this Project instance.
-                var test = MSProjectFile.Projects[schName + ".mpp"];
+                var test = MSProjectApp.Projects[schName + ".mpp"];
             }
             catch
             {
                 // The file dialog is offered only when Project has no active project at all; if
                 // some other project is active, the code carries on with that one.
-                if(MSProjectFile.ActiveProject == null)
+                if(MSProjectApp.ActiveProject == null)
                 {
                     String resultTitle = "Could not find the Active Project or the project defined in Summary Sheet";
                     String resultText = "Could not find an open version of " + schName + @".mpp.  " +
@@ -53,19 +53,19 @@ namespace WelviRix
 
                     if (result == DialogResult.Yes)
                     {
-                        System.Windows.Forms.OpenFileDialog MSPFile = new System.Windows.Forms.OpenFileDialog();
-                        MSPFile.Title = "Select a schedule";
-                        MSPFile.Filter = "Project Files|*.mpp";
-                        MSPFile.ShowDialog();
+                        System.Windows.Forms.OpenFileDialog fileDialog = new System.Windows.Forms.OpenFileDialog();
+                        fileDialog.Title = "Select a schedule";
+                        fileDialog.Filter = "Project Files|*.mpp";
+                        fileDialog.ShowDialog();
                         // A cancelled dialog leaves FileName empty, so this also covers the user
                         // pressing Cancel.
-                        if ((MSPFile.FileName != null) && (MSPFile.FileName != ""))
+                        if ((fileDialog.FileName != null) && (fileDialog.FileName != ""))
                         {
                             try
                             {
                                 
-                                MSProjectFile.FileOpenEx(MSPFile.FileName, ReadOnly: false, NoAuto: true, openPool: PjPoolOpen.pjPromptPool, IgnoreReadOnlyRecommended: false);
-                                var test2 = MSProjectFile.Projects[System.IO.Path.GetFileName(MSPFile.FileName)];
+                                MSProjectApp.FileOpenEx(fileDialog.FileName, ReadOnly: false, NoAuto: true, openPool: PjPoolOpen.pjPromptPool, IgnoreReadOnlyRecommended: false);
+                                var test2 = MSProjectApp.Projects[System.IO.Path.GetFileName(fileDialog.FileName)];
                                 
                             }
                             catch
@@ -105,28 +105,28 @@ namespace WelviRix
                 Microsoft.Office.Interop.Excel.Range excelCol = currentSheet.Range[currentSheet.Cells[2, 36], currentSheet.Cells[maxRow, 36]]; //This just grabs the UniqueID Col and find the visible cells. Hidden rows won't be included.  Right click column 36 to hide/unhide the column
                 // SpecialCells throws when no visible cells exist in the range, and nothing here
                 // catches that.
-                Microsoft.Office.Interop.Excel.Areas aCell = excelCol.SpecialCells(XlCellType.xlCellTypeVisible).Areas; //This finds all the area but should only be one because the column just contains one column
-                for (int i = 1; i <= aCell.Count; i++)
+                Microsoft.Office.Interop.Excel.Areas visibleAreas = excelCol.SpecialCells(XlCellType.xlCellTypeVisible).Areas; //This finds all the area but should only be one because the column just contains one column
+                for (int i = 1; i <= visibleAreas.Count; i++)
                 {
-                    int areaRowCount = aCell[i].Rows.Count;
-                    dynamic uID = aCell[i].Value;
+                    int areaRowCount = visibleAreas[i].Rows.Count;
+                    dynamic ids = visibleAreas[i].Value;
                
                     // A one-cell area returns a scalar from Value, not an array, so it has to be
                     // read directly. Larger areas return a 1-based two-dimensional array.
                     if (areaRowCount == 1)
                     {
-                        if (Convert.ToString(uID) != "")
+                        if (Convert.ToString(ids) != "")
                         {
-                            UniqueID.Add(Convert.ToString(uID));
+                            UniqueID.Add(Convert.ToString(ids));
                         }
                     }
                     else
                     {
-                        for (int k = 1; k <= uID.GetUpperBound(0); k++)
+                        for (int k = 1; k <= ids.GetUpperBound(0); k++)
                         {
-                            if (Convert.ToString(uID[k, 1]) != "")
+                            if (Convert.ToString(ids[k, 1]) != "")
                             {
-                                UniqueID.Add(Convert.ToString(uID[k, 1]));
+                                UniqueID.Add(Convert.ToString(ids[k, 1]));
                             }
 
                         }
@@ -150,7 +150,7 @@ namespace WelviRix
             // duplicate IDs still appear in it.
             var UniqueIDs = UniqueID.Distinct();
 
-            MSProjectFile.Visible = true;
+            MSProjectApp.Visible = true;
            
 
 
@@ -173,14 +173,14 @@ namespace WelviRix
                 object progID = "DrateRia.MSProjectAddin";
                 try
                 {
-                    comAddIn = MSProjectFile.COMAddIns.Item(ref progID);
+                    comAddIn = MSProjectApp.COMAddIns.Item(ref progID);
                 }
                 catch
                 {
                     progID = "DrateRiaAddin";
                     try
                     {
-                        comAddIn = MSProjectFile.COMAddIns.Item(ref progID);
+                        comAddIn = MSProjectApp.COMAddIns.Item(ref progID);
                     }
                     catch
                     {
@@ -211,11 +211,11 @@ namespace WelviRix
             // the filter has already been requested.
             try
             {
-                MSProjectFile.WindowActivate(TopPane: true);
-                MSProjectFile.SelectAll();
+                MSProjectApp.WindowActivate(TopPane: true);
+                MSProjectApp.SelectAll();
                 try
                 {
-                    MSProjectFile.ZoomTimescale(Selection: true);
+                    MSProjectApp.ZoomTimescale(Selection: true);
                 }
                 catch
                 {
