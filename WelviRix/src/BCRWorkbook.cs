@@ -77,24 +77,24 @@ namespace WelviRix
             var firstRow = new Dictionary<string, int>();
             for (int i = 0; i < rows.Count; i++)
             {
-                object p = rows[i].First();
+                object pivot = rows[i].First();
                 int r = DetailRow + i;
-                string task = TaskKey(p);
+                string task = TaskKey(pivot);
                 bool first = !firstRow.ContainsKey(task);
                 if (first)
                 {
                     firstRow[task] = r;
                 }
-                string[] ca = { Text(Get(p, "tCobra1")), Text(Get(p, "tCobra2")), Text(Get(p, "tCobra3")) };
-                data[r - 1, 1] = Get(p, "tUID");
+                string[] ca = { Text(Get(pivot, "tCobra1")), Text(Get(pivot, "tCobra2")), Text(Get(pivot, "tCobra3")) };
+                data[r - 1, 1] = Get(pivot, "tUID");
                 data[r - 1, 2] = string.Join("-", ca.Where(x => x != ""));
-                data[r - 1, 3] = Text(Get(p, "tCobra4"));
-                data[r - 1, 4] = Text(Get(p, "tName"));
-                data[r - 1, 5] = Text(Get(p, "ID"));
-                data[r - 1, 6] = Text(Get(p, "tCobra5"));
+                data[r - 1, 3] = Text(Get(pivot, "tCobra4"));
+                data[r - 1, 4] = Text(Get(pivot, "tName"));
+                data[r - 1, 5] = Text(Get(pivot, "ID"));
+                data[r - 1, 6] = Text(Get(pivot, "tCobra5"));
                 for (int f = 0; f < 20; f++)
                 {
-                    data[r - 1, CodeCol - 1 + f] = Cell(Get(p, "tPF" + (f + 1)));
+                    data[r - 1, CodeCol - 1 + f] = Cell(Get(pivot, "tPF" + (f + 1)));
                 }
                 for (int f = 0; f < 3; f++)
                 {
@@ -104,19 +104,19 @@ namespace WelviRix
                 {
                     if (f != 8)
                     {
-                        data[r - 1, CobraCol + f - (f > 8 ? 5 : 4)] = Cell(Get(p, "tCobra" + f));
+                        data[r - 1, CobraCol + f - (f > 8 ? 5 : 4)] = Cell(Get(pivot, "tCobra" + f));
                     }
                 }
-                data[r - 1, TypeCol - 1] = Text(Get(p, "ResourceType"));
-                data[r - 1, CountCol - 1] = Text(Get(p, "tGUID"));
+                data[r - 1, TypeCol - 1] = Text(Get(pivot, "ResourceType"));
+                data[r - 1, CountCol - 1] = Text(Get(pivot, "tGUID"));
                 data[r - 1, FirstInstanceCol - 1] = first ? "True" : (object)firstRow[task];
-                data[r - 1, FirstInstanceCol] = Text(Get(p, "RGuid"));
-                data[r - 1, ResourceCol - 1] = Text(Get(p, "Resource"));
+                data[r - 1, FirstInstanceCol] = Text(Get(pivot, "RGuid"));
+                data[r - 1, ResourceCol - 1] = Text(Get(pivot, "Resource"));
                 if (first)
                 {
-                    data[r - 1, PCCol - 1] = Percent(Get(p, "tCobra8"));
-                    data[r - 1, StartCol - 1] = Cell(Get(p, "ProjectStart")) ?? Cell(Get(p, "tCobra13"));
-                    data[r - 1, FinishCol - 1] = Cell(Get(p, "ProjectFinish")) ?? Cell(Get(p, "tCobra14"));
+                    data[r - 1, PCCol - 1] = Percent(Get(pivot, "tCobra8"));
+                    data[r - 1, StartCol - 1] = Cell(Get(pivot, "ProjectStart")) ?? Cell(Get(pivot, "tCobra13"));
+                    data[r - 1, FinishCol - 1] = Cell(Get(pivot, "ProjectFinish")) ?? Cell(Get(pivot, "tCobra14"));
                 }
                 else
                 {
@@ -126,23 +126,23 @@ namespace WelviRix
                     }
                 }
                 double usage = 0;
-                foreach (object q in rows[i])
+                foreach (object periodPivot in rows[i])
                 {
-                    int k = Period(ends, Convert.ToDateTime(Get(q, "AcctME")));
-                    double u = Convert.ToDouble(Get(q, "Usage"));
-                    if (k < 0)
+                    int period = Period(ends, Convert.ToDateTime(Get(periodPivot, "AcctME")));
+                    double periodUsage = Convert.ToDouble(Get(periodPivot, "Usage"));
+                    if (period < 0)
                     {
                         continue;
                     }
-                    data[r - 1, SpreadCol - 1 + k] = Convert.ToDouble(data[r - 1, SpreadCol - 1 + k]) + u;
-                    usage += u;
+                    data[r - 1, SpreadCol - 1 + period] = Convert.ToDouble(data[r - 1, SpreadCol - 1 + period]) + periodUsage;
+                    usage += periodUsage;
                 }
                 data[r - 1, UsageCol - 1] = usage;
                 string spread = Letter(SpreadCol) + r + ":" + endCol + r, dates = "$" + Letter(SpreadCol) + "$1:$" + endCol + "$1";
                 // The calculated dates are the ends of the first and last periods holding a value.
-                string none = "=IF(SUMPRODUCT((" + spread + "<>0)*1)=0,\"\",SUMPRODUCT(";
-                data[r - 1, UsageCol] = none + "MIN((" + spread + "=0)*1E+9+" + dates + ")))";
-                data[r - 1, UsageCol + 1] = none + "MAX((" + spread + "<>0)*" + dates + ")))";
+                string ifNoSpread = "=IF(SUMPRODUCT((" + spread + "<>0)*1)=0,\"\",SUMPRODUCT(";
+                data[r - 1, UsageCol] = ifNoSpread + "MIN((" + spread + "=0)*1E+9+" + dates + ")))";
+                data[r - 1, UsageCol + 1] = ifNoSpread + "MAX((" + spread + "<>0)*" + dates + ")))";
             }
 
             // Footer: the marker row with the Grand Total, one row per resource in the chosen units
@@ -181,7 +181,7 @@ namespace WelviRix
             Excel.Workbook wb = app.Workbooks.Add();
             Excel.Worksheet changes = wb.Worksheets[1];
             changes.Name = "Changes";
-            foreach (int c in new[] { 3, 4, 5, 28, 29, 30, ResourceCol })
+            foreach (int c in new[] { 3, 4, 5, CobraCol, CobraCol + 1, CobraCol + 2, ResourceCol })
             {
                 changes.Columns[c].NumberFormat = "@";
             }
@@ -283,8 +283,8 @@ namespace WelviRix
                 sheet[i + 1, 0] = names[i];
                 for (int k = 0; k < ends.Count; k++)
                 {
-                    var mine = list.Where(x => x.Name == names[i]).OrderBy(x => x.Date).ToList();
-                    var rate = mine.LastOrDefault(x => x.Date <= ends[k]) ?? mine.FirstOrDefault();
+                    var resourceRates = list.Where(x => x.Name == names[i]).OrderBy(x => x.Date).ToList();
+                    var rate = resourceRates.LastOrDefault(x => x.Date <= ends[k]) ?? resourceRates.FirstOrDefault();
                     double v;
                     sheet[i + 1, k + 1] = rate != null && double.TryParse(Convert.ToString(rate.Rate), out v) ? v : 1;
                 }
