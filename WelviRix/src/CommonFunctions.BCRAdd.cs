@@ -82,17 +82,17 @@ namespace WelviRix
             }
             bCRSettings.RemoveCompareConditionalFormating();
             // Example: a last task row of 12 and 3 new rows means rows 13:15 are inserted.
-            int numberOfRows = ResourceRange_StartRow + numberOfNewRows;
-            bCRSettings.BCRSheet.Range[$"{startNewRow}:{numberOfRows}"].EntireRow.Insert();
+            int lastNewRow = ResourceRange_StartRow + numberOfNewRows;
+            bCRSettings.BCRSheet.Range[$"{startNewRow}:{lastNewRow}"].EntireRow.Insert();
             // The same rows are inserted in the copy sheet to keep both sheets row-aligned.
-            bCRSettings.BCRCopySheet.Range[$"{startNewRow}:{numberOfRows}"].EntireRow.Insert();
+            bCRSettings.BCRCopySheet.Range[$"{startNewRow}:{lastNewRow}"].EntireRow.Insert();
             if (CopyDetails)
             {
                 bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow, bCRSettings.Range1AddCopyStart], bCRSettings.BCRSheet.Cells[ResourceRange_StartRow, bCRSettings.Range1AddCopyFinish]].Copy();
                 // Only values are pasted, so the target cells keep their own formats and formulas.
-                bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, bCRSettings.Range1AddCopyStart], bCRSettings.BCRSheet.Cells[numberOfRows, bCRSettings.Range1AddCopyFinish]].PasteSpecial(Excel.XlPasteType.xlPasteValues, Excel.XlPasteSpecialOperation.xlPasteSpecialOperationNone);
+                bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, bCRSettings.Range1AddCopyStart], bCRSettings.BCRSheet.Cells[lastNewRow, bCRSettings.Range1AddCopyFinish]].PasteSpecial(Excel.XlPasteType.xlPasteValues, Excel.XlPasteSpecialOperation.xlPasteSpecialOperationNone);
                 bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow, bCRSettings.Range2AddCopyStart], bCRSettings.BCRSheet.Cells[ResourceRange_StartRow, bCRSettings.Range2AddCopyFinish]].Copy();
-                bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, bCRSettings.Range2AddCopyStart], bCRSettings.BCRSheet.Cells[numberOfRows, bCRSettings.Range2AddCopyFinish]].PasteSpecial(Excel.XlPasteType.xlPasteValues, Excel.XlPasteSpecialOperation.xlPasteSpecialOperationNone);
+                bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, bCRSettings.Range2AddCopyStart], bCRSettings.BCRSheet.Cells[lastNewRow, bCRSettings.Range2AddCopyFinish]].PasteSpecial(Excel.XlPasteType.xlPasteValues, Excel.XlPasteSpecialOperation.xlPasteSpecialOperationNone);
             }
             else
             {
@@ -108,21 +108,21 @@ namespace WelviRix
                     arrResources[i, 1] = date;
                     arrResources[i, 2] = date;
                 }
-                Microsoft.Office.Interop.Excel.Range rangeResources = bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, bCRSettings.PercentCompleteColumn], bCRSettings.BCRSheet.Cells[numberOfRows, bCRSettings.TaskFinishColumn]];
+                Microsoft.Office.Interop.Excel.Range rangeResources = bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, bCRSettings.PercentCompleteColumn], bCRSettings.BCRSheet.Cells[lastNewRow, bCRSettings.TaskFinishColumn]];
                 rangeResources.Value = arrResources;
                 rangeResources.Activate();
             }
             // Filling down starts from the task row so new rows inherit its formulas. On the main
             // sheet this range starts one column further left than on the copy sheet.
-            Microsoft.Office.Interop.Excel.Range calculatedDateRange = bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow, bCRSettings.CalculatedDateStartColumnNumber - 1], bCRSettings.BCRSheet.Cells[numberOfRows, bCRSettings.CalculatedDateFinishColumnNumber]];
-            Microsoft.Office.Interop.Excel.Range calculatedDateRangeCopy = bCRSettings.BCRCopySheet.Range[bCRSettings.BCRCopySheet.Cells[ResourceRange_StartRow, bCRSettings.CalculatedDateStartColumnNumber], bCRSettings.BCRCopySheet.Cells[numberOfRows, bCRSettings.CalculatedDateFinishColumnNumber]];
+            Microsoft.Office.Interop.Excel.Range calculatedDateRange = bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow, bCRSettings.CalculatedDateStartColumnNumber - 1], bCRSettings.BCRSheet.Cells[lastNewRow, bCRSettings.CalculatedDateFinishColumnNumber]];
+            Microsoft.Office.Interop.Excel.Range calculatedDateRangeCopy = bCRSettings.BCRCopySheet.Range[bCRSettings.BCRCopySheet.Cells[ResourceRange_StartRow, bCRSettings.CalculatedDateStartColumnNumber], bCRSettings.BCRCopySheet.Cells[lastNewRow, bCRSettings.CalculatedDateFinishColumnNumber]];
             calculatedDateRange.FillDown();
             calculatedDateRangeCopy.FillDown();
             // Marks the new rows as added.
-            bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, 1], bCRSettings.BCRSheet.Cells[numberOfRows, 1]].Formula = "=\"Add\"";
-            bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, bCRSettings.UnlockedColumnStartNumber], bCRSettings.BCRSheet.Cells[numberOfRows, bCRSettings.UnlockedColumnFinishNumber]].Locked = false;
-            bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, bCRSettings.MultiuseColumnNumber], bCRSettings.BCRSheet.Cells[numberOfRows, bCRSettings.MultiuseColumnNumber]].Locked = false;
-            bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, bCRSettings.ResourceSpreadStartColumn], bCRSettings.BCRSheet.Cells[numberOfRows, bCRSettings.ResourceSpreadFinishColumn]].Locked = false;
+            bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, 1], bCRSettings.BCRSheet.Cells[lastNewRow, 1]].Formula = "=\"Add\"";
+            bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, bCRSettings.UnlockedColumnStartNumber], bCRSettings.BCRSheet.Cells[lastNewRow, bCRSettings.UnlockedColumnFinishNumber]].Locked = false;
+            bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, bCRSettings.MultiuseColumnNumber], bCRSettings.BCRSheet.Cells[lastNewRow, bCRSettings.MultiuseColumnNumber]].Locked = false;
+            bCRSettings.BCRSheet.Range[bCRSettings.BCRSheet.Cells[ResourceRange_StartRow + 1, bCRSettings.ResourceSpreadStartColumn], bCRSettings.BCRSheet.Cells[lastNewRow, bCRSettings.ResourceSpreadFinishColumn]].Locked = false;
             bCRSettings.AddCompareConditionalFormating(numberOfNewRows);
             // The row count cell is recalculated after the insert so it reflects the new rows.
             bCRSettings.RowCountCell.Calculate();

@@ -17,10 +17,10 @@ namespace WelviRix
             // selected.
             for (int i = 1; i <= set.ResourceRange.Areas.Count; i++)
             {
-                int r1 = set.ResourceRange.Areas[i].Row;
+                int startRow = set.ResourceRange.Areas[i].Row;
                 int rows = set.ResourceRange.Areas[i].Rows.Count;
-                int r2 = r1 + rows - 1;
-                Excel.Range markerCells = set.BCRSheet.Range[set.BCRSheet.Cells[r1, 1], set.BCRSheet.Cells[r2, 2]];
+                int endRow = startRow + rows - 1;
+                Excel.Range markerCells = set.BCRSheet.Range[set.BCRSheet.Cells[startRow, 1], set.BCRSheet.Cells[endRow, 2]];
                 // Reads the block as one 1-based 2D array; writing it back at the end keeps COM
                 // calls to one read and one write per area.
                 dynamic markers = markerCells.Value;
