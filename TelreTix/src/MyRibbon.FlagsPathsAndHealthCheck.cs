@@ -48,14 +48,13 @@ namespace TelreTix
                 FileStream fs = File.Open(filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
                 fs.Close();
             }
-            catch (IOException ex)
+            catch (IOException)
             {
                 // A lock on the file is taken to mean the temporary copy is still open in Project,
                 // so that copy is closed without saving before the caller retries.
                 App.Projects["Delete.mpp"].Activate();
                 App.FileCloseEx(PjSaveType.pjDoNotSave, true, Type.Missing);
                 Locked = true;
-                var message = ex.Message;
             }
             return Locked;
         }
@@ -88,7 +87,7 @@ namespace TelreTix
                     Properties.Settings.Default.Bookmark9 + "\r\n" + Properties.Settings.Default.Bookmark10).Split('\n').Select(b => b.Split('-')[0])));
             }
             IDataObject clipboardData = Clipboard.GetDataObject();
-            int g = 0;
+            int firstFlaggedId = 0;
             pj = App.ActiveProject;
             PjFieldType type = PjFieldType.pjTask;
             string filter = Properties.Settings.Default.CBFilterCF;
@@ -96,8 +95,8 @@ namespace TelreTix
             // The setting must contain "(" preceded by at least one character; otherwise IndexOf
             // gives -1 and Substring throws.
             filterNumber = Properties.Settings.Default.CBFilterNum.Substring(0, Properties.Settings.Default.CBFilterNum.IndexOf("(") - 1);
-            PjField numnum = App.FieldNameToFieldConstant(filterNumber, type);
-            PjField numnum2 = App.FieldNameToFieldConstant(filterCF, type);
+            PjField flagField = App.FieldNameToFieldConstant(filterNumber, type);
+            PjField idField = App.FieldNameToFieldConstant(filterCF, type);
             // Task IDs in a master project repeat across subprojects, so an ID list would be
             // ambiguous there.
             if (pj.Subprojects.Count != 0 && filter == "ID")
@@ -118,16 +117,16 @@ namespace TelreTix
                     // Collects every task whose flag field is not "0" so the previous run's
                     // ordering can be cleared. Null rows (blank lines in the plan) are skipped
                     // because GetField cannot be called on them.
-                    var tasksToReset = (pj.Tasks.Cast<Task>().Where(TFYNN0 => TFYNN0 != null).Where(TFYNN0 => TFYNN0.GetField(numnum) != "0")).ToList();
+                    var tasksToReset = (pj.Tasks.Cast<Task>().Where(t => t != null).Where(t => t.GetField(flagField) != "0")).ToList();
                     // Warning msg about unflagging tasks
                     if (Properties.Settings.Default.ChbWarn == true)
                     {
-                        int iii = tasksToReset.Count;
-                        if (iii >= 1)
+                        int resetCount = tasksToReset.Count;
+                        if (resetCount >= 1)
                         {
-                            string aaa = "Number Flag Update For Prior Runs";
-                            string bbb = "There are " + iii + " tasks to set to 0 in " + "\r\n" + Properties.Settings.Default.CBFilterNum + "\r\n\r\nContinue?\r\n(This warning can be disabled in Application Options)" + "\r\n";
-                            if (MessageBox.Show(new Form { TopMost = true }, bbb, aaa, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+                            string title = "Number Flag Update For Prior Runs";
+                            string message = "There are " + resetCount + " tasks to set to 0 in " + "\r\n" + Properties.Settings.Default.CBFilterNum + "\r\n\r\nContinue?\r\n(This warning can be disabled in Application Options)" + "\r\n";
+                            if (MessageBox.Show(new Form { TopMost = true }, message, title, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                             {
                                 Progress.UpdateProgress(1, "Process Complete", "Process Complete");
                                 Prog.Close();
@@ -142,15 +141,15 @@ namespace TelreTix
                     // mode.
                     App.Calculation = PjCalculation.pjManual;
                     
-                    int u = 1;
-                    int uu = tasksToReset.Count;
+                    int resetNumber = 1;
+                    int resetTotal = tasksToReset.Count;
                     foreach (Task tp in tasksToReset)
                     {
                         if (Progress.UpdateElapsedTime(UpdateInterval))
                         {
                             // Fraction done, rounded to two places for the bar, e.g. 37 of 150
                             // gives 0.25.
-                            double SNPercent = Math.Round((double)u / uu, 2);
+                            double SNPercent = Math.Round((double)resetNumber / resetTotal, 2);
                             if (Progress.cancel)
                             {
                                 Progress.ProgressForm.Close();
@@ -158,15 +157,15 @@ namespace TelreTix
                                 App.Calculation = PjCalculation.pjAutomatic;
                                 return;
                             }
-                            Progress.UpdateProgress(SNPercent, "Step 1 of 2: Setting " + filterNumber + " to 0", u + " of " + uu + " tasks updated");
+                            Progress.UpdateProgress(SNPercent, "Step 1 of 2: Setting " + filterNumber + " to 0", resetNumber + " of " + resetTotal + " tasks updated");
                             System.Windows.Forms.Application.DoEvents();
                         }
-                        u += 1;
+                        resetNumber += 1;
                         try
                         {
                             // Writing "" resets the number field, which Project shows as 0, so the
                             // "does not equal 0" filter later hides these tasks.
-                            tp.SetField(numnum, "");
+                            tp.SetField(flagField, "");
                         }
                         catch
                         {
@@ -179,9 +178,9 @@ namespace TelreTix
                     Progress.UpdateProgress(1, "Step 1 of 2 Complete", "Step 1 of 2 Complete");
                     if (Properties.Settings.Default.ChbWarn == true && lines.Length >= 1)
                     {
-                        string a = "Number Flag Update For This Run";
-                        string b = "There are " + lines.Length + " tasks to Flag by Ordering in " + "\r\n" + Properties.Settings.Default.CBFilterNum + "\r\n\r\nContinue?\r\n(This warning can be disabled in Application Options)";
-                        if (MessageBox.Show(new Form { TopMost = true }, b, a, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+                        string title = "Number Flag Update For This Run";
+                        string message = "There are " + lines.Length + " tasks to Flag by Ordering in " + "\r\n" + Properties.Settings.Default.CBFilterNum + "\r\n\r\nContinue?\r\n(This warning can be disabled in Application Options)";
+                        if (MessageBox.Show(new Form { TopMost = true }, message, title, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                         {
                             App.Calculation = PjCalculation.pjAutomatic;
                             Progress.UpdateProgress(1, "Process Complete", "Process Complete");
@@ -191,10 +190,9 @@ namespace TelreTix
                         }
                     }
                     int i = 0;
-                    int ii = lines.Length;
                     bool IDtold = false;
                     bool FirstTask = false;
-                    int jj = lines.Length;
+                    int lineCount = lines.Length;
                     int j = 1;
                     foreach (string f in lines)
                     {
@@ -203,7 +201,7 @@ namespace TelreTix
                         {
                             // j starts at 1 and is incremented before use, so this runs one ahead
                             // of the real count. With 10 lines, the last pass shows 11 of 10.
-                            double SNPercent = Math.Round(((double)j / (double)jj), 2);
+                            double SNPercent = Math.Round(((double)j / (double)lineCount), 2);
                             if (Progress.cancel)
                             {
                                 Progress.ProgressForm.Close();
@@ -211,7 +209,7 @@ namespace TelreTix
                                 App.Calculation = PjCalculation.pjAutomatic;
                                 return;
                             }
-                            Progress.UpdateProgress(SNPercent, "Step 2 of 2: Flagging " + filterNumber, j + " of " + jj + " tasks flagged");
+                            Progress.UpdateProgress(SNPercent, "Step 2 of 2: Flagging " + filterNumber, j + " of " + lineCount + " tasks flagged");
                             System.Windows.Forms.Application.DoEvents();
                         }
                         // i is the list position, including skipped blank lines. The flag value
@@ -227,15 +225,15 @@ namespace TelreTix
                                 // user with dialogs.
                                 iuid = Convert.ToInt32(f);
                                 if (filter == "ID")
-                                    pj.Tasks[iuid].SetField(numnum, Convert.ToString(i));
+                                    pj.Tasks[iuid].SetField(flagField, Convert.ToString(i));
                                 else //filter == "Unique ID"
-                                    pj.Tasks.UniqueID[iuid].SetField(numnum, Convert.ToString(i));
+                                    pj.Tasks.UniqueID[iuid].SetField(flagField, Convert.ToString(i));
                                 if (FirstTask == false)
                                 {
                                     FirstTask = true;
                                     // Remembers the first task that was flagged, so the view can
                                     // jump to it once filtering is done.
-                                    g = iuid;
+                                    firstFlaggedId = iuid;
                                 }
                             }
                             catch (Exception ex)
@@ -276,9 +274,9 @@ namespace TelreTix
             try
             {
                 if (filter == "ID")
-                    App.Find("ID", "equals", Convert.ToString(g));
+                    App.Find("ID", "equals", Convert.ToString(firstFlaggedId));
                 else
-                    App.Find("Unique ID", "equals", Convert.ToString(g));
+                    App.Find("Unique ID", "equals", Convert.ToString(firstFlaggedId));
             }
             catch
             {
@@ -363,19 +361,19 @@ namespace TelreTix
             pj = App.ActiveProject;
 
             // Determine is a Summary Schedule or Path Analysis
-            string PA = Properties.Settings.Default.CBFilterNum;
-            string ss = Properties.Settings.Default.BtnMSProSS;
-            string bca = "Summary Schedule? Cancel if you haven't flagged any tasks!";
-            string inp = "Is this a Summary Schedule or Path Analysis" + "\r\n\r\n" + "Yes for a Summary Schedule" + "\r\n" + "No for Path Analysis" + "\r\n" +
+            string pathAnalysisSetting = Properties.Settings.Default.CBFilterNum;
+            string summaryScheduleSetting = Properties.Settings.Default.BtnMSProSS;
+            string title = "Summary Schedule? Cancel if you haven't flagged any tasks!";
+            string message = "Is this a Summary Schedule or Path Analysis" + "\r\n\r\n" + "Yes for a Summary Schedule" + "\r\n" + "No for Path Analysis" + "\r\n" +
                 "\r\n" + "Note: Both types consolidate but Path Analysis should not have any of these. (e.g. assigning 2.1 to 2 tasks exports them to MS Pro Row 2). The portion after the decimal for Summary Schedules defines the rows vertical position. For Path Analysis, the value after the decimal defines the path number and has a different color per path (up to 20 paths)" + "\r\n\r\n" +
-                "Summary Schedules are currently set to " + ss + "\r\nPath Analysis is set to " + PA;
-            DialogResult dialogResult = MessageBox.Show(new Form { TopMost = true }, inp, bca, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                "Summary Schedules are currently set to " + summaryScheduleSetting + "\r\nPath Analysis is set to " + pathAnalysisSetting;
+            DialogResult dialogResult = MessageBox.Show(new Form { TopMost = true }, message, title, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
             if (dialogResult == DialogResult.Yes)
             {
                 SS = true;
-                bca = "Export Forecast Dates?";
-                inp = "Do you want to export Forecast Dates?" + "\r\n" + "\r\n" + "Yes to Export Forecast Dates" + "\r\n" + "No to Export Baseline Dates";
-                dialogResult = MessageBox.Show(new Form { TopMost = true }, inp, bca, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                title = "Export Forecast Dates?";
+                message = "Do you want to export Forecast Dates?" + "\r\n" + "\r\n" + "Yes to Export Forecast Dates" + "\r\n" + "No to Export Baseline Dates";
+                dialogResult = MessageBox.Show(new Form { TopMost = true }, message, title, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (dialogResult == DialogResult.Yes)
                 {
                 }
@@ -399,12 +397,12 @@ namespace TelreTix
             }
             // Both settings use the "Field (label)" format, so the field name is the text before "
             // (".
-            string filter = PA.Substring(0, PA.IndexOf("(") - 1);
+            string filter = pathAnalysisSetting.Substring(0, pathAnalysisSetting.IndexOf("(") - 1);
             if (SS == true)
             {
-                filter = ss.Substring(0, ss.IndexOf("(") - 1);
+                filter = summaryScheduleSetting.Substring(0, summaryScheduleSetting.IndexOf("(") - 1);
             }
-            PjField num = App.FieldNameToFieldConstant(filter, PjFieldType.pjTask);
+            PjField numberField = App.FieldNameToFieldConstant(filter, PjFieldType.pjTask);
             GANTT G = new GANTT();
             try
             {
@@ -414,7 +412,7 @@ namespace TelreTix
                 }
                 // When the plan has subprojects, everything is expanded first so that flagged
                 // tasks inside collapsed subprojects are exported too.
-                G.ExportToMSPro(num, null, null, true, Delete, SS, ForOrBase);
+                G.ExportToMSPro(numberField, null, null, true, Delete, SS, ForOrBase);
             }
             catch
             {
@@ -701,12 +699,12 @@ namespace TelreTix
             // saved here, so whether it persists depends on a later save.
             if (Properties.Settings.Default.ChbIgnoreBaseline14pt == true)
             {
-                string msgCHS = "Application Settings set to current data?";
-                string instCHS = "Are you sure you want to run this on current data, not the official method of running some of the checks on baseline data?" + "\r\n\r\n" + "Select Yes to continue." + "\r\n" + "Select No to run on baselined data and change the application setting.";
-                DialogResult CHS = MessageBox.Show(new Form { TopMost = true }, instCHS, msgCHS, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-                if (CHS == DialogResult.Yes)
+                string title = "Application Settings set to current data?";
+                string message = "Are you sure you want to run this on current data, not the official method of running some of the checks on baseline data?" + "\r\n\r\n" + "Select Yes to continue." + "\r\n" + "Select No to run on baselined data and change the application setting.";
+                DialogResult result = MessageBox.Show(new Form { TopMost = true }, message, title, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                if (result == DialogResult.Yes)
                 { }
-                else if (CHS == DialogResult.No)
+                else if (result == DialogResult.No)
                 {
                     Properties.Settings.Default.ChbIgnoreBaseline14pt = false;
                 }
@@ -742,14 +740,14 @@ namespace TelreTix
             }
             else
             {
-                string msgH1 = "Run All Tasks?";
-                string instH1 = "Would you like to run this on all tasks?" + "\r\n\r\n" + "Select Yes to choose All Tasks." + "\r\n" + "Select No to choose Selected Tasks.\r\n";
-                DialogResult H1B = MessageBox.Show(new Form { TopMost = true }, instH1, msgH1, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-                if (H1B == DialogResult.Yes)
+                string title = "Run All Tasks?";
+                string message = "Would you like to run this on all tasks?" + "\r\n\r\n" + "Select Yes to choose All Tasks." + "\r\n" + "Select No to choose Selected Tasks.\r\n";
+                DialogResult result = MessageBox.Show(new Form { TopMost = true }, message, title, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                if (result == DialogResult.Yes)
                 {
                     taskList = App.ActiveProject.Tasks.Cast<Task>().ToList();
                 }
-                else if (H1B == DialogResult.No)
+                else if (result == DialogResult.No)
                 {
                     try
                     {
@@ -768,8 +766,8 @@ namespace TelreTix
             }
             Progress Prog = new Progress("Gathering Task Information");
             Progress.ProgressForm.Show();
-            var east = new EVASCommon();
-            east.HC14(taskList, "All", ActiveT);
+            var evasCommon = new EVASCommon();
+            evasCommon.HC14(taskList, "All", ActiveT);
             Progress.UpdateProgress(1, "Process Complete", "Process Complete");
             Prog.Close();
             Prog.Dispose();
