@@ -213,12 +213,12 @@ namespace TelreTix
                         // Project returns null entries for blank task rows, so they are dropped
                         // before counting. Otherwise the "of N" total and the task ID calls would
                         // include empty rows.
-                        var tasks1 = subProj.SourceProject.Tasks.Cast<Microsoft.Office.Interop.MSProject.Task>().Where(t => t != null).ToList();
-                        int rowCount1 = tasks1.Count;
-                        foreach (Microsoft.Office.Interop.MSProject.Task task1 in tasks1)
+                        var tasks = subProj.SourceProject.Tasks.Cast<Microsoft.Office.Interop.MSProject.Task>().Where(t => t != null).ToList();
+                        int taskCount = tasks.Count;
+                        foreach (Microsoft.Office.Interop.MSProject.Task task in tasks)
                         {
                             
-                            App.StatusBar = "Updating " + index + " of " + rowCount1 + " in " + currentSub;
+                            App.StatusBar = "Updating " + index + " of " + taskCount + " in " + currentSub;
                             index++;
                             // A task whose bar cannot be formatted is skipped silently so one bad
                             // row does not stop the rest of the subproject.
@@ -228,7 +228,7 @@ namespace TelreTix
                                 // to this task ID inside that subproject rather than in the master
                                 // project. i was already incremented, so it runs 1, 2, 3… in step
                                 // with the foreach, matching the 1-based Project collection.
-                                App.GanttBarFormatEx(task1.ID, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, true, pj.Subprojects[i].SourceProject.Name);
+                                App.GanttBarFormatEx(task.ID, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, true, pj.Subprojects[i].SourceProject.Name);
                             }
                             catch
                             {
@@ -249,17 +249,17 @@ namespace TelreTix
                 try
                 {
                     int index = 1;
-                    var tasks1 = App.ActiveProject.Tasks.Cast<Microsoft.Office.Interop.MSProject.Task>().Where(t => t != null).ToList();
+                    var tasks = App.ActiveProject.Tasks.Cast<Microsoft.Office.Interop.MSProject.Task>().Where(t => t != null).ToList();
 
-                    int rowCount1 = tasks1.Count;
-                    foreach (Microsoft.Office.Interop.MSProject.Task task1 in tasks1)
+                    int taskCount = tasks.Count;
+                    foreach (Microsoft.Office.Interop.MSProject.Task task in tasks)
                     {
 
-                        App.StatusBar = "Updating " + index + " of " + rowCount1;
+                        App.StatusBar = "Updating " + index + " of " + taskCount;
                         index++;
                         try
                         {
-                            App.GanttBarFormatEx(task1.ID, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, true);
+                            App.GanttBarFormatEx(task.ID, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, true);
                         }
                         catch
                         {

@@ -17,25 +17,25 @@ namespace TelreTix {
             CbIDUID.DataSource = varCFLabels;
             //Set the UID / ID LOV's
 
-            string QS = Settings.Default.CBFilterNum;
+            string savedSetting = Settings.Default.CBFilterNum;
             // The saved value is a label like "Number3 (Cost)", and it must contain "(" with one
             // character before it. Cutting one character before "(" drops the separating space:
             // index 8 minus 1 gives length 7, which leaves "Number3".
-            string QC = QS.Substring(0, QS.IndexOf("(") -1);
+            string savedField = savedSetting.Substring(0, savedSetting.IndexOf("(") -1);
 
             // The field's custom alias is looked up live, so the label reflects the current
             // project's rename rather than the one stored in the settings.
-            string AN = App.CustomFieldGetName((PjCustomField)App.FieldNameToFieldConstant(QC, PjFieldType.pjTask));
-            if (AN != null)
+            string savedAlias = App.CustomFieldGetName((PjCustomField)App.FieldNameToFieldConstant(savedField, PjFieldType.pjTask));
+            if (savedAlias != null)
             {
                 // Parentheses are stripped from the alias so that each label has exactly one "("
                 // pair. This keeps the cut above working when the label is saved and read back.
-                AN = AN.Replace("(", "");
-                AN = AN.Replace(")", "");
+                savedAlias = savedAlias.Replace("(", "");
+                savedAlias = savedAlias.Replace(")", "");
             }
             // This must be built exactly like the loop entries below, or FindStringExact will not
             // reselect the saved field.
-            string TN = QC + " (" + AN + ")";
+            string savedLabel = savedField + " (" + savedAlias + ")";
 
             // The count comes from varNumLabels. Labels are 1-based, so slot i-1 holds "Number" +
             // i.
@@ -43,17 +43,17 @@ namespace TelreTix {
             { //Set the Number LOV's
                 // The saved field reuses the label already built, which avoids a second lookup of
                 // the same name.
-                if (QC == ("Number" + i))
-                    varNumLabels[i - 1] = TN;
+                if (savedField == ("Number" + i))
+                    varNumLabels[i - 1] = savedLabel;
                 else
                 {
-                    var N = App.CustomFieldGetName((PjCustomField)App.FieldNameToFieldConstant("Number" + i, PjFieldType.pjTask));
-                    if (N != null)
+                    var alias = App.CustomFieldGetName((PjCustomField)App.FieldNameToFieldConstant("Number" + i, PjFieldType.pjTask));
+                    if (alias != null)
                     {
-                        N = N.Replace("(", "");
-                        N = N.Replace(")", "");
+                        alias = alias.Replace("(", "");
+                        alias = alias.Replace(")", "");
                     }
-                    varNumLabels[i - 1] = "Number" + i + " (" + N + ")";
+                    varNumLabels[i - 1] = "Number" + i + " (" + alias + ")";
                 }
 
             }
@@ -65,7 +65,7 @@ namespace TelreTix {
             // FindStringExact returns -1 when the saved text is not in the list, and that leaves
             // no item selected.
             CbIDUID.SelectedIndex = CbIDUID.FindStringExact(Settings.Default.CBFilterCF);
-            cbFNumber.SelectedIndex = cbFNumber.FindStringExact(TN);
+            cbFNumber.SelectedIndex = cbFNumber.FindStringExact(savedLabel);
 
             Btn2Search.Text = Settings.Default.CBSearchOther;
             Btn14A.Text = CustomFieldName(Settings.Default.HC14F1);
@@ -249,12 +249,12 @@ namespace TelreTix {
             // This gives the values 0 through 730, which is 731 entries. FindStringExact matches
             // the displayed text, so the saved cushion string must be a plain integer such as
             // "14".
-            var f = Enumerable.ToList(Enumerable.Range(0, 731));
+            var f = Enumerable.Range(0, 731).ToList();
             CbFirstPeriodOffset.DataSource = f;
             CbFirstPeriodOffset.SelectedIndex = CbFirstPeriodOffset.FindStringExact(Settings.Default.CbFirstPeriodCushion);
             // This is a separate list from f, so the two boxes do not share one binding source and
             // their selections move independently.
-            var l = Enumerable.ToList(Enumerable.Range(0, 731));
+            var l = Enumerable.Range(0, 731).ToList();
             CbLastPeriodOffset.DataSource = l;
             CbLastPeriodOffset.SelectedIndex = CbLastPeriodOffset.FindStringExact(Settings.Default.CbLastPeriodCushion);
 
@@ -285,7 +285,7 @@ namespace TelreTix {
             CbRiskPERTML.SelectedIndex = CbRiskPERTML.FindStringExact(Properties.Settings.Default.RiskPERTML);
             
             //Export Summary Tab
-            var viewCache = Enumerable.ToList(Enumerable.Select(Enumerable.Where(Enumerable.ToList(Enumerable.Cast<Microsoft.Office.Interop.MSProject.View>(App.ActiveProject.Views)), x => x.Type == PjItemType.pjTaskItem), s => s.Name));
+            var viewCache = App.ActiveProject.Views.Cast<Microsoft.Office.Interop.MSProject.View>().ToList().Where(x => x.Type == PjItemType.pjTaskItem).Select(s => s.Name).ToList();
             CbView.DataSource = viewCache;
             CbView.DropDownStyle = ComboBoxStyle.DropDownList;
             CbView.SelectedIndex = CbView.FindStringExact(Properties.Settings.Default.CbView);
@@ -336,14 +336,14 @@ namespace TelreTix {
         public void ComboBoxValue(string Field, ComboBox ValueToChange)
         {
 
-            string AN = App.CustomFieldGetName((PjCustomField)App.FieldNameToFieldConstant(Field, PjFieldType.pjTask));
-            if (AN != null)
+            string alias = App.CustomFieldGetName((PjCustomField)App.FieldNameToFieldConstant(Field, PjFieldType.pjTask));
+            if (alias != null)
             {
-                AN = AN.Replace("(", "");
-                AN = AN.Replace(")", "");
+                alias = alias.Replace("(", "");
+                alias = alias.Replace(")", "");
             }
-            string TN = Field + " (" + AN + ")";
-            ValueToChange.SelectedIndex = ValueToChange.FindStringExact(TN);
+            string label = Field + " (" + alias + ")";
+            ValueToChange.SelectedIndex = ValueToChange.FindStringExact(label);
         }
         /// <summary>
         /// DefaultField must name an existing settings property, because the settings indexer is
