@@ -81,7 +81,7 @@ namespace TelreTix
                 var step = "Gathering task information for All Tasks - Cannot be canceled";
                 // ToList forces every GetField call to run here, once per task. Later queries then
                 // read the cached values instead of going back through Interop.
-                var allMileStones = (from t in Tasks
+                var taskRows = (from t in Tasks
                                      where t != null
                                      let ca1 = Convert.ToString(t.GetField(Cobra1))
                                      let ca2 = (DoNotExportCA2 ? "" : Convert.ToString(t.GetField(Cobra2)))
@@ -146,7 +146,7 @@ namespace TelreTix
                                      }).ToList();
                 // When no task makes a work package or milestone row below, calculation is set back
                 // to automatic before returning so Project is not left in manual mode.
-                if (!allMileStones.Any(t => !t.Summary && (t.IsMS || GroupByWP && t.WorkPackage != "") || !GroupByWP && t.IsWP))
+                if (!taskRows.Any(t => !t.Summary && (t.IsMS || GroupByWP && t.WorkPackage != "") || !GroupByWP && t.IsWP))
                 {
                     // A new TopMost form is used as the owner so the message appears above the
                     // Project window.
@@ -156,13 +156,13 @@ namespace TelreTix
                 }
 
                 Progress.ChangeMessage("Finding Work Packages", "Finding Work Packages");
-                Progress.ResetLINQCount(allMileStones.Count);
+                Progress.ResetLINQCount(taskRows.Count);
                 step = "Gathering task information for tasks defined as Work Packages";
                 // Only work package tasks (with GroupByWP, every detail task that has a work package)
                 // are kept, one row per distinct CA and work package key.
                 // The other fields come from the first task in the group, and NumWP counts the
                 // tasks that were merged.
-                var m = (from t in allMileStones
+                var statusRows = (from t in taskRows
                          where GroupByWP ? !t.Summary && t.WorkPackage != "" : t.IsWP
                          group t by new { t.CA1, t.CA2, t.CA3, t.WorkPackage, t.ID } into g
                          select new
@@ -218,11 +218,11 @@ namespace TelreTix
                          }).ToList();
 
                 Progress.ChangeMessage("Finding Milestones", "Finding Milestones");
-                Progress.ResetLINQCount(allMileStones.Count);
+                Progress.ResetLINQCount(taskRows.Count);
                 step = "Gathering task information for tasks defined as Milestones";
                 // Milestone rows leave ID empty. That empty ID sends them to the per-row resource
                 // check below instead of the work package lookup.
-                var m2 = (from t in allMileStones
+                var milestoneRows = (from t in taskRows
                           where t.IsMS
                           where !t.Summary
                           group t by new { t.CA1, t.CA2, t.CA3, t.WorkPackage, t.EVT, t.MSNo, t.TaskName, t.ID } into g
@@ -277,13 +277,13 @@ namespace TelreTix
                               IsMS = g.FirstOrDefault().IsMS,
                               Summary = g.FirstOrDefault().Summary
                           }).ToList();
-                // After this, m holds both work packages and milestones, so m.Count equals
+                // After this, statusRows holds work packages and milestones, so its Count equals
                 // CombinedList.Count.
-                m.AddRange(m2);
+                statusRows.AddRange(milestoneRows);
 
                 // A work package row has MS "", which sorts before any milestone number. Each work
                 // package line therefore comes ahead of its milestones.
-                var CombinedList = (from t in m orderby t.CA1, t.CA2, t.CA3, t.WorkPackage, t.MS select t).ToList();
+                var CombinedList = (from t in statusRows orderby t.CA1, t.CA2, t.CA3, t.WorkPackage, t.MS select t).ToList();
                 // Resource types are pooled by WorkPackage alone, across all CA values. Rows with
                 // no assignments are left out so an empty entry cannot count as a separate type.
                 var resourceTypeList = (from rl in CombinedList
@@ -438,10 +438,10 @@ namespace TelreTix
 
                     // The body is written starting at row 1. Inserting a row above it then moves
                     // the data down and frees row 1 for the header.
-                    worksheet.Range[worksheet.Cells[1, 1], worksheet.Cells[m.Count, HeaderArray.Count()]] = bodyData;
+                    worksheet.Range[worksheet.Cells[1, 1], worksheet.Cells[statusRows.Count, HeaderArray.Count()]] = bodyData;
 
-                    Excel.Range range1 = worksheet.Rows[1];
-                    range1.Insert(Type.Missing, Type.Missing);
+                    Excel.Range firstRow = worksheet.Rows[1];
+                    firstRow.Insert(Type.Missing, Type.Missing);
 
 
                     var columns = (HeaderExcel.GetUpperBound(1) + 1);

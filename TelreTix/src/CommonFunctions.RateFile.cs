@@ -49,7 +49,6 @@ namespace TelreTix
                     {
                         foreach (Microsoft.Office.Interop.MSProject.Resource r in sp.SourceProject.Resources.Cast<Microsoft.Office.Interop.MSProject.Resource>().Where(x => x != null))
                         {
-                            string name = r.Name;
                             foreach (PayRate rate in r.CostRateTables[payRate].PayRates)
                             {
                                 RateItems item = new RateItems();
@@ -86,9 +85,9 @@ namespace TelreTix
                     //Catch window reporting that a file is not loaded
                     catch
                     {
-                        Form form4 = new Form { TopMost = true };
+                        Form owner = new Form { TopMost = true };
                         // The subproject is named by its path, which needs no source project.
-                        MessageBox.Show(form4, "All Subprojects must be loaded. Will continue without loading " + sp.Path);
+                        MessageBox.Show(owner, "All Subprojects must be loaded. Will continue without loading " + sp.Path);
                         // A subproject that throws is skipped and the loop goes on to the next
                         // one. Rows already collected from it and earlier subprojects are still
                         // written.
@@ -101,7 +100,6 @@ namespace TelreTix
                 // Blank rows of the resource sheet come back as null resources and are skipped.
                 foreach (Microsoft.Office.Interop.MSProject.Resource r in pj.Resources.Cast<Microsoft.Office.Interop.MSProject.Resource>().Where(x => x != null))
                 {
-                    string name = r.Name;
                     foreach (PayRate rate in r.CostRateTables[payRate].PayRates)
                     {
                         RateItems item = new RateItems();
@@ -159,11 +157,10 @@ namespace TelreTix
                 {
                     dataHeadersIs[0, c] = dataHeaders[c];
                 }
-                var xlRange = (Microsoft.Office.Interop.Excel.Worksheet)dataSheet;
-                ((Microsoft.Office.Interop.Excel.Range)xlRange.Rows[1, Type.Missing]).Insert(Type.Missing, Type.Missing);
+                ((Microsoft.Office.Interop.Excel.Range)dataSheet.Rows[1, Type.Missing]).Insert(Type.Missing, Type.Missing);
                 int colCt = dataHeadersIs.GetUpperBound(1) + 1;
-                xlRange.Range[xlRange.Cells[1, 1], xlRange.Cells[1, colCt]] = dataHeadersIs;
-                xlRange.Columns.AutoFit();
+                dataSheet.Range[dataSheet.Cells[1, 1], dataSheet.Cells[1, colCt]] = dataHeadersIs;
+                dataSheet.Columns.AutoFit();
                 // Making Excel visible hands the workbook to the user, so the objects are released
                 // afterwards and the workbook is not closed.
                 xlApp.Visible = true;

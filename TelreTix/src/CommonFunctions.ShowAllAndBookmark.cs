@@ -69,13 +69,13 @@ namespace TelreTix
             App.Calculation = PjCalculation.pjManual;
             // The selected task is remembered so that it can be found again after sorting and
             // filtering, which move the selection.
-            Task owt = null;
+            Task activeTask = null;
             Ex = null;
 
             try
             {
                 // Activating the window and reading ActiveCell can throw when no task cell is
-                // active. The inner catch keeps owt null, and the outer one records only the
+                // active. The inner catch keeps activeTask null, and the outer one records only the
                 // message in Ex.
                 App.WindowActivate(Type.Missing, Type.Missing, true);
                 
@@ -83,7 +83,7 @@ namespace TelreTix
                 {
                     if (App.ActiveCell.Task != null)
                     {
-                        owt = App.ActiveCell.Task;
+                        activeTask = App.ActiveCell.Task;
                     }
                 }
                 catch
@@ -190,11 +190,11 @@ namespace TelreTix
                 {
                     // The nested catches make a failed re-selection silent. It is most likely when
                     // the task is hidden by summary settings or sits in an unloaded subproject.
-                    if (owt != null)
+                    if (activeTask != null)
                     {
                         try
                         {
-                            App.Find("Unique ID", "equals", owt.UniqueID);
+                            App.Find("Unique ID", "equals", activeTask.UniqueID);
                         }
                         catch
                         {

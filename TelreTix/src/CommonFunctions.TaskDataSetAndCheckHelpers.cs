@@ -24,8 +24,8 @@ namespace TelreTix
         /// </summary>
         internal IEnumerable<dynamic> MSProjectDataSetXML(string step)
         {
-            Stopwatch stpwtch2 = new Stopwatch();
-            stpwtch2.Start();
+            Stopwatch stopwatch = new Stopwatch();
+            stopwatch.Start();
             int taskcount = 0;
             IEnumerable<dynamic> queryIncludedRows = Enumerable.Empty<dynamic>();
 
@@ -102,12 +102,12 @@ namespace TelreTix
             catch
             {
             }
-            stpwtch2.Stop();
+            stopwatch.Stop();
             // Elapsed.Seconds is only the seconds component: 75 s shows as 15. The TotalSeconds
             // message below shows 75.
-            WriteToText(Convert.ToString(stpwtch2.Elapsed.Seconds));
-            stpwtch2.Stop();
-            WriteToText(Convert.ToString(stpwtch2.Elapsed.TotalSeconds));
+            WriteToText(Convert.ToString(stopwatch.Elapsed.Seconds));
+            stopwatch.Stop();
+            WriteToText(Convert.ToString(stopwatch.Elapsed.TotalSeconds));
 
             return queryIncludedRows;
         }
