@@ -22,15 +22,12 @@ namespace TelreTix
                     MyRibbon.ClipboardFilter("NA");
                     break;
                 case "Bookmark":
-                    // The dynamic cast defers overload choice to run time, so a mismatched altdata
-                    // fails only when called.
-                    CommonFunctions.BookMark((dynamic)altdata);
+                    CommonFunctions.BookMark(altdata);
                     break;
                 case "UsageField":
                     return Properties.Settings.Default.CAPF20;
                 default:
-                    string answer = "Test";
-                    return answer;
+                    return "Test";
             }
 
             // Filter and bookmark requests return null.

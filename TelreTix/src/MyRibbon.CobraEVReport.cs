@@ -56,14 +56,14 @@ namespace TelreTix
                 {
                     // Reading starts at the third used row.
                     int EVRow = 3;
-                    string EVData = "PMB";
+                    string pmbLabel = "PMB";
                     // Dimension 0 is rows, so this bound is the last used row; without a PMB row
                     // every row is read.
                     while (EVRow <= sheetData.GetUpperBound(0))
                     {
                         dynamic EVType = sheetData[EVRow, 1];
                         // The PMB row ends the list; rows after it are never classified.
-                        if (Convert.ToString(EVType) == EVData)
+                        if (Convert.ToString(EVType) == pmbLabel)
                         {
                             break;
                         }

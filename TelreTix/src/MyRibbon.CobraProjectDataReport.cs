@@ -18,8 +18,8 @@ namespace TelreTix {
             Workbook xlEVWb = null;
             Workbooks xlEVBs = null;
             Worksheet xlEVSheet = null;
-            List<EarnedValue> EVList = new List<EarnedValue>();
-            List<EarnedValue> EVList2 = new List<EarnedValue>();
+            List<EarnedValue> CAList = new List<EarnedValue>();
+            List<EarnedValue> WPList = new List<EarnedValue>();
 
             OpenFileDialog openFileDialog1 = new OpenFileDialog()
             {
@@ -60,44 +60,44 @@ namespace TelreTix {
                     {
                         for (int row = r; row <= xlEVRng.GetUpperBound(0); row++)
                         {
-                            string cell0 = Convert.ToString(xlEVRng[row, ColumnA]);
-                            string cell1 = Convert.ToString(xlEVRng[row, ColumnB]);
-                            string cell4 = Convert.ToString(xlEVRng[row, ColumnE]);
+                            string cellA = Convert.ToString(xlEVRng[row, ColumnA]);
+                            string cellB = Convert.ToString(xlEVRng[row, ColumnB]);
+                            string cellE = Convert.ToString(xlEVRng[row, ColumnE]);
                             // Blank cells come back null and convert to "", so both forms are
                             // treated as empty.
-                            if (cell0 == "")
-                                cell0 = null;
-                            if (cell1 == "")
-                                cell1 = null;
-                            if (cell4 == "")
-                                cell4 = null;
+                            if (cellA == "")
+                                cellA = null;
+                            if (cellB == "")
+                                cellB = null;
+                            if (cellE == "")
+                                cellE = null;
 
                             // Only rows with a name in column A or B and nothing in column E are
                             // taken; all other rows are skipped silently.
-                            if ((cell0 != null || cell1 != null) && cell4 == null)
+                            if ((cellA != null || cellB != null) && cellE == null)
                             {
                                 try
                                 {
                                     // The currency note line marks the end of the data, and no
                                     // rows after it are read.
-                                    if (cell0 != null && cell0.Contains(CurrencyTypeIndicator))
+                                    if (cellA != null && cellA.Contains(CurrencyTypeIndicator))
                                         break;
                                     bool WorkPackage = false;
                                     bool ControlAccount = false;
-                                    var withBlock = new EarnedValue();
-                                    withBlock.row = row;
+                                    var earnedValue = new EarnedValue();
+                                    earnedValue.row = row;
                                     // With column B empty the row is a control account named from
                                     // column A; otherwise it is a work package named from column
                                     // B.
-                                    if (cell1 == null)
+                                    if (cellB == null)
                                     {
                                         ControlAccount = true;
-                                        withBlock.CAWP = Convert.ToString(xlEVRng[row, ColumnA]);
+                                        earnedValue.CAWP = Convert.ToString(xlEVRng[row, ColumnA]);
                                     }
                                     else
                                     {
                                         WorkPackage = true;
-                                        withBlock.CAWP = Convert.ToString(xlEVRng[row, ColumnB]);
+                                        earnedValue.CAWP = Convert.ToString(xlEVRng[row, ColumnB]);
                                     }
 
                                     // A non-numeric CPI or TCPI is read as 0, so Delta then equals
@@ -109,17 +109,17 @@ namespace TelreTix {
                                     double TCPI = 0.00d;
                                     if (IsDouble(xlEVRng[row, TCPIColumnIndex]))
                                         TCPI = Convert.ToDouble(xlEVRng[row, TCPIColumnIndex]);
-                                    withBlock.CPI = CPI;
-                                    withBlock.TCPI = TCPI;
-                                    withBlock.Delta = CPI - TCPI;
+                                    earnedValue.CPI = CPI;
+                                    earnedValue.TCPI = TCPI;
+                                    earnedValue.Delta = CPI - TCPI;
 
                                     if (WorkPackage)
                                     {
-                                        EVList2.Add(withBlock);
+                                        WPList.Add(earnedValue);
                                     }
                                     else if (ControlAccount)
                                     {
-                                        EVList.Add(withBlock);
+                                        CAList.Add(earnedValue);
                                     }
                                 }
                                 catch (Exception)
@@ -143,8 +143,8 @@ namespace TelreTix {
 
             return new EVData()
             {
-                CAList = EVList,
-                WPList = EVList2,
+                CAList = CAList,
+                WPList = WPList,
                 EVReportOpened = EVReportOpened,
                 xlEVSheet = xlEVSheet,
                 xlEVWb = xlEVWb

@@ -371,18 +371,18 @@ namespace TelreTix
 
                     // Only the CalendarDate of each entry is kept, boxed as object. Entries that
                     // do not convert to a DateTime are then removed.
-                    var ll = ((List<calendar>)(binForm.Deserialize(memStream))).Select<calendar, Object>(x => x.CalendarDate).ToList();
+                    var dates = ((List<calendar>)(binForm.Deserialize(memStream))).Select<calendar, Object>(x => x.CalendarDate).ToList();
                     // The loop walks backwards so that RemoveAt does not shift the indexes of
                     // entries not yet checked.
-                    for (int i = ll.Count - 1; i >= 0; i--)
+                    for (int i = dates.Count - 1; i >= 0; i--)
                     {
-                        try { Convert.ToDateTime(ll[i]); }
+                        try { Convert.ToDateTime(dates[i]); }
                         catch
                         {
-                            ll.RemoveAt(i);
+                            dates.RemoveAt(i);
                         }
                     }
-                    return ll;
+                    return dates;
                 }
             }
             catch { return null; }
@@ -418,10 +418,10 @@ namespace TelreTix
                     // rows whose value is not a date, such as headers and labels, are skipped.
                     for (int rCnt = 1; rCnt <= range.GetUpperBound(0); rCnt++)
                     {
-                        dynamic name = range[rCnt, 2];
-                        if (IsDateTime(name))
+                        dynamic cellValue = range[rCnt, 2];
+                        if (IsDateTime(cellValue))
                         {
-                            calendars.Add(new calendar(name));
+                            calendars.Add(new calendar(cellValue));
                         }
                     }
                     // Only a sheet read to the end replaces the stored calendar.

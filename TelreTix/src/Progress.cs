@@ -9,7 +9,7 @@ namespace TelreTix
         public static Microsoft.Office.Interop.MSProject.Application App;
         public static Progress ProgressForm;
 
-        private static System.Diagnostics.Stopwatch aTimer;
+        private static System.Diagnostics.Stopwatch stopwatch;
         public static double ElapsedRolling = 0;
         public static TimeSpan ElapsedLast;
 
@@ -29,8 +29,7 @@ namespace TelreTix
             ProgressForm.LblPC.Text = Convert.ToString(pc * 100) + "% Complete";
             ProgressForm.LblStep.Text = step;
 
-            var ts = aTimer.Elapsed;   
-            ProgressForm.LblTimer.Text = ts.ToString(@"mm\:ss") + " minutes:seconds";
+            ProgressForm.LblTimer.Text = stopwatch.Elapsed.ToString(@"mm\:ss") + " minutes:seconds";
             ProgressForm.LblMessage.Text = message;
             ProgressForm.Refresh();
         }
@@ -87,8 +86,8 @@ namespace TelreTix
             // 151 px bar.
             groupBoxWidth = ProgressForm.GbBar.Width * 0.99;
 
-            aTimer = new System.Diagnostics.Stopwatch();
-            aTimer.Start();
+            stopwatch = new System.Diagnostics.Stopwatch();
+            stopwatch.Start();
 
             // Statics outlive each form, so every new form resets them.
             cancel = false;
@@ -105,8 +104,7 @@ namespace TelreTix
         public static bool UpdateElapsedTime(double UpdateInterval)
         {
 
-            TimeSpan ts = aTimer.Elapsed;
-            TimeSpan ElapsedTotal = ts;
+            TimeSpan ElapsedTotal = stopwatch.Elapsed;
             
             // Seconds since the previous call; the rolling total resets to zero on true, so time
             // over the interval is dropped.
