@@ -215,7 +215,7 @@ namespace TelreTix
             // The subproject names are loaded before the trace, which works across them.
             frm.GetSubProjectNames();
 
-            Progress wf1 = new Progress("Gathering Task Information");
+            Progress progress = new Progress("Gathering Task Information");
             Progress.ProgressForm.Show();
 
             // The progress form is already showing when this runs. If the call throws (for
@@ -224,8 +224,8 @@ namespace TelreTix
             frm.CriticalPathDeadlineMethod(App.ActiveCell.Task, NumPathsToPlot, false);
             frm.Dispose();
             Progress.UpdateProgress(1.0, "Process Complete", "Process Complete");
-            wf1.Close();
-            wf1.Dispose();
+            progress.Close();
+            progress.Dispose();
         }
 
 
@@ -248,8 +248,8 @@ namespace TelreTix
             // task is visible and can be selected.
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark1);
         }
@@ -266,8 +266,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark2);
         }
@@ -284,8 +284,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark3);
         }
@@ -302,8 +302,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark4);
         }
@@ -320,8 +320,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark5);
         }
@@ -338,8 +338,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark6);
         }
@@ -356,8 +356,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark7);
         }
@@ -374,8 +374,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark8);
         }
@@ -392,8 +392,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark9);
         }
@@ -410,8 +410,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark10);
         }
@@ -424,7 +424,7 @@ namespace TelreTix
 
         public void BtnCobraSF(Microsoft.Office.Core.IRibbonControl control)
         {
-            CommonFunctions frm1 = new CommonFunctions();
+            CommonFunctions cf = new CommonFunctions();
             List<Task> tasksList = null;
 
             // With ChbSelectedTasks set, the selection is used without asking. Otherwise the user
@@ -463,21 +463,21 @@ namespace TelreTix
 
 
 
-            Progress wf1 = new Progress("Gathering Task Information");
+            Progress progress = new Progress("Gathering Task Information");
             Progress.ProgressForm.Show();
             // ChbStatusFileGBWP decides between the work-package status file and the plain status
             // file. Both take the same task list.
             if (TelreTix.Properties.Settings.Default.ChbStatusFileGBWP == true)
             {
-                frm1.CobraStatusFileWP(tasksList);
+                cf.CobraStatusFileWP(tasksList);
             }
             else
             {
-                frm1.CobraStatusFile(tasksList);
+                cf.CobraStatusFile(tasksList);
             }
             Progress.UpdateProgress(1.0, "Process Complete", "Process Complete");
-            wf1.Close();
-            wf1.Dispose();
+            progress.Close();
+            progress.Dispose();
         }
 
         public void BtnFindUID(Microsoft.Office.Core.IRibbonControl control)
@@ -548,12 +548,12 @@ namespace TelreTix
 
         public void BtnExportQBD(Microsoft.Office.Core.IRibbonControl control)
         {
-            Progress wf1 = new Progress("Exporting QBD Data");
+            Progress progress = new Progress("Exporting QBD Data");
             Progress.ProgressForm.Show();
             QBD.ExportAllQBDs();
             Progress.UpdateProgress(1.0, "Process Complete", "Process Complete");
-            wf1.Close();
-            wf1.Dispose();
+            progress.Close();
+            progress.Dispose();
         }
 
         public void BtnImportQBD(Microsoft.Office.Core.IRibbonControl control)
@@ -561,7 +561,7 @@ namespace TelreTix
             // The Progress object is created before the question is asked, but its form is shown
             // only on a branch that imports. On Cancel it is still updated, closed and disposed
             // below.
-            Progress wf1 = new Progress("Validating and Importing QBD Data");
+            Progress progress = new Progress("Validating and Importing QBD Data");
 
             string caption = "Replace Or Add";
             string message = "Do you want to replace all the data in the QBD file?\r\n\r\nSelect Yes to Replace All\r\nSelect No to Replace only the UIDs in the import file\r\n";
@@ -603,14 +603,14 @@ namespace TelreTix
             }
 
             Progress.UpdateProgress(1.0, "Process Complete", "Process Complete");
-            wf1.Close();
-            wf1.Dispose();
+            progress.Close();
+            progress.Dispose();
         }
 
         public void BtnShowAll(Microsoft.Office.Core.IRibbonControl control)
         {
-            CommonFunctions frm1 = new CommonFunctions();
-            frm1.ShowAll(true, true, true, true, false);
+            CommonFunctions cf = new CommonFunctions();
+            cf.ShowAll(true, true, true, true, false);
         }
 
         /// <summary>
@@ -619,8 +619,8 @@ namespace TelreTix
         /// </summary>
         public void TBtnShowAll(Microsoft.Office.Core.IRibbonControl control)
         {
-            CommonFunctions frm1 = new CommonFunctions();
-            frm1.ShowAll(true, true, true, true, false);
+            CommonFunctions cf = new CommonFunctions();
+            cf.ShowAll(true, true, true, true, false);
         }
 
         public void BtnUpdateAvailable(Microsoft.Office.Core.IRibbonControl control)
