@@ -79,8 +79,8 @@ namespace TelreTix
                 {
                     // A throwaway TopMost owner keeps the message box above the Project window
                     // instead of behind it.
-                    var test = new Form() { TopMost = true };
-                    MessageBox.Show(test, @"Error, must be on a task");
+                    var owner = new Form() { TopMost = true };
+                    MessageBox.Show(owner, @"Error, must be on a task");
                     return;
                 }
             }
@@ -97,8 +97,8 @@ namespace TelreTix
                     try { tasks = App.ActiveSelection.Tasks.Cast<Microsoft.Office.Interop.MSProject.Task>().ToList(); }
                     catch
                     {
-                        var test = new Form() { TopMost = true };
-                        MessageBox.Show(test, @"Error, must be on a task");
+                        var owner = new Form() { TopMost = true };
+                        MessageBox.Show(owner, @"Error, must be on a task");
                         return;
                     }
                 }
@@ -272,8 +272,8 @@ namespace TelreTix
                 try { tasks = App.ActiveSelection.Tasks.Cast<Microsoft.Office.Interop.MSProject.Task>().ToList(); }
                 catch
                 {
-                    var test = new Form() { TopMost = true };
-                    MessageBox.Show(test, @"Error, must be on a task");
+                    var owner = new Form() { TopMost = true };
+                    MessageBox.Show(owner, @"Error, must be on a task");
                     return;
                 }
             }
@@ -290,8 +290,8 @@ namespace TelreTix
                     try { tasks = App.ActiveSelection.Tasks.Cast<Microsoft.Office.Interop.MSProject.Task>().ToList(); }
                     catch
                     {
-                        var test = new Form() { TopMost = true };
-                        MessageBox.Show(test, @"Error, must be on a task");
+                        var owner = new Form() { TopMost = true };
+                        MessageBox.Show(owner, @"Error, must be on a task");
                         return;
                     }
                 }
@@ -445,8 +445,8 @@ namespace TelreTix
                 try { tasks = App.ActiveSelection.Tasks.Cast<Microsoft.Office.Interop.MSProject.Task>().ToList(); }
                 catch
                 {
-                    var test = new Form() { TopMost = true };
-                    MessageBox.Show(test, @"Error, must be on a task");
+                    var owner = new Form() { TopMost = true };
+                    MessageBox.Show(owner, @"Error, must be on a task");
                     return;
                 }
             }
@@ -463,8 +463,8 @@ namespace TelreTix
                     try { tasks = App.ActiveSelection.Tasks.Cast<Microsoft.Office.Interop.MSProject.Task>().ToList(); }
                     catch
                     {
-                        var test = new Form() { TopMost = true };
-                        MessageBox.Show(test, @"Error, must be on a task");
+                        var owner = new Form() { TopMost = true };
+                        MessageBox.Show(owner, @"Error, must be on a task");
                         return;
                     }
                 }

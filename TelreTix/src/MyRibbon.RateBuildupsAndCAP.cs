@@ -179,13 +179,13 @@ public partial class MyRibbon : Microsoft.Office.Core.IRibbonExtensibility
         // stops (Cancel); with it on, the selection is used without asking.
         if (Properties.Settings.Default.ChbSelectedTasks == false)
         {
-            string strMessage = "Run All Tasks?";
+            string caption = "Run All Tasks?";
 
-            string strMessage2 = "Would you like to run this on all tasks?" + Environment.NewLine + Environment.NewLine;
-            strMessage2 += "Select Yes to choose All Tasks." + Environment.NewLine;
-            strMessage2 += "Select No to choose Selected Tasks." + Environment.NewLine;
+            string message = "Would you like to run this on all tasks?" + Environment.NewLine + Environment.NewLine;
+            message += "Select Yes to choose All Tasks." + Environment.NewLine;
+            message += "Select No to choose Selected Tasks." + Environment.NewLine;
 
-            DialogResult result = MessageBox.Show(new Form { TopMost = true }, strMessage2, strMessage, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+            DialogResult result = MessageBox.Show(new Form { TopMost = true }, message, caption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
             if (result == DialogResult.Yes)
             {
                 AllTasks = App.ActiveProject.Tasks.Cast<MSP.Task>().ToList();
@@ -276,13 +276,13 @@ public void BtnCAPAssignment(Microsoft.Office.Core.IRibbonControl control)
 
         if (Properties.Settings.Default.ChbSelectedTasks == false)
         {
-            string strMessage = "Run All Tasks?";
+            string caption = "Run All Tasks?";
 
-            string strMessage2 = "Would you like to run this on all tasks?" + Environment.NewLine + Environment.NewLine;
-            strMessage2 += "Select Yes to choose All Tasks." + Environment.NewLine;
-            strMessage2 += "Select No to choose Selected Tasks." + Environment.NewLine;
+            string message = "Would you like to run this on all tasks?" + Environment.NewLine + Environment.NewLine;
+            message += "Select Yes to choose All Tasks." + Environment.NewLine;
+            message += "Select No to choose Selected Tasks." + Environment.NewLine;
 
-            DialogResult result = MessageBox.Show(new Form { TopMost = true }, strMessage2, strMessage, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+            DialogResult result = MessageBox.Show(new Form { TopMost = true }, message, caption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
             if (result == DialogResult.Yes)
             {
                 AllTasks = App.ActiveProject.Tasks.Cast<MSP.Task>().ToList();
@@ -346,13 +346,13 @@ public void BtnCAPAssignment(Microsoft.Office.Core.IRibbonControl control)
         List<MSP.Task> AllTasks = null;
         if (Properties.Settings.Default.ChbSelectedTasks == false)
         {
-            string strMessage = "Run All Tasks?";
+            string caption = "Run All Tasks?";
 
-            string strMessage2 = "Would you like to run this on all tasks?" + Environment.NewLine + Environment.NewLine;
-            strMessage2 += "Select Yes to choose All Tasks." + Environment.NewLine;
-            strMessage2 += "Select No to choose Selected Tasks." + Environment.NewLine;
+            string message = "Would you like to run this on all tasks?" + Environment.NewLine + Environment.NewLine;
+            message += "Select Yes to choose All Tasks." + Environment.NewLine;
+            message += "Select No to choose Selected Tasks." + Environment.NewLine;
 
-            DialogResult result = MessageBox.Show(new Form { TopMost = true }, strMessage2, strMessage, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+            DialogResult result = MessageBox.Show(new Form { TopMost = true }, message, caption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
             if (result == DialogResult.Yes)
             {
                 AllTasks = App.ActiveProject.Tasks.Cast<MSP.Task>().ToList();
