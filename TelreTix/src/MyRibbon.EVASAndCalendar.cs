@@ -49,7 +49,7 @@ namespace TelreTix
                 }
             }
 
-            List<Task> tasks1 = null;
+            List<Task> tasks = null;
             Microsoft.Office.Interop.MSProject.Task SelectedTask = null;
 
             //validate that they are on a task:
@@ -66,7 +66,7 @@ namespace TelreTix
             {
                 try
                 {
-                    tasks1 = (from Task t in App.ActiveSelection.Tasks select t).ToList();
+                    tasks = (from Task t in App.ActiveSelection.Tasks select t).ToList();
                 }
                 catch
                 {
@@ -88,12 +88,12 @@ namespace TelreTix
                     case DialogResult.Yes:
                         // ActiveProject.Tasks can contain null entries for blank rows, so the
                         // resulting list may hold nulls that HC14 has to tolerate.
-                        tasks1 = (from Task t in App.ActiveProject.Tasks select t).ToList();
+                        tasks = (from Task t in App.ActiveProject.Tasks select t).ToList();
                         break;
                     case DialogResult.No:
                         try
                         {
-                            tasks1 = (from Task t in App.ActiveSelection.Tasks select t).ToList();
+                            tasks = (from Task t in App.ActiveSelection.Tasks select t).ToList();
                         }
                         catch
                         {
@@ -115,7 +115,7 @@ namespace TelreTix
             EVASCommon evs = new EVASCommon();
             // The active task is passed alongside the list, so it takes part even when "all tasks"
             // was chosen.
-            evs.HC14(tasks1, "AllNoCP", SelectedTask);
+            evs.HC14(tasks, "AllNoCP", SelectedTask);
 
             Progress.UpdateProgress(1.00, "Process Complete", "Process Complete");
 
@@ -153,7 +153,7 @@ namespace TelreTix
             // This is true unless the user explicitly chooses all tasks. Using the selection
             // because of the setting also counts as a selected run.
             bool selectedRun = true;
-            List<Task> tasks1 = null;
+            List<Task> tasks = null;
             Microsoft.Office.Interop.MSProject.Task SelectedTask = null;
 
             //validate that they are on a task:
@@ -169,7 +169,7 @@ namespace TelreTix
             {
                 try
                 {
-                    tasks1 = (from Task t in App.ActiveSelection.Tasks select t).ToList();
+                    tasks = (from Task t in App.ActiveSelection.Tasks select t).ToList();
                 }
                 catch
                 {
@@ -190,12 +190,12 @@ namespace TelreTix
                 {
                     case DialogResult.Yes:
                         selectedRun = false;
-                        tasks1 = (from Task t in App.ActiveProject.Tasks select t).ToList();
+                        tasks = (from Task t in App.ActiveProject.Tasks select t).ToList();
                         break;
                     case DialogResult.No:
                         try
                         {
-                            tasks1 = (from Task t in App.ActiveSelection.Tasks select t).ToList();
+                            tasks = (from Task t in App.ActiveSelection.Tasks select t).ToList();
                         }
                         catch
                         {
@@ -215,7 +215,7 @@ namespace TelreTix
             EVASCommon evs = new EVASCommon();
             // The label "AllNoCP" is passed here, while BtnEVAS passes "All". That label is the
             // only difference between the two handlers.
-            evs.EVAS(tasks1, "AllNoCP", SelectedTask, selectedRun);
+            evs.EVAS(tasks, "AllNoCP", SelectedTask, selectedRun);
 
             Progress.UpdateProgress(1.00, "Process Complete", "Process Complete");
 
@@ -251,7 +251,7 @@ namespace TelreTix
             }
 
             bool selectedRun = true;
-            List<Task> tasks1 = null;
+            List<Task> tasks = null;
             Microsoft.Office.Interop.MSProject.Task SelectedTask = null;
 
             //validate that they are on a task:
@@ -267,7 +267,7 @@ namespace TelreTix
             {
                 try
                 {
-                    tasks1 = (from Task t in App.ActiveSelection.Tasks select t).ToList();
+                    tasks = (from Task t in App.ActiveSelection.Tasks select t).ToList();
                 }
                 catch
                 {
@@ -288,12 +288,12 @@ namespace TelreTix
                 {
                     case DialogResult.Yes:
                         selectedRun = false;
-                        tasks1 = (from Task t in App.ActiveProject.Tasks select t).ToList();
+                        tasks = (from Task t in App.ActiveProject.Tasks select t).ToList();
                         break;
                     case DialogResult.No:
                         try
                         {
-                            tasks1 = (from Task t in App.ActiveSelection.Tasks select t).ToList();
+                            tasks = (from Task t in App.ActiveSelection.Tasks select t).ToList();
                         }
                         catch
                         {
@@ -311,7 +311,7 @@ namespace TelreTix
             Progress.ProgressForm.Show();
 
             EVASCommon evs = new EVASCommon();
-            evs.EVAS(tasks1, "All", SelectedTask, selectedRun);
+            evs.EVAS(tasks, "All", SelectedTask, selectedRun);
 
             Progress.UpdateProgress(1.00, "Process Complete", "Process Complete");
 
