@@ -26,13 +26,13 @@ namespace TelreTix
             string SearchOther = TelreTix.Properties.Settings.Default.CBSearchOther;
             // The Temp variable is null if it is not set, and string concatenation then shows an
             // empty path, not an error.
-            string Path = System.Environment.GetEnvironmentVariable("Temp");
+            string tempPath = System.Environment.GetEnvironmentVariable("Temp");
             if (control.Id == "SearchOther")
                 return "Find a field defined in Settings - Field Options - Secondary Search "
                     + "\r\n\r\nNote: Should be something unique.  In a Master or Sub Program this will be the field that Path Tracker will use to find fields by right clicking."
                     + "\r\n\r\nWas set to " + SearchOther + " when MS Project started";
             else if (control.Id == "BtnTemp")
-                return "Create a temporary project in your Temp directory (" + Path + ") for analysis "
+                return "Create a temporary project in your Temp directory (" + tempPath + ") for analysis "
                     + "\r\n\r\nDoes not work in Project Server unless you save a copy to a file directory.";
             else if (control.Id == "BtnAllPredNew")
             {
@@ -42,7 +42,7 @@ namespace TelreTix
                 string CO = "all predecessors";
                 return "This function will find "
                     + CO + " to the active task and present them in a new file named Delete.mpp." + "\r\n\r\nMust be ran on non-summary line item(s)"
-                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + Path
+                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + tempPath
                     + "\r\n\r\nOnly works on File System Projects (Not Server)";
             }
             else if (control.Id == "BtnOnePredNew")
@@ -50,7 +50,7 @@ namespace TelreTix
                 string CO = "one level of predecessors";
                 return "This function will find "
                     + CO + " to the active task and present them in a new file named Delete.mpp." + "\r\n\r\nMust be ran on non-summary line item(s)"
-                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + Path
+                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + tempPath
                     + "\r\n\r\nOnly works on File System Projects (Not Server)";
             }
             else if (control.Id == "BtnCritPredNew")
@@ -58,7 +58,7 @@ namespace TelreTix
                 string CO = "all critical predecessors";
                 return "This function will find "
                     + CO + " to the active task and present them in a new file named Delete.mpp." + "\r\n\r\nMust be ran on non-summary line item(s)"
-                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + Path
+                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + tempPath
                     + "\r\n\r\nOnly works on File System Projects (Not Server)";
             }
             else if (control.Id == "BtnAllSuccNew")
@@ -66,7 +66,7 @@ namespace TelreTix
                 string CO = "all successors";
                 return "This function will find "
                     + CO + " to the active task and present them in a new file named Delete.mpp." + "\r\n\r\nMust be ran on non-summary line item(s)"
-                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + Path
+                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + tempPath
                     + "\r\n\r\nOnly works on File System Projects (Not Server)";
             }
             else if (control.Id == "BtnOneSuccNew")
@@ -74,7 +74,7 @@ namespace TelreTix
                 string CO = "one level of successors";
                 return "This function will find "
                     + CO + " to the active task and present them in a new file named Delete.mpp." + "\r\n\r\nMust be ran on non-summary line item(s)"
-                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + Path
+                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + tempPath
                     + "\r\n\r\nOnly works on File System Projects (Not Server)";
             }
             else if (control.Id == "BtnCritSuccNew")
@@ -82,7 +82,7 @@ namespace TelreTix
                 string CO = "all driving successors";
                 return "This function will find "
                     + CO + " to the active task and present them in a new file named Delete.mpp." + "\r\n\r\nMust be ran on non-summary line item(s)"
-                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + Path
+                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + tempPath
                     + "\r\n\r\nOnly works on File System Projects (Not Server)";
             }
             else if (control.Id == "BtnAllPred")

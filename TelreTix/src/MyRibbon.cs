@@ -168,9 +168,7 @@ namespace TelreTix
         /// </summary>
         public bool IndentChecked(Office.IRibbonControl control)
         {
-            bool returnValue = true;
-
-            return returnValue;
+            return true;
         }
 
         /// <summary>
