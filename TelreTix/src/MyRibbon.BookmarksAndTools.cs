@@ -26,13 +26,13 @@ namespace TelreTix
             string SearchOther = TelreTix.Properties.Settings.Default.CBSearchOther;
             // The Temp variable is null if it is not set, and string concatenation then shows an
             // empty path, not an error.
-            string Path = System.Environment.GetEnvironmentVariable("Temp");
+            string tempPath = System.Environment.GetEnvironmentVariable("Temp");
             if (control.Id == "SearchOther")
                 return "Find a field defined in Settings - Field Options - Secondary Search "
                     + "\r\n\r\nNote: Should be something unique.  In a Master or Sub Program this will be the field that Path Tracker will use to find fields by right clicking."
                     + "\r\n\r\nWas set to " + SearchOther + " when MS Project started";
             else if (control.Id == "BtnTemp")
-                return "Create a temporary project in your Temp directory (" + Path + ") for analysis "
+                return "Create a temporary project in your Temp directory (" + tempPath + ") for analysis "
                     + "\r\n\r\nDoes not work in Project Server unless you save a copy to a file directory.";
             else if (control.Id == "BtnAllPredNew")
             {
@@ -42,7 +42,7 @@ namespace TelreTix
                 string CO = "all predecessors";
                 return "This function will find "
                     + CO + " to the active task and present them in a new file named Delete.mpp." + "\r\n\r\nMust be ran on non-summary line item(s)"
-                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + Path
+                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + tempPath
                     + "\r\n\r\nOnly works on File System Projects (Not Server)";
             }
             else if (control.Id == "BtnOnePredNew")
@@ -50,7 +50,7 @@ namespace TelreTix
                 string CO = "one level of predecessors";
                 return "This function will find "
                     + CO + " to the active task and present them in a new file named Delete.mpp." + "\r\n\r\nMust be ran on non-summary line item(s)"
-                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + Path
+                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + tempPath
                     + "\r\n\r\nOnly works on File System Projects (Not Server)";
             }
             else if (control.Id == "BtnCritPredNew")
@@ -58,7 +58,7 @@ namespace TelreTix
                 string CO = "all critical predecessors";
                 return "This function will find "
                     + CO + " to the active task and present them in a new file named Delete.mpp." + "\r\n\r\nMust be ran on non-summary line item(s)"
-                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + Path
+                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + tempPath
                     + "\r\n\r\nOnly works on File System Projects (Not Server)";
             }
             else if (control.Id == "BtnAllSuccNew")
@@ -66,7 +66,7 @@ namespace TelreTix
                 string CO = "all successors";
                 return "This function will find "
                     + CO + " to the active task and present them in a new file named Delete.mpp." + "\r\n\r\nMust be ran on non-summary line item(s)"
-                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + Path
+                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + tempPath
                     + "\r\n\r\nOnly works on File System Projects (Not Server)";
             }
             else if (control.Id == "BtnOneSuccNew")
@@ -74,7 +74,7 @@ namespace TelreTix
                 string CO = "one level of successors";
                 return "This function will find "
                     + CO + " to the active task and present them in a new file named Delete.mpp." + "\r\n\r\nMust be ran on non-summary line item(s)"
-                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + Path
+                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + tempPath
                     + "\r\n\r\nOnly works on File System Projects (Not Server)";
             }
             else if (control.Id == "BtnCritSuccNew")
@@ -82,7 +82,7 @@ namespace TelreTix
                 string CO = "all driving successors";
                 return "This function will find "
                     + CO + " to the active task and present them in a new file named Delete.mpp." + "\r\n\r\nMust be ran on non-summary line item(s)"
-                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + Path
+                    + "\r\n\r\n Delete.mpp is always overwritten and saved in your PCs Temp directory " + tempPath
                     + "\r\n\r\nOnly works on File System Projects (Not Server)";
             }
             else if (control.Id == "BtnAllPred")
@@ -215,7 +215,7 @@ namespace TelreTix
             // The subproject names are loaded before the trace, which works across them.
             frm.GetSubProjectNames();
 
-            Progress wf1 = new Progress("Gathering Task Information");
+            Progress progress = new Progress("Gathering Task Information");
             Progress.ProgressForm.Show();
 
             // The progress form is already showing when this runs. If the call throws (for
@@ -224,8 +224,8 @@ namespace TelreTix
             frm.CriticalPathDeadlineMethod(App.ActiveCell.Task, NumPathsToPlot, false);
             frm.Dispose();
             Progress.UpdateProgress(1.0, "Process Complete", "Process Complete");
-            wf1.Close();
-            wf1.Dispose();
+            progress.Close();
+            progress.Dispose();
         }
 
 
@@ -248,8 +248,8 @@ namespace TelreTix
             // task is visible and can be selected.
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark1);
         }
@@ -266,8 +266,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark2);
         }
@@ -284,8 +284,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark3);
         }
@@ -302,8 +302,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark4);
         }
@@ -320,8 +320,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark5);
         }
@@ -338,8 +338,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark6);
         }
@@ -356,8 +356,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark7);
         }
@@ -374,8 +374,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark8);
         }
@@ -392,8 +392,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark9);
         }
@@ -410,8 +410,8 @@ namespace TelreTix
         {
             if (TelreTix.Properties.Settings.Default.ChbSA == true)
             {
-                CommonFunctions frm1 = new CommonFunctions();
-                frm1.ShowAll(true, true, true, true, false);
+                CommonFunctions cf = new CommonFunctions();
+                cf.ShowAll(true, true, true, true, false);
             }
             CommonFunctions.BookMark(TelreTix.Properties.Settings.Default.Bookmark10);
         }
@@ -424,7 +424,7 @@ namespace TelreTix
 
         public void BtnCobraSF(Microsoft.Office.Core.IRibbonControl control)
         {
-            CommonFunctions frm1 = new CommonFunctions();
+            CommonFunctions cf = new CommonFunctions();
             List<Task> tasksList = null;
 
             // With ChbSelectedTasks set, the selection is used without asking. Otherwise the user
@@ -463,21 +463,21 @@ namespace TelreTix
 
 
 
-            Progress wf1 = new Progress("Gathering Task Information");
+            Progress progress = new Progress("Gathering Task Information");
             Progress.ProgressForm.Show();
             // ChbStatusFileGBWP decides between the work-package status file and the plain status
             // file. Both take the same task list.
             if (TelreTix.Properties.Settings.Default.ChbStatusFileGBWP == true)
             {
-                frm1.CobraStatusFileWP(tasksList);
+                cf.CobraStatusFileWP(tasksList);
             }
             else
             {
-                frm1.CobraStatusFile(tasksList);
+                cf.CobraStatusFile(tasksList);
             }
             Progress.UpdateProgress(1.0, "Process Complete", "Process Complete");
-            wf1.Close();
-            wf1.Dispose();
+            progress.Close();
+            progress.Dispose();
         }
 
         public void BtnFindUID(Microsoft.Office.Core.IRibbonControl control)
@@ -548,12 +548,12 @@ namespace TelreTix
 
         public void BtnExportQBD(Microsoft.Office.Core.IRibbonControl control)
         {
-            Progress wf1 = new Progress("Exporting QBD Data");
+            Progress progress = new Progress("Exporting QBD Data");
             Progress.ProgressForm.Show();
             QBD.ExportAllQBDs();
             Progress.UpdateProgress(1.0, "Process Complete", "Process Complete");
-            wf1.Close();
-            wf1.Dispose();
+            progress.Close();
+            progress.Dispose();
         }
 
         public void BtnImportQBD(Microsoft.Office.Core.IRibbonControl control)
@@ -561,7 +561,7 @@ namespace TelreTix
             // The Progress object is created before the question is asked, but its form is shown
             // only on a branch that imports. On Cancel it is still updated, closed and disposed
             // below.
-            Progress wf1 = new Progress("Validating and Importing QBD Data");
+            Progress progress = new Progress("Validating and Importing QBD Data");
 
             string caption = "Replace Or Add";
             string message = "Do you want to replace all the data in the QBD file?\r\n\r\nSelect Yes to Replace All\r\nSelect No to Replace only the UIDs in the import file\r\n";
@@ -603,14 +603,14 @@ namespace TelreTix
             }
 
             Progress.UpdateProgress(1.0, "Process Complete", "Process Complete");
-            wf1.Close();
-            wf1.Dispose();
+            progress.Close();
+            progress.Dispose();
         }
 
         public void BtnShowAll(Microsoft.Office.Core.IRibbonControl control)
         {
-            CommonFunctions frm1 = new CommonFunctions();
-            frm1.ShowAll(true, true, true, true, false);
+            CommonFunctions cf = new CommonFunctions();
+            cf.ShowAll(true, true, true, true, false);
         }
 
         /// <summary>
@@ -619,8 +619,8 @@ namespace TelreTix
         /// </summary>
         public void TBtnShowAll(Microsoft.Office.Core.IRibbonControl control)
         {
-            CommonFunctions frm1 = new CommonFunctions();
-            frm1.ShowAll(true, true, true, true, false);
+            CommonFunctions cf = new CommonFunctions();
+            cf.ShowAll(true, true, true, true, false);
         }
 
         public void BtnUpdateAvailable(Microsoft.Office.Core.IRibbonControl control)
