@@ -46,7 +46,7 @@ namespace WelviRix
         }
         public DateTime StartOfDay(DateTime DateToChange)
         {
-            // The result keeps the input's Kind, since this constructor sets it to Unspecified.
+            // Time is dropped and Kind is not carried over: this constructor sets it to Unspecified.
             DateToChange = new DateTime(DateToChange.Year, DateToChange.Month, DateToChange.Day, 0, 0, 0);
             return DateToChange;
         }
