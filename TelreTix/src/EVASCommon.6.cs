@@ -10,7 +10,7 @@ namespace TelreTix
 {
     internal partial class EVASCommon
     {
-        private sealed partial class fl
+        private sealed partial class CheckRun
         {
             /// <summary>
             /// Projects one task into a flat anonymous object holding every value the earned value

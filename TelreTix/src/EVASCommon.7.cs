@@ -974,7 +974,7 @@ namespace TelreTix
         /// </summary>
         public void HC14(List<Task> Tasks, string RunType, Task ActiveTask)
         {
-            fl run = GatherTasks("Health Check", Tasks, ActiveTask, Properties.Settings.Default.ChbSumTasks14);
+            CheckRun run = GatherTasks("Health Check", Tasks, ActiveTask, Properties.Settings.Default.ChbSumTasks14);
             bool baseline = !Properties.Settings.Default.ChbIgnoreBaseline14pt;
             DateTime sd = run.StatusDate;
             List<dynamic> open = run.FinalTaskList.Where(x => x.ActualFinishDate == DateTime.MaxValue).ToList();
@@ -1021,7 +1021,7 @@ namespace TelreTix
         /// </summary>
         public void EVAS(List<Task> Tasks, string RunType, Task ActiveTask, bool SelectedRun)
         {
-            fl run = GatherTasks("EVAS", Tasks, ActiveTask, false);
+            CheckRun run = GatherTasks("EVAS", Tasks, ActiveTask, false);
             List<dynamic> all = run.FinalTaskList;
             var checks = new List<CheckResult>
             {
@@ -1046,7 +1046,7 @@ namespace TelreTix
                 foreach (dynamic x in all.Where(x => x.IsWP && x.Cobra4Text != ""))
                 {
                     dynamic w = new { WorkPackage = (string)x.Cobra4Text, Index = run.WPDateDetailGroup.Count };
-                    if (run.bqa(w))
+                    if (run.IsNewWorkPackage(w))
                     {
                         List<dynamic> members = all.Where(m => m.Cobra4Text == w.WorkPackage).ToList();
                         run.WPDateDetailGroup.Add(new
@@ -1058,7 +1058,7 @@ namespace TelreTix
                         });
                     }
                 }
-                List<dynamic> late = run.WPDateDetailGroup.Where(g => g.BaselineFinish <= run.StatusDate && run.bpz(g)).SelectMany(g => (List<dynamic>)g.Tasks).ToList();
+                List<dynamic> late = run.WPDateDetailGroup.Where(g => g.BaselineFinish <= run.StatusDate && run.FinishesAfterStatusDate(g)).SelectMany(g => (List<dynamic>)g.Tasks).ToList();
                 checks.Add(Check("6 WP Past Baseline Finish", all.Where(x => x.IsWP).ToList(), x => late.Contains(x), "0"));
             }
             WriteReport("EVAS", RunType, run, checks, true);
@@ -1068,15 +1068,15 @@ namespace TelreTix
         /// Gathers one record per task (SelectTaskFields), leaving out blank rows, summary tasks
         /// unless asked, external tasks unless set, excluded tasks and repeats.
         /// </summary>
-        private fl GatherTasks(string Step, List<Task> Tasks, Task ActiveTask, bool Summaries)
+        private CheckRun GatherTasks(string Step, List<Task> Tasks, Task ActiveTask, bool Summaries)
         {
             WorkInProgressReport_Load(App);
-            fl run = new fl { owner = this, step = Step, CheckExternalTasks = CommonFunctions.CheckExternalTasks(), ExcludeMarker = CommonFunctions.PFExcludeValue(), StatusDate = CommonFunctions.progressDate };
+            CheckRun run = new CheckRun { owner = this, step = Step, CheckExternalTasks = CommonFunctions.CheckExternalTasks(), ExcludeMarker = CommonFunctions.PFExcludeValue(), StatusDate = CommonFunctions.progressDate };
             List<Task> all = Tasks.Concat(new[] { ActiveTask }).Where(t => t != null).ToList();
             Progress.ResetLINQCount(Math.Max(1, all.Count));
             foreach (Task t in all)
             {
-                if ((Summaries || !Convert.ToBoolean(t.Summary)) && run.IncludeExternalTask(t) && run.IsNotExcluded(t) && run.bpy(run.bpx(t)))
+                if ((Summaries || !Convert.ToBoolean(t.Summary)) && run.IncludeExternalTask(t) && run.IsNotExcluded(t) && run.IsNewTask(run.ReadTaskRecord(t)))
                 {
                     run.FinalTaskList.Add(run.SelectTaskFields(t));
                 }
@@ -1123,7 +1123,7 @@ namespace TelreTix
         /// unique IDs in column AJ) and the Summary sheet last, whose table from row 13 lists
         /// every check with its count, result and unique IDs. The workbook is left open.
         /// </summary>
-        private void WriteReport(string Title, string RunType, fl run, List<CheckResult> checks, bool baseline)
+        private void WriteReport(string Title, string RunType, CheckRun run, List<CheckResult> checks, bool baseline)
         {
             xlApp = new Excel.Application();
             Excel.Workbook wb = xlApp.Workbooks.Add();
