@@ -130,8 +130,8 @@ namespace TelreTix
 
                 // The 29 columns must stay in step with the headers array and the column indexes
                 // set below.
-                object[,] data2 = new object[numrows, 29];
-                for (int i = 0; i < numrows; i = ++i)
+                object[,] data = new object[numrows, 29];
+                for (int i = 0; i < numrows; i++)
                 {
                     // Cancel is checked only when the progress form is updated.
                     if (Progress.UpdateElapsedTime(UpdateInterval))                     // only update the progress form if its been more than UpdateInterval seconds
@@ -157,44 +157,44 @@ namespace TelreTix
                     // LevelNum 1 gives no indent and LevelNum 3 gives four spaces. LevelNum must
                     // be at least 1, because a negative count makes the string constructor throw.
                     int indentnum = (EVList[i].LevelNum - 1) * 2;                   // indent by two spaces per level
-                    string tmp1 = EVList[i].Level;
-                    string tmp = new string(' ', indentnum);
+                    string label = EVList[i].Level;
+                    string indent = new string(' ', indentnum);
                     // The leading apostrophe makes Excel store the cell as text, so the indent
                     // spaces are kept and the apostrophe itself is not shown in the cell.
-                    tmp1 = "'" + tmp + tmp1;
+                    label = "'" + indent + label;
 
-                    data2[i, 0] = tmp1;
-                    data2[i, 1] = EVList[i].LevelNum;
-                    data2[i, 2] = EVList[i].Desc;
-                    data2[i, 3] = EVList[i].EVT;
-                    data2[i, 4] = EVList[i].PC;
-                    data2[i, 5] = EVList[i].BAC;
-                    data2[i, 6] = EVList[i].BCWP;
-                    data2[i, 7] = EVList[i].BCWS;
-                    data2[i, 8] = EVList[i].SV;
-                    data2[i, 9] = EVList[i].SPI;
-                    data2[i, 10] = EVList[i].BACHours;
-                    data2[i, 11] = EVList[i].BCWPHours;
-                    data2[i, 12] = EVList[i].BCWSHours;
-                    data2[i, 13] = EVList[i].SVHours;
-                    data2[i, 14] = EVList[i].SPIHours;
+                    data[i, 0] = label;
+                    data[i, 1] = EVList[i].LevelNum;
+                    data[i, 2] = EVList[i].Desc;
+                    data[i, 3] = EVList[i].EVT;
+                    data[i, 4] = EVList[i].PC;
+                    data[i, 5] = EVList[i].BAC;
+                    data[i, 6] = EVList[i].BCWP;
+                    data[i, 7] = EVList[i].BCWS;
+                    data[i, 8] = EVList[i].SV;
+                    data[i, 9] = EVList[i].SPI;
+                    data[i, 10] = EVList[i].BACHours;
+                    data[i, 11] = EVList[i].BCWPHours;
+                    data[i, 12] = EVList[i].BCWSHours;
+                    data[i, 13] = EVList[i].SVHours;
+                    data[i, 14] = EVList[i].SPIHours;
 
-                    data2[i, 15] = EVList[i].ETC;
-                    data2[i, 16] = EVList[i].FutureBudget;
-                    data2[i, 17] = EVList[i].FutureBudgetHours;
-                    data2[i, 18] = EVList[i].Change;
-                    data2[i, 19] = EVList[i].ChangeHours;
+                    data[i, 15] = EVList[i].ETC;
+                    data[i, 16] = EVList[i].FutureBudget;
+                    data[i, 17] = EVList[i].FutureBudgetHours;
+                    data[i, 18] = EVList[i].Change;
+                    data[i, 19] = EVList[i].ChangeHours;
 
-                    data2[i, 20] = EVList[i].BaselineStartDate;
-                    data2[i, 21] = EVList[i].BaselineFinishDate;
-                    data2[i, 22] = EVList[i].ForecastStartDate;
-                    data2[i, 23] = EVList[i].ForecastFinishDate;
-                    data2[i, 24] = EVList[i].BCWR;
-                    data2[i, 25] = EVList[i].BCWRHours;
-                    data2[i, 26] = EVList[i].TCPI;
-                    data2[i, 27] = EVList[i].TCPIHours;
+                    data[i, 20] = EVList[i].BaselineStartDate;
+                    data[i, 21] = EVList[i].BaselineFinishDate;
+                    data[i, 22] = EVList[i].ForecastStartDate;
+                    data[i, 23] = EVList[i].ForecastFinishDate;
+                    data[i, 24] = EVList[i].BCWR;
+                    data[i, 25] = EVList[i].BCWRHours;
+                    data[i, 26] = EVList[i].TCPI;
+                    data[i, 27] = EVList[i].TCPIHours;
                     // Repeats the level name without the indent or the apostrophe.
-                    data2[i, 28] = EVList[i].Level;
+                    data[i, 28] = EVList[i].Level;
                 }
                 
                 Microsoft.Office.Interop.Excel.Worksheet workSheet =workbook.Worksheets.Add();
@@ -203,7 +203,7 @@ namespace TelreTix
                 // This writes the whole array in one range assignment. The range runs from A1 over
                 // numrows rows and 29 columns, because GetUpperBound returns the last index, not
                 // the count.
-                workSheet.Range[workSheet.Cells[1, 1], workSheet.Cells[data2.GetUpperBound(0) + 1, data2.GetUpperBound(1) + 1]] = data2;
+                workSheet.Range[workSheet.Cells[1, 1], workSheet.Cells[data.GetUpperBound(0) + 1, data.GetUpperBound(1) + 1]] = data;
 
                 // headers columns names
                 string[] headers = new string[29] { "Breakdown", "LevelNum", "Description", "EVT", "Percent Complete", "BAC", "BCWP", "BCWS", "SV", "SPI",
@@ -219,14 +219,13 @@ namespace TelreTix
                     Colheaders[0, z] = headers[z];
                 }
 
-                Microsoft.Office.Interop.Excel.Worksheet ws2 = workSheet;
                 // The header row is inserted only after the data is written, so every data row
                 // moves down one row and row 1 is left free for the headers.
-                ws2.Rows[1].Insert();
+                workSheet.Rows[1].Insert();
                 int ColNum = Colheaders.GetUpperBound(1) + 1;
-                ws2.Range[ws2.Cells[1, 1], ws2.Cells[1, ColNum]] = Colheaders;
+                workSheet.Range[workSheet.Cells[1, 1], workSheet.Cells[1, ColNum]] = Colheaders;
 
-                ws2.Columns.AutoFit();
+                workSheet.Columns.AutoFit();
 
                 // Excel is made visible before the references are released, so the new workbook
                 // stays open for the user.
