@@ -73,30 +73,29 @@ namespace TelreTix
                     {
                         if (field.ToString().Contains("Number"))
                         {
-                            string prefield2 = App.FieldConstantToFieldName(field);
-                            string prefield2Custom = "";
-                            int customfield = (int)field;
+                            string fieldName = App.FieldConstantToFieldName(field);
+                            string customName = "";
                             try
                             {
                                 // Throws for constants that are not custom fields. The catch
                                 // leaves the custom name empty, so the entry reads "Name ()".
-                                prefield2Custom = App.CustomFieldGetName((MSP.PjCustomField)customfield);
-                                if (prefield2Custom != null)
+                                customName = App.CustomFieldGetName((MSP.PjCustomField)field);
+                                if (customName != null)
                                 {
                                     // Parentheses are stripped because search and update split
                                     // entries at the last "(". A "(" inside the custom name would
                                     // cut the field name in the wrong place.
-                                    prefield2Custom = prefield2Custom.Replace("(", "");
-                                    prefield2Custom = prefield2Custom.Replace(")", "");
+                                    customName = customName.Replace("(", "");
+                                    customName = customName.Replace(")", "");
                                 }
                             }
                             catch
                             {
                             }
                             ;
-                            if (prefield2 != "")
+                            if (fieldName != "")
                             {
-                                ProjectFields.Add(prefield2 + " (" + prefield2Custom + ")");
+                                ProjectFields.Add(fieldName + " (" + customName + ")");
                             }
 
                         }
@@ -110,17 +109,16 @@ namespace TelreTix
                         // Only task-level constants are listed.
                         if (field.ToString().Substring(0, 6) == "pjTask")
                         {
-                            string prefield2 = App.FieldConstantToFieldName(field);
-                            string prefield2Custom = "";
-                            int customfield = (int)field;
+                            string fieldName = App.FieldConstantToFieldName(field);
+                            string customName = "";
                             bool error = false;
                             try
                             {
-                                prefield2Custom = App.CustomFieldGetName((MSP.PjCustomField)customfield);
-                                if (prefield2Custom != null)
+                                customName = App.CustomFieldGetName((MSP.PjCustomField)field);
+                                if (customName != null)
                                 {
-                                    prefield2Custom = prefield2Custom.Replace("(", "");
-                                    prefield2Custom = prefield2Custom.Replace(")", "");
+                                    customName = customName.Replace("(", "");
+                                    customName = customName.Replace(")", "");
                                 }
                             }
                             catch
@@ -128,16 +126,16 @@ namespace TelreTix
                                 error = true;
                             }
                             ;
-                            if (prefield2 != null && prefield2.Trim() != "")
+                            if (fieldName != null && fieldName.Trim() != "")
                             {
-                                ProjectFields.Add(prefield2 + " (" + prefield2Custom + ")");
+                                ProjectFields.Add(fieldName + " (" + customName + ")");
                                 // ProjectFieldsPlusCN holds both orders, e.g. "Number1 (Cost)" and
                                 // "Cost (Number1)", so suggestions match either name. Only
                                 // ProjectFields is bound to the combo box.
-                                ProjectFieldsPlusCN.Add(prefield2 + " (" + prefield2Custom + ")");
-                                if (!error && prefield2Custom != null && prefield2Custom.Trim() != "")
+                                ProjectFieldsPlusCN.Add(fieldName + " (" + customName + ")");
+                                if (!error && customName != null && customName.Trim() != "")
                                 {
-                                    ProjectFieldsPlusCN.Add(prefield2Custom + " (" + prefield2 + ")");
+                                    ProjectFieldsPlusCN.Add(customName + " (" + fieldName + ")");
                                 }
                             }
                         }
@@ -197,17 +195,17 @@ namespace TelreTix
                 {
                 }
                 // Flips "Custom (Field)" to "Field (Custom)". For "Cost (Number1)": the last "("
-                // is at 5, so place is 4, part1 is "Cost", part2 is Substring(6, 7) = "Number1",
-                // giving "Number1 (Cost)". Input without "(" gives place -2, Substring throws, and
-                // the list stays empty.
+                // is at 5, so nameEnd is 4, customName is "Cost", fieldName is Substring(6, 7) =
+                // "Number1", giving "Number1 (Cost)". Input without "(" gives nameEnd -2, Substring
+                // throws, and the list stays empty.
                 if (CbField.Items.Count == 0)//try if they searched with special characters
                 {
                     try
                     {
-                        int spectialCharPlace = projsearchfield.LastIndexOf("(") - 1;
-                        string spectialChar1 = projsearchfield.Substring(0, spectialCharPlace);
-                        string spectialChar2 = projsearchfield.Substring(spectialCharPlace + 2, projsearchfield.Length - spectialCharPlace - 3);
-                        string SwappedProjField = spectialChar2 + " (" + spectialChar1 + ")";
+                        int nameEnd = projsearchfield.LastIndexOf("(") - 1;
+                        string customName = projsearchfield.Substring(0, nameEnd);
+                        string fieldName = projsearchfield.Substring(nameEnd + 2, projsearchfield.Length - nameEnd - 3);
+                        string SwappedProjField = fieldName + " (" + customName + ")";
                         results = ProjectFields.FindAll(s => s.IndexOf(SwappedProjField, System.StringComparison.OrdinalIgnoreCase) >= 0);
                         CbField.DataSource = results;
 
@@ -257,7 +255,7 @@ namespace TelreTix
                         PjField pjfield = App.FieldNameToFieldConstant(projfieldtextnobrack, PjFieldType.pjTask);
                         // The value is discarded. The call exists to throw for fields that cannot
                         // be read outside MS Project, so nothing is saved for them.
-                        object obj3 = pj.ProjectSummaryTask.GetField(pjfield);
+                        pj.ProjectSummaryTask.GetField(pjfield);
                         Properties.Settings.Default.FormTbCF = projfieldtext;
                         Properties.Settings.Default.Save();
                         // Updated before Close so FormClosing sees no change and does not prompt.
@@ -286,11 +284,10 @@ namespace TelreTix
                 FieldName = App.ActiveCell.FieldName;
                 Microsoft.Office.Interop.MSProject.PjField field = App.FieldNameToFieldConstant(App.ActiveCell.FieldName, PjFieldType.pjTask);
                 string fieldCust = "";
-                int customfield = (int)field;
                 bool error = false;
                 try
                 {
-                    fieldCust = App.CustomFieldGetName((MSP.PjCustomField)customfield);
+                    fieldCust = App.CustomFieldGetName((MSP.PjCustomField)field);
                     if (fieldCust != null)
                     {
                         fieldCust = fieldCust.Replace("(", "");
