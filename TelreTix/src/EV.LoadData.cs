@@ -196,17 +196,17 @@ namespace TelreTix
             }
             LoadRptEVProject();
 
-            List<MyClass> taskRows = new List<MyClass>();
+            List<EVTreeRow> taskRows = new List<EVTreeRow>();
             foreach (TaskLevel2 l2 in PlanTCAP)
             {
-                List<MyClass> resources = l2.taskLevel3.Select(l3 => new MyClass(l3.Resource, l2.ResourceNamewDesc, l3.ProjectBaselineStart, l3.ProjectBaselineFinish, "", Convert.ToString(l3.resourcePerBCWP),
+                List<EVTreeRow> resources = l2.taskLevel3.Select(l3 => new EVTreeRow(l3.Resource, l2.ResourceNamewDesc, l3.ProjectBaselineStart, l3.ProjectBaselineFinish, "", Convert.ToString(l3.resourcePerBCWP),
                     l3.resourceBAC, l3.resourceBCWP, l3.resourceBCWS, l3.resourceSV, l3.resourceSPI, l3.resourceBACHours, l3.resourceBCWPHours, l3.resourceBCWSHours, l3.resourceSVHours, l3.resourceSPIHours,
                     l3.resourceETC, l3.resourceETCHours, l3.resourceVAC, l3.resourceHourVAC, l3.resourceTCPI, l3.resourceTCPIHours, l3.ProjectStart, l3.ProjectFinish,
                     l3.resourceVAAC, l3.resourceVAACHours, l3.resourceCPI, l3.resourceCPIHours, 3)).ToList();
                 taskRows.Add(Parent(l2.ResourceNamewDesc, string.Join(", ", resources.Select(r => r.Level)), 2, resources));
             }
-            MyClasses = new List<MyClass> { Parent("Total", pj.Name, 1, taskRows) };
-            treeListView1.Roots = MyClasses;
+            TreeRoots = new List<EVTreeRow> { Parent("Total", pj.Name, 1, taskRows) };
+            treeListView1.Roots = TreeRoots;
         }
 
         // One task and resource: its baseline and cost rows in PlanBAC and ActualBAC (work in minutes).
@@ -247,12 +247,12 @@ namespace TelreTix
         }
 
         // A parent row: the sums of its children, with SV, SPI, % and TCPI worked out from the sums.
-        private static MyClass Parent(string level, string desc, int levelNum, List<MyClass> children)
+        private static EVTreeRow Parent(string level, string desc, int levelNum, List<EVTreeRow> children)
         {
-            Func<Func<MyClass, double>, double> sum = f => children.Sum(f);
+            Func<Func<EVTreeRow, double>, double> sum = f => children.Sum(f);
             double bac = sum(c => c.BAC), bcwp = sum(c => c.BCWP), bcws = sum(c => c.BCWS), etc = sum(c => c.ETC), bcwr = sum(c => c.BCWR);
             double bacH = sum(c => c.BACHours), bcwpH = sum(c => c.BCWPHours), bcwsH = sum(c => c.BCWSHours), etcH = sum(c => c.ETCHours), bcwrH = sum(c => c.BCWRHours);
-            MyClass m = new MyClass(level, desc, children.Select(c => c.BaselineStartDate).DefaultIfEmpty().Min(), children.Select(c => c.BaselineFinishDate).DefaultIfEmpty().Max(), "",
+            EVTreeRow m = new EVTreeRow(level, desc, children.Select(c => c.BaselineStartDate).DefaultIfEmpty().Min(), children.Select(c => c.BaselineFinishDate).DefaultIfEmpty().Max(), "",
                 Convert.ToString(bac == 0 ? 0 : Math.Round(bcwp / bac * 100.0, 2)), bac, bcwp, bcws, bcwp - bcws, bcws == 0 ? 0 : bcwp / bcws,
                 bacH, bcwpH, bcwsH, bcwpH - bcwsH, bcwsH == 0 ? 0 : bcwpH / bcwsH, etc, etcH, sum(c => c.FutureBudget), sum(c => c.FutureBudgetHours), sum(c => c.Change), sum(c => c.ChangeHours),
                 children.Select(c => c.ForecastStartDate).DefaultIfEmpty().Min(), children.Select(c => c.ForecastFinishDate).DefaultIfEmpty().Max(),

@@ -22,7 +22,7 @@ namespace TelreTix
         public DateTime Finish;
 
 
-        private List<MyClass> EVList;
+        private List<EVTreeRow> EVList;
 
         private System.ComponentModel.IContainer components;
         private OLVColumn UIDColumn;
@@ -73,8 +73,8 @@ namespace TelreTix
             InitializeComponent();
             // Only nodes with at least one child get an expand glyph, so leaves never show an
             // empty expandable branch.
-            treeListView1.CanExpandGetter = (delegate (object model) { return ((MyClass)model).Children.Count > 0; });
-            treeListView1.ChildrenGetter = (delegate (object model) { return ((MyClass)model).Children; });
+            treeListView1.CanExpandGetter = (delegate (object model) { return ((EVTreeRow)model).Children.Count > 0; });
+            treeListView1.ChildrenGetter = (delegate (object model) { return ((EVTreeRow)model).Children; });
             treeListView1.FullRowSelect = true;
         }
 
@@ -85,7 +85,7 @@ namespace TelreTix
         /// an EV is created; a null App throws here.
         /// </summary>
         public MSP.PjField Cobra15 = App.FieldNameToFieldConstant(Cobra15Name, TaskFieldType);
-        private List<MyClass> MyClasses = new List<MyClass>();
+        private List<EVTreeRow> TreeRoots = new List<EVTreeRow>();
 
         /// <summary>
         /// Read once when the form is created; changing the setting later does not affect an open

@@ -22,7 +22,7 @@ namespace TelreTix
             object clickedItem = treeListView1.SelectedObject;
             if (clickedItem != null)
             {
-                switch (((MyClass)clickedItem).Level)
+                switch (((EVTreeRow)clickedItem).Level)
                 {
                     // The "Total" row expands the whole tree. Any other row expands only its own
                     // subtree.
@@ -37,7 +37,7 @@ namespace TelreTix
                         break;
                 }
             }
-            treeListView1.RefreshObjects(MyClasses);
+            treeListView1.RefreshObjects(TreeRoots);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace TelreTix
                     CollapseAllChildren(clickedItem, true);
                 }
             }
-            treeListView1.RefreshObjects(MyClasses);
+            treeListView1.RefreshObjects(TreeRoots);
         }
 
         public void CollapseAllChildren(object lvl, bool all)
@@ -97,7 +97,7 @@ namespace TelreTix
             {
                 foreach (Object lvl1 in lvls)
                 {
-                    MyClass lvl = (MyClass)lvl1;
+                    EVTreeRow lvl = (EVTreeRow)lvl1;
                     EVList.Add(lvl);
                     EVRecursive(lvl1, all);
                 }
@@ -109,13 +109,13 @@ namespace TelreTix
             Progress EVExporting = new Progress("Exporting EV Data");                   // instantiate new progress form
             Progress.ProgressForm.Show();
 
-            EVList = new List<MyClass>();
+            EVList = new List<EVTreeRow>();
 
             // Each root is added before its descendants, so the sheet follows the tree's top-down
             // order. ChildrenGetter is read directly, so collapsed branches are exported as well.
             foreach (Object r in this.treeListView1.TreeModel.RootObjects)
             {
-                MyClass lvl = (MyClass)r;
+                EVTreeRow lvl = (EVTreeRow)r;
                 EVList.Add(lvl);
                 EVRecursive(r, false);
             }

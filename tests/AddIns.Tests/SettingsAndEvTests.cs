@@ -56,7 +56,7 @@ namespace AddIns.Tests
             form.BeginInvoke(action);
         }
 
-        static double[] Figures(MyClass m)
+        static double[] Figures(EVTreeRow m)
         {
             return new[] { m.BAC, m.BCWP, m.BCWS, m.SV, m.SPI, m.ETC, m.BACHours, m.BCWPHours, m.BCWSHours, m.SVHours, m.ETCHours }.Select(v => Math.Round(v, 2)).ToArray();
         }
@@ -69,7 +69,7 @@ namespace AddIns.Tests
             host.Click("BtnEV");
             EV ev = Application.OpenForms.OfType<EV>().Last();
             TreeListView tree = Dialogs.All(ev).OfType<TreeListView>().Single();
-            MyClass total = tree.Roots.Cast<MyClass>().Single();
+            EVTreeRow total = tree.Roots.Cast<EVTreeRow>().Single();
             Assert.Equal(new[] { 4000, 2200, 2500, -300, 0.88, 1800, 160, 88, 100, -12, 72 }, Figures(total));
             Assert.Equal(new[] { "2 - A", "3 - B" }, total.Children.Select(c => c.Level));
             Assert.Equal(new[] { 3000, 1200, 1500, -300, 0.8, 1800, 120, 48, 60, -12, 72 }, Figures(total.Children[1]));

@@ -8,18 +8,18 @@ using Microsoft.CSharp.RuntimeBinder;
 
 namespace TelreTix
 {
-	public class MyClass
+	public class EVTreeRow
 	{
         /// <summary>
         /// Parameter order differs from the stored order: the forecast dates FS and FF come after
         /// the change figures, and levelnum is last, so positional callers must follow this
         /// signature exactly.
         /// </summary>
-        public MyClass(string level, string desc, DateTime BLS, DateTime BLF, string evt, string pc, double bAC, double bCWP, double bCWS, double sV, double sPI, double bachours, double bCWPHours, double bCWSHours, double sVHours, double spihours, double etc, double etchours, double futurebudget, double futurebudgethours, double change, double changehours, DateTime FS, DateTime FF, double bcwr, double bcwrhours, double tcpi, double tcpihours, int levelnum)
+        public EVTreeRow(string level, string desc, DateTime BLS, DateTime BLF, string evt, string pc, double bAC, double bCWP, double bCWS, double sV, double sPI, double bachours, double bCWPHours, double bCWSHours, double sVHours, double spihours, double etc, double etchours, double futurebudget, double futurebudgethours, double change, double changehours, DateTime FS, DateTime FF, double bcwr, double bcwrhours, double tcpi, double tcpihours, int levelnum)
         {
             // Children is created before any field is set, so addChildren works on every instance
             // made through this constructor; a later setter can still replace or null the list.
-            Children = new List<MyClass>();
+            Children = new List<EVTreeRow>();
 
             this.Level = level;
             this.Desc = desc;
@@ -106,14 +106,14 @@ namespace TelreTix
         public double TCPI { get; set; }
         public double TCPIHours { get; set; }
 
-        public List<MyClass> Children {get; set;}
+        public List<EVTreeRow> Children {get; set;}
 
         /// <summary>
         /// Appends without checking for null or duplicates, so adding the same row twice lists it
         /// twice, and adding an ancestor creates a cycle that a recursive walk of the tree would
         /// not end on.
         /// </summary>
-        public void addChildren(MyClass tt)
+        public void addChildren(EVTreeRow tt)
         {
             Children.Add(tt);
         }
