@@ -47,12 +47,12 @@ namespace TelreTix
                              taskETC,
                              taskETCHours,
                              resources = (from r in g
-                                          group r by new { r.Resource, r.ResourceNamewDesc } into g4
-                                          let ResourceName = g4.Key.Resource
+                                          group r by new { r.Resource, r.ResourceNamewDesc } into resourceGroup
+                                          let ResourceName = resourceGroup.Key.Resource
                                           let resourceBaselineCost = g.Where(w => w.AssignmentType == "Baseline Cost" && w.Resource == ResourceName).ToList()
                                           let resourceCost = taskCost.Where(w => w.AssignmentType == "Cost" && w.Resource == ResourceName).ToList()
-                                          let resourceLOEs = g4.Where(x => x.AssignmentType == "Work")
-                                          let resourceBaselineLOEs = g4.Where(x => x.AssignmentType == "Baseline Work").ToList()
+                                          let resourceLOEs = resourceGroup.Where(x => x.AssignmentType == "Work")
+                                          let resourceBaselineLOEs = resourceGroup.Where(x => x.AssignmentType == "Baseline Work").ToList()
                                           let resourceBCWP = resourceCost.Sum(x => x.resourceBCWP)
                                           let resourceBCWS = resourceCost.Sum(x => x.resourceBCWS)
                                           let resourceBAC = resourceBaselineCost.Sum(x => x.resourceBAC)
@@ -69,7 +69,7 @@ namespace TelreTix
                                               // Actual start and finish come from that resource's
                                               // own Cost rows.
                                               ResourceName,
-                                              ResourceNamewDesc = g4.Key.ResourceNamewDesc,
+                                              ResourceNamewDesc = resourceGroup.Key.ResourceNamewDesc,
                                               ProjectBaselineStart = taskBaselineCost.Min(x => x.ProjectBaselineStart),
                                               ProjectBaselineFinish = taskBaselineCost.Max(x => x.ProjectBaselineFinish),
                                               ProjectStart = resourceCost.Min(x => x.ProjectStart),

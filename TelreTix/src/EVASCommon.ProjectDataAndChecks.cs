@@ -1170,8 +1170,8 @@ namespace TelreTix
             }
             summary.Cells[1, 1].Value = Path.GetFileNameWithoutExtension(Convert.ToString(App.ActiveProject.Name));
             summary.Cells[1, 2].Value = Title;
-            object[,] info2 = { { "Status Date", run.StatusDate.ToString("yyyy-MM-dd") }, { "Run", RunType }, { "Tasks Checked", run.FinalTaskList.Count }, { "Data", baseline ? "Baseline" : "Current" } };
-            summary.Range["A2:B5"].Value = info2;
+            object[,] runInfo = { { "Status Date", run.StatusDate.ToString("yyyy-MM-dd") }, { "Run", RunType }, { "Tasks Checked", run.FinalTaskList.Count }, { "Data", baseline ? "Baseline" : "Current" } };
+            summary.Range["A2:B5"].Value = runInfo;
             summary.Range[summary.Cells[13, 1], summary.Cells[13 + checks.Count, 7]].Value = rows;
             for (int n = 0; n < checks.Count; n++)
             {
