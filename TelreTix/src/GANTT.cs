@@ -165,7 +165,7 @@ namespace TelreTix
             {
                 double v = Value(x, num);
                 int sub = SubNumber(v);
-                object[] row = { Math.Floor(v), sub, SS ? "" : PathColors[(Math.Max(sub, 1) - 1) % 20].Name, x.Name, x.ID,
+                object[] row = { Math.Floor(v), sub, SS ? "" : PathColors[(Math.Max(sub, 1) - 1) % PathColors.Length].Name, x.Name, x.ID,
                     ForOrBase ? x.BaselineStart : x.Start, ForOrBase ? x.BaselineFinish : x.Finish };
                 for (int c = 0; c < row.Length; c++)
                 {
@@ -336,7 +336,7 @@ namespace TelreTix
                 e.Graphics.DrawString(x.ID + " " + x.Name, Font, Brushes.Black, 5, y);
                 float left = 300 + (float)(((DateTime)x.Start - from).TotalDays * scale);
                 float width = Math.Max(4, (float)(((DateTime)x.Finish - (DateTime)x.Start).TotalDays * scale));
-                using (var b = new SolidBrush(PathColors[(Math.Max(sub, 1) - 1) % 20]))
+                using (var b = new SolidBrush(PathColors[(Math.Max(sub, 1) - 1) % PathColors.Length]))
                 {
                     e.Graphics.FillRectangle(b, left, y + 3, width, 12);
                 }
