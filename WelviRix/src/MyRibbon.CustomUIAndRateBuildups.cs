@@ -82,7 +82,6 @@ namespace WelviRix
 
         //------------------------------------------------
         // Rates Import 
-        // START CODE EXTRACTION
         //------------------------------------------------
 
         public void BtnRateBuildups(string PropertyName)
@@ -198,7 +197,6 @@ namespace WelviRix
         }
         //------------------------------------------------
         // Rates Import 
-        // END CODE EXTRACTION
         //------------------------------------------------
     }
 }
