@@ -285,7 +285,7 @@ namespace TelreTix {
             CbRiskPERTML.SelectedIndex = CbRiskPERTML.FindStringExact(Properties.Settings.Default.RiskPERTML);
             
             //Export Summary Tab
-            var viewCache = App.ActiveProject.Views.Cast<Microsoft.Office.Interop.MSProject.View>().ToList().Where(x => x.Type == PjItemType.pjTaskItem).Select(s => s.Name).ToList();
+            var viewCache = App.ActiveProject.Views.Cast<Microsoft.Office.Interop.MSProject.View>().Where(x => x.Type == PjItemType.pjTaskItem).Select(s => s.Name).ToList();
             CbView.DataSource = viewCache;
             CbView.DropDownStyle = ComboBoxStyle.DropDownList;
             CbView.SelectedIndex = CbView.FindStringExact(Properties.Settings.Default.CbView);

@@ -74,11 +74,11 @@ namespace WelviRix {
                 RowCountCell = BCRSheet.Range[BCRSheet.Cells[1, RowCountColumnNumber], BCRSheet.Cells[1, RowCountColumnNumber]];
                 object RowCountValue = RowCountCell.Value;
 
-                int count;
-                bool isNumeric = int.TryParse(Convert.ToString(RowCountValue), out count);
+                int parsedNumber;
+                bool isNumeric = int.TryParse(Convert.ToString(RowCountValue), out parsedNumber);
                 // A non-integer or negative count leaves no reliable body boundary. The sheet is
                 // protected again before returning, because it was unprotected above.
-                if (!isNumeric || count < 0) {
+                if (!isNumeric || parsedNumber < 0) {
                     MessageBox.Show(new Form { TopMost = true }, "Body row count cannot be determined. This is only possible if the sheet was unprotected and one of two cells were manipulated.\r\n\r\nColumn AN Row 1 looks for the hidden text 'SoltaBex' at the end of the task records in Column A.\r\n\r\nFix these two cells or start over and copy/paste your data.\r\n\r\nUnprotecting a sheet should be used with extreme caution!");
                     RequiredSheetsFound = false;
                     StopProcessing = true;
@@ -93,7 +93,7 @@ namespace WelviRix {
                 // Column B of the first footer row is read as an integer marker. PastCellValue
                 // stays -1 when that cell is empty or not numeric.
                 object CheckMarkCell = BCRSheet.Range[BCRSheet.Cells[RowCount + 1, 2], BCRSheet.Cells[RowCount + 1, 2]].Value;
-                if ((CheckMarkCell != null) && int.TryParse(Convert.ToString(CheckMarkCell), out count)) {
+                if ((CheckMarkCell != null) && int.TryParse(Convert.ToString(CheckMarkCell), out parsedNumber)) {
                     PastCellValue = Convert.ToInt32(Convert.ToString(CheckMarkCell));
                 }
                 // The header covers rows 1 through StartDetailRow - 1, which is rows 1 to 2.
