@@ -37,7 +37,7 @@ namespace WelviRix
             for (int PEC = 1; PEC <= periodEndDates.GetUpperBound(1); PEC++)
             {
                 DateTime ColumnDate = periodEndDates[1, PEC];
-                if (ColumnDate >= dateThen)
+                if (ColumnDate >= dateNow)
                 {
                     PerformanceEndColumn = PEC;
                     break;

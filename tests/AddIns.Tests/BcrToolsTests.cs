@@ -69,13 +69,13 @@ namespace AddIns.Tests
             Click("BtnDeleteZero");
             Assert.Equal("Delete", ch.Cells[5, 1].Value);
             Assert.Equal(new object[] { null, null, 0.0 }, Cells("AY5:BA5"));
-            // S = S reverses the actuals before the status period in it (Feb, dated on the status date); S = P only the 50% left.
+            // S = S reverses the actuals up to the status date in the period after it; S = P only the 50% left.
             host.Select(new[] { 6 });
             Click("BtnDeleteSS");
-            Assert.Equal(new object[] { 5.0, -5.0, 0.0 }, Cells("AY6:BA6"));
+            Assert.Equal(new object[] { 5.0, null, -5.0 }, Cells("AY6:BA6"));
             host.Select(new[] { 3 });
             Click("BtnDeleteSP");
-            Assert.Equal(new object[] { 10.0, -5.0, 0.0 }, Cells("AY3:BA3"));
+            Assert.Equal(new object[] { 10.0, 20.0, -15.0 }, Cells("AY3:BA3"));
             // An "Add" row cannot be replanned, so it keeps its values.
             Click("BtnAdd");
             ch.Range["AY5:BA5"].Value = new object[] { 7.0, 8.0, 9.0 };
